@@ -1,0 +1,10 @@
+namespace ALROREN.Model
+{
+    /// <summary>
+    /// Carries only the sacado's CPF/CNPJ.
+    /// </summary>
+    public class DadosSacadoDTO
+    {
+        public string CpfCnpjSacado { get; set; }
+    }
+}

@@ -1,0 +1,431 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Linq;
+using ALROREN.Model.Models;
+using Dapper;
+using AtlasRec.Negocio.Helpers;
+using System.Collections;
+using System.Linq.Expressions;
+using EvraTix.Services;
+using System.Net.Http;
+
+
+namespace EvraTix.Dados
+{
+    public class SATDao : IDisposable
+    {
+        private readonly bool _useApi;
+        private readonly ApiClient _apiClient;
+        private readonly string _connectionStringDebug;
+
+        /// <summary>
+        /// Construtor
+        /// </summary>
+        public SATDao(string strConn)
+        {
+            // Read settings
+            stringConnection = strConn;
+            
+            //Recupera os dados da appSettings
+            bool.TryParse(AppSettingsProvider.Get("UseProductionData"), out _useApi);
+            _connectionStringDebug = AppSettingsProvider.Get("connStrREC");
+
+
+            // Initialize API client if needed
+            if (_useApi)
+            {
+                _apiClient = new ApiClient(null);
+            }
+        }
+        /// <summary>
+        /// Método da classe Acesso Que executa comandos SELECT <returns>Retorna um DataTable</returns>
+        /// </summary>
+        /// <param name="consulaSQL">Comando SQL</param>
+        public DataTable Consulta(string consulaSQL, string strConn)
+        {
+            //Cria a tabela que será preenchida na consulta
+            DataTable tabela = new DataTable();
+            try
+            {
+                conexaoBD = new SqlConnection(strConn);
+                // Abre a conexão com o banco de dados
+                conexaoBD.Open();
+                //Monta a string de execução da consulta
+                SqlCommand sqlExec = new SqlCommand(consulaSQL, conexaoBD);
+                //Cria a consulta (DataAdpater) para leitura da tabela
+                SqlDataAdapter adapter = new SqlDataAdapter(sqlExec);
+                //Realiza a consulta Fill (tabela origem)
+                adapter.Fill(tabela);
+            }
+            catch (Exception e)
+            {
+                throw e;
+            }
+            finally
+            {
+                //Fecha a conexão com o SGDB SqlServer
+                conexaoBD.Close();
+            }
+            //Retorna os resultados
+            return tabela;
+        }
+
+        /// <summary>
+        /// Método da classe Acesso Que executa comandos SELECT
+        /// </summary>
+
+        public IEnumerable<T> Consulta<T>(string nomeQuery)
+        {
+            if (_useApi)
+            {
+                try
+                {
+                    string sqlQuery = string.Format(SqlQuery.GetQuery(nomeQuery));
+
+                    var results = _apiClient.ExecuteQueryAsync<T>(sqlQuery, null, this.stringConnection).GetAwaiter().GetResult();
+                    
+                    return results;
+                }
+                catch (Exception)
+                {
+                    return null;
+                }
+            }
+            else
+            {
+                try
+                {
+                    string sqlQuery = string.Format(SqlQuery.GetQuery(nomeQuery));
+
+                    conexaoBD = new SqlConnection(this.stringConnection);
+                    conexaoBD.Open();
+                    var resultadoFromDb = conexaoBD.Query<T>(sqlQuery, commandTimeout: int.MaxValue);
+
+                    return resultadoFromDb.ToList();
+                }
+                catch (Exception)
+                {
+                    return null;
+                }
+                finally
+                {
+                    conexaoBD.Close();
+                }
+            }
+        }
+
+        public T ConsultaSimples<T>(string nomeQuery, params string[] param )
+        {
+            if (_useApi)
+            {
+                try
+                {
+                    string sqlQuery = string.Format(SqlQuery.GetQuery(nomeQuery), param);
+                    var results = _apiClient.ExecuteQueryAsync<T>(sqlQuery, null, this._connectionStringDebug).GetAwaiter().GetResult();
+                    return results.FirstOrDefault();
+                }
+                catch (Exception ex)
+                {
+                    throw new Exception(ex.Message);
+                }
+            }
+            else 
+            {
+                try
+                {
+                    string sqlQuery = string.Format(SqlQuery.GetQuery(nomeQuery), param);
+
+                    conexaoBD = new SqlConnection(this.stringConnection);
+                    conexaoBD.Open();
+                    
+                    var resultadoFromDb = conexaoBD.Query<T>(sqlQuery, commandTimeout: int.MaxValue);
+                    
+                    return resultadoFromDb.FirstOrDefault();
+                }
+                catch (Exception ex)
+                {
+                    throw new Exception(ex.Message);
+                }
+                finally
+                {
+                    conexaoBD.Close();
+                }
+            }
+        }
+
+        public IEnumerable<T> Consulta<T>(string nomeQuery, params string[] param)
+        {
+            if (_useApi)
+            {
+                try
+                {
+                    string sqlQuery = string.Format(SqlQuery.GetQuery(nomeQuery), param);
+                    var results = _apiClient.ExecuteQueryAsync<T>(sqlQuery, null, this.stringConnection).GetAwaiter().GetResult();
+                    return results;
+                }
+                catch (Exception)
+                {
+                    return null;
+                }
+            }
+            else 
+            {
+                try
+                {
+                    string sqlQuery = string.Format(SqlQuery.GetQuery(nomeQuery), param);
+
+                    conexaoBD = new SqlConnection(this.stringConnection);
+                    conexaoBD.Open();
+                    var resultadoFromDb = conexaoBD.Query<T>(sqlQuery, commandTimeout: int.MaxValue);
+
+                    return resultadoFromDb.ToList();
+                }
+                catch (Exception)
+                {
+                    return null;
+                }
+                finally
+                {
+                    conexaoBD.Close();
+                }
+            }
+        }
+
+        public IEnumerable<T> ConsultaWithQueryParam<T>(string query)
+        {
+            if (_useApi)
+            {
+                try
+                {
+                    var results = _apiClient.ExecuteQueryAsync<T>(query, null, this.stringConnection).GetAwaiter().GetResult();
+                    return results;
+                }
+                catch (Exception)
+                {
+                    return null;
+                }
+            }
+            else 
+            {
+                try
+                {
+                    conexaoBD = new SqlConnection(this.stringConnection);
+                    conexaoBD.Open();
+                    var resultadoFromDb = conexaoBD.Query<T>(query, commandTimeout: int.MaxValue);
+
+                    return resultadoFromDb.ToList();
+                }
+                catch (Exception)
+                {
+                    return null;
+                }
+                finally
+                {
+                    conexaoBD.Close();
+                }
+            }
+        }
+
+        public List<T> ConsultaListaGenerica<T>(string query)
+        {
+            if (_useApi)
+            {
+                try
+                {
+                    var results = _apiClient.ExecuteQueryAsync<T>(query, null, this.stringConnection).GetAwaiter().GetResult();
+                    return results.ToList();
+                }
+                catch (Exception)
+                {
+                    return null;
+                }
+            }
+            else 
+            {
+                try
+                {
+                    conexaoBD = new SqlConnection(this.stringConnection);
+                    conexaoBD.Open();
+                    var resultadoFromDb = conexaoBD.Query<T>(query, commandTimeout: int.MaxValue);
+
+                    return resultadoFromDb.ToList();
+                }
+                catch (Exception)
+                {
+                    return null;
+                }
+                finally
+                {
+                    conexaoBD.Close();
+                }
+            }
+        }
+
+
+        public T ConsultaFirstWithQueryParam<T>(string query)
+        {
+            if (_useApi)
+            {
+                try
+                {
+                    var results = _apiClient.ExecuteQueryAsync<T>(query, null, this.stringConnection).GetAwaiter().GetResult();
+                    return results.FirstOrDefault();
+                }
+                catch (Exception)
+                {
+                    return default(T);
+                }
+            }
+            else 
+            {
+                try
+                {
+                    conexaoBD = new SqlConnection(this.stringConnection);
+                    conexaoBD.Open();
+
+                    var resultadoFromDb = conexaoBD.Query<T>(query, commandTimeout: int.MaxValue);
+
+                    return resultadoFromDb.FirstOrDefault();
+                }
+                catch (Exception)
+                {
+                    return default(T);
+                }
+                finally
+                {
+                    conexaoBD.Close();
+                }
+            }
+        }
+
+        public IEnumerable<T> Consulta<T>(string nomeQuery, bool pas)
+        {
+            if (_useApi)
+            {
+                try
+                {
+                    var results = _apiClient.ExecuteQueryAsync<T>(nomeQuery, null, this.stringConnection).GetAwaiter().GetResult();
+                    return results;
+                }
+                catch (Exception)
+                {
+                    return null;
+                }
+            }
+            else 
+            {
+                try
+                {
+                    conexaoBD = new SqlConnection(this.stringConnection);
+                    conexaoBD.Open();
+
+                    var resultadoFromDb = conexaoBD.Query<T>(nomeQuery, commandTimeout: int.MaxValue);
+
+                    return resultadoFromDb.ToList();
+                }
+                catch (Exception)
+                {
+                    return null;
+                }
+                finally
+                {
+                    conexaoBD.Close();
+                }
+            }
+        }
+        #region Propriedades
+        private SqlConnection conexaoBD = new SqlConnection();
+        private string stringConnection = string.Empty;
+
+        #endregion
+
+        #region Métodos
+        /// <summary>
+        /// Destrutor
+        /// </summary>
+        public void Dispose()
+        {
+            // Libera a conexão com o banco
+            conexaoBD.Dispose();
+            conexaoBD = null;
+        }
+
+        /// <summary>
+        /// Método da classe Acesso que executa comandos INSERT, UPDATE, DELETE, ADD, DROP e ALTER
+        /// </summary>
+        /// <param name="query">Comando SQL</param>
+        public int Executar(string query, string strConn)
+        {
+            if(this._useApi)
+            {
+                try 
+                {
+                    _apiClient.ExecuteNonQueryAsync(query, null, strConn).GetAwaiter().GetResult();
+                    return 1;
+                }
+                catch (Exception ex)
+                {
+                    throw new Exception("Erro ao executar a query via API, segue EXCEÇÃO: " + ex.Message);
+                }
+                 
+            }
+            else 
+            {
+                var conexaoBD = new SqlConnection(strConn);
+                try
+                {
+                    conexaoBD.Open();
+
+                    var Cmd = new SqlCommand(query, conexaoBD);
+
+                    Cmd.CommandTimeout = int.MaxValue; // Define o tempo máximo como o valor máximo de um int32
+
+                    Cmd.ExecuteNonQuery();
+                }
+                catch (Exception e)
+                {
+                    throw new Exception("Erro ao executar a query, segue EXCEÇÃO: " + e.Message);
+                }
+                finally
+                {
+                    conexaoBD.Close();
+                }
+            }
+
+            return 1;
+        }
+
+        public void ExecutarQueryLong(string nameProcedure, object parameters)
+        {
+            if (_useApi)
+            {
+                // Procedures are not supported in API mode
+                throw new NotImplementedException("Execução de stored procedures via API ainda não foi implementada.");
+            }
+
+            try
+            {
+                this.conexaoBD = new SqlConnection(this.stringConnection);
+
+                // Abre a conexão com o banco de dados
+                conexaoBD.Open();
+
+                conexaoBD.Execute(nameProcedure, parameters, commandTimeout: int.MaxValue);
+            }
+            catch (Exception e)
+            {
+                throw e;
+            }
+            finally
+            {
+                //Fecha a conexão com o SGDB SqlServer
+                conexaoBD.Close();
+            }
+        }
+
+        #endregion
+
+    }
+}

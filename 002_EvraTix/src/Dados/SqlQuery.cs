@@ -1,0 +1,12 @@
+using EvraTix.Dados;
+
+namespace EvraTix.Dados
+{
+    public class SqlQuery
+    {
+        public static string GetQuery(string nome)
+        {
+            return queries.ResourceManager.GetString(nome);
+        }
+    }
+}

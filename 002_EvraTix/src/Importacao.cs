@@ -1,0 +1,128 @@
+using ALROREN.Model;
+using EvraTix.Dados;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.IO;
+
+namespace EvraTix
+{
+    public class Importacao
+    {
+        #region Globais
+
+        private string cnPAS;
+
+        private SATDao _dao = new SATDao();
+        private Log _log = new Log();
+        #endregion
+
+        #region Construtor
+
+        public Importacao()
+        {
+            var criptografia = Criptografia.LerConfig();
+            var cripCotistaPAS = criptografia.Split('|');
+
+            var _cnPAS = Criptografia.Decrypt(cripCotistaPAS[0]);
+
+            this.cnPAS = _cnPAS;
+        }
+
+        #endregion
+
+        #region Importacao
+        
+        public List<ImportacaoCotista> ImportarCotista(StreamReader sr)
+        {
+            var retorno = new List<ImportacaoCotista>();
+            var numLog = 0;
+            try
+            {
+                if (sr != null)
+                {
+                    while (sr.EndOfStream == false)
+                    {
+                        var cotista = new ImportacaoCotista();
+
+                        numLog++;//para subir insert de log quando der erro, com o indice da linha do arquivo
+                        var linha = sr.ReadLine();
+
+                        if (!string.IsNullOrEmpty(linha))
+                        {
+                            var split = linha.Split(';');
+                            var cotPAI = split[0];//1
+                            var cotFilho = split[1];//2
+
+                            cotista.Mensagem = CriarCotista(cotPAI, cotFilho);
+                            cotista.DataHora = DateTime.Now;
+                            cotista.Status = cotista.Mensagem.ToUpper().Contains("CRIADO") ? "Cotista " + cotFilho +" criado com sucesso" : "Cotista não criado";
+
+                            retorno.Add(cotista);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                _log.LogIntegracao(ex.Message, ex.StackTrace, "Erro ao criar Cotista [ImportarCotista]. Linha do arquivo: " + numLog.ToString(), "ERRO");
+            }
+            return retorno;
+        }
+
+        private string CriarCotista(string cotPai, string cotFilho)
+        {
+            var erro = string.Empty;
+
+            try
+            {
+                var query = queries.ImportarCotista;
+                query = string.Format(query, cotPai, cotFilho);
+
+                var queryCC = queries.ImportarCotistaCC;
+                queryCC = string.Format(queryCC, cotPai, cotFilho);
+
+                //cria o cotista
+                var retCotista = new ImportacaoCotista();
+                try
+                {
+                    retCotista = _dao.Consulta<ImportacaoCotista>(query, cnPAS).FirstOrDefault();
+                }
+                catch (Exception ex)
+                {
+                     erro += " Erro ao criar Cotista." + ex.Message;
+                }
+
+
+                //cria o conta corrente
+                var retCC = new ImportacaoCotista();
+                try
+                {
+                    retCC = _dao.Consulta<ImportacaoCotista>(queryCC, cnPAS).FirstOrDefault();
+                }   
+                catch (Exception ex)
+                {
+                     erro += " Erro ao criar ContaCorrente." + ex.Message;
+                }
+
+                //retorna o mensagem
+                if (string.IsNullOrEmpty(erro))
+                {
+                    return "Cotista: " + retCotista.Mensagem + "ContaCorrente: " + retCC.Mensagem;
+                }
+                else
+                {
+                    return "Erro: " + erro;
+                }
+                
+            }
+            catch (Exception ex)
+            {
+                _log.LogIntegracao(ex.Message, ex.StackTrace, "Erro ao criar Cotista [CriarCotista]", "ERRO");
+                return erro + "  -  " + ex.Message;
+            }
+        }
+
+        #endregion
+    }
+}
