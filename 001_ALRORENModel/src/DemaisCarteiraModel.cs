@@ -3,8 +3,6 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using Newtonsoft.Json;
 using ALROREN.Model;
-using CA.Utils;
-using Utils.Atlas.Rec.Utils;
 
 namespace ALROREN.Model
 {

@@ -1,4 +1,3 @@
-using Atlas.Model;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

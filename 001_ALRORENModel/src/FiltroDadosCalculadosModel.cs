@@ -1,4 +1,3 @@
-using Atlas.Rec.Utils.Extensions;
 using ALROREN.Model.ViewModel;
 using Newtonsoft.Json;
 using System;

@@ -1,11 +1,9 @@
-using EnumStringValues;
 using System;
 using Atlas.Rec.Utils.Utils;
 using System.Web;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
-using Swashbuckle.AspNetCore.Annotations;
 
 
 namespace ALROREN.Model

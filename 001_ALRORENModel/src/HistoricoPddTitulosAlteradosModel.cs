@@ -1,4 +1,3 @@
-using Atlas.Rec.Utils;
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;

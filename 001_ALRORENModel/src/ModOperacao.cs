@@ -1,4 +1,3 @@
-using Atlas.Rec.Utils.Extensions;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Web;

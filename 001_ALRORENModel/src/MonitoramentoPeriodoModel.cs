@@ -1,5 +1,3 @@
-using Atlas.Model;
-using Atlas.Utils.Extensions;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

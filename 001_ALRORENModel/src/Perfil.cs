@@ -1,5 +1,3 @@
-using Atlas.Rec.Utils.Extensions;
-using Atlas.Rec.Utils.Utils;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;

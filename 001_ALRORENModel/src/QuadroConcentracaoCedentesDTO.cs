@@ -1,4 +1,3 @@
-using ALROREN.Model.Rec;
 using System.ComponentModel.DataAnnotations.Schema;
 
 namespace ALROREN.Model

@@ -3,7 +3,6 @@ using Newtonsoft.Json.Linq;
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
-using static ALROREN.Model.Enum.Enum;
 
 namespace ALROREN.Model
 {

@@ -1,5 +1,3 @@
-using Atlas.Rec.Utils.Extensions;
-using Swashbuckle.AspNetCore.Annotations;
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;

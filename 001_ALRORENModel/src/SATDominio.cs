@@ -10,7 +10,6 @@ namespace ALROREN.Model
     [Table("SATDominio")]
     public class SATDominio : BaseModel
     {
-        public int Id { get; set; }
         public Guid Sistema { get; set; }               //Guid do Sistema - REC OUT - BTETRA - AMBIMA 3040 - COMPLIANCE, etc...
         public Guid TipoArquivo { get; set; }           //GUID do Tipo de Arquivo - SAT Layout
         public string NomeCampo { get; set; }           //Ex: "TipoPessoaFJ", "CPFCNPJ", "CodigoIncorporacaoSPB"

@@ -1,4 +1,3 @@
-using Atlas.Rec.Utils.Extensions;
 using Newtonsoft.Json;
 using System;
 using System.ComponentModel.DataAnnotations;

@@ -1,4 +1,3 @@
-using ALROREN.Model.Attributes;
 using System.ComponentModel.DataAnnotations;
 
 namespace ALROREN.Model.BaseConsultas

@@ -1,4 +1,3 @@
-using ALROREN.Model.Attributes;
 using System;
 using System.ComponentModel.DataAnnotations;
 

@@ -1,4 +1,3 @@
-using ALROREN.Model.Modelo.Attributes;
 using System;
 using System.ComponentModel.DataAnnotations;
 

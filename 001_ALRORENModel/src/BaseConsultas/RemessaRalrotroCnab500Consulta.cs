@@ -1,4 +1,3 @@
-using ALROREN.Model.Modelo.Attributes;
 using System.ComponentModel.DataAnnotations;
 
 namespace ALROREN.Model.BaseConsultas

@@ -1,11 +1,9 @@
-using Atlas.Rec.Utils.Utils;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Linq;
 using System.Reflection;
-using static Atlas.Rec.Utils.Utils.CustomValidations;
 
 namespace ALROREN.Model.DemaisAtivos
 {
@@ -187,5 +185,62 @@ namespace ALROREN.Model.DemaisAtivos
 
             return n;
         }
+    }
+
+    /// <summary>
+    /// Other asset of a portfolio recorded locally: the position read from the portfolio system
+    /// (DemaisAtivosPAS) plus the data the regulatory exports need. IdCarteira holds the PAS code.
+    /// </summary>
+    [Table("DemaisAtivos")]
+    public class DemaisAtivosModel : BaseModel
+    {
+        public Guid Guid { get; set; }
+        public int IdCarteira { get; set; }
+        public int IdPapel { get; set; }
+        public string Papel { get; set; }
+        public int IdTitulo { get; set; }
+        public string Descricao { get; set; }
+        public DateTime DataEmissao { get; set; }
+        public DateTime DataVencimento { get; set; }
+        public DateTime DataCompra { get; set; }
+        public decimal Quantidade { get; set; }
+        public decimal ValorBruto { get; set; }
+        public int? IdIndice { get; set; }
+        public string Indice { get; set; }
+        public decimal? Percentual { get; set; }
+        public string NumeroContrato { get; set; }
+        public int IdCedente { get; set; }
+        public int IdSacado { get; set; }
+        public int Recebivel { get; set; }
+        public int Coobrigacao { get; set; }
+        public string TipoAtivoBacen { get; set; }
+
+        /// <summary>Position date the screen was opened with; not stored.</summary>
+        [NotMapped]
+        public DateTime Data { get; set; }
+    }
+
+    /// <summary>
+    /// Guarantor of an asset, linked through DemaisAtivoId; the percentages of one asset's
+    /// guarantors may not add up to more than 100.
+    /// </summary>
+    [Table("GarantidorDemaisAtivos")]
+    public class GarantidorDemaisAtivosModel : BaseModel
+    {
+        [Display(Name = "Guid", Order = 0)]
+        public Guid Guid { get; set; }
+
+        [Required(ErrorMessage = "O campo '{0}' é obrigatório")]
+        [Display(Name = "Nome", Order = 1)]
+        public string Nome { get; set; }
+
+        [Display(Name = "CPF/CNPJ", Order = 2)]
+        public string CpfCnpj { get; set; }
+
+        [Required(ErrorMessage = "O campo '{0}' é obrigatório")]
+        [Display(Name = "Percentual", Order = 4)]
+        public decimal Percentual { get; set; }
+
+        public int DemaisAtivoId { get; set; }
     }
 }

@@ -6,8 +6,6 @@ using System.ComponentModel.DataAnnotations.Schema;
 using System.Linq;
 using System.Reflection;
 using System.Web;
-using static Atlas.Rec.Utils.Utils.CustomValidations;
-using Swashbuckle.AspNetCore.Annotations;
 using Newtonsoft.Json;
 
 namespace ALROREN.Model.DemaisParticipantes

@@ -1,4 +1,3 @@
-using ALROREN.Model.AcoesUsuarios.Interfaces;
 using System;
 
 namespace ALROREN.Model.Importacao

@@ -1,4 +1,3 @@
-using ALROREN.Model.AcoesUsuarios.Interfaces;
 using Newtonsoft.Json;
 using System;
 using System.ComponentModel.DataAnnotations.Schema;

@@ -1,6 +1,3 @@
-using Atlas.Rec.Utils;
-using ALROREN.Model.AcoesUsuarios.Atributos;
-using ALROREN.Model.AcoesUsuarios.Interfaces;
 using Newtonsoft.Json;
 using System;
 using System.ComponentModel.DataAnnotations.Schema;

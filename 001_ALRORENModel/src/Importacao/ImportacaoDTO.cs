@@ -1,4 +1,3 @@
-using Atlas.Rec.Utils;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -4,7 +4,6 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Linq;
 using System.Reflection;
-using ALROREN.Model.Enuns;
 using Newtonsoft.Json;
 
 namespace ALROREN.Model.Sacado

@@ -1,5 +1,4 @@
 using Atlas.Rec.Utils.Utils;
-using ALROREN.Model.BaseModel;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;

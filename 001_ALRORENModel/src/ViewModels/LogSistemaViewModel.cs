@@ -1,4 +1,3 @@
-using ALROREN.Model.ViewModels.DataTables;
 using System.Collections.Generic;
 using System.Web;
 

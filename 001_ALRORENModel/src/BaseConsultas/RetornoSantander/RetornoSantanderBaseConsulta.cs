@@ -1,5 +1,3 @@
-using ALROREN.Model.BaseConsultas.ResponseData;
-using ALROREN.Model.Response;
 using System.ComponentModel.DataAnnotations;
 
 namespace ALROREN.Model.BaseConsultas.RetornoSantander

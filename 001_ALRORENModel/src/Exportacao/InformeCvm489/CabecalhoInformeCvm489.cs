@@ -1,4 +1,3 @@
-using ALROREN.Model.Entidades.Custom;
 using System.ComponentModel.DataAnnotations;
 using System.Xml.Serialization;
 

@@ -1,5 +1,3 @@
-using ALROREN.Model.AcoesUsuarios.Atributos;
-using ALROREN.Model.AcoesUsuarios.Interfaces;
 using System;
 
 namespace ALROREN.Model.Importacao.Garretix

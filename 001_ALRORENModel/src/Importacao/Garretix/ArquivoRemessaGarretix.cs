@@ -1,5 +1,3 @@
-using ALROREN.Model.Integracoes.Interfaces;
-using ALROREN.Model.Utils;
 using System;
 using System.Text.Json;
 

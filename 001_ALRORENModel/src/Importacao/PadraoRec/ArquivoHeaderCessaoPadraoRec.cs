@@ -1,4 +1,3 @@
-using ALROREN.Model.Integracoes.Interfaces;
 using System;
 
 namespace ALROREN.Model.Importacao.PadraoRec

@@ -1,4 +1,3 @@
-using ALROREN.Model.Integracoes.Interfaces;
 using Newtonsoft.Json;
 using System;
 using System.ComponentModel.DataAnnotations.Schema;

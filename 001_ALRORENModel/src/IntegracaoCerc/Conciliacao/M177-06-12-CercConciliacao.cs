@@ -1,5 +1,3 @@
-using Atlas.Rec.Utils;
-using ALROREN.Model.IntegracaoCerc.JuridicoRecompra;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;

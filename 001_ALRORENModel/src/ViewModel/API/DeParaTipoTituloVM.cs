@@ -1,4 +1,3 @@
-using Swashbuckle.AspNetCore.Annotations;
 using System;
 
 namespace ALROREN.Model.ViewModel.API
@@ -8,7 +7,6 @@ namespace ALROREN.Model.ViewModel.API
     /// </summary>
     public class DeParaTipoTituloVM
     {
-        [SwaggerSchema(Description = "Data e hora para a previsão")]
         public Guid Guid { get; set; }
         public string TipoTitulo { get; set; }
         public string Codigo { get; set; }

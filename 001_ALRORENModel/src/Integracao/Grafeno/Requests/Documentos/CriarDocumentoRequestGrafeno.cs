@@ -1,4 +1,3 @@
-using ALROREN.Model.API.Integracao.Grafeno.Requests.Documentos;
 using ALROREN.Model.Integracao.Grafeno.Responses.Documentos;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using ALROREN.Model.IntegracaoCerc.JuridicoRecompra;
 using Newtonsoft.Json;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;

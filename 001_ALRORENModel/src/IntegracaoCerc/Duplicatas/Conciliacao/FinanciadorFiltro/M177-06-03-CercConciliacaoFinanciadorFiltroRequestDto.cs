@@ -1,4 +1,3 @@
-using ALROREN.Model.IntegracaoCerc.JuridicoRecompra;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;

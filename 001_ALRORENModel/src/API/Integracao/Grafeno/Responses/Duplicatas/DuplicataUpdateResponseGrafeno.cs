@@ -40,4 +40,11 @@ namespace ALROREN.Model.API.Integracao.Grafeno.Responses.Duplicatas
         [JsonPropertyName("attributes")]
         public DuplicataUpdateResponseGrafenoDataAttributes Attributes { get; set; }
     }
+
+    /// <summary>
+    /// Attributes of the updated trade bill; none of them is read.
+    /// </summary>
+    public class DuplicataUpdateResponseGrafenoDataAttributes
+    {
+    }
 }

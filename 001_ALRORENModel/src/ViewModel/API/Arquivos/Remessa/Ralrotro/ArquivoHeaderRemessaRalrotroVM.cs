@@ -3,7 +3,6 @@ namespace ALROREN.Model.ViewModel.API.Arquivos.Remessa.Ralrotro
     using System;
     using System.ComponentModel.DataAnnotations;
 
-    using Swashbuckle.AspNetCore.Annotations;
 
     /// <summary>
     /// Header of a Ralrotro assignment file; beyond the three approval stages it records an

@@ -3,7 +3,6 @@ namespace ALROREN.Model.ViewModel.API.Arquivos.Remessa.Selveren
     using System;
     using System.ComponentModel.DataAnnotations;
 
-    using Swashbuckle.AspNetCore.Annotations;
 
     /// <summary>
     /// Header of a Selveren assignment file, carrying the three approval stages (manager,

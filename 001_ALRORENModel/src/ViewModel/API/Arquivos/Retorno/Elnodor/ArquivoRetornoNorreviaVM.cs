@@ -3,7 +3,6 @@ namespace ALROREN.Model.ViewModel.API.Arquivos.Retorno.Elnodor
     using System;
     using System.ComponentModel.DataAnnotations;
 
-    using Swashbuckle.AspNetCore.Annotations;
 
     /// <summary>
     /// Header record of a Elnodor return file; every field is kept as the raw text of its slot, so
