@@ -167,6 +167,14 @@ namespace ALROREN.Model
         /// </summary>
         public bool HabilitarElegibilidadeNumeroDocumento { get; set; }
         /// <summary>
+        /// Debtor species and stable unions barred for the company: when enabled the lists are
+        /// loaded; the Status flags tell whether a listed case is accepted.
+        /// </summary>
+        public bool HabilitarElegibilidadeEspecieEmpresa { get; set; }
+        public bool HabilitarElegibilidadeEspecieEmpresaStatus { get; set; }
+        public bool HabilitarElegibilidadeUniaoEstavelEmpresa { get; set; }
+        public bool HabilitarElegibilidadeUniaoEstavelEmpresaStatus { get; set; }
+        /// <summary>
         /// Habilitar Elegibilidade de Limite de Crédito de V/Nominal
         /// </summary>
         public bool HabilitarElegibilidadeLimiteCreditoVN { get; set; }

@@ -103,6 +103,16 @@ namespace ALROREN.Model
         public bool HabilitarElegibilidadeCadastroCedente { get; set; }
         public bool HabilitarElegibilidadeCadastroSacado { get; set; }
         public bool HabilitarElegibilidadeNumeroDocumento { get; set; }
+        /// <summary>
+        /// Debtor species and stable unions barred for the company: when enabled the lists are
+        /// loaded; the Status flags tell whether a listed case is accepted.
+        /// </summary>
+        public bool HabilitarElegibilidadeEspecieEmpresa { get; set; }
+        public bool HabilitarElegibilidadeEspecieEmpresaStatus { get; set; }
+        public bool HabilitarElegibilidadeUniaoEstavelEmpresa { get; set; }
+        public bool HabilitarElegibilidadeUniaoEstavelEmpresaStatus { get; set; }
+        /// <summary>Start of the period the concentration limits count from; today when empty.</summary>
+        public DateTime? DataInicioConcentracao { get; set; }
         public bool HabilitarCertificadora { get; set; }
         public int Certificadora { get; set; }
         public bool? HabilitarCertificadoraAutomatica { get; set; }

@@ -57,3 +57,15 @@ namespace ALROREN.Model
         public int IdCedente { get; set; }
     }
 }
+
+namespace ALROREN.Model
+{
+    /// <summary>Row of Users read by DatabaseService.GetUserAsync.</summary>
+    public class User
+    {
+        public int Id { get; set; }
+        public string Nome { get; set; }
+        public string Login { get; set; }
+        public string Email { get; set; }
+    }
+}

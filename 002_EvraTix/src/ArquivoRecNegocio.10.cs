@@ -13,6 +13,7 @@ using ALROREN.Model;
 using ALROREN.Model.Importacao.PadraoRec;
 using static Atlas.Rec.Utils.Utils.StringExtensions;
 using Atlas.Rec.Utils.Utils;
+using Model = ALROREN.Model;
 
 namespace EvraTix
 {

@@ -3,6 +3,7 @@ using ALROREN.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Model = ALROREN.Model;
 
 namespace EvraTix
 {

@@ -6,11 +6,9 @@ using System.Data.SqlClient;
 using System.Linq;
 using Atlas.Rec.Utils;
 using ALROREN.Model.Cedente;
-using ALROREN.Model.DTO;
 using ALROREN.Model.Enum;
 using Atlas.Rec.Utils.Utils;
 using Newtonsoft.Json;
-using EvraTix.FlexibilizarAprovar;
 
 namespace EvraTix
 {

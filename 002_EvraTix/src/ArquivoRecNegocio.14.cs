@@ -10,10 +10,6 @@ namespace EvraTix
 {
     public partial class ArquivoRecNegocio : IDisposable
     {
-        private readonly Repositorio<CarteiraModel> _repositorioCarteira;
-
-        public LayoutRec _layoutArquivo { get; set; }
-
         public List<ArquivoCnab900Remessa> GerarDetalheRemessaCnab900(IEnumerable<string> linhas, string tipoLayout, int idCarteira, DateTime dataAquisicao)
         {
             if (_layoutArquivo == null) return new List<ArquivoCnab900Remessa>();

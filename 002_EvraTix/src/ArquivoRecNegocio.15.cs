@@ -2,14 +2,9 @@ using AutoMapper;
 using ALROREN.Model;
 using ALROREN.Model.Cedente;
 using ALROREN.Model.Enum;
-using ALROREN.Model.Extensions;
 using ALROREN.Model.Importacao;
 using ALROREN.Model.Sacado;
-using ALROREN.Model.Util;
-using ALROREN.Model.Validation;
 using EvraTix.Dados;
-using EvraTix.Persistencia;
-using EvraTix.Util.Importacao;
 using Atlas.Rec.Utils.Utils;
 using System;
 using System.Collections.Generic;
@@ -49,13 +44,13 @@ namespace EvraTix
             var monitoramentoPeriodos = new MonitoramentoPeriodoNegocio().ListarPorIdCarteira(idCarteira) ?? new List<MonitoramentoPeriodoModel>();
             var monitoramentoPeriodo = default(MonitoramentoPeriodoModel);
             if (monitoramentoPeriodos.Any())
-                monitoramentoPeriodo = monitoramentoPeriodos.OrderByDescending(x => x.DataCalculoRealizado).FirstOrDefault();
+                monitoramentoPeriodo = monitoramentoPeriodos.OrderByDescending(x => x.DataFim).FirstOrDefault();
 
             int ElegibilidadeAceitaSacadoInadimplenteDias = dadosCarteira.ElegibilidadeAceitaSacadoInadimplenteDias ?? 0;
             var aceitaSacadoBacen = dadosCarteira.ElegibilidadeAceitaSacadoInadimplente == 1 && ElegibilidadeAceitaSacadoInadimplenteDias > 0;
             var sacadosInadimplentes = new List<string>();
             if (aceitaSacadoBacen)
-                sacadosInadimplentes = ConsultaSacadosInadimplentes(dadosCarteira.Id, ElegibilidadeAceitaSacadoInadimplenteDias).Select(x => x.CpfCnpj).ToList();
+                sacadosInadimplentes = ConsultaSacadosInadimplentes(dadosCarteira.Id, ElegibilidadeAceitaSacadoInadimplenteDias).Select(x => x.CpfCnpjSacado).ToList();
 
             var dataPosicao = dadosCarteira.DataPosicao ?? dataAquisicao;
             var dataAnterior = dadosCarteira.DataAnterior ?? dataPosicao;

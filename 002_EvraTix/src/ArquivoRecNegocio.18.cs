@@ -5,44 +5,22 @@ using System.Data.OleDb;
 using System.IO;
 using System.Linq;
 using System.Web.Hosting;
-using Atlas.Rec.Utils.ExternalServices.SendGrid;
-using Atlas.Rec.Utils.Logger;
-using Atlas.Rec.Utils.Reflection;
 using Atlas.Rec.Utils.Utils;
 using AutoMapper;
 using ALROREN.Model;
 using ALROREN.Model.Cedente;
-using ALROREN.Model.ElegibilidadeConcentracao;
 using ALROREN.Model.Importacao.Evrilin;
-using ALROREN.Model.EmailContatos;
-using ALROREN.Model.Email;
-using ALROREN.Model.Email.Enum;
 using EvraTix.Dados;
-using EvraTix.UnitOfWork;
 using ClosedXML.Excel;
 using Newtonsoft.Json;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
-using ALROREN.Model.EmailContatos.Enum;
 using System.IO.Compression;
 using System.Net.Http;
 using System.Net.Http.Headers;
-using ALROREN.Model.Importacao.AntecipacaoInformacoes;
-using ALROREN.Model.Importacao.Adt;
-using ALROREN.Model.Importacao.Aura;
-using ALROREN.Model.Importacao.BaseFarofa;
-using EvraTix.ExternalServices.ExternalServices;
-using Image = iTextSharp.text.Image;
-using ALROREN.Model.LayoutAntecipacoes;
-using ALROREN.Model.Base.Enum;
-using ALROREN.Model.Cliente;
 using System.Reflection.Emit;
-using ALROREN.Model.PY;
-using REC.Api.ExternalServices.BB;
-using REC.Model.Entity;
 using System.Data.Common;
-using Z.EntityFramework.Extensions;
 using ALROREN.Model.Enum;
 
 namespace EvraTix
@@ -310,6 +288,38 @@ namespace EvraTix
             }
 
             return dados;
+        }
+
+        /// <summary>
+        /// Concentração do cedente na posição da carteira na data base do registro.
+        /// </summary>
+        private decimal CalcularElegibilidadeConcentracaoCedente(string cedente, decimal valorParcela, int idCarteira, DateTime dataInicioConcentracao, DateTime dataBase, DateTime dataVencimento)
+        {
+            return CalcularElegibilidadeConcentracaoCedente(cedente, valorParcela, idCarteira, dataBase);
+        }
+
+        /// <summary>
+        /// Concentração do sacado na posição da carteira na data base do registro.
+        /// </summary>
+        private decimal CalcularElegibilidadeConcentracaoSacado(string sacado, decimal valorParcela, int idCarteira, DateTime dataInicioConcentracao, DateTime dataBase, DateTime dataVencimento)
+        {
+            return CalcularElegibilidadeConcentracaoSacado(sacado, valorParcela, idCarteira, dataBase);
+        }
+
+        /// <summary>
+        /// Concentração do tipo de título pelo valor nominal do registro.
+        /// </summary>
+        private decimal CalcularElegibilidadeConcentracaoTitulo(string tipoTitulo, decimal custoEfetivoTotal, decimal valorNominal)
+        {
+            return CalcularElegibilidadeConcentracaoTitulo(tipoTitulo, valorNominal);
+        }
+
+        /// <summary>
+        /// Quantas posições já existem com o mesmo sacado, número de documento e cedente; acima de zero o título é duplicado.
+        /// </summary>
+        private int CalcularElegibilidadeConcentracaoSacadoDocumento(string cpfCnpjSacado, string numeroDocumento, string cpfCnpjCedente)
+        {
+            return _repositorioPosicao.Get(x => x.CpfCnpjSacado == cpfCnpjSacado && x.NumeroDocumento == numeroDocumento && x.CpfCnpjCedente == cpfCnpjCedente).Count();
         }
 
         private List<ArquivoRemessaEvrilin> RodarElegibilidadeExcecaoRemessaEvrilin(List<ArquivoRemessaEvrilin> dados, CarteiraModel dadosCarteira, CarteiraExcecaoElegibilidade excecao)

@@ -1,6 +1,4 @@
 using ALROREN.Model;
-using ALROREN.Model.Email;
-using ALROREN.Model.Compartilhado;
 using ALROREN.Model.Importacao;
 using ALROREN.Model.Importacao.PadraoRec;
 using ALROREN.Model.Importacao.Elvolix;
@@ -14,19 +12,10 @@ using System.Collections.Generic;
 using System.Data.Entity;
 using System.Globalization;
 using System.Linq;
-using Z.EntityFramework.Extensions;
-using EvraTix.Dados.Procedures;
-using ALROREN.Model.Comum;
 using Dapper;
-using iTextSharp.text.pdf.qrcode;
 using NPOI.SS.Formula.Eval;
 using System.Web.UI.WebControls;
 using AutoMapper;
-using ALROREN.Model.Consultas;
-using ALROREN.Model.FIDC;
-using ALROREN.Model.Dapper.Parameters;
-using ALROREN.Model.Dapper.Repository;
-using Model.Exceptions;
 
 namespace EvraTix
 {

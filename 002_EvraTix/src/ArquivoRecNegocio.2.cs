@@ -3,23 +3,15 @@ using System.Collections.Generic;
 using System.Linq;
 using System;
 using EvraTix.Dados;
-using ALROREN.Model.Registro;
 using ALROREN.Model.Dashboards;
 using ALROREN.Model.Cedente;
 using ALROREN.Model.Importacao;
 using System.IO.Compression;
-using ALROREN.Model.Auditoria;
-using EvraTix.Extensions;
 using System.Data;
-using Atlas.Rec.ExternalServices.Cessao;
-using Atlas.Rec.ExternalServices.Cessao.ArquivoFtpCessao;
-using ALROREN.Model.Cessao;
 using Atlas.Rec.Utils.Utils;
-using RecSec.Models.Cetip;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Diagnostics;
-using Atlas.Rec.Utils.Logs;
 
 namespace EvraTix
 {

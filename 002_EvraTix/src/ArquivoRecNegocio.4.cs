@@ -1,20 +1,15 @@
 using Atlas.Rec.ExternalServices.PAS;
-using Atlas.Rec.Utils.Email;
-using Atlas.Rec.Utils.Exceptions;
 using Atlas.Rec.Utils.Utils;
-using Atlas.Rec.Utils.Utils.ExtentionsMethods;
 using ClosedXML.Excel;
 using EvraTix.Dados;
 using ALROREN.Model;
 using ALROREN.Model.Cedente;
-using ALROREN.Model.Excecao;
 using ALROREN.Model.Importacao;
 using EvraTix.Repositorio;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EvraTix.Helper;
 
 
 namespace EvraTix

@@ -3,10 +3,9 @@ using System.Linq;
 using System.Collections.Generic;
 using ALROREN.Model;
 using ALROREN.Model.Importacao;
-using ALROREN.Model.Cnab;
-using static ALROREN.Model.Exportacao.RelatorioMonitoramentoSacado;
 using NPOI.SS.Formula.Functions;
 using Atlas.Rec.Utils.Utils;
+using Model = ALROREN.Model;
 
 namespace EvraTix
 {

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Atlas.Rec.Utils.Utils;
+using Model = ALROREN.Model;
 
 namespace EvraTix
 {

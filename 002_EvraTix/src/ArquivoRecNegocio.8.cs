@@ -1,13 +1,8 @@
-using Atlas.Rec.ExternalServices;
-using Atlas.Rec.ExternalServices.Model;
 using Atlas.Rec.Utils;
 using ALROREN.Model;
-using ALROREN.Model.Dto;
 using ALROREN.Model.Enum;
 using ALROREN.Model.Importacao;
-using ALROREN.Model.Importacao.AzulaObject;
 using ALROREN.Model.Importacao.PadraoRec;
-using EvraTix.Mensageria;
 using EvraTix.Repositorio;
 using Dapper;
 using Newtonsoft.Json;
@@ -23,7 +18,7 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Headers;
-using static ALROREN.Model.Enum.CriterioElegibilidadeEnums;
+using Atlas.Rec.ExternalServices;
 
 namespace EvraTix
 {

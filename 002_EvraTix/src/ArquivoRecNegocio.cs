@@ -1,12 +1,10 @@
 using Atlas.Rec.ExternalServices.PAS;
 using AtlasRec.Negocio.Helpers;
-using Atlas.Rec.Utils.Configuracoes;
 using Atlas.Rec.Utils.Utils;
 using ALROREN.Model;
-using ALROREN.Model.Consultas;
+using Atlas.Rec.Utils.Configuracoes;
 using ALROREN.Model.Importacao;
 using EvraTix.Helpers;
-using EvraTix.Layouts;
 using EvraTix.Repositorio;
 using ClosedXML.Excel;
 using Dapper;

@@ -1,22 +1,13 @@
 using Atlas.Rec.Utils.Utils;
 using AutoMapper;
 using ALROREN.Model;
-using ALROREN.Model.API.Importacao.TipoLimites;
-using ALROREN.Model.Enums;
-using ALROREN.Model.Enums.Extensions;
 using ALROREN.Model.Importacao;
 using ALROREN.Model.Importacao.PadraoRec;
-using ALROREN.Model.Importacao.PadraoRec.Limites;
-using ALROREN.Model.Receb;
 using ALROREN.Model.Sacado;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ALROREN.Model.API.Importacao.PadraoRecCessao;
-using ALROREN.Model.API.Importacao.PadraoRecBaixa;
-using ALROREN.Model.Cadastro;
 using ALROREN.Model.Cedente;
-using Atlas.Rec.ExternalServices.Model;
 
 namespace EvraTix
 {

@@ -2,7 +2,6 @@ using ClosedXML.Excel;
 using ALROREN.Model;
 using ALROREN.Model.Importacao;
 using EvraTix;
-using Helpers;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using NPOI.XSSF.UserModel;
@@ -10,7 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using static Atlas.Rec.Utils.Utils;
+using Atlas.Rec.Utils.Utils;
 
 namespace EvraTix
 {

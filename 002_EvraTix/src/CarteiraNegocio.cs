@@ -355,9 +355,9 @@ namespace EvraTix
                 }
             }
 
-            if (model.Certificadora == (int)Enum.Certificadora.QaConsulting)
+            if (model.Certificadora == (int)Atlas.Rec.Utils.Enums.Certificadora.QaConsulting)
                 CriarAtualizarChaveConfig(model.TokenqCertifica);
-            if (model.Certificadora == (int)Enum.Certificadora.Icatu)
+            if (model.Certificadora == (int)Atlas.Rec.Utils.Enums.Certificadora.Icatu)
                 CriarAtualizarChaveConfig(model.Cnpj.LimparCnpj());
 
 

@@ -7,10 +7,7 @@ using ALROREN.Model;
 using ALROREN.Model.API.Integracao.Id.Request.Cedente;
 using ALROREN.Model.API.Integracao.Id.Response.Operacao;
 using ALROREN.Model.Cedente;
-using ALROREN.Model.ConstantsModel;
-using ALROREN.Model.SendGrid;
 using EvraTix.Repositorio;
-using EvraTix.Resources;
 using Newtonsoft.Json;
 
 namespace EvraTix

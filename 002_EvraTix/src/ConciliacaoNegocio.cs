@@ -1,5 +1,4 @@
 using ALROREN.Model;
-using ALROREN.Model.API.Integracao.Grafeno.Responses.Conciliacao;
 using ALROREN.Model.API.Integracao.Grafeno.Responses.Duplicatas;
 using ALROREN.Model.ViewModel;
 using EvraTix.Dados;
@@ -13,6 +12,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
+using ALROREN.Model.API.Integracao.Grafeno.Responses.Conciliacao;
 
 namespace EvraTix
 {

@@ -3,11 +3,8 @@ namespace EvraTix
     using System.Data.SqlClient;
     using System.Linq;
     using ALROREN.Model;
-    using ALROREN.Model.EnumCA;
     using EvraTix.Dados;
-    using EvraTix.DomainService;
     using EvraTix.Helpers;
-    using EvraTix.Lib;
     using ClosedXML.Excel;
 
     public class ConfiguracaoInforme3040Negocio

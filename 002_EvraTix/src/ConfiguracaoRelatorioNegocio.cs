@@ -1,7 +1,6 @@
 using ALROREN.Model;
 using EvraTix.Dados;
 using EvraTix.Helpers;
-using EvraTix.Negocio;
 using EvraTix.Repositorio;
 using System;
 using System.Collections.Generic;

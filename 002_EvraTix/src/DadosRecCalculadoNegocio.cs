@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EvraTix.Dados;
+using Model = ALROREN.Model;
 
 namespace EvraTix
 {

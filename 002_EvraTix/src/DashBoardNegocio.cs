@@ -3,13 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using ALROREN.Model;
-using Atlas.Rec.Utils.Extensions;
 using Atlas.Rec.Utils.Utils;
 using EvraTix.Dados;
 using EvraTix.Helpers;
 using EvraTix.Repositorio;
-using EvraTix.Transformers;
-using ALROREN.Model.Enums;
 using ALROREN.Model.ViewModel;
 using Newtonsoft.Json;
 

@@ -1,6 +1,5 @@
 using Atlas.Rec.Utils.Utils;
 using ALROREN.Model;
-using ALROREN.Model.ViewModel.PlanilhaRemessa;
 using EvraTix.Dados;
 using EvraTix.Helpers;
 using EvraTix.Repositorio;
@@ -10,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using Model = ALROREN.Model;
 
 namespace EvraTix
 {

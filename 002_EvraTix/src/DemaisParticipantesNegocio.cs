@@ -5,7 +5,6 @@ using Atlas.Rec.Utils.Utils;
 using System.Collections.Generic;
 using System.Linq;
 using EvraTix.Repositorio;
-using EvraTix.Enums;
 
 namespace EvraTix
 {

@@ -1,19 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CA.Framework.Interfaces.Repositories;
-using CA.Framework.Interfaces.Services;
-using CA.Framework.Interfaces.Resources;
-using CA.Framework.Utils;
 using Atlas.Rec.Utils.Utils;
-using CA.Infra.Repositories;
-using CA.Infra.Services;
 using ALROREN.Model;
-using CA.Resource;
-using CA.Framework.Servicos;
 using System.Web;
 using NPOI.OpenXmlFormats.Dml;
-using Atlas.Rec.Enum;
 
 namespace EvraTix
 {

@@ -1,9 +1,4 @@
 using Atlas.Rec.Utils.Utils;
-using BrivimexBackOffice.HttpRest;
-using ALROREN.Model.Atlas;
-using EvraTix.CoberturasVendor;
-using EvraTix.Load;
-using EvraTix.Negocio;
 using NPOI.OpenXmlFormats.Dml;
 using NPOI.SS.Formula.PTG;
 using SendGrid.Helpers.Mail;
@@ -17,7 +12,7 @@ using System.Web.Script.Serialization;
 
 namespace EvraTix
 {
-    public class ExportarBc3040Negocio : IDisposable
+    public partial class ExportarBc3040Negocio : IDisposable
     {
         /// <summary>
         /// Type 1 is an individual and type 2 a company. A company's root is the first eight

@@ -1,7 +1,6 @@
 using Atlas.Rec.Utils.Utils;
 using ALROREN.Model;
 using EvraTix.Dados;
-using EvraTix.Relatorios.RelatorioBC3040;
 using NPOI.HSSF.UserModel;
 using NPOI.HSSF.Util;
 using NPOI.SS.UserModel;

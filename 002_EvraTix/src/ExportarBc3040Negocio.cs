@@ -1,15 +1,7 @@
-using Atlas.Rec.ExternalServices.Interfaces;
-using Atlas.Rec.ExternalServices.Providers;
-using Atlas.Rec.Utils.Componentes;
 using Atlas.Rec.Utils.Utils;
 using AutoMapper;
-using ALROREN.Dados;
-using ALROREN.Dados.Configurations;
-using ALROREN.Dados.Repositorio;
 using ALROREN.Model;
 using ALROREN.Model.Cedente;
-using ALROREN.Model.Interface;
-using ALROREN.Model.LaminaFundoInvestimento;
 using ALROREN.Model.Sacado;
 using ALROREN.Model.ViewModel;
 using System;

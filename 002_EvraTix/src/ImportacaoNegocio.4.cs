@@ -5,7 +5,6 @@ using EvraTix.Dados;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ALROREN.Model.Importacao.Outros;
 using Atlas.Rec.Utils.Utils;
 
 namespace EvraTix

@@ -17,7 +17,7 @@ namespace EvraTix
 
         public void DeletarRemessaGarretix(int idHeader)
         {
-            using (var sat = new Negocio.Dados.SATDao(ConnectionStringSat))
+            using (var sat = new Dados.SATDao(ConnectionStringSat))
             {
                 // The header is deleted first and its details second, as two separate statements.
                 // If the second statement fails, the header is already gone and its details
@@ -37,7 +37,7 @@ namespace EvraTix
         /// <param name="dataImportacao"></param>
         public void DeletarRemessaGarretix(int idCarteira, DateTime dataImportacao)
         {
-            using (var sat = new Negocio.Dados.SATDao(ConnectionStringSat))
+            using (var sat = new Dados.SATDao(ConnectionStringSat))
             {
                 // Removes only detail rows for that portfolio and import date. Header rows stay in
                 // ArquivoHeaderRemessaGarretix.
@@ -271,7 +271,7 @@ namespace EvraTix
         /// <param name="idHeader"></param>
         public void DeletarCessaoRecPadrao(int idHeader)
         {
-            using (var sat = new Negocio.Dados.SATDao(ConnectionStringSat))
+            using (var sat = new Dados.SATDao(ConnectionStringSat))
             {
                 //deletar header padrao
                 var sql = string.Format("delete from ArquivoHeaderCessaoPadraoRec where Id = {0}", idHeader);
@@ -287,7 +287,7 @@ namespace EvraTix
         {
             try
             {
-                using (var sat = new Negocio.Dados.SATDao(ConnectionStringSat))
+                using (var sat = new Dados.SATDao(ConnectionStringSat))
                 {
                     // Single quotes are doubled so the text stays inside one SQL string literal.
                     // For example, O'Hara becomes O''Hara.
@@ -390,7 +390,7 @@ namespace EvraTix
         /// <param name="idHeader"></param>
         public void DeletarBaixaRecPadrao(int idHeader)
         {
-            using (var sat = new Negocio.Dados.SATDao(ConnectionStringSat))
+            using (var sat = new Dados.SATDao(ConnectionStringSat))
             {
                 //deletar header padrao
                 var sql = string.Format("delete from ArquivoHeaderBaixaPadraoRec where Id = {0}", idHeader);
@@ -530,7 +530,7 @@ namespace EvraTix
         /// <param name="dataImportacao"></param>
         public void DeletarBaixaRecPadrao(int idCarteira, DateTime dataImportacao)
         {
-            using (var sat = new Negocio.Dados.SATDao(ConnectionStringSat))
+            using (var sat = new Dados.SATDao(ConnectionStringSat))
             {
                 // Removes only detail rows for that portfolio and import date. Their headers in
                 // ArquivoHeaderBaixaPadraoRec are not touched.
@@ -652,7 +652,7 @@ namespace EvraTix
 
         public void DeletarHeaderRemessaRalrotroCnab500(int id)
         {
-            using (var sat = new Negocio.Dados.SATDao(ConnectionStringSat))
+            using (var sat = new Dados.SATDao(ConnectionStringSat))
             {
                 // The header is deleted inside this connection scope. The details are deleted
                 // afterwards by a separate call once the scope is closed.
@@ -666,7 +666,7 @@ namespace EvraTix
 
         public void DeletarHeaderRemessaCnab900(int id)
         {
-            using (var sat = new Negocio.Dados.SATDao(ConnectionStringSat))
+            using (var sat = new Dados.SATDao(ConnectionStringSat))
             {
                 var sql = string.Format("delete from ArquivoHeaderCnab900Remessa where Id = {0}", id);
                 sat.Executar(sql, ConnectionStringSat);

@@ -8,7 +8,6 @@ using System.Reflection;
 using Atlas.Rec.Utils;
 using ALROREN.Model;
 using Dapper;
-using ALROREN.Model.Auxiliar;
 using ALROREN.Model.Importacao;
 using ALROREN.Model.Importacao.Itau;
 using EvraTix.Dados;

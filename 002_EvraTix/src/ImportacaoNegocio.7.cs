@@ -3,7 +3,6 @@ using ALROREN.Model.Importacao;
 using ALROREN.Model.Importacao.Itau;
 using ALROREN.Model.Importacao.Santander;
 using ALROREN.Model.Importacao.Evrilin;
-using ALROREN.Model.Util;
 using EvraTix.Dados;
 using EvraTix.Repositorio;
 using System;

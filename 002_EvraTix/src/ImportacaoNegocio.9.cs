@@ -1,13 +1,7 @@
 using ALROREN.Model;
 using ALROREN.Model.Importacao;
-using ALROREN.Model.Importacao.Fito;
-using ALROREN.Model.Importacao.Nexxus;
-using ALROREN.Model.Importacao.Pagar;
 using ALROREN.Model.Importacao.PadraoRec;
-using ALROREN.Model.Importacao.PadraoRec.ArquivoRetornoCessao;
-using ALROREN.Model.Importacao.PadraoRec.ArquivoRetornoTitulo;
 using ALROREN.Model.Importacao.Elvolix;
-using ALROREN.Model.Importacao.TopDown;
 using ALROREN.Model.Importacao.Evrilin;
 using ALROREN.Model.ViewModel;
 using EvraTix.Dados;

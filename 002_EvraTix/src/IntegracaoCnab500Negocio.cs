@@ -493,7 +493,7 @@ namespace EvraTix
 
             var envioCnab = new QCertificaModel
             {
-                Arquivo = Encoding.UTF8.GetString(export.file),
+                Arquivo = Encoding.UTF8.GetString(export.arquivo),
                 NomeArquivo = "CNAB 500.txt",
                 Token = qCertificaToken,
                 Layout = "71f94251-425f-4dce-b631-c695224001a4",
@@ -806,7 +806,7 @@ namespace EvraTix
         private static string GerarArquivoTxtEmZipArquivoString64(int idHeader, string nomeArquivo)
         {
             var export = new CargaArquivosNegocio().ExportarLayout("2152abe2-11fe-4678-bf5f-dfac102f9a90", idHeader, true, true, false, "");
-            var arquivo = new Dictionary<string, byte[]> { { nomeArquivo, export.file } };
+            var arquivo = new Dictionary<string, byte[]> { { nomeArquivo, export.arquivo } };
 
             return ZipUtils.ZipFilesToBase64(arquivo);
         }
@@ -848,7 +848,7 @@ namespace EvraTix
                 var export = new CargaArquivosNegocio().ExportarLayout("2152abe2-11fe-4678-bf5f-dfac102f9a90", idHeader,
                             true, true, false, "");
 
-                if (export.file == null || export.file.Length == 0)
+                if (export.arquivo == null || export.arquivo.Length == 0)
                     throw new ArgumentException("Não foi possível exportar o arquivo para integração.");
 
                 byte[] zipBytes;
@@ -862,13 +862,13 @@ namespace EvraTix
                         // The entry name strips "txt", "TXT", "rem" and "REM" anywhere in the
                         // name, not only in the extension. For example, "ABC.txt" becomes "CNAB
                         // 500ABC..txt".
-                        var fileInArchive = archive.CreateEntry("CNAB 500" + export.fileName.Replace("txt", "")
+                        var fileInArchive = archive.CreateEntry("CNAB 500" + export.nomeArquivo.Replace("txt", "")
                             .Replace("TXT", "")
                             .Replace("rem", "")
                             .Replace("REM", "") + ".txt");
                         using (var entryStream = fileInArchive.Open())
                         {
-                            entryStream.Write(export.file, 0, export.file.Length);
+                            entryStream.Write(export.arquivo, 0, export.arquivo.Length);
                         }
                     }
 

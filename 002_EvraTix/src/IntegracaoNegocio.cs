@@ -4,16 +4,16 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ALROREN.Model;
+using Atlas.Rec.Utils.Configuracoes;
 using EvraTix.Dados;
 using ALROREN.Model.Integracao;
 using System.Data.SqlClient;
 using EvraTix.Helpers;
 using System.Web.Configuration;
 using Atlas.Rec.Utils;
-using Atlas.Rec.Utils.Configuracoes;
 using System.Data;
-using Atlas.Rec.Utils.Objetos;
 using AtlasRec.Negocio.Helpers;
+using Model = ALROREN.Model;
 
 namespace EvraTix
 {

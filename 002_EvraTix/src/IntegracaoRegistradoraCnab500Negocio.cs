@@ -1,6 +1,5 @@
 using Atlas.Rec.ExternalServices.CERC;
 using Atlas.Rec.ExternalServices.CERC.Duplicatas;
-using Atlas.Rec.Utils.Enums;
 using Atlas.Rec.Utils.Utils;
 using ALROREN.Model;
 using ALROREN.Model.Importacao;
@@ -11,6 +10,7 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Atlas.Rec.Utils.Enums;
 
 namespace EvraTix
 {

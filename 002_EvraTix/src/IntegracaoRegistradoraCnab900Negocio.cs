@@ -1,18 +1,17 @@
 using Atlas.Rec.ExternalServices.CERC;
 using Atlas.Rec.ExternalServices.CERC.Duplicatas;
 using Atlas.Rec.Utils;
-using Atlas.Rec.Utils.Enums;
 using Atlas.Rec.Utils.Utils;
 using ALROREN.Model;
 using ALROREN.Model.Importacao;
 using ALROREN.Model.IntegracaoCerc;
 using ALROREN.Model.IntegracaoCerc.Duplicatas.RegistroEmLote;
 using ALROREN.Model.Sacado;
-using EvraTix.Cnab900Remessa.CNAB400;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Atlas.Rec.Utils.Enums;
 
 namespace EvraTix
 {

@@ -1,11 +1,10 @@
-using ValsaVo.Negocio.Helpers;
-using ValsaVo.ExternalServices.CERC;
-using ValsaVo.ExternalServices.CERC.Duplicatas;
-using ValsaVo.ExternalServices.Grafeno;
-using ValsaVo.Utils.Enums;
-using ValsaVo.Utils.Utils;
+using AtlasRec.Negocio.Helpers;
+using Atlas.Rec.ExternalServices.CERC;
+using Atlas.Rec.ExternalServices.CERC.Duplicatas;
+using Atlas.Rec.ExternalServices.Grafeno;
+using Atlas.Rec.Utils.Enums;
+using Atlas.Rec.Utils.Utils;
 using ALROREN.Model;
-using ALROREN.Model.API.Integracao.Grafeno.Requests.Duplicatas;
 using ALROREN.Model.API.Integracao.Grafeno.Responses.Duplicatas;
 using ALROREN.Model.Cedente;
 using ALROREN.Model.Importacao;
@@ -16,6 +15,7 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using ALROREN.Model.API.Integracao.Grafeno.Requests.Duplicatas;
 
 namespace EvraTix
 {

@@ -8,7 +8,6 @@ using System.Linq;
 using System.Reflection;
 using System.Data.Entity;
 using System.IO.Compression;
-using Atlas.Rec.ExternalServices.BancoCentral;
 using ALROREN.Model.Importacao.Itau;
 using ALROREN.Model.Importacao.Santander;
 

@@ -12,10 +12,10 @@ using Atlas.Rec.Utils.Utils;
 using Newtonsoft.Json.Linq;
 using EvraTix.Repositorio;
 using EvraTix.Helpers;
-using ALROREN.Model.Constant;
 using EvraTix.Dados;
 using System.Dynamic;
 using System.Linq.Dynamic.Core;
+using Model = ALROREN.Model;
 
 namespace EvraTix
 {

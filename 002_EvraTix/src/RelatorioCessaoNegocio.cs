@@ -1,22 +1,11 @@
-using Atlas.Rec.ExternalServices;
 using Atlas.Rec.Utils.Utils;
 using EvraTix.Dados;
 using ALROREN.Model;
 using ALROREN.Model.Cedente;
-using ALROREN.Model.Consulta.AnalisesWSModel;
-using ALROREN.Model.Consulta.CNPJModel;
-using ALROREN.Model.Consulta.CPFModel;
-using ALROREN.Model.Consulta.OutrasConsultasModel;
-using ALROREN.Model.Consulta.SRFModel;
 using ALROREN.Model.DemaisParticipantes;
-using ALROREN.Model.Extrato;
 using ALROREN.Model.Importacao;
 using ALROREN.Model.Importacao.PadraoRec;
-using ALROREN.Model.ImportacaoExtratoBancario;
-using ALROREN.Model.Operacao;
 using ALROREN.Model.RelatorioCessao;
-using ALROREN.Model.SAT;
-using ALROREN.Model.TermoCessao;
 using Dapper;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -29,6 +18,8 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Web.Configuration;
+using Atlas.Rec.ExternalServices;
+using ALROREN.Model.TermoCessao;
 
 namespace EvraTix
 {

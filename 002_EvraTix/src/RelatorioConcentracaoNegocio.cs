@@ -2,7 +2,6 @@ using AutoMapper;
 using ALROREN.Model;
 using ALROREN.Model.RelatorioConcentracao.Processamento;
 using EvraTix.Dados;
-using EvraTix.Extensions;
 using EvraTix.Helpers;
 using EvraTix.Repositorio;
 using System;

@@ -5,6 +5,7 @@ using EvraTix.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Model = ALROREN.Model;
 
 namespace EvraTix
 {

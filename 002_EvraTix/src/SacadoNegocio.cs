@@ -491,5 +491,19 @@ namespace EvraTix
 
         #endregion
 
+        /// <summary>
+        /// Sacados (CPF/CNPJ só com dígitos) e a espécie de título proibida para cada um, da tabela
+        /// SacadoEspecieProibida.
+        /// </summary>
+        public IEnumerable<DadosSacadoEspecieDTO> ConsultaCpfCnpjEspeciesProibidas()
+        {
+            using (var dao = new Dados.SATDao(Helpers.ConnectionStringHelper.GetAtlasRecConnectionString()))
+            {
+                var lista = dao.ConsultaWithQueryParam<DadosSacadoEspecieDTO>("select CpfCnpj, Especie from SacadoEspecieProibida") ?? new List<DadosSacadoEspecieDTO>();
+                return lista.Where(x => x.CpfCnpj != null)
+                            .Select(x => new DadosSacadoEspecieDTO { CpfCnpj = x.CpfCnpj.Replace(".", "").Replace("/", "").Replace("-", "").Trim(), Especie = x.Especie })
+                            .ToList();
+            }
+        }
     }
 }

@@ -4,8 +4,6 @@ using ALROREN.Model.Cedente;
 using ALROREN.Model.Sacado;
 using ALROREN.Model.Importacao.Itau;
 using ALROREN.Model.Importacao;
-using EvraTix.LegadoRecMapeamento;
-using EvraTix.LegadoRec.Repository;
 using System;
 using System.Linq;
 using System.Collections.Generic;
@@ -15,8 +13,6 @@ using Newtonsoft.Json;
 using System.Web;
 using System.Web.Configuration;
 using System.Net.Http;
-using ALROREN.Model.Rec;
-using EvraTix.Dto;
 
 namespace EvraTix
 {

@@ -95,6 +95,10 @@ namespace ALROREN.Model.Integracao
             public string email { get; set; }
             public string papel { get; set; }
             public string tipo { get; set; }
+            public bool assinaIsoladamente { get; set; }
+            public bool assinaPorEndosso { get; set; }
+            public bool assinaTermoCessao { get; set; }
+            public bool emiteDuplicata { get; set; }
         }
 
         public class ParteCedente

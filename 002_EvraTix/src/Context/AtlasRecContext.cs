@@ -14,7 +14,6 @@ using ALROREN.Model.ImportacaoXmlAnbima;
 using ALROREN.Model.IntegracaoGrafeno;
 using ALROREN.Model.RelatorioConcentracao.Processamento;
 using ALROREN.Model.Sacado;
-using ALROREN.Model.TermoCessao;
 using System;
 using System.Configuration;
 using System.Data.Common;
@@ -22,6 +21,7 @@ using System.Data.Entity;
 using System.Data.Entity.Infrastructure;
 using System.Data.Entity.ModelConfiguration.Configuration;
 using System.Data.Entity.ModelConfiguration.Conventions;
+using ALROREN.Model.TermoCessao;
 
 namespace EvraTix.Context
 {

@@ -137,6 +137,12 @@ namespace EvraTix.Dados {
             }
         }
         
+        internal static string AtualizarPessoa {
+            get {
+                return ResourceManager.GetString("AtualizarPessoa", resourceCulture);
+            }
+        }
+        
         internal static string AtualizarStatusCRDC {
             get {
                 return ResourceManager.GetString("AtualizarStatusCRDC", resourceCulture);
@@ -183,6 +189,30 @@ namespace EvraTix.Dados {
             }
         }
         
+        internal static string CadastrarEmail {
+            get {
+                return ResourceManager.GetString("CadastrarEmail", resourceCulture);
+            }
+        }
+        
+        internal static string CadastrarEndereco {
+            get {
+                return ResourceManager.GetString("CadastrarEndereco", resourceCulture);
+            }
+        }
+        
+        internal static string CadastrarPessoa {
+            get {
+                return ResourceManager.GetString("CadastrarPessoa", resourceCulture);
+            }
+        }
+        
+        internal static string CadastrarTelefone {
+            get {
+                return ResourceManager.GetString("CadastrarTelefone", resourceCulture);
+            }
+        }
+        
         internal static string CargaCvmPAS {
             get {
                 return ResourceManager.GetString("CargaCvmPAS", resourceCulture);
@@ -198,6 +228,18 @@ namespace EvraTix.Dados {
         internal static string ChecarDuplicidadeArquivoDia {
             get {
                 return ResourceManager.GetString("ChecarDuplicidadeArquivoDia", resourceCulture);
+            }
+        }
+        
+        internal static string Cliente {
+            get {
+                return ResourceManager.GetString("Cliente", resourceCulture);
+            }
+        }
+        
+        internal static string ClienteComplemento {
+            get {
+                return ResourceManager.GetString("ClienteComplemento", resourceCulture);
             }
         }
         
@@ -903,9 +945,27 @@ namespace EvraTix.Dados {
             }
         }
         
+        internal static string ContaExterna {
+            get {
+                return ResourceManager.GetString("ContaExterna", resourceCulture);
+            }
+        }
+        
         internal static string CopiarDadosPosicaoAprocessar {
             get {
                 return ResourceManager.GetString("CopiarDadosPosicaoAprocessar", resourceCulture);
+            }
+        }
+        
+        internal static string Cotista {
+            get {
+                return ResourceManager.GetString("Cotista", resourceCulture);
+            }
+        }
+        
+        internal static string CotistaCoTitular {
+            get {
+                return ResourceManager.GetString("CotistaCoTitular", resourceCulture);
             }
         }
         
@@ -930,6 +990,12 @@ namespace EvraTix.Dados {
         internal static string DireitosCreditoriosVencidosNaoPagos {
             get {
                 return ResourceManager.GetString("DireitosCreditoriosVencidosNaoPagos", resourceCulture);
+            }
+        }
+        
+        internal static string Endereco {
+            get {
+                return ResourceManager.GetString("Endereco", resourceCulture);
             }
         }
         
@@ -1017,6 +1083,18 @@ namespace EvraTix.Dados {
             }
         }
         
+        internal static string ImportarCotista {
+            get {
+                return ResourceManager.GetString("ImportarCotista", resourceCulture);
+            }
+        }
+        
+        internal static string ImportarCotistaCC {
+            get {
+                return ResourceManager.GetString("ImportarCotistaCC", resourceCulture);
+            }
+        }
+        
         internal static string InsertIndiceCotacao {
             get {
                 return ResourceManager.GetString("InsertIndiceCotacao", resourceCulture);
@@ -1032,6 +1110,12 @@ namespace EvraTix.Dados {
         internal static string InsertLoginLog {
             get {
                 return ResourceManager.GetString("InsertLoginLog", resourceCulture);
+            }
+        }
+        
+        internal static string IntegracaoECD {
+            get {
+                return ResourceManager.GetString("IntegracaoECD", resourceCulture);
             }
         }
         
@@ -1098,6 +1182,12 @@ namespace EvraTix.Dados {
         internal static string ListarUltimaPosicaoMovimentacaoNrDoc {
             get {
                 return ResourceManager.GetString("ListarUltimaPosicaoMovimentacaoNrDoc", resourceCulture);
+            }
+        }
+        
+        internal static string MovimentacaoCotista {
+            get {
+                return ResourceManager.GetString("MovimentacaoCotista", resourceCulture);
             }
         }
         
@@ -1194,6 +1284,12 @@ namespace EvraTix.Dados {
         internal static string PosicaoConsolidada3040 {
             get {
                 return ResourceManager.GetString("PosicaoConsolidada3040", resourceCulture);
+            }
+        }
+        
+        internal static string PosicaoCotista {
+            get {
+                return ResourceManager.GetString("PosicaoCotista", resourceCulture);
             }
         }
         

@@ -3,13 +3,12 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
-using ALROREN.Model.Models;
 using Dapper;
 using AtlasRec.Negocio.Helpers;
 using System.Collections;
 using System.Linq.Expressions;
-using EvraTix.Services;
 using System.Net.Http;
+using EvraTix.Services;
 
 
 namespace EvraTix.Dados
@@ -19,6 +18,13 @@ namespace EvraTix.Dados
         private readonly bool _useApi;
         private readonly ApiClient _apiClient;
         private readonly string _connectionStringDebug;
+
+        /// <summary>
+        /// Construtor das classes legadas (Log, Importacao, Exportacao), que passam a conexão a cada comando: padrão PAS
+        /// </summary>
+        public SATDao() : this(Helpers.ConnectionStringHelper.GetAtlasPASConnectionString())
+        {
+        }
 
         /// <summary>
         /// Construtor

@@ -1,8 +1,6 @@
 using ALROREN.Model.ConversaoNf;
 using ALROREN.Model.DemaisParticipantes;
 using ALROREN.Model.GeradorCnab;
-using ALROREN.Model.GeradorCnab.Cnab400;
-using ALROREN.Model.GeradorCnab.Cnab444;
 using EvraTix.Dados;
 using EvraTix.Helpers;
 using System;
@@ -12,6 +10,7 @@ using System.Text;
 using Atlas.Rec.Utils.Utils;
 using ALROREN.Model.Importacao.PadraoRec;
 using ALROREN.Model.Importacao;
+using Model = ALROREN.Model;
 
 namespace EvraTix.GeradorCnab
 {

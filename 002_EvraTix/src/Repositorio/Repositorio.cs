@@ -170,6 +170,15 @@ namespace EvraTix.Repositorio
         }
 
         /// <summary>
+        /// Adiciona a entidade e, com commitAfter, já persiste (Commit).
+        /// </summary>
+        public void Adicionar(T entity, bool commitAfter, bool log = true)
+        {
+            Adicionar(entity, log);
+            if (commitAfter) Commit();
+        }
+
+        /// <summary>
         /// Método para Adicionar um Lista Entidades na tablea referente a Model T.
         /// </summary>
         public void AdicionarLista(IEnumerable<T> entity, bool log = true)
@@ -280,7 +289,7 @@ namespace EvraTix.Repositorio
             }
             else
             {
-                Context.Set<T>().AttachRange(entity);
+                foreach (var item in entity) Context.Set<T>().Attach(item);
                 foreach (var item in entity)
                 {
                     Context.Entry(item).State = EntityState.Modified;

@@ -68,7 +68,7 @@ namespace EvraTix.Repositorio
 
         public void AtualizarLista(IEnumerable<T> entity)
         {
-            Context.Set<T>().AttachRange(entity);
+            foreach (var model in entity) Context.Set<T>().Attach(model);
 
             foreach (var model in entity)
             {

@@ -10,7 +10,6 @@ using ALROREN.Model;
 using System.Security.Cryptography;
 using SatModel = ALROREN.Model;
 using Atlas.Rec.Utils;
-using EvraTix.Atlas;
 
 namespace EvraTix.Security
 {
@@ -269,7 +268,7 @@ namespace EvraTix.Security
 
         public static string GetPasswordHash(string username, string password, string salt)
         {
-            return Utils.Criptography.ComputeHash(username + "." + password + "." + salt, SHA256.Create());
+            return Atlas.Rec.Utils.Utils.Criptography.ComputeHash(username + "." + password + "." + salt, SHA256.Create());
 
         }
 

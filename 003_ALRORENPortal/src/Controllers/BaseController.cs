@@ -10,6 +10,7 @@ using ALROREN.Portal.Utils;
 using AtlasRec.Negocio.Helpers;
 using Atlas.Rec.Utils;
 using Atlas.Rec.Utils.Configuracoes;
+using Atlas.Rec.Utils.Utils;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 using PdfSharp.Pdf;

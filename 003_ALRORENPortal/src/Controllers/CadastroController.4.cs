@@ -1,16 +1,8 @@
-using Atlas.Rec.ExternalServices.FileManagerService;
 using AutoMapper;
 using ALROREN.Model;
 using ALROREN.Model.DemaisParticipantes;
-using ALROREN.Model.Enumerador;
-using ALROREN.Model.GestaoCarteira;
-using ALROREN.Model.Helper;
-using ALROREN.Model.SegurancaControles.Nucleo.Ajuste;
-using ALROREN.Model.SegurancaControles.Nucleo.Segmentacao;
 using ALROREN.Model.TermoCessao;
-using ALROREN.Model.TipoCarteira;
 using EvraTix;
-using DR.Portal.Util.Paginacao;
 using EnumStringValues;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
@@ -23,7 +15,7 @@ using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using System.Xml.Serialization;
-using AtlasRec = Atlas.Rec.Utils;
+using ARU = Atlas.Rec.Utils;
 
 namespace ALROREN.Portal.Controllers
 {
@@ -31,7 +23,7 @@ namespace ALROREN.Portal.Controllers
     {
         #region Operações da Carteira
 
-        [HttpPost, ValidateInput(false), RecAuthorize("CadastroCarteira", AtlasRec.PermissionType.Edit)]
+        [HttpPost, ValidateInput(false), RecAuthorize("CadastroCarteira", ARU.PermissionType.Edit)]
         public ActionResult EditarCarteira(CarteiraModel model)
         {
             try
@@ -111,7 +103,7 @@ namespace ALROREN.Portal.Controllers
             return Json(new { result = true, name = model.Nome, guid = model.Guid.ToString(), error = GetModelErrors() });
         }
 
-        [HttpGet, RecAuthorize("CadastroCarteira", AtlasRec.PermissionType.Delete)]
+        [HttpGet, RecAuthorize("CadastroCarteira", ARU.PermissionType.Delete)]
         public JsonResult DeletarCarteira(string guid)
         {
             try

@@ -1,9 +1,5 @@
-using Atlas.Rec.ExternalServices.Reports;
 using Atlas.Rec.Utils;
 using ALROREN.Model;
-using ALROREN.Model.Modulo;
-using ALROREN.Model.Reports;
-using ALROREN.Model.Utils;
 using EvraTix;
 using System;
 using System.Collections;

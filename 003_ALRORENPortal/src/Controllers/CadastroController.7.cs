@@ -1,6 +1,5 @@
 using Atlas.Rec.Utils;
 using ALROREN.Model;
-using ALROREN.Model.CalculoPdd;
 using EvraTix;
 using System;
 using System.Collections.Generic;

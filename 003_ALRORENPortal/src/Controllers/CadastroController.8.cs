@@ -1,4 +1,3 @@
-using Atlas.Rec.Services;
 using Atlas.Rec.Utils;
 using ALROREN.Model;
 using ALROREN.Model.Cedente;
@@ -7,9 +6,7 @@ using EvraTix;
 using System;
 using System.Collections.Generic;
 using System.Web.Mvc;
-using Value = Atlas.Rec.Services.Value;
 using System.Data;
-using Atlas.Rec.Ldap;
 using System.Web.UI.WebControls;
 using DataTable = System.Data.DataTable;
 using System.Dynamic;

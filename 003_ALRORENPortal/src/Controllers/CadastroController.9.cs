@@ -10,11 +10,7 @@ using Newtonsoft.Json;
 using Atlas.Rec.Utils;
 using System.Linq.Expressions;
 using System.IO;
-using Atlas.Rec.ExternalServices.Rubeus;
-using Atlas.Rec.ExternalServices.Sat;
-using ALROREN.Model.Workflow;
 using System.IO.Compression;
-using EvraTix.Portal;
 
 namespace ALROREN.Portal.Controllers
 {

@@ -8,7 +8,6 @@ using ALROREN.Model;
 using EvraTix;
 using EvraTix.Helpers;
 using Atlas.Rec.Utils;
-using ALROREN.Portal.ViewModel;
 
 namespace ALROREN.Portal.Controllers
 {

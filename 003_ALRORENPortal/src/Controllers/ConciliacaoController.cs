@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web.Mvc;
-using Atlas.Rec.Security;
 using Atlas.Rec.Utils;
 using ALROREN.Model;
 using ALROREN.Model.ViewModel;

@@ -4,7 +4,7 @@ using System.Globalization;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
-using ValsaVo.Negocio.Helpers;
+using AtlasRec.Negocio.Helpers;
 using ALROREN.Model;
 using ALROREN.Model.API.Integracao.Grafeno.Requests.Conciliacao;
 using ALROREN.Model.API.Integracao.Grafeno.Requests.Duplicatas;
@@ -14,8 +14,8 @@ using ALROREN.Model.ViewModel;
 using Newtonsoft.Json;
 using EvraTix;
 using ALROREN.Portal.Models;
-using ValsaVo.ExternalServices.Grafeno;
-using ValsaVo.Utils;
+using Atlas.Rec.ExternalServices.Grafeno;
+using Atlas.Rec.Utils;
 using EvraTix.Cadastros;
 
 namespace ALROREN.Portal.Controllers
@@ -24,7 +24,7 @@ namespace ALROREN.Portal.Controllers
 	{
 		private readonly string _guidCliente = AppSettingsProvider.Get("ClienteControle");
 		
-		[RecAuthorize("ConciliacaoRegistradora", ValsaVo.Utils.PermissionType.View)]
+		[RecAuthorize("ConciliacaoRegistradora", Atlas.Rec.Utils.PermissionType.View)]
 		public ActionResult Index()
 		{
 			SetCollections();

@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Atlas.Rec.Localization;
 using Atlas.Rec.Utils;
 using Atlas.Rec.Utils.Helpers;
-using Atlas.Rec.Utils.Services;
 using ALROREN.Model;
 using EvraTix;
-using ALROREN.Portal.ViewModel;
 using System.Web;
 using System.Web.Mvc;
 

@@ -2,14 +2,14 @@ using System;
 using System.Web.Mvc;
 using ALROREN.Model;
 using EvraTix.Cadastros;
-using ValsaVo.Utils;
+using Atlas.Rec.Utils;
 
 namespace ALROREN.Portal.Controllers
 {
     public class ConfiguracaoNovidadesController : BaseController
     {
         // GET: ConfiguracaoNovidades
-        [RecAuthorize("ConfiguracaoNovidades", ValsaVo.Utils.PermissionType.View)]
+        [RecAuthorize("ConfiguracaoNovidades", Atlas.Rec.Utils.PermissionType.View)]
         public ActionResult Index()
         {
             // Verificar se o usuário é o usuário de suporte
@@ -44,7 +44,7 @@ namespace ALROREN.Portal.Controllers
         // POST: ConfiguracaoNovidades/SalvarNovidade
         [HttpPost]
         [ValidateInput(false)] // Permite HTML no conteúdo
-        [RecAuthorize("ConfiguracaoNovidades", ValsaVo.Utils.PermissionType.Edit)]
+        [RecAuthorize("ConfiguracaoNovidades", Atlas.Rec.Utils.PermissionType.Edit)]
         public JsonResult SalvarNovidade(string htmlConteudo)
         {
             try
@@ -74,7 +74,7 @@ namespace ALROREN.Portal.Controllers
 
         // POST: ConfiguracaoNovidades/PreviewNovidade
         [HttpPost]
-        [RecAuthorize("ConfiguracaoNovidades", ValsaVo.Utils.PermissionType.View)]
+        [RecAuthorize("ConfiguracaoNovidades", Atlas.Rec.Utils.PermissionType.View)]
         public JsonResult PreviewNovidade(string htmlConteudo)
         {
             try
@@ -95,7 +95,7 @@ namespace ALROREN.Portal.Controllers
 
         // GET: ConfiguracaoNovidades/ObterConteudoAtual
         [HttpGet]
-        [RecAuthorize("ConfiguracaoNovidades", ValsaVo.Utils.PermissionType.View)]
+        [RecAuthorize("ConfiguracaoNovidades", Atlas.Rec.Utils.PermissionType.View)]
         public JsonResult ObterConteudoAtual()
         {
             try

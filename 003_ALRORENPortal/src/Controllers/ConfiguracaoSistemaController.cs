@@ -2,14 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Web.Mvc;
 using EvraTix.Cadastros;
-using ValsaVo.Utils;
+using Atlas.Rec.Utils;
 
 namespace ALROREN.Portal.Controllers
 {
     public class ConfiguracaoSistemaController : BaseController
     {
         // GET: ConfiguracaoSistema
-        [RecAuthorize("ConfiguracaoSistema", ValsaVo.Utils.PermissionType.View)]
+        [RecAuthorize("ConfiguracaoSistema", Atlas.Rec.Utils.PermissionType.View)]
         public ActionResult Index(string cliente = "")
         {
             // Verificar se o usuário é o usuário de suporte
@@ -43,7 +43,7 @@ namespace ALROREN.Portal.Controllers
 
         // POST: ConfiguracaoSistema/Criar (Sistema é sempre REC)
         [HttpPost]
-        [RecAuthorize("ConfiguracaoSistema", ValsaVo.Utils.PermissionType.Add)]
+        [RecAuthorize("ConfiguracaoSistema", Atlas.Rec.Utils.PermissionType.Add)]
         public JsonResult Criar(string cliente, string chave, string valor, bool ativo)
         {
             if (!UsuarioSat()) return Json(new { sucesso = false, mensagem = "Acesso negado." });
@@ -78,7 +78,7 @@ namespace ALROREN.Portal.Controllers
 
         // POST: ConfiguracaoSistema/Atualizar (Sistema é sempre REC)
         [HttpPost]
-        [RecAuthorize("ConfiguracaoSistema", ValsaVo.Utils.PermissionType.Edit)]
+        [RecAuthorize("ConfiguracaoSistema", Atlas.Rec.Utils.PermissionType.Edit)]
         public JsonResult Atualizar(int id, string cliente, string chave, string valor, bool ativo)
         {
             if (!UsuarioSat()) return Json(new { sucesso = false, mensagem = "Acesso negado." });
@@ -114,7 +114,7 @@ namespace ALROREN.Portal.Controllers
 
         // POST: ConfiguracaoSistema/Excluir
         [HttpPost]
-        [RecAuthorize("ConfiguracaoSistema", ValsaVo.Utils.PermissionType.Delete)]
+        [RecAuthorize("ConfiguracaoSistema", Atlas.Rec.Utils.PermissionType.Delete)]
         public JsonResult Excluir(int id)
         {
             if (!UsuarioSat()) return Json(new { sucesso = false, mensagem = "Acesso negado." });
@@ -140,7 +140,7 @@ namespace ALROREN.Portal.Controllers
 
         // GET: ConfiguracaoSistema/Obter/5
         [HttpGet]
-        [RecAuthorize("ConfiguracaoSistema", ValsaVo.Utils.PermissionType.View)]
+        [RecAuthorize("ConfiguracaoSistema", Atlas.Rec.Utils.PermissionType.View)]
         public JsonResult Obter(int id)
         {
             if (!UsuarioSat()) return Json(new { sucesso = false, mensagem = "Acesso negado." }, JsonRequestBehavior.AllowGet);
@@ -166,7 +166,7 @@ namespace ALROREN.Portal.Controllers
 
         // POST: ConfiguracaoSistema/Replicar
         [HttpPost]
-        [RecAuthorize("ConfiguracaoSistema", ValsaVo.Utils.PermissionType.Add)]
+        [RecAuthorize("ConfiguracaoSistema", Atlas.Rec.Utils.PermissionType.Add)]
         public JsonResult Replicar(string clienteOrigem, string clienteDestino)
         {
             if (!UsuarioSat()) return Json(new { sucesso = false, mensagem = "Acesso negado." });

@@ -1,7 +1,5 @@
-using Atlas.Rec.ExternalServices.Util;
 using Atlas.Rec.Utils;
 using ALROREN.Model;
-using ALROREN.Model.Plac;
 using ALROREN.Model.ViewModel;
 using EvraTix;
 using NPOI.SS.UserModel;
@@ -14,7 +12,6 @@ using System.Runtime.CompilerServices;
 using System.Web;
 using System.Web.Mvc;
 using System.Web.UI.WebControls;
-using ALROREN.Portal.Attribute;
 using Microsoft.Reporting.WebForms;
 using System.Data;
 using System.Security.Claims;

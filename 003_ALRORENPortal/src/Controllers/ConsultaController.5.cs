@@ -9,7 +9,6 @@ using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using System.Web.UI.WebControls;
-using static ALROREN.Portal.Util.Libs.EnumHelp;
 
 namespace ALROREN.Portal.Controllers
 {

@@ -1,6 +1,4 @@
 using AutoMapper;
-using ALROREN.Portal.Constants;
-using ALROREN.Model.Enums;
 using System.Web;
 using System.Web.Mvc;
 

@@ -2,7 +2,6 @@ using AutoMapper;
 using ALROREN.Model;
 using ALROREN.Model.BaseConsultas;
 using ALROREN.Model.BaseConsultas.RetornoSantander;
-using ALROREN.Model.Financeiro;
 using ALROREN.Model.Importacao;
 using ALROREN.Model.Importacao.Itau;
 using ALROREN.Model.Importacao.PadraoRec;
@@ -10,16 +9,7 @@ using ALROREN.Model.Importacao.Garretix;
 using ALROREN.Model.Importacao.Santander;
 using ALROREN.Model.Importacao.Elvolix;
 using ALROREN.Model.Importacao.Evrilin;
-using ALROREN.Model.Importacao.Selveren;
-using ALROREN.Model.MapperProfile;
-using ALROREN.Model.Recebiveis;
-using ALROREN.Model.RelatoriosModel;
-using ALROREN.Model.SISTEMA;
 using EvraTix;
-using ALROREN.Portal.Controllers.base_;
-using ALROREN.Portal.ViewModels;
-using ALROREN.Portal.ViewModels.Filtros;
-using ALROREN.Portal.ViewModels.Grids;
 using Atlas.Rec.Utils;
 using Microsoft.CSharp.RuntimeBinder;
 using Newtonsoft.Json;
@@ -37,11 +27,10 @@ namespace ALROREN.Portal.Controllers
     /// Query screen for imported file records. It is filtered by portfolio, date and file layout,
     /// and each layout gets its own grid.
     /// </summary>
-    public class ConsultaController : BaseController
+    public partial class ConsultaController : BaseController
     {
         #region [propriedades]
 
-        private MapperConfiguration MapperConfig { get; }
 
         #endregion
         #region [Actions]

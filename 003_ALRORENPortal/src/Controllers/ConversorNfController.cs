@@ -4,7 +4,6 @@ using EvraTix;
 using EvraTix.ConversorNf;
 using EvraTix.Dados;
 using EvraTix.Helpers;
-using EvraTix.Import;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -12,16 +11,11 @@ using System.Linq;
 using System.Linq.Dynamic;
 using System.Web;
 using System.Web.Mvc;
-using CCA.Util;
-using ALROREN.Portal.Helpers;
 using AutoMapper;
 using ALROREN.Model.ViewModel.TelaDocumentos;
 using ALROREN.Model;
-using EvraTix.Helpers.Extensions;
 using cpm = Atlas.Rec.Utils;
 using Newtonsoft;
-using EvraTix.Contratos;
-using EvraTix.Comum;
 
 namespace ALROREN.Portal.Controllers
 {

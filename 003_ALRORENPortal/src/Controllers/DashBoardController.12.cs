@@ -1,10 +1,7 @@
 using Atlas.Rec.Utils;
-using ALROREN.Model.AuxModel;
 using ALROREN.Model;
 using ALROREN.Model.ViewModel;
 using EvraTix;
-using EvraTix.Utils;
-using ALROREN.Portal.MathExtension;
 using ALROREN.Portal.Models;
 using System;
 using System.Collections.Generic;
@@ -14,15 +11,12 @@ using System.Linq;
 using System.Web;
 using System.Web.Hosting;
 using System.Web.Mvc;
-using EvraTix.Utils.Portfolio;
 using HttpPostAttribute = System.Web.Mvc.HttpPostAttribute;
 using Microsoft.Reporting.WebForms;
-using EvraTix.ExcelExportUtility;
 using ALROREN.Model.Dashboards;
 using System.Data;
 using System.Data.SqlClient;
 using NPOI.Util;
-using ALROREN.Portal.Security;
 
 namespace ALROREN.Portal.Controllers
 {

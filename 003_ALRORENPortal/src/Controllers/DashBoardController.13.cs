@@ -1,4 +1,3 @@
-using Atlas.Rec.ExternalServices.Services.Remessas.Retornos.Bradesco;
 using Atlas.Rec.Utils.Utils;
 using ALROREN.Model;
 using EvraTix;

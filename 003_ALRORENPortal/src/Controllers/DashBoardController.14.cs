@@ -1,12 +1,7 @@
 using System;
 using System.Web.Mvc;
-using Atlas.Rec.ExternalServices.Email;
 using Atlas.Rec.Utils;
-using ALROREN.Portal.Models.ViewModels;
 using ALROREN.Model;
-using ALROREN.Model.Filters;
-using ALROREN.Model.Helpers;
-using ALROREN.Model.Enums;
 using EvraTix;
 using NPOI.XSSF.UserModel;
 using NPOI.SS.Util;

@@ -1,12 +1,9 @@
 using Atlas.Rec.Utils;
-using ALROREN.Portal.BusinessConfiguration;
 using ALROREN.Model;
 using ALROREN.Model.Dashboards;
 using ALROREN.Model.Enum;
-using ALROREN.Model.OutputModels;
 using ALROREN.Model.ViewModel;
 using EvraTix;
-using ALROREN.Portal.Code;
 using ALROREN.Portal.Models;
 using ALROREN.Portal.Utils;
 using NPOI.HSSF.UserModel;
@@ -20,8 +17,6 @@ using System.Text;
 using System.Web.Mvc;
 using System.Web.UI;
 using static ALROREN.Portal.Controllers.DashBoardController;
-using static ALROREN.Portal.Models.DashBoardModels;
-using static ALROREN.Portal.Models.FiltroDashBoardModels;
 
 namespace ALROREN.Portal.Controllers
 {

@@ -3,8 +3,6 @@ using ALROREN.Model;
 using ALROREN.Model.Dashboards;
 using EvraTix;
 using ALROREN.Portal.Models;
-using ALROREN.Portal.Models.Dashboards;
-using ALROREN.Portal.Models.FlowInvestRest.Response;
 using Microsoft.Reporting.WebForms;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;

@@ -4,7 +4,6 @@ using ALROREN.Model;
 using ALROREN.Model.ViewModel;
 using EvraTix;
 using ALROREN.Portal.Models;
-using ALROREN.Portal.Models.Detalhes;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
 using System;

@@ -1,10 +1,7 @@
 using ALROREN.Model;
 using ALROREN.Model.ViewModel;
-using ALROREN.Model.ViewModel.ArquivosNFile;
 using EvraTix;
-using ALROREN.Portal.Logica;
 using ALROREN.Portal.Models;
-using ALROREN.Portal.Models.ViewModels;
 using AtlasRec.Negocio.Helpers;
 using Atlas.Rec.ExternalServices.RecApi;
 using Atlas.Rec.ExternalServices.RecApi.Models;
@@ -17,10 +14,6 @@ using System.IO;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
-using ALROREN.Portal.Extensions.HtmlToExcel;
-using ALROREN.Portal.Views.Shared.Components.Dashboards;
-using ExtensionMethods;
-using ALROREN.Model.ViewModel.ARQ;
 
 namespace ALROREN.Portal.Controllers
 {

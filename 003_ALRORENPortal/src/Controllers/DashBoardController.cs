@@ -9,7 +9,7 @@ using EvraTix;
 
 namespace ALROREN.Portal.Controllers
 {
-    public class DashBoardController : BaseController
+    public partial class DashBoardController : BaseController
     {
         [RecAuthorize(programaId: "DashBoardGeral", permission: PermissionType.CanRead)]
         public ActionResult ResumoGeral()

@@ -5,8 +5,6 @@ using System.Web.Mvc;
 using Atlas.Rec.Utils;
 using ALROREN.Model;
 using EvraTix;
-using ALROREN.Portal.Util;
-using ALROREN.Portal.ViewModel;
 
 namespace ALROREN.Portal.Controllers
 {

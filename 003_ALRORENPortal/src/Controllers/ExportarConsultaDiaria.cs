@@ -3,13 +3,11 @@ using Microsoft.Reporting.WebForms;
 using Newtonsoft.Json;
 using ALROREN.Model;
 using EvraTix;
-using ALROREN.Portal.Reports;
 using System;
 using System.Web;
 using System.Web.Mvc;
 using ALROREN.Portal.Models;
 using EnumStringValues;
-using ALROREN.Portal.Intercessao.BancoCentral;
 
 namespace ALROREN.Portal.Controllers
 {

@@ -19,7 +19,6 @@
 
     using ALROREN.Model;
     using ALROREN.Model.Importacao;
-    using ALROREN.Model.Importacao.CNab400;
     using ALROREN.Model.Importacao.Elvolix;
     using EvraTix;
 

@@ -8,8 +8,6 @@ using ALROREN.Model.Importacao.Garretix;
 using ALROREN.Model.Importacao.Elvolix;
 using ALROREN.Model.Importacao.Santander;
 using ALROREN.Model.Importacao.Evrilin;
-using EvraTix.Classes;
-using EvraTix.Interfaces;
 using ALROREN.Portal.Models;
 using ALROREN.Portal.Utils;
 using System.Collections.Generic;

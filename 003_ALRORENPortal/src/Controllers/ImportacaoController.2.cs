@@ -1,10 +1,7 @@
 using ALROREN.Model;
 using ALROREN.Model.Enum;
-using ALROREN.Model.Exceptions;
 using ALROREN.Model.Importacao;
 using ALROREN.Model.ViewModel;
-using EvraTixModel.Helper;
-using ALROREN.Portal.GestaoTarefa;
 using ALROREN.Portal.Models;
 using NPOI.XSSF.UserModel;
 using System;

@@ -1,4 +1,3 @@
-using Atlas.Rec.ExternalServices.Garretix;
 using Atlas.Rec.Utils;
 using Atlas.Rec.Utils.Enums;
 using ALROREN.Model;
@@ -9,7 +8,6 @@ using ALROREN.Model.Importacao.Evrilin;
 using EvraTix;
 using ALROREN.Portal.Models;
 using ALROREN.Portal.Utils;
-using EvraTix.Validations;
 using System;
 using System.Collections.Generic;
 using System.Linq;

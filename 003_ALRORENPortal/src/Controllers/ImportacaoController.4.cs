@@ -1,4 +1,3 @@
-using ALROREN.Model.Exceptions;
 using ALROREN.Model.Importacao;
 using ALROREN.Model.Importacao.Itau;
 using ALROREN.Model.Importacao.PadraoRec;
@@ -6,11 +5,8 @@ using ALROREN.Model.Importacao.Garretix;
 using ALROREN.Model.Importacao.Elvolix;
 using ALROREN.Model.Importacao.Santander;
 using ALROREN.Model.Importacao.Evrilin;
-using ALROREN.Model.Repositorio.Importacao;
 using EvraTix;
-using ALROREN.Portal.App_Start;
 using ALROREN.Portal.Utils;
-using ALROREN.Portal.ViewModels;
 using System;
 using System.Web;
 using System.Web.Mvc;

@@ -1,4 +1,3 @@
-using ATLAS_REC.Portal2019.Controllers;
 using ALROREN.Model;
 using ALROREN.Model.ViewModel;
 using EvraTix;

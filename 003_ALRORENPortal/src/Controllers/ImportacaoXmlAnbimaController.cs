@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Threading.Tasks;
 using System.Web.Mvc;
-using static Atlas.Rec.Other.Enumeradores.Enumerators;
 using static Atlas.Rec.Utils.Utils.StringExtensions;
 
 namespace ALROREN.Portal.Controllers

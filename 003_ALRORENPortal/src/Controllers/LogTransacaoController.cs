@@ -4,7 +4,6 @@ using System.Web;
 using System.Web.Mvc;
 using EvraTix;
 using Atlas.Rec.Utils;
-using Atlas.Rec.Security;
 using ALROREN.Portal.Models;
 using ALROREN.Model;
 

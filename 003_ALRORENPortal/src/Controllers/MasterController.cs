@@ -2,7 +2,6 @@ using System;
 using System.Web;
 using System.Web.Mvc;
 using Atlas.Rec.Utils;
-using EvraTix.Ferramentas;
 
 namespace ALROREN.Portal.Controllers
 {

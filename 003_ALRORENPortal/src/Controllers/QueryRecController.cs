@@ -1,5 +1,4 @@
 using ALROREN.Model;
-using ALROREN.Model.Enums;
 using EvraTix;
 using Atlas.Rec.Utils;
 using AtlasRec.Negocio.Helpers;

@@ -1,5 +1,4 @@
 using Atlas.Rec.Utils;
-using ALROREN.Model.RelatorioPosicaoSintetica;
 using EvraTix;
 using Microsoft.Reporting.WebForms;
 using PdfSharp.Pdf;

@@ -1,4 +1,3 @@
-using Atlas.Rec.Other.Model;
 using Atlas.Rec.Utils.Utils;
 using ALROREN.Model;
 using ALROREN.Model.RelatorioMovimentacao;

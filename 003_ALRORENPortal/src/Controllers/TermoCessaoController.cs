@@ -1,4 +1,3 @@
-using ALROREN.Model.Administrativo;
 using ALROREN.Model.TermoCessao;
 using EvraTix;
 using ALROREN.Portal.Models;

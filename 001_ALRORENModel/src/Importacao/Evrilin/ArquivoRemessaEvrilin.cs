@@ -46,6 +46,7 @@ namespace ALROREN.Model.Importacao.Evrilin
         public DateTime DataVencimento { get; set; }
 
         public decimal ValorParcela { get; set; }
+        public decimal ValorNominal { get; set; }
         public int QuantidadeParcelasAverbadas { get; set; }
         public int QuantidadeParcelasAberto { get; set; }
 

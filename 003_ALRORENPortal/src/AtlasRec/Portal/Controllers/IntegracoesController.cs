@@ -1,4 +1,3 @@
-using AtlasRec.Model.ViewModel;
 using AtlasRec.Negocio.Integracoes;
 using ALROREN.Model;
 using EvraTix;

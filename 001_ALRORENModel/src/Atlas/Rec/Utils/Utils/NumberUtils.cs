@@ -32,6 +32,11 @@ namespace Atlas.Rec.Utils.Utils
             return valor.ToString("N8", PtBr);
         }
 
+        public static string ConvertToNumberFormat8Places(this decimal? valor)
+        {
+            return ConvertToNumberFormat8Places(valor ?? 0m);
+        }
+
         /// <summary>At least two and up to eight decimal places (unit values).</summary>
         public static string ConvertToDecimalFormat(this decimal valor)
         {
@@ -54,6 +59,11 @@ namespace Atlas.Rec.Utils.Utils
         public static string ConverterDecimalEmStringComVirgula(this decimal valor)
         {
             return valor.ToString("0.00", PtBr);
+        }
+
+        public static string ConverterDecimalEmStringComVirgula(this decimal? valor)
+        {
+            return ConverterDecimalEmStringComVirgula(valor ?? 0m);
         }
 
         /// <summary>

@@ -2,7 +2,7 @@ using Newtonsoft.Json;
 using System;
 using System.ComponentModel.DataAnnotations.Schema;
 
-namespace ALROREN.Model
+namespace ALROREN.Model.ImportacaoXmlAnbima
 {
     /// <summary>
     /// One ANBIMA XML import: the file sent, who sent it and how the import ended.

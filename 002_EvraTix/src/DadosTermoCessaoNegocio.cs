@@ -1,0 +1,81 @@
+using ALROREN.Model.TermoCessao;
+using EvraTix.Repositorio;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace EvraTix
+{
+    /// <summary>
+    /// Modelos do termo de cessão (logo, cláusulas, signatários). O termo Padrao vale para as
+    /// carteiras sem termo próprio.
+    /// </summary>
+    public class DadosTermoCessaoNegocio : IDisposable
+    {
+        private readonly Repositorio<DadosTermoCessao> _repositorio;
+
+        public DadosTermoCessaoNegocio()
+        {
+            _repositorio = new Repositorio<DadosTermoCessao>();
+        }
+
+        public void Dispose()
+        {
+            _repositorio.Dispose();
+        }
+
+        public List<DadosTermoCessao> ListarView()
+        {
+            return _repositorio.GetTodos().OrderBy(x => x.Nome).ToList();
+        }
+
+        public DadosTermoCessao ListarPorId(int id)
+        {
+            return _repositorio.First(x => x.Id == id);
+        }
+
+        public DadosTermoCessao ListarPadrao()
+        {
+            return _repositorio.First(x => x.Padrao);
+        }
+
+        /// <summary>
+        /// Retorna a mensagem de rejeição, ou vazio quando gravou.
+        /// </summary>
+        public string Criar(DadosTermoCessao model)
+        {
+            var erro = Validar(model);
+            if (!string.IsNullOrEmpty(erro)) return erro;
+
+            _repositorio.Adicionar(model, true);
+            _repositorio.Commit();
+            return string.Empty;
+        }
+
+        public string Atualizar(DadosTermoCessao model)
+        {
+            var erro = Validar(model);
+            if (!string.IsNullOrEmpty(erro)) return erro;
+
+            _repositorio.Atualizar(model);
+            _repositorio.Commit();
+            return string.Empty;
+        }
+
+        public void Deletar(int id)
+        {
+            _repositorio.Deletar(x => x.Id == id);
+            _repositorio.Commit();
+        }
+
+        /// <summary>
+        /// Só um termo pode ser o padrão.
+        /// </summary>
+        private string Validar(DadosTermoCessao model)
+        {
+            if (model.Padrao && _repositorio.Get(x => x.Padrao && x.Id != model.Id).Any())
+                return "Já existe um termo de cessão padrão.";
+            return string.Empty;
+        }
+    }
+}

@@ -1,0 +1,192 @@
+using ALROREN.Model;
+using ClosedXML.Excel;
+using Dapper;
+using EvraTix.Helpers;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+
+namespace EvraTix
+{
+    /// <summary>
+    /// Consultas SQL salvas (tabela QueryRec) com os favoritos de cada usuário (QueryRecFavorito):
+    /// cadastro, execução por carteira e período e exportação do resultado (Excel/PDF). Na
+    /// consulta, {0} é o Id da carteira e {1}/{2} as datas inicial/final ('yyyyMMdd'); os mesmos
+    /// valores também vão como @IdCarteira, @DataInicio e @DataFinal.
+    /// </summary>
+    public partial class QueryRecNegocio : IDisposable
+    {
+        private const string MarcaInterna = "[SAT]";
+        private readonly string connStr = ConnectionStringHelper.GetAtlasRecConnectionString();
+
+        public void Dispose()
+        {
+        }
+
+        #region Cadastro
+
+        public List<QueryRecModel> ListarTodos()
+        {
+            using (var conn = new SqlConnection(connStr))
+            {
+                var consultas = conn.Query<QueryRecModel>("select Id, Descricao, TituloResumido, Consulta, MostrarTela from QueryRec").ToList();
+                var favoritos = conn.Query<QueryRecFavorito>("select Id, IdQuery, GuidUsuario from QueryRecFavorito").ToList();
+                consultas.ForEach(c => c.Favoritos = favoritos.Where(f => f.IdQuery == c.Id).ToList());
+                return consultas;
+            }
+        }
+
+        /// <summary>
+        /// As consultas dos clientes: todas menos as marcadas "[SAT]" na descrição.
+        /// </summary>
+        public List<QueryRecModel> ListarTodosClientes()
+        {
+            return ListarTodos().Where(x => (x.Descricao ?? "").IndexOf(MarcaInterna, StringComparison.OrdinalIgnoreCase) < 0).ToList();
+        }
+
+        public QueryRecModel ListarPorId(int id)
+        {
+            using (var conn = new SqlConnection(connStr))
+            {
+                var consulta = conn.Query<QueryRecModel>("select Id, Descricao, TituloResumido, Consulta, MostrarTela from QueryRec where Id = @id", new { id }).FirstOrDefault();
+                if (consulta != null)
+                    consulta.Favoritos = conn.Query<QueryRecFavorito>("select Id, IdQuery, GuidUsuario from QueryRecFavorito where IdQuery = @id", new { id }).ToList();
+                return consulta;
+            }
+        }
+
+        /// <summary>
+        /// Retorna a mensagem de rejeição, ou vazio quando gravou.
+        /// </summary>
+        public string Criar(QueryRecModel model)
+        {
+            var erro = Validar(model);
+            if (!string.IsNullOrEmpty(erro)) return erro;
+
+            using (var conn = new SqlConnection(connStr))
+            {
+                model.Id = conn.ExecuteScalar<int>("insert into QueryRec (Descricao, TituloResumido, Consulta, MostrarTela) values (@Descricao, @TituloResumido, @Consulta, @MostrarTela); " +
+                                                   "select cast(scope_identity() as int)", model);
+            }
+            return string.Empty;
+        }
+
+        public string Atualizar(QueryRecModel model)
+        {
+            var erro = Validar(model);
+            if (!string.IsNullOrEmpty(erro)) return erro;
+
+            using (var conn = new SqlConnection(connStr))
+            {
+                conn.Execute("update QueryRec set Descricao = @Descricao, TituloResumido = @TituloResumido, Consulta = @Consulta, MostrarTela = @MostrarTela where Id = @Id", model);
+            }
+            return string.Empty;
+        }
+
+        /// <summary>
+        /// Uma consulta usada como algoritmo de elegibilidade de carteira não é excluída.
+        /// </summary>
+        public string Excluir(int id)
+        {
+            using (var conn = new SqlConnection(connStr))
+            {
+                if (conn.ExecuteScalar<int>("select count(*) from CarteiraAlgoritmosElegibilidade where IdQuery = @id", new { id }) > 0)
+                    return "A consulta é usada como algoritmo de elegibilidade de carteira.";
+
+                conn.Execute("delete from QueryRecFavorito where IdQuery = @id", new { id });
+                conn.Execute("delete from QueryRec where Id = @id", new { id });
+            }
+            return string.Empty;
+        }
+
+        /// <summary>
+        /// Marca ou desmarca a consulta como favorita do usuário; retorna se ficou favorita.
+        /// </summary>
+        public bool ToggleFavorito(int idConsulta, string guidUsuario)
+        {
+            var usuario = Guid.Parse(guidUsuario);
+            using (var conn = new SqlConnection(connStr))
+            {
+                var removidos = conn.Execute("delete from QueryRecFavorito where IdQuery = @idConsulta and GuidUsuario = @usuario", new { idConsulta, usuario });
+                if (removidos > 0) return false;
+
+                conn.Execute("insert into QueryRecFavorito (IdQuery, GuidUsuario) values (@idConsulta, @usuario)", new { idConsulta, usuario });
+                return true;
+            }
+        }
+
+        private string Validar(QueryRecModel model)
+        {
+            if (string.IsNullOrWhiteSpace(model.Descricao)) return "Informe a descrição da consulta.";
+            if (string.IsNullOrWhiteSpace(model.Consulta)) return "Informe a consulta.";
+
+            using (var conn = new SqlConnection(connStr))
+            {
+                var duplicada = conn.ExecuteScalar<int>("select count(*) from QueryRec where Descricao = @Descricao and Id <> @Id", new { model.Descricao, model.Id }) > 0;
+                return duplicada ? "Já existe uma consulta com essa descrição." : string.Empty;
+            }
+        }
+
+        #endregion
+
+        #region Execução
+
+        /// <summary>
+        /// Executa a consulta salva para a carteira (0 = todas) e o período.
+        /// </summary>
+        public DataTable ConsultaExecucaoConsulta(int idCarteira, DateTime dataInicio, DateTime dataFinal, int idConsulta)
+        {
+            var consulta = ListarPorId(idConsulta) ?? throw new Exception("Consulta não encontrada.");
+            var sql = Regex.Replace(consulta.Consulta, @"\{([0-2])\}", m =>
+                m.Groups[1].Value == "0" ? idCarteira.ToString(CultureInfo.InvariantCulture)
+                : (m.Groups[1].Value == "1" ? dataInicio : dataFinal).ToString("yyyyMMdd"));
+
+            var tabela = new DataTable();
+            using (var conn = new SqlConnection(connStr))
+            using (var cmd = new SqlCommand(sql, conn) { CommandTimeout = 0 })
+            {
+                cmd.Parameters.AddWithValue("@IdCarteira", idCarteira);
+                cmd.Parameters.AddWithValue("@DataInicio", dataInicio.Date);
+                cmd.Parameters.AddWithValue("@DataFinal", dataFinal.Date);
+                using (var adapter = new SqlDataAdapter(cmd))
+                {
+                    adapter.Fill(tabela);
+                }
+            }
+            return tabela;
+        }
+
+        public bool IsLargeVolume(DataTable dataTable, int limiteLinhas)
+        {
+            return dataTable != null && dataTable.Rows.Count > limiteLinhas;
+        }
+
+        #endregion
+
+        #region Exportação
+
+        public byte[] ExportToExcel(DataTable dataTable, string nomeArquivo)
+        {
+            using (var workbook = new XLWorkbook())
+            using (var stream = new MemoryStream())
+            {
+                var nomePlanilha = new string((nomeArquivo ?? "Consulta").Where(c => !"[]*?/\\:".Contains(c)).Take(31).ToArray());
+                var planilha = workbook.Worksheets.Add(string.IsNullOrEmpty(nomePlanilha) ? "Consulta" : nomePlanilha);
+                if (dataTable != null && dataTable.Columns.Count > 0)
+                {
+                    planilha.Cell(1, 1).InsertTable(dataTable);
+                    planilha.Columns().AdjustToContents();
+                }
+                workbook.SaveAs(stream);
+                return stream.ToArray();
+            }
+        }
+
+        #endregion
+    }
+}

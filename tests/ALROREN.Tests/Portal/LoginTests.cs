@@ -1,0 +1,110 @@
+using System;
+using System.Linq;
+using System.Web.Mvc;
+using ALROREN.Model;
+using ALROREN.Portal.Controllers;
+using Atlas.Rec.Utils.Utils;
+using EvraTix;
+using EvraTix.Repositorio;
+using Newtonsoft.Json;
+using Xunit;
+
+namespace ALROREN.Tests.Portal
+{
+    public class LoginTests
+    {
+        // Usuário do back office criado como a tela de usuários cria (UsuarioNegocio.Criar).
+        private static string NovoUsuario(string senha, int tipoUsuario)
+        {
+            var login = "teste" + Guid.NewGuid().ToString("N").Substring(0, 10);
+            ContextoWeb.Novo("http://localhost/Usuario/CriarUsuario");
+            using (var negocio = new UsuarioNegocio())
+            {
+                Assert.Equal(string.Empty, negocio.Criar(new Usuario
+                {
+                    Guid = Guid.NewGuid(), Nome = "Usuário " + login, Login = login, Email = login + "@teste.local",
+                    Senha = senha, Status = 1, TipoUsuario = tipoUsuario
+                }));
+            }
+            return login;
+        }
+
+        private static LoginController Controller(out System.Web.HttpContext contexto)
+        {
+            contexto = ContextoWeb.Novo("http://localhost/Login/Login");
+            return ContextoWeb.Preparar(new LoginController(), contexto);
+        }
+
+        [Fact]
+        public void Login_com_a_senha_certa_grava_o_usuario_no_cookie_e_na_sessao_e_vai_para_o_inicio()
+        {
+            var login = NovoUsuario("Senha@123", EUsuario.USUARIO_BACK_OFFICE);
+
+            var resultado = Controller(out var contexto).Login(login, "Senha@123");
+
+            var destino = Assert.IsType<RedirectToRouteResult>(resultado);
+            Assert.Equal("Home", destino.RouteValues["controller"]);
+            Assert.Equal("Index", destino.RouteValues["action"]);
+            Assert.Contains("nomeUsuarioLogado", contexto.Response.Cookies.AllKeys);
+            var cookie = contexto.Response.Cookies["nomeUsuarioLogado"];
+            var usuario = JsonConvert.DeserializeObject<Usuario>(Criptography.Decode(cookie.Value));
+            Assert.Equal(login, usuario.Login);
+            Assert.True(cookie.Expires > DateTime.Now.AddHours(8) && cookie.Expires <= DateTime.Now.AddHours(9));
+            Assert.Equal(usuario.Nome, contexto.Session["nomeUsuarioLogado"]);
+        }
+
+        [Fact]
+        public void Login_com_a_senha_errada_volta_ao_formulario_com_a_mensagem_do_negocio()
+        {
+            var login = NovoUsuario("Senha@123", EUsuario.USUARIO_BACK_OFFICE);
+
+            var resultado = Controller(out var contexto).Login(login, "Errada@123");
+
+            var tela = Assert.IsType<ViewResult>(resultado);
+            Assert.Equal("A autenticação falhou para o usuário " + login, tela.ViewBag.Mensagem);
+            Assert.DoesNotContain("nomeUsuarioLogado", contexto.Response.Cookies.AllKeys);
+        }
+
+        [Fact]
+        public void Login_com_a_senha_vencida_volta_ao_formulario_com_a_data_do_vencimento()
+        {
+            var login = NovoUsuario("Senha@123", (int)TipoUsuarioEnum.GESTOR);
+            var alteracao = DateTime.Today.AddDays(-40);
+            using (var repositorio = new Repositorio<Usuario>())
+            {
+                var usuario = repositorio.Get(x => x.Login == login).First();
+                usuario.DataAlteracaoSenha = alteracao;
+                repositorio.Atualizar(usuario);
+                repositorio.Commit();
+            }
+
+            DadosParametros parametros;
+            int prazoOriginal;
+            using (var negocio = new DadosParametrosNegocio())
+            {
+                parametros = negocio.ListarPrimeiro();
+                prazoOriginal = parametros.PrazoVencimentoSenha;
+                parametros.PrazoVencimentoSenha = 2; // 30 dias
+                negocio.Atualizar(parametros);
+            }
+
+            try
+            {
+                var resultado = Controller(out var contexto).Login(login, "Senha@123");
+
+                var tela = Assert.IsType<ViewResult>(resultado);
+                Assert.Equal(string.Format("Senha expirada em {0:dd/MM/yyyy}, por favor atualize a senha.", alteracao.AddDays(30)), tela.ViewBag.Mensagem);
+                Assert.DoesNotContain("nomeUsuarioLogado", contexto.Response.Cookies.AllKeys);
+            }
+            finally
+            {
+                using (var negocio = new DadosParametrosNegocio())
+                {
+                    parametros = negocio.ListarPrimeiro();
+                    parametros.PrazoVencimentoSenha = prazoOriginal;
+                    negocio.Atualizar(parametros);
+                }
+            }
+        }
+    }
+}
