@@ -13,7 +13,7 @@ public static class Pas
     {
         app.MapPost("/outrosativos/movimentos", async (HttpRequest req) =>
         {
-            if (Http.UsuarioBasico(req) == null) return Http.Mensagem("Usuário não informado", 401);
+            if (Http.UsuarioBasico(req) == null) return Retorno(new List<string> { "Usuário não informado" }, 401);
             var m = await Http.Corpo(req);
             var erros = new List<string>();
             if (Vazio(P(m, "Cnpj"))) erros.Add("Cnpj da carteira não informado");
@@ -30,7 +30,7 @@ public static class Pas
 
         app.MapPost("/outrosativos/mtm", async (HttpRequest req) =>
         {
-            if (Http.UsuarioBasico(req) == null) return Http.Mensagem("Usuário não informado", 401);
+            if (Http.UsuarioBasico(req) == null) return Retorno(new List<string> { "Usuário não informado" }, 401);
             var m = await Http.Corpo(req);
             var erros = new List<string>();
             if (Vazio(P(m, "CpfCnpj"))) erros.Add("CpfCnpj não informado");
@@ -83,11 +83,11 @@ public static class Pas
         });
     }
 
-    private static IResult Retorno(List<string> erros) => Http.Json(new JsonObject
+    private static IResult Retorno(List<string> erros, int status = 200) => Http.Json(new JsonObject
     {
         ["Sucesso"] = erros.Count == 0,
         ["Mensagem"] = new JsonArray(erros.Select(e => (JsonNode)new JsonObject { ["ErrorMessage"] = e }).ToArray())
-    });
+    }, status);
 
     private static string NomeIndice(Armazem a, int idIndice) =>
         Txt(P(a.Lista("pas-indices").FirstOrDefault(x => Num(P(x, "IdIndice")) == idIndice), "NomeIndice"));

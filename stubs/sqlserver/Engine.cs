@@ -728,7 +728,6 @@ partial class Session
         if (ti == null) throw new SqlErr(4022, "Bulk load data was expected but not sent.");
         bulk = default;
         var r = new Rd(payload);
-        if (Environment.GetEnvironmentVariable("STANDIN_DEBUG") != null) Console.Error.WriteLine("bulk: " + Convert.ToHexString(payload.AsSpan(0, Math.Min(400, payload.Length))));
         if (r.U8() != 0x81) throw new SqlErr(4022, "Bulk load data stream is malformed.");
         int n = r.U16();
         var wires = new List<Wire>(); var names = new List<string>();
