@@ -39,13 +39,10 @@ namespace EvraTix
         }
 
         /// <summary>
-        /// Retorna a mensagem de rejeição, ou vazio quando gravou.
+        /// Grava e retorna vazio.
         /// </summary>
         public string Criar(CarteiraAlgoritmosElegibilidade model)
         {
-            if (_repositorio.Get(x => x.IdCarteira == model.IdCarteira && x.IdQuery == model.IdQuery).Any())
-                return "O algoritmo já está cadastrado para a carteira.";
-
             if (model.Guid == Guid.Empty) model.Guid = Guid.NewGuid();
             _repositorio.Adicionar(model, true);
             _repositorio.Commit();

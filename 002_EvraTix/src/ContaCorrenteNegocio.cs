@@ -7,8 +7,7 @@ using System.Linq;
 namespace EvraTix
 {
     /// <summary>
-    /// Contas correntes da carteira. A conta principal (ContaPrincipal) é a de integração da remessa
-    /// e só pode haver uma por carteira.
+    /// Contas correntes da carteira. A conta principal (ContaPrincipal) é a de integração da remessa.
     /// </summary>
     public class ContaCorrenteNegocio : IDisposable
     {
@@ -41,13 +40,10 @@ namespace EvraTix
         }
 
         /// <summary>
-        /// Retorna a mensagem de rejeição, ou vazio quando gravou (o Guid novo fica no model).
+        /// Grava e retorna vazio (o Guid novo fica no model).
         /// </summary>
         public string Criar(ContaCorrente model)
         {
-            var erro = Validar(model);
-            if (!string.IsNullOrEmpty(erro)) return erro;
-
             model.Guid = Guid.NewGuid();
             _repositorio.Adicionar(model, true);
             _repositorio.Commit();
@@ -56,9 +52,6 @@ namespace EvraTix
 
         public string Atualizar(ContaCorrente model)
         {
-            var erro = Validar(model);
-            if (!string.IsNullOrEmpty(erro)) return erro;
-
             _repositorio.Atualizar(model);
             _repositorio.Commit();
             return string.Empty;
@@ -69,13 +62,6 @@ namespace EvraTix
             var id = Guid.Parse(guid);
             _repositorio.Deletar(x => x.Guid == id);
             _repositorio.Commit();
-        }
-
-        private string Validar(ContaCorrente model)
-        {
-            if (model.ContaPrincipal && _repositorio.Get(x => x.IdCarteira == model.IdCarteira && x.ContaPrincipal && x.Id != model.Id).Any())
-                return "Já existe uma conta de integração da remessa para a carteira.";
-            return string.Empty;
         }
     }
 }

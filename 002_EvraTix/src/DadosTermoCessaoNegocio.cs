@@ -40,13 +40,10 @@ namespace EvraTix
         }
 
         /// <summary>
-        /// Retorna a mensagem de rejeição, ou vazio quando gravou.
+        /// Grava e retorna vazio.
         /// </summary>
         public string Criar(DadosTermoCessao model)
         {
-            var erro = Validar(model);
-            if (!string.IsNullOrEmpty(erro)) return erro;
-
             _repositorio.Adicionar(model, true);
             _repositorio.Commit();
             return string.Empty;
@@ -54,9 +51,6 @@ namespace EvraTix
 
         public string Atualizar(DadosTermoCessao model)
         {
-            var erro = Validar(model);
-            if (!string.IsNullOrEmpty(erro)) return erro;
-
             _repositorio.Atualizar(model);
             _repositorio.Commit();
             return string.Empty;
@@ -66,16 +60,6 @@ namespace EvraTix
         {
             _repositorio.Deletar(x => x.Id == id);
             _repositorio.Commit();
-        }
-
-        /// <summary>
-        /// Só um termo pode ser o padrão.
-        /// </summary>
-        private string Validar(DadosTermoCessao model)
-        {
-            if (model.Padrao && _repositorio.Get(x => x.Padrao && x.Id != model.Id).Any())
-                return "Já existe um termo de cessão padrão.";
-            return string.Empty;
         }
     }
 }

@@ -8,7 +8,7 @@ namespace EvraTix
 {
     /// <summary>
     /// De-para do tipo de título (ou de um documento) da carteira para o código do informe CVM.
-    /// Criar, Atualizar e Excluir retornam a mensagem de rejeição, ou vazio.
+    /// Criar e Atualizar retornam vazio; Excluir, a mensagem do erro, ou vazio.
     /// </summary>
     public class DeParaTipoTituloCvmNegocio : IDisposable
     {
@@ -37,9 +37,6 @@ namespace EvraTix
 
         public string Criar(DeParaTipoTituloCvm model)
         {
-            var erro = Validar(model);
-            if (!string.IsNullOrEmpty(erro)) return erro;
-
             model.Guid = Guid.NewGuid();
             _repositorio.Adicionar(model, true);
             _repositorio.Commit();
@@ -48,9 +45,6 @@ namespace EvraTix
 
         public string Atualizar(DeParaTipoTituloCvm model)
         {
-            var erro = Validar(model);
-            if (!string.IsNullOrEmpty(erro)) return erro;
-
             _repositorio.Atualizar(model);
             _repositorio.Commit();
             return string.Empty;
@@ -68,16 +62,6 @@ namespace EvraTix
             {
                 return "Erro ao excluir o de-para: " + ex.Message;
             }
-        }
-
-        /// <summary>
-        /// Uma carteira não pode ter dois de-paras para o mesmo tipo de título e documento.
-        /// </summary>
-        private string Validar(DeParaTipoTituloCvm model)
-        {
-            var duplicado = _repositorio.Get(x => x.IdCarteira == model.IdCarteira && x.TipoTitulo == model.TipoTitulo
-                                                 && x.NumeroDocumento == model.NumeroDocumento && x.Id != model.Id).Any();
-            return duplicado ? "Já existe um de-para para esta carteira, tipo de título e documento." : string.Empty;
         }
     }
 }

@@ -35,13 +35,10 @@ namespace EvraTix
         }
 
         /// <summary>
-        /// Retorna a mensagem de rejeição, ou vazio quando gravou (o Guid novo fica no model).
+        /// Grava e retorna vazio (o Guid novo fica no model).
         /// </summary>
         public string Criar(GrupoEconomicoCedente model)
         {
-            var erro = Validar(model);
-            if (!string.IsNullOrEmpty(erro)) return erro;
-
             model.Guid = Guid.NewGuid();
             _repositorio.Adicionar(model, true);
             _repositorio.Commit();
@@ -50,9 +47,6 @@ namespace EvraTix
 
         public string Atualizar(GrupoEconomicoCedente model)
         {
-            var erro = Validar(model);
-            if (!string.IsNullOrEmpty(erro)) return erro;
-
             _repositorio.Atualizar(model);
             _repositorio.Commit();
             return string.Empty;
@@ -62,12 +56,6 @@ namespace EvraTix
         {
             _repositorio.Deletar(x => x.Id == id);
             _repositorio.Commit();
-        }
-
-        private string Validar(GrupoEconomicoCedente model)
-        {
-            var duplicado = _repositorio.Get(x => x.Codigo == model.Codigo && x.Id != model.Id).Any();
-            return duplicado ? "Já existe um grupo econômico com o código informado." : string.Empty;
         }
     }
 }

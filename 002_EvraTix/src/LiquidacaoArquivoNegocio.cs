@@ -201,8 +201,6 @@ namespace EvraTix
             {
                 var hash = Guid.Parse(hashTemporario);
                 var temporarios = _repositorioTemp.Get(x => x.Guid == hash).ToList();
-                if (!temporarios.Any())
-                    return "Nenhuma data de liquidação informada.";
 
                 foreach (var arquivo in temporarios.GroupBy(x => new { x.IdHeader, x.Origem, x.IdCarteira }))
                 {

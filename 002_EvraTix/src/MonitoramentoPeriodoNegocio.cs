@@ -45,9 +45,6 @@ namespace EvraTix
         /// </summary>
         public string Criar(MonitoramentoPeriodoModel model)
         {
-            var erro = Validar(model);
-            if (!string.IsNullOrEmpty(erro)) return erro;
-
             model.Guid = Guid.NewGuid();
             _repositorio.Adicionar(model, true);
             _repositorio.Commit();
@@ -56,9 +53,6 @@ namespace EvraTix
 
         public string Atualizar(MonitoramentoPeriodoModel model)
         {
-            var erro = Validar(model);
-            if (!string.IsNullOrEmpty(erro)) return erro;
-
             var atual = _repositorio.First(x => x.Id == model.Id || x.Guid == model.Guid);
             if (atual == null) return "Monitoramento não encontrado.";
 
@@ -73,19 +67,6 @@ namespace EvraTix
         {
             _repositorio.Deletar(x => x.Id == id);
             _repositorio.Commit();
-        }
-
-        /// <summary>
-        /// O período precisa de início até o fim e não pode cruzar outro período da mesma carteira.
-        /// </summary>
-        private string Validar(MonitoramentoPeriodoModel model)
-        {
-            if (model.DataInicio > model.DataFim)
-                return "A Data Início deve ser menor ou igual à Data Fim.";
-
-            var conflito = _repositorio.Get(x => x.IdCarteira == model.IdCarteira && x.Id != model.Id && x.Guid != model.Guid
-                                                 && x.DataInicio <= model.DataFim && x.DataFim >= model.DataInicio).Any();
-            return conflito ? "Já existe um monitoramento para a carteira nesse período." : string.Empty;
         }
     }
 }

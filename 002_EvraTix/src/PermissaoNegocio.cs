@@ -40,13 +40,10 @@ namespace EvraTix
         }
 
         /// <summary>
-        /// Retorna a mensagem de rejeição, ou vazio quando gravou.
+        /// Grava e retorna vazio.
         /// </summary>
         public string CriarPermissao(Permissao model)
         {
-            var erro = ValidarPermissao(model);
-            if (!string.IsNullOrEmpty(erro)) return erro;
-
             _repositorio.Adicionar(model, true);
             _repositorio.Commit();
             return string.Empty;
@@ -54,9 +51,6 @@ namespace EvraTix
 
         public string AtualizarPermisssao(Permissao model)
         {
-            var erro = ValidarPermissao(model);
-            if (!string.IsNullOrEmpty(erro)) return erro;
-
             _repositorio.Atualizar(model);
             _repositorio.Commit();
             return string.Empty;
@@ -78,12 +72,6 @@ namespace EvraTix
 
             _repositorio.Deletar(x => x.Id == id);
             _repositorio.Commit();
-        }
-
-        private string ValidarPermissao(Permissao model)
-        {
-            var duplicada = _repositorio.Get(x => x.Tela == model.Tela && x.Acesso == model.Acesso && x.Id != model.Id).Any();
-            return duplicada ? "Já existe uma permissão com a mesma tela e acesso." : string.Empty;
         }
 
         #endregion
@@ -133,17 +121,12 @@ namespace EvraTix
         }
 
         /// <summary>
-        /// Vincula ao usuário as permissões de PermissoesId. Retorna a mensagem de rejeição, ou
-        /// vazio quando gravou.
+        /// Vincula ao usuário as permissões de PermissoesId e retorna vazio.
         /// </summary>
         public string CriarUsuarioPermissao(UsuarioPermissao model)
         {
-            if (model.PermissoesId == null || !model.PermissoesId.Any())
-                return "Nenhuma permissão informada!";
-            if (_repositorioUsuarioPermissao.Get(x => x.UsuarioId == model.UsuarioId).Any())
-                return "O usuário já possui permissões, utilize a edição.";
-
-            Vincular(model.UsuarioId, model.PermissoesId);
+            if (model.PermissoesId != null)
+                Vincular(model.UsuarioId, model.PermissoesId);
             return string.Empty;
         }
 

@@ -61,13 +61,10 @@ namespace EvraTix
         }
 
         /// <summary>
-        /// Retorna a mensagem de rejeição, ou vazio quando gravou.
+        /// Grava e retorna vazio (o Id novo fica no model).
         /// </summary>
         public string Criar(QueryRecModel model)
         {
-            var erro = Validar(model);
-            if (!string.IsNullOrEmpty(erro)) return erro;
-
             using (var conn = new SqlConnection(connStr))
             {
                 model.Id = conn.ExecuteScalar<int>("insert into QueryRec (Descricao, TituloResumido, Consulta, MostrarTela) values (@Descricao, @TituloResumido, @Consulta, @MostrarTela); " +
@@ -78,9 +75,6 @@ namespace EvraTix
 
         public string Atualizar(QueryRecModel model)
         {
-            var erro = Validar(model);
-            if (!string.IsNullOrEmpty(erro)) return erro;
-
             using (var conn = new SqlConnection(connStr))
             {
                 conn.Execute("update QueryRec set Descricao = @Descricao, TituloResumido = @TituloResumido, Consulta = @Consulta, MostrarTela = @MostrarTela where Id = @Id", model);
@@ -89,15 +83,12 @@ namespace EvraTix
         }
 
         /// <summary>
-        /// Uma consulta usada como algoritmo de elegibilidade de carteira não é excluída.
+        /// Exclui a consulta e os favoritos dela; retorna vazio.
         /// </summary>
         public string Excluir(int id)
         {
             using (var conn = new SqlConnection(connStr))
             {
-                if (conn.ExecuteScalar<int>("select count(*) from CarteiraAlgoritmosElegibilidade where IdQuery = @id", new { id }) > 0)
-                    return "A consulta é usada como algoritmo de elegibilidade de carteira.";
-
                 conn.Execute("delete from QueryRecFavorito where IdQuery = @id", new { id });
                 conn.Execute("delete from QueryRec where Id = @id", new { id });
             }
@@ -117,18 +108,6 @@ namespace EvraTix
 
                 conn.Execute("insert into QueryRecFavorito (IdQuery, GuidUsuario) values (@idConsulta, @usuario)", new { idConsulta, usuario });
                 return true;
-            }
-        }
-
-        private string Validar(QueryRecModel model)
-        {
-            if (string.IsNullOrWhiteSpace(model.Descricao)) return "Informe a descrição da consulta.";
-            if (string.IsNullOrWhiteSpace(model.Consulta)) return "Informe a consulta.";
-
-            using (var conn = new SqlConnection(connStr))
-            {
-                var duplicada = conn.ExecuteScalar<int>("select count(*) from QueryRec where Descricao = @Descricao and Id <> @Id", new { model.Descricao, model.Id }) > 0;
-                return duplicada ? "Já existe uma consulta com essa descrição." : string.Empty;
             }
         }
 

@@ -7,8 +7,8 @@ using System.Linq;
 namespace EvraTix
 {
     /// <summary>
-    /// Tipos de título (espécie CNAB, modalidades BC/CVM e forma de correção). Criar, Atualizar e
-    /// Excluir retornam a mensagem de rejeição, ou vazio.
+    /// Tipos de título (espécie CNAB, modalidades BC/CVM e forma de correção). Criar e Atualizar
+    /// retornam vazio; Excluir, a mensagem do erro, ou vazio.
     /// </summary>
     public class TipoTituloNegocio : IDisposable
     {
@@ -43,9 +43,6 @@ namespace EvraTix
 
         public string Criar(TipoTituloModel model)
         {
-            var erro = Validar(model);
-            if (!string.IsNullOrEmpty(erro)) return erro;
-
             model.Guid = Guid.NewGuid();
             _repositorio.Adicionar(model, true);
             _repositorio.Commit();
@@ -54,9 +51,6 @@ namespace EvraTix
 
         public string Atualizar(TipoTituloModel model)
         {
-            var erro = Validar(model);
-            if (!string.IsNullOrEmpty(erro)) return erro;
-
             _repositorio.Atualizar(model);
             _repositorio.Commit();
             return string.Empty;
@@ -74,15 +68,6 @@ namespace EvraTix
             {
                 return "Erro ao excluir o tipo de título: " + ex.Message;
             }
-        }
-
-        /// <summary>
-        /// A descrição não se repete para a mesma carteira (ou entre os tipos sem carteira).
-        /// </summary>
-        private string Validar(TipoTituloModel model)
-        {
-            var duplicado = _repositorio.Get(x => x.Descricao == model.Descricao && x.IdCarteira == model.IdCarteira && x.Id != model.Id).Any();
-            return duplicado ? "Já existe um tipo de título com essa descrição." : string.Empty;
         }
     }
 }

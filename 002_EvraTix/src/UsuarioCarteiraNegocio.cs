@@ -42,16 +42,12 @@ namespace EvraTix
         }
 
         /// <summary>
-        /// Retorna a mensagem de rejeição, ou vazio quando gravou.
+        /// Vincula as carteiras ao usuário e retorna vazio.
         /// </summary>
         public string Criar(int idUsuario, int[] idCarteiras)
         {
-            if (idCarteiras == null || !idCarteiras.Any())
-                return "Nenhuma carteira informada!";
-            if (_repositorio.Get(x => x.IdUsuario == idUsuario).Any())
-                return "O usuário já possui carteiras vinculadas, utilize a edição.";
-
-            Vincular(idUsuario, idCarteiras);
+            if (idCarteiras != null)
+                Vincular(idUsuario, idCarteiras);
             return string.Empty;
         }
 
@@ -60,11 +56,9 @@ namespace EvraTix
         /// </summary>
         public string Atualizar(int idUsuario, int[] idCarteiras)
         {
-            if (idCarteiras == null || !idCarteiras.Any())
-                return "Nenhuma carteira informada!";
-
             DeletarPorIdUsuario(idUsuario);
-            Vincular(idUsuario, idCarteiras);
+            if (idCarteiras != null)
+                Vincular(idUsuario, idCarteiras);
             return string.Empty;
         }
 

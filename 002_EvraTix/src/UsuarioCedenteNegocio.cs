@@ -34,16 +34,12 @@ namespace EvraTix
         }
 
         /// <summary>
-        /// Retorna a mensagem de rejeição, ou vazio quando gravou.
+        /// Vincula os cedentes ao usuário e retorna vazio.
         /// </summary>
         public string Criar(int idUsuario, int[] idCedentes)
         {
-            if (idCedentes == null || !idCedentes.Any())
-                return "Nenhum cedente informado!";
-            if (_repositorio.Get(x => x.IdUsuario == idUsuario).Any())
-                return "O usuário já possui cedentes vinculados, utilize a edição.";
-
-            Vincular(idUsuario, idCedentes);
+            if (idCedentes != null)
+                Vincular(idUsuario, idCedentes);
             return string.Empty;
         }
 
@@ -52,11 +48,9 @@ namespace EvraTix
         /// </summary>
         public string Atualizar(int idUsuario, int[] idCedentes)
         {
-            if (idCedentes == null || !idCedentes.Any())
-                return "Nenhum cedente informado!";
-
             DeletarPorIdUsuario(idUsuario);
-            Vincular(idUsuario, idCedentes);
+            if (idCedentes != null)
+                Vincular(idUsuario, idCedentes);
             return string.Empty;
         }
 

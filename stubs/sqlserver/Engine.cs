@@ -268,7 +268,7 @@ partial class Session
             var e = errs[0];
             throw new SqlErr(102, e.Message.StartsWith("Incorrect syntax") ? e.Message : $"Incorrect syntax near line {e.Line}: {e.Message}");
         }
-        if (Parsed.Count > 2000) Parsed.Clear();
+        if (Parsed.Count > 500) Parsed.Clear();
         Parsed[sql] = f;
         return f;
     }

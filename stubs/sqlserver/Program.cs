@@ -132,6 +132,11 @@ partial class Session
                 }
                 catch (Microsoft.Data.Sqlite.SqliteException e) { var x = Map(e, this); O.Message(true, x.Number, x.Class, x.Message); O.Done(0xFD, 0x02, 0, 0); }
                 catch (SqlErr e) { O.Message(true, e.Number, e.Class, e.Message); O.Done(0xFD, 0x02, 0, 0); }
+                catch (Exception e) when (e is not (IOException or SocketException or EndOfStreamException))
+                {
+                    Console.Error.WriteLine("stand-in error: " + e);
+                    O.Message(true, 50000, 16, "SQL Server stand-in internal error: " + e.Message); O.Done(0xFD, 0x02, 0, 0);
+                }
                 Send(O.Ms.ToArray());
                 if (close) break;
             }

@@ -137,7 +137,7 @@ sealed class Tr
                         string name = se.ColumnName?.Value ?? (cr?.MultiPartIdentifier != null ? cr.MultiPartIdentifier.Identifiers.Last().Value : "");
                         if (wrap != null && cols.Count < wrap.Count) e = Assign(e, t, se.Expression, wrap[cols.Count]);
                         items.Add(e + (name != "" ? " AS " + Q(name) : ""));
-                        cols.Add(new Col(name, t, cr != null && Find(sc, cr, out var c) != null && c.Identity));
+                        cols.Add(new Col(name, t, cr != null && Find(sc, cr, out var c) != null && c?.Identity == true));
                         break;
                     }
                 case SelectStarExpression st:

@@ -173,7 +173,7 @@ namespace ALROREN.Model.DemaisAtivos
         {
             List<String> n = new List<String>();
 
-            var results = typeof(GarantidorDemaisAtivosModel).GetProperties().Select(p => new { p, orderAtribute = (DisplayAttribute)p.GetCustomAttributes(typeof(DisplayAttribute), true).FirstOrDefault() }).Where(p => p.orderAtribute != null).OrderBy(p => p.orderAtribute.Order).Select(p => p.p);
+            var results = typeof(GarantiasDemaisAtivosModel).GetProperties().Select(p => new { p, orderAtribute = (DisplayAttribute)p.GetCustomAttributes(typeof(DisplayAttribute), true).FirstOrDefault() }).Where(p => p.orderAtribute != null).OrderBy(p => p.orderAtribute.Order).Select(p => p.p);
 
             var propertyInfo = results;
 

@@ -4175,6 +4175,40 @@ CREATE TABLE [ArquivoBancoBrasil] (
 );
 GO
 
+-- Consultas salvas da tela de consultas e dos algoritmos de elegibilidade, e os favoritos de
+-- cada usuário (QueryRecNegocio).
+CREATE TABLE [QueryRec] (
+    [Id] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [Descricao] nvarchar(max) NULL,
+    [TituloResumido] nvarchar(max) NULL,
+    [Consulta] nvarchar(max) NULL,
+    [MostrarTela] int NOT NULL
+);
+GO
+
+CREATE TABLE [QueryRecFavorito] (
+    [Id] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [IdQuery] int NOT NULL,
+    [GuidUsuario] uniqueidentifier NOT NULL
+);
+GO
+
+-- Espécie de título proibida por sacado (SacadoNegocio.ConsultaCpfCnpjEspeciesProibidas) e pares
+-- cedente/sacado proibidos (SacadoBBNegocio.ConsultaCpfCnpjUniaoProibida).
+CREATE TABLE [SacadoEspecieProibida] (
+    [Id] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [CpfCnpj] nvarchar(max) NULL,
+    [Especie] nvarchar(max) NULL
+);
+GO
+
+CREATE TABLE [SacadoBBUniaoProibida] (
+    [Id] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [CnpjCedente] nvarchar(max) NULL,
+    [CpfCnpjSacado] nvarchar(max) NULL
+);
+GO
+
 -- Títulos já adquiridos por carteira, em estoque ou baixados, com o CPF/CNPJ do sacado com 15
 -- dígitos e o número do documento com 25 (ConsultaExisteDocumentoMovimento, ConversorNf).
 CREATE VIEW [TitulosBase] AS

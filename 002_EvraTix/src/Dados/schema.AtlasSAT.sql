@@ -1,6 +1,7 @@
 -- Banco AtlasSAT: domínios dos layouts (AtlasSatContext / RepositorioSat<SATDominio>), log de
 -- login (InsertLoginLog, ConsultarLoginLog), log de informações (InsertLogInfoSAT), configuração
--- por cliente (CriarAtualizarChaveConfig) e dias não úteis (ConsultaDiasNaoUteisSAT, DatasNegocio).
+-- por cliente (CriarAtualizarChaveConfig), dias não úteis (ConsultaDiasNaoUteisSAT, DatasNegocio) e
+-- configurações por sistema e cliente (ConfiguracaoSistemaNegocio).
 
 CREATE TABLE [SATDominio] (
     [Id] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
@@ -48,5 +49,15 @@ CREATE TABLE [DiaNaoUtil] (
     [Id] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     [Data] datetime NOT NULL,
     [Descricao] nvarchar(max) NULL
+);
+GO
+
+CREATE TABLE [ConfiguracaoSistema] (
+    [Id] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [Sistema] nvarchar(max) NULL,
+    [Cliente] nvarchar(max) NULL,
+    [Chave] nvarchar(max) NULL,
+    [Valor] nvarchar(max) NULL,
+    [Ativo] bit NOT NULL
 );
 GO

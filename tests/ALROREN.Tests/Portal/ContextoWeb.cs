@@ -10,8 +10,9 @@ using Newtonsoft.Json;
 namespace ALROREN.Tests.Portal
 {
     /// <summary>
-    /// Requisição ao portal fora do servidor web: HttpContext.Current com sessão e, quando
-    /// informado, o cookie do usuário logado como o login o grava.
+    /// Requisição ao portal fora do servidor web, com sessão e, quando informado, o cookie do usuário
+    /// logado como o login o grava. Fica fora de HttpContext.Current: com ele, o Mono lê a configuração
+    /// como a de um site (Web.config), e não a do App.config dos testes.
     /// </summary>
     internal static class ContextoWeb
     {
@@ -25,7 +26,6 @@ namespace ALROREN.Tests.Portal
             if (usuarioLogado != null)
                 contexto.Request.Cookies.Add(new HttpCookie("nomeUsuarioLogado", Criptography.Encode(JsonConvert.SerializeObject(usuarioLogado))));
 
-            HttpContext.Current = contexto;
             return contexto;
         }
 

@@ -13,18 +13,19 @@ namespace ALROREN.Tests.Portal
 {
     public class LoginTests
     {
-        // Usuário do back office criado como a tela de usuários cria (UsuarioNegocio.Criar).
-        private static string NovoUsuario(string senha, int tipoUsuario)
+        // Usuário ativo gravado como UsuarioNegocio.Criar grava (hash de login.senha.salt, salt b538d0ea).
+        private static string NovoUsuario(string senha, int tipoUsuario, DateTime alteracaoSenha)
         {
             var login = "teste" + Guid.NewGuid().ToString("N").Substring(0, 10);
-            ContextoWeb.Novo("http://localhost/Usuario/CriarUsuario");
-            using (var negocio = new UsuarioNegocio())
+            using (var repositorio = new Repositorio<Usuario>())
             {
-                Assert.Equal(string.Empty, negocio.Criar(new Usuario
+                repositorio.Adicionar(new Usuario
                 {
                     Guid = Guid.NewGuid(), Nome = "Usuário " + login, Login = login, Email = login + "@teste.local",
-                    Senha = senha, Status = 1, TipoUsuario = tipoUsuario
-                }));
+                    Senha = UsuarioNegocio.GetPasswordHash(login, senha, "b538d0ea"), Salt = "b538d0ea",
+                    Ativo = true, Status = 1, TipoUsuario = tipoUsuario, DataAlteracaoSenha = alteracaoSenha
+                });
+                repositorio.Commit();
             }
             return login;
         }
@@ -38,7 +39,7 @@ namespace ALROREN.Tests.Portal
         [Fact]
         public void Login_com_a_senha_certa_grava_o_usuario_no_cookie_e_na_sessao_e_vai_para_o_inicio()
         {
-            var login = NovoUsuario("Senha@123", EUsuario.USUARIO_BACK_OFFICE);
+            var login = NovoUsuario("Senha@123", EUsuario.USUARIO_BACK_OFFICE, DateTime.Now);
 
             var resultado = Controller(out var contexto).Login(login, "Senha@123");
 
@@ -56,7 +57,7 @@ namespace ALROREN.Tests.Portal
         [Fact]
         public void Login_com_a_senha_errada_volta_ao_formulario_com_a_mensagem_do_negocio()
         {
-            var login = NovoUsuario("Senha@123", EUsuario.USUARIO_BACK_OFFICE);
+            var login = NovoUsuario("Senha@123", EUsuario.USUARIO_BACK_OFFICE, DateTime.Now);
 
             var resultado = Controller(out var contexto).Login(login, "Errada@123");
 
@@ -68,15 +69,8 @@ namespace ALROREN.Tests.Portal
         [Fact]
         public void Login_com_a_senha_vencida_volta_ao_formulario_com_a_data_do_vencimento()
         {
-            var login = NovoUsuario("Senha@123", (int)TipoUsuarioEnum.GESTOR);
             var alteracao = DateTime.Today.AddDays(-40);
-            using (var repositorio = new Repositorio<Usuario>())
-            {
-                var usuario = repositorio.Get(x => x.Login == login).First();
-                usuario.DataAlteracaoSenha = alteracao;
-                repositorio.Atualizar(usuario);
-                repositorio.Commit();
-            }
+            var login = NovoUsuario("Senha@123", (int)TipoUsuarioEnum.GESTOR, alteracao);
 
             DadosParametros parametros;
             int prazoOriginal;

@@ -19,7 +19,6 @@ namespace ALROREN.Tests.Portal
             using (var repositorio = new Repositorio<Permissao>())
                 permissaoId = repositorio.Get(x => x.Tela == "CadastroCarteira" && x.Acesso == (int)PermissionType.Read).First().Id;
 
-            ContextoWeb.Novo("http://localhost/Perfil/CriarPerfil");
             int perfilId;
             using (var negocio = new PerfilNegocio())
             {
