@@ -138,7 +138,9 @@ CREATE TABLE [PosicaoAProcessar] (
     [IdMoeda] int NULL,
     [Cotacao] decimal(18,2) NULL,
     [IndicePos] int NULL,
-    [PcIndice] decimal(18,2) NULL
+    [PcIndice] decimal(18,2) NULL,
+    -- só o SQL de PosicaoNegocio.AtualizarPosicaoNovosPrecos grava esta coluna
+    [InfoComplementar] nvarchar(max) NULL
 );
 GO
 

@@ -189,6 +189,7 @@ namespace ALROREN.Portal.Controllers
         public ActionResult ConsultaGridFaixaPDD(string guidCarteira)
         {
             var modelFaixaPdd = new FaixaPDDModel();
+            modelFaixaPdd.Carteira = new CarteiraNegocio().GetCarteiraByGuid(guidCarteira);
 
             using (var cn = new FaixaPDDNegocio())
             {

@@ -58,7 +58,7 @@ namespace ALROREN.Portal.Controllers
 
                 using (FaixaPDDNegocio faixaPdd = new FaixaPDDNegocio())
                 {
-                    if (!ValidarFaixaPDD(model, faixaPdd))
+                    if (!ValidarFaixaPDD(model, faixaPdd, 2))
                     {
                         return Json(new { error = "Faixa Inválida" });
                     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using ALROREN.Model;
@@ -193,6 +194,11 @@ namespace ALROREN.Portal.Controllers
             return Json(new { success = true, Guid = model.Guid.ToString(), errors = GetModelErrors() });
         }
 
+        // Consultas salvas (QueryRec) que podem servir de algoritmo
+        private IEnumerable<QueryRecModel> ConsultaQuerysAlgoritmo()
+        {
+            return new QueryRecNegocio().ListarTodos().OrderBy(x => x.Descricao).ToList();
+        }
 
     }
 }
