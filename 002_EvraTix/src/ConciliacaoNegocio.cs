@@ -445,9 +445,7 @@ namespace EvraTix
                 rec.ValorPresenteExterno = reg.ValorNominal;
                 rec.ValorPresenteDiferenca = rec.ValorPresenteREC - rec.ValorPresenteExterno;
                 rec.StatusGlobal = rec.ValorPresenteDiferenca == 0 ? "Batido" : "Divergente";
-                // rec is a clone, and CloneConciliacao does not copy ResgistradorId, so the value
-                // passed here is whatever a new ConciliacaoVM holds by default.
-                rec.PreencherAssertId(rec.ResgistradorId);
+                rec.PreencherAssertId(reg.ResgistradorId);
                 rec.PreencherGrafeno();
 
                 resultado.Add(rec);

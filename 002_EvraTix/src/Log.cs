@@ -110,9 +110,9 @@ namespace EvraTix
 
         public ExecucaoRobo ConsultarParametrizacao()
         {
-            SATDao dao = new SATDao();
+            SATDao dao = new SATDao(connPAS);
             string comando = "select * from ExecucaoRobo";
-            ExecucaoRobo executaRobo = dao.Consulta<ExecucaoRobo>(comando, connPAS).FirstOrDefault();
+            ExecucaoRobo executaRobo = dao.ConsultaWithQueryParam<ExecucaoRobo>(comando).FirstOrDefault();
 
             if (executaRobo == null)
             {
@@ -154,10 +154,10 @@ namespace EvraTix
         {
             List<DadosLogIntegracao> retornoTratativaPafImportacao = new List<DadosLogIntegracao>();
 
-            SATDao dao = new SATDao();
+            SATDao dao = new SATDao(connPAS);
             string comandoVerificaTabela = "select IdExecucaoRobo from ExecucaoRobo";
 
-            if (String.IsNullOrEmpty(dao.Consulta<String>(comandoVerificaTabela, connPAS).FirstOrDefault()))
+            if (String.IsNullOrEmpty(dao.ConsultaWithQueryParam<String>(comandoVerificaTabela).FirstOrDefault()))
             {
                 string vComando = String.Format(@"insert into ExecucaoRobo values ('1','{0}', '{1}','{2}','{3}')",
                     DateTime.Now.ToString("yyyyMMdd HH:mm:ss"),

@@ -2,6 +2,10 @@ using ALROREN.Model;
 using ClosedXML.Excel;
 using Dapper;
 using EvraTix.Helpers;
+using PdfSharp;
+using PdfSharp.Drawing;
+using PdfSharp.Fonts;
+using PdfSharp.Pdf;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -163,6 +167,133 @@ namespace EvraTix
                 }
                 workbook.SaveAs(stream);
                 return stream.ToArray();
+            }
+        }
+
+        /// <summary>
+        /// PDF (A4 paisagem) com o título, os filtros (rótulo: valor), os gráficos enviados pela tela
+        /// (imagens base64) e a tabela do resultado.
+        /// </summary>
+        public byte[] ExportToPdf(DataTable dataTable, string titulo, Dictionary<string, string> filtros, List<ChartDataModel> graficos)
+        {
+            lock (TravaFontes)
+            {
+                if (GlobalFontSettings.FontResolver == null)
+                    GlobalFontSettings.FontResolver = new FontesDoSistema();
+            }
+
+            const double margem = 30, alturaLinha = 12;
+            var documento = new PdfDocument();
+            documento.Info.Title = titulo ?? "Consulta";
+            var fonteTitulo = new XFont("DejaVu Sans", 14, XFontStyleEx.Bold);
+            var fonteNegrito = new XFont("DejaVu Sans", 7, XFontStyleEx.Bold);
+            var fonte = new XFont("DejaVu Sans", 7, XFontStyleEx.Regular);
+
+            XGraphics g = null;
+            double y = 0, largura = 0, altura = 0;
+            void NovaPagina()
+            {
+                g?.Dispose();
+                var pagina = documento.AddPage();
+                pagina.Size = PageSize.A4;
+                pagina.Orientation = PageOrientation.Landscape;
+                g = XGraphics.FromPdfPage(pagina);
+                largura = pagina.Width.Point - 2 * margem;
+                altura = pagina.Height.Point - margem;
+                y = margem;
+            }
+            void Texto(string texto, XFont f, double x, double w)
+            {
+                texto = texto ?? "";
+                while (texto.Length > 0 && g.MeasureString(texto, f).Width > w - 4)
+                    texto = texto.Substring(0, texto.Length - 1);
+                g.DrawString(texto, f, XBrushes.Black, new XRect(x + 2, y, w - 4, alturaLinha), XStringFormats.CenterLeft);
+            }
+
+            NovaPagina();
+            g.DrawString(titulo ?? "", fonteTitulo, XBrushes.Black, new XRect(margem, y, largura, 20), XStringFormats.CenterLeft);
+            y += 26;
+            foreach (var filtro in filtros ?? new Dictionary<string, string>())
+            {
+                Texto(filtro.Key + ": " + filtro.Value, fonte, margem, largura);
+                y += alturaLinha;
+            }
+
+            foreach (var grafico in graficos ?? new List<ChartDataModel>())
+            {
+                var base64 = grafico.Base64Image.Contains(",") ? grafico.Base64Image.Substring(grafico.Base64Image.IndexOf(',') + 1) : grafico.Base64Image;
+                using (var imagem = XImage.FromStream(new MemoryStream(Convert.FromBase64String(base64))))
+                {
+                    var w = Math.Min(largura, imagem.PointWidth);
+                    var h = imagem.PointHeight * w / imagem.PointWidth;
+                    if (y + alturaLinha + h > altura) NovaPagina();
+                    Texto(grafico.Title, fonteNegrito, margem, largura);
+                    y += alturaLinha;
+                    g.DrawImage(imagem, margem, y, w, h);
+                    y += h + alturaLinha;
+                }
+            }
+
+            if (dataTable != null && dataTable.Columns.Count > 0)
+            {
+                var coluna = largura / dataTable.Columns.Count;
+                void Cabecalho()
+                {
+                    g.DrawRectangle(XBrushes.LightGray, margem, y, largura, alturaLinha);
+                    for (int c = 0; c < dataTable.Columns.Count; c++)
+                        Texto(dataTable.Columns[c].ColumnName, fonteNegrito, margem + c * coluna, coluna);
+                    y += alturaLinha;
+                }
+                y += alturaLinha;
+                if (y + 2 * alturaLinha > altura) NovaPagina();
+                Cabecalho();
+                foreach (DataRow linha in dataTable.Rows)
+                {
+                    if (y + alturaLinha > altura)
+                    {
+                        NovaPagina();
+                        Cabecalho();
+                    }
+                    for (int c = 0; c < dataTable.Columns.Count; c++)
+                    {
+                        var valor = linha[c];
+                        var texto = valor is DateTime data ? (data.TimeOfDay.TotalSeconds == 0 ? data.ToString("dd/MM/yyyy") : data.ToString("dd/MM/yyyy HH:mm:ss"))
+                                  : valor is decimal numero ? numero.ToString("N2", CultureInfo.GetCultureInfo("pt-BR"))
+                                  : Convert.ToString(valor);
+                        Texto(texto, fonte, margem + c * coluna, coluna);
+                    }
+                    y += alturaLinha;
+                }
+            }
+            g.Dispose();
+
+            using (var saida = new MemoryStream())
+            {
+                documento.Save(saida, false);
+                return saida.ToArray();
+            }
+        }
+
+        private static readonly object TravaFontes = new object();
+
+        /// <summary>
+        /// Fora do Windows o PDFsharp não tem fontes: toda família vira DejaVu Sans (normal ou negrito)
+        /// lida das fontes do sistema.
+        /// </summary>
+        private sealed class FontesDoSistema : IFontResolver
+        {
+            public FontResolverInfo ResolveTypeface(string familyName, bool isBold, bool isItalic) =>
+                new FontResolverInfo(isBold ? "DejaVuSans-Bold" : "DejaVuSans");
+
+            public byte[] GetFont(string faceName)
+            {
+                foreach (var pasta in new[] { "/usr/share/fonts", "/usr/local/share/fonts" })
+                {
+                    if (!Directory.Exists(pasta)) continue;
+                    var arquivo = Directory.GetFiles(pasta, faceName + ".ttf", SearchOption.AllDirectories).FirstOrDefault();
+                    if (arquivo != null) return File.ReadAllBytes(arquivo);
+                }
+                throw new FileNotFoundException($"Fonte {faceName}.ttf não encontrada em /usr/share/fonts.");
             }
         }
 

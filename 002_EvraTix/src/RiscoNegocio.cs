@@ -134,7 +134,7 @@ namespace EvraTix
         /// <summary>
         /// Processa todos os indicadores de risco
         /// </summary>
-        public void ProcessarTodosDadosRisco(int idCarteira, DateTime dataBase, int tipoProc)
+        public void ProcessarTodosDadosRisco(int idCarteira, DateTime dataBase, int tipoProc = 0)
         {
             try
             {

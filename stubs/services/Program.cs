@@ -23,6 +23,15 @@ for (int i = 0; i + 1 < args.Length; i += 2)
 }
 
 var armazem = new Armazem(Path.GetFullPath(pasta));
+// Data files shipped with the stand-in (layout configurations and layouts) go into a data folder
+// that does not have them yet.
+var dadosIniciais = Path.Combine(AppContext.BaseDirectory, "data");
+if (Directory.Exists(dadosIniciais))
+    foreach (var arquivo in Directory.GetFiles(dadosIniciais, "*.json"))
+    {
+        var destino = Path.Combine(armazem.Pasta, Path.GetFileName(arquivo));
+        if (!File.Exists(destino)) File.Copy(arquivo, destino);
+    }
 var builder = WebApplication.CreateSlimBuilder();
 builder.Logging.ClearProviders();
 builder.WebHost.UseUrls($"http://127.0.0.1:{porta}");

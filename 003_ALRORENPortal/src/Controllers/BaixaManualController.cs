@@ -144,7 +144,7 @@ namespace ALROREN.Portal.Controllers
             var resultado = lista.Select(item => new BaixaManualVM()
             {
                 DataBaixa = item.DataBaixa.ToShortDateString(),
-                Valor = Utils.NumberUtils.ConvertToNumberFormat(item.Valor),
+                Valor = Atlas.Rec.Utils.Utils.NumberUtils.ConvertToNumberFormat(item.Valor),
                 Usuario = item.Usuario,
                 SeuNumero = item.SeuNumero,
                 Quitacao = item.Quitacao ? "SIM" : "NÃO",
@@ -155,7 +155,7 @@ namespace ALROREN.Portal.Controllers
 
             var listaCabecalho = new string[] { "DataBaixa", "Valor", "Usuario", "Quitacao", "Boleto", "SeuNumero", "CpfCnpjSacado", "IdCarteira" };
             var listaLabel = new string[] { "Data Baixa", "Valor", "Usuário", "Quitação", "Boleto", "Seu Número", "CPF/CNPJ Sacado", "IdCarteira" };
-            var list = Utils.Excel<BaixaManualVM>.Export(resultado, "Baixa Manual", listaCabecalho, listaLabel);
+            var list = Atlas.Rec.Utils.Utils.Excel<BaixaManualVM>.Export(resultado, "Baixa Manual", listaCabecalho, listaLabel);
 
             // Send exported list to user
             var fileBytes = list.ToArray();
@@ -443,7 +443,7 @@ namespace ALROREN.Portal.Controllers
             var listaModel = new List<BaixaManual>();
             var listaCabecalho = new string[] { "IdCarteira", "DataBaixa", "NumeroDocumento", "SeuNumero", "CpfCnpjSacado", "Valor", "Quitacao" };
             var listaLabel = new string[] { "Id Carteira", "Data Baixa (DD/MM/AAAA)", "Número Documento", "Seu Número", "CPF/CNPJ Sacado", "Valor", "Quitação (Sim ou Não)" };
-            var list = Utils.Excel<BaixaManual>.Export(listaModel, "Baixa Manual", listaCabecalho, listaLabel);
+            var list = Atlas.Rec.Utils.Utils.Excel<BaixaManual>.Export(listaModel, "Baixa Manual", listaCabecalho, listaLabel);
 
             // Send exported list to user
             var fileBytes = list.ToArray();

@@ -61,7 +61,7 @@ namespace ALROREN.Portal.Controllers
 
                 using (var negocio = new ConfiguracaoNovidadesNegocio())
                 {
-                    negocio.SalvarNovidade(htmlConteudo, User.Identity.Name);
+                    negocio.SalvarNovidade(htmlConteudo, GetUsuarioLogin());
                 }
 
                 return Json(new { sucesso = true, mensagem = "Novidades salvas com sucesso!" });
@@ -74,6 +74,7 @@ namespace ALROREN.Portal.Controllers
 
         // POST: ConfiguracaoNovidades/PreviewNovidade
         [HttpPost]
+        [ValidateInput(false)] // Permite HTML no conteúdo
         [RecAuthorize("ConfiguracaoNovidades", Atlas.Rec.Utils.PermissionType.View)]
         public JsonResult PreviewNovidade(string htmlConteudo)
         {

@@ -159,7 +159,7 @@ namespace ALROREN.Portal.Controllers
 
             // The rows are written to one sheet named "Posições" and returned as the bytes of an
             // xlsx file.
-            var data = Utils.Excel<ConsultaPosicaoVM>.Export(posicaonegocios, "Posições", propriedades, headers).ToArray();
+            var data = Atlas.Rec.Utils.Utils.Excel<ConsultaPosicaoVM>.Export(posicaonegocios, "Posições", propriedades, headers).ToArray();
             // Only dataFim goes into the file name, as dd-MM-yyyy, so two exports with the same
             // end date but different start dates get the same name.
             var fileName = $"Base Cruzada - {dataFim:dd-MM-yyyy}.xlsx";
@@ -183,7 +183,7 @@ namespace ALROREN.Portal.Controllers
 
             var headers = new[] { "Data Posição", "Id Carteira", "Cnpj", "CpfCnpj Originador", "CNAE", "Nome Originador", "CpfCnpj Cedente", "Nome Cedente", "CpfCnpj Sacado", "Nome Sacado", "Seu Número", "Número Documento", "Tipo NF", "NFE", "Número Banco", "Endereço", "CEP", "Tipo Título", "Coobrigação", "Data Emissão Título", "Data Aquisição Título", "Data Vencimento", "Data Pagamento", "Valor Nominal", "Valor Aquisição", "Valor Presente", "Dias Úteis", "Dias Calculados", "Valor Presente Atualizado", "Taxa AA Cessão", "Taxa AA Recebível", "Taxa Período", "Taxa Dia", "Valor Dia DC Atualizado", "Faixa PDD", "Valor PDD", "Número Remessa" };
 
-            var data = Utils.Excel<ConsultaPosicaoVM>.Export(posicaonegocios, "Posições", propriedades, headers).ToArray();
+            var data = Atlas.Rec.Utils.Utils.Excel<ConsultaPosicaoVM>.Export(posicaonegocios, "Posições", propriedades, headers).ToArray();
             var fileName = $"Base Cruzada - {dataFim:dd-MM-yyyy}.xlsx";
             var contentType = "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet";
             return File(data, contentType, fileName);

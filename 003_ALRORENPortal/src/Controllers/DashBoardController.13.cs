@@ -37,7 +37,7 @@ namespace ALROREN.Portal.Controllers
                Width = Unit.Percentage(100),
                Height = Unit.Percentage(100),
                BorderWidth = 0,
-               BorderStyle = BorderStyle.None
+               BorderStyle = System.Web.UI.WebControls.BorderStyle.None
            };
 
             string Folder_Report = HostingEnvironment.MapPath("~/Reports");

@@ -23,10 +23,10 @@ namespace ALROREN.Portal.Controllers
         /// </summary>
         private void AdicionarConteudoPDF(iTextSharp.text.Document document, dynamic dadosRisco, string nomeCarteira, DateTime dataBase)
         {
-            var fonteTitulo = iTextSharp.text.FontFactory.GetFont(iTextSharp.text.FontFactory.HELVETICA_BOLD, 18, iTextSharp.text.BaseColor.DARK_GRAY);
-            var fonteSubtitulo = iTextSharp.text.FontFactory.GetFont(iTextSharp.text.FontFactory.HELVETICA_BOLD, 14, iTextSharp.text.BaseColor.DARK_GRAY);
-            var fonteNormal = iTextSharp.text.FontFactory.GetFont(iTextSharp.text.FontFactory.HELVETICA, 10, iTextSharp.text.BaseColor.BLACK);
-            var fonteBold = iTextSharp.text.FontFactory.GetFont(iTextSharp.text.FontFactory.HELVETICA_BOLD, 10, iTextSharp.text.BaseColor.BLACK);
+            var fonteTitulo = iTextSharp.text.FontFactory.GetFont(iTextSharp.text.FontFactory.HELVETICA_BOLD, 18, iTextSharp.text.BaseColor.DarkGray);
+            var fonteSubtitulo = iTextSharp.text.FontFactory.GetFont(iTextSharp.text.FontFactory.HELVETICA_BOLD, 14, iTextSharp.text.BaseColor.DarkGray);
+            var fonteNormal = iTextSharp.text.FontFactory.GetFont(iTextSharp.text.FontFactory.HELVETICA, 10, iTextSharp.text.BaseColor.Black);
+            var fonteBold = iTextSharp.text.FontFactory.GetFont(iTextSharp.text.FontFactory.HELVETICA_BOLD, 10, iTextSharp.text.BaseColor.Black);
 
             // Cabeçalho
             var titulo = new iTextSharp.text.Paragraph("RiscoREC - Relatório de Gestão de Risco", fonteTitulo)
@@ -47,9 +47,9 @@ namespace ALROREN.Portal.Controllers
             var tabelaInfo = new iTextSharp.text.pdf.PdfPTable(3) { WidthPercentage = 100, SpacingAfter = 20f };
 
             // Cabeçalhos
-            tabelaInfo.AddCell(new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase("CARTEIRA", fonteBold)) { HorizontalAlignment = iTextSharp.text.Element.ALIGN_CENTER, BackgroundColor = iTextSharp.text.BaseColor.LIGHT_GRAY });
-            tabelaInfo.AddCell(new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase("DATA BASE", fonteBold)) { HorizontalAlignment = iTextSharp.text.Element.ALIGN_CENTER, BackgroundColor = iTextSharp.text.BaseColor.LIGHT_GRAY });
-            tabelaInfo.AddCell(new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase("GERADO EM", fonteBold)) { HorizontalAlignment = iTextSharp.text.Element.ALIGN_CENTER, BackgroundColor = iTextSharp.text.BaseColor.LIGHT_GRAY });
+            tabelaInfo.AddCell(new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase("CARTEIRA", fonteBold)) { HorizontalAlignment = iTextSharp.text.Element.ALIGN_CENTER, BackgroundColor = iTextSharp.text.BaseColor.LightGray });
+            tabelaInfo.AddCell(new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase("DATA BASE", fonteBold)) { HorizontalAlignment = iTextSharp.text.Element.ALIGN_CENTER, BackgroundColor = iTextSharp.text.BaseColor.LightGray });
+            tabelaInfo.AddCell(new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase("GERADO EM", fonteBold)) { HorizontalAlignment = iTextSharp.text.Element.ALIGN_CENTER, BackgroundColor = iTextSharp.text.BaseColor.LightGray });
 
             // Dados
             tabelaInfo.AddCell(new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase(nomeCarteira, fonteNormal)) { HorizontalAlignment = iTextSharp.text.Element.ALIGN_CENTER });
@@ -78,9 +78,9 @@ namespace ALROREN.Portal.Controllers
                 // then change. The header row has to come first so that each set of three cells
                 // lines up under it.
                 var tabelaLiquidez = new iTextSharp.text.pdf.PdfPTable(3) { WidthPercentage = 100, SpacingAfter = 15f };
-                tabelaLiquidez.AddCell(new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase("Indicador", fonteBold)) { BackgroundColor = iTextSharp.text.BaseColor.LIGHT_GRAY });
-                tabelaLiquidez.AddCell(new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase("Valor", fonteBold)) { BackgroundColor = iTextSharp.text.BaseColor.LIGHT_GRAY });
-                tabelaLiquidez.AddCell(new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase("Variação", fonteBold)) { BackgroundColor = iTextSharp.text.BaseColor.LIGHT_GRAY });
+                tabelaLiquidez.AddCell(new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase("Indicador", fonteBold)) { BackgroundColor = iTextSharp.text.BaseColor.LightGray });
+                tabelaLiquidez.AddCell(new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase("Valor", fonteBold)) { BackgroundColor = iTextSharp.text.BaseColor.LightGray });
+                tabelaLiquidez.AddCell(new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase("Variação", fonteBold)) { BackgroundColor = iTextSharp.text.BaseColor.LightGray });
 
                 tabelaLiquidez.AddCell(new iTextSharp.text.Phrase("Caixa / Passivos CP", fonteNormal));
                 // Each value goes through dynamic dispatch, so ToString("F2") must resolve on the
@@ -117,9 +117,9 @@ namespace ALROREN.Portal.Controllers
                 document.Add(tituloCredito);
 
                 var tabelaCredito = new iTextSharp.text.pdf.PdfPTable(3) { WidthPercentage = 100, SpacingAfter = 15f };
-                tabelaCredito.AddCell(new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase("Indicador", fonteBold)) { BackgroundColor = iTextSharp.text.BaseColor.LIGHT_GRAY });
-                tabelaCredito.AddCell(new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase("Valor", fonteBold)) { BackgroundColor = iTextSharp.text.BaseColor.LIGHT_GRAY });
-                tabelaCredito.AddCell(new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase("Variação", fonteBold)) { BackgroundColor = iTextSharp.text.BaseColor.LIGHT_GRAY });
+                tabelaCredito.AddCell(new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase("Indicador", fonteBold)) { BackgroundColor = iTextSharp.text.BaseColor.LightGray });
+                tabelaCredito.AddCell(new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase("Valor", fonteBold)) { BackgroundColor = iTextSharp.text.BaseColor.LightGray });
+                tabelaCredito.AddCell(new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase("Variação", fonteBold)) { BackgroundColor = iTextSharp.text.BaseColor.LightGray });
 
                 tabelaCredito.AddCell(new iTextSharp.text.Phrase("Taxa de Inadimplência (%)", fonteNormal));
                 // The "%" sign is only appended as text, so the value is expected to already be in
@@ -146,10 +146,10 @@ namespace ALROREN.Portal.Controllers
                     // There are four columns, so every debtor must add exactly four cells. A
                     // missing cell would shift every later value into the wrong column.
                     var tabelaDevedores = new iTextSharp.text.pdf.PdfPTable(4) { WidthPercentage = 100, SpacingAfter = 15f };
-                    tabelaDevedores.AddCell(new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase("Devedor", fonteBold)) { BackgroundColor = iTextSharp.text.BaseColor.LIGHT_GRAY });
-                    tabelaDevedores.AddCell(new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase("Valor Exposição", fonteBold)) { BackgroundColor = iTextSharp.text.BaseColor.LIGHT_GRAY });
-                    tabelaDevedores.AddCell(new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase("% Carteira", fonteBold)) { BackgroundColor = iTextSharp.text.BaseColor.LIGHT_GRAY });
-                    tabelaDevedores.AddCell(new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase("Classificação", fonteBold)) { BackgroundColor = iTextSharp.text.BaseColor.LIGHT_GRAY });
+                    tabelaDevedores.AddCell(new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase("Devedor", fonteBold)) { BackgroundColor = iTextSharp.text.BaseColor.LightGray });
+                    tabelaDevedores.AddCell(new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase("Valor Exposição", fonteBold)) { BackgroundColor = iTextSharp.text.BaseColor.LightGray });
+                    tabelaDevedores.AddCell(new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase("% Carteira", fonteBold)) { BackgroundColor = iTextSharp.text.BaseColor.LightGray });
+                    tabelaDevedores.AddCell(new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase("Classificação", fonteBold)) { BackgroundColor = iTextSharp.text.BaseColor.LightGray });
 
                     // Rows are written in the order the list provides. The ">5%" in the title is
                     // not checked here, so any debtor in the list is printed.
@@ -182,9 +182,9 @@ namespace ALROREN.Portal.Controllers
                 document.Add(tituloRentabilidade);
 
                 var tabelaRentabilidade = new iTextSharp.text.pdf.PdfPTable(3) { WidthPercentage = 100, SpacingAfter = 15f };
-                tabelaRentabilidade.AddCell(new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase("Indicador", fonteBold)) { BackgroundColor = iTextSharp.text.BaseColor.LIGHT_GRAY });
-                tabelaRentabilidade.AddCell(new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase("Valor", fonteBold)) { BackgroundColor = iTextSharp.text.BaseColor.LIGHT_GRAY });
-                tabelaRentabilidade.AddCell(new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase("Variação", fonteBold)) { BackgroundColor = iTextSharp.text.BaseColor.LIGHT_GRAY });
+                tabelaRentabilidade.AddCell(new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase("Indicador", fonteBold)) { BackgroundColor = iTextSharp.text.BaseColor.LightGray });
+                tabelaRentabilidade.AddCell(new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase("Valor", fonteBold)) { BackgroundColor = iTextSharp.text.BaseColor.LightGray });
+                tabelaRentabilidade.AddCell(new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase("Variação", fonteBold)) { BackgroundColor = iTextSharp.text.BaseColor.LightGray });
 
                 tabelaRentabilidade.AddCell(new iTextSharp.text.Phrase("Rent. Bruta (% a.m.)", fonteNormal));
                 tabelaRentabilidade.AddCell(new iTextSharp.text.Phrase(dadosRisco.TaxaRetorno.RentabilidadeBruta.ToString("F2") + "%", fonteNormal));

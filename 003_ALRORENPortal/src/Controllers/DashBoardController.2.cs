@@ -12,7 +12,6 @@ using System.Web.Mvc;
 using System.IO;
 using System.Linq;
 using Microsoft.Reporting.WebForms;
-using Atlas.Rec.Utils.Helpers;
 using ALROREN.Model.ViewModels;
 using iTextSharp.text.pdf;
 using System.Web.Hosting;
@@ -48,7 +47,7 @@ namespace ALROREN.Portal.Controllers
                 new DashBoardGrafico12MesesNegocio().Processar(carteiraId, data);
             }
 
-            var resultadoGraficoLiquidezFuturo = carteiraId == -1 ? new DashBoardGraficoEvolucaoNegocio().ListarPorData(data) : new DashBoardGraficoEvolucaoNegocio().ListarPorIdCarteiraData(carteiraId, data);
+            var resultadoGraficoLiquidezFuturo = carteiraId == -1 ? new DashBoardGraficoEvolucaoNegocio().ListarPorData(data, (int)PainelGraficosEnum.Inadimplemcia) : new DashBoardGraficoEvolucaoNegocio().ListarPorIdCarteiraData(carteiraId, data, (int)PainelGraficosEnum.Inadimplemcia);
             if (resultadoGraficoLiquidezFuturo == null || !resultadoGraficoLiquidezFuturo.Any())
             {
                 new DashBoardGraficoEvolucaoNegocio().Processar(carteiraId, data);
@@ -60,7 +59,7 @@ namespace ALROREN.Portal.Controllers
                 new DashBoardLiquidezFuturoNegocio().Processar(carteiraId, data);
             }
 
-            var resultadoQuadroConcentracao = carteiraId == -1 ? new DashBoardQuadroConcentracaoNegocio().ListarPorData(data) : new DashBoardQuadroConcentracaoNegocio().ListarPorIdCarteiraData(carteiraId, data);
+            var resultadoQuadroConcentracao = carteiraId == -1 ? new DashBoardQuadroConcentracaoNegocio().ListarPorData(data, 1) : new DashBoardQuadroConcentracaoNegocio().ListarPorIdCarteiraData(carteiraId, data, 1);
             if (resultadoQuadroConcentracao == null || !resultadoQuadroConcentracao.Any())
             {
                 new DashBoardQuadroConcentracaoNegocio().Processar(carteiraId, data);
@@ -453,7 +452,7 @@ namespace ALROREN.Portal.Controllers
                         {
                             using (var reader = new StringReader(htmlContent))
                             {
-                                var htmlWorker = new iTextSharp.text.html.simpleparser.HTMLWorker(document);
+                                var htmlWorker = new iTextSharp.text.html.simpleparser.HtmlWorker(document);
                                 htmlWorker.Parse(reader);
                             }
                         }

@@ -36,7 +36,7 @@ namespace ALROREN.Portal.Controllers
                 Width = Unit.Percentage(100),
                 Height = Unit.Percentage(100),
                 BorderWidth = Unit.Pixel(0),
-                BorderStyle = BorderStyle.None,
+                BorderStyle = System.Web.UI.WebControls.BorderStyle.None,
             };
 
             string path = HostingEnvironment.MapPath("~/Reports");

@@ -60,7 +60,7 @@ namespace ALROREN.Portal.Controllers
                     new TemplateConciliacaoElnodorVM { NomeCedente = "Pedro da Silva", CNPJCedente= "42.816.555/0001-10", NomeSacado = "Capital Investimentos SA", CNPJSacado = "85.544.111/0005-99", NumeroDocumento = "104446", TipoRecebivel = "Duplicata", ValorNominal = 10144.11M, ValorPDD = 10144.11M, ValorPresente = 10144.11M, ValorAquisicao = 8000.33M, DataEmissao = "31/12/2022", DataAquisicao = "31/12/2022", DataVencimentoOriginal = "31/12/2022" }
                 };
 
-                var fileBytes = Utils.Excel<TemplateConciliacaoElnodorVM>.Export(itens, "Conciliação", columns, headers).ToArray();
+                var fileBytes = Atlas.Rec.Utils.Utils.Excel<TemplateConciliacaoElnodorVM>.Export(itens, "Conciliação", columns, headers).ToArray();
                 return File(fileBytes, exportType, "Template_Conciliacao_Elnodor.xlsx");
             }
             else
@@ -79,7 +79,7 @@ namespace ALROREN.Portal.Controllers
                     new TemplateConciliacaoRalrotroVM { NomeFundo = "Fundo de Investimento Renda Fixa", DocumentoFundo = "42.816.555/0001-10", DataReferencia = "31/12/2022", NomeCedente = "Solução Investimentos SA", DocCedente = "11.771.001/0001-65", NomeSacado = "Capital Investimentos SA", DocSacado = "85.544.111/0005-99", NumeroDocumento = "104446", TipoRecebivel = "Duplicata", ValorNominal = 10144.11M, ValorPDD = 10144.11M, ValorPresente = 10144.11M, DataEmissao = "31/12/2022", DataAquisicao = "31/12/2022", TaxaRecebivel = 8000.33M, DataVencimentoOriginal = "31/12/2030" }
                 };
 
-                var fileBytes = Utils.Excel<TemplateConciliacaoRalrotroVM>.Export(itens, "Conciliação", columns, headers).ToArray();
+                var fileBytes = Atlas.Rec.Utils.Utils.Excel<TemplateConciliacaoRalrotroVM>.Export(itens, "Conciliação", columns, headers).ToArray();
                 return File(fileBytes, exportType, "Template_Conciliacao_Ralrotro.xlsx");
             }
         }
@@ -120,7 +120,7 @@ namespace ALROREN.Portal.Controllers
 
             PadraoExport(out headers, out columns, out numberStyles);
 
-            var fileBytes = Utils.Excel<ConciliacaoVM>.ExportWithNumbers(lista, "Conciliação", columns, headers, numberStyles).ToArray();
+            var fileBytes = Atlas.Rec.Utils.Utils.Excel<ConciliacaoVM>.ExportWithNumbers(lista, "Conciliação", columns, headers, numberStyles).ToArray();
             var exportType = "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet";
 
             return File(fileBytes, exportType, string.Format("Conciliação_{0:dd-MM-yyyy}_{1}.xlsx", dataConsulta, idCarteira));

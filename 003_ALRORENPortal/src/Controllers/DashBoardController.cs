@@ -147,11 +147,11 @@ namespace ALROREN.Portal.Controllers
                 page.Size = PdfSharp.PageSize.A4;
 
                 var gfx = PdfSharp.Drawing.XGraphics.FromPdfPage(page);
-                var fonteTitulo = new PdfSharp.Drawing.XFont("Arial", 16, PdfSharp.Drawing.XFontStyle.Bold);
-                var fonteSubtitulo = new PdfSharp.Drawing.XFont("Arial", 12, PdfSharp.Drawing.XFontStyle.Bold);
-                var fonteCabecalho = new PdfSharp.Drawing.XFont("Arial", 9, PdfSharp.Drawing.XFontStyle.Regular);
-                var fonteHeader = new PdfSharp.Drawing.XFont("Arial", 9, PdfSharp.Drawing.XFontStyle.Bold);
-                var fonteDisclaimer = new PdfSharp.Drawing.XFont("Arial", 8, PdfSharp.Drawing.XFontStyle.Regular);
+                var fonteTitulo = new PdfSharp.Drawing.XFont("Arial", 16, PdfSharp.Drawing.XFontStyleEx.Bold);
+                var fonteSubtitulo = new PdfSharp.Drawing.XFont("Arial", 12, PdfSharp.Drawing.XFontStyleEx.Bold);
+                var fonteCabecalho = new PdfSharp.Drawing.XFont("Arial", 9, PdfSharp.Drawing.XFontStyleEx.Regular);
+                var fonteHeader = new PdfSharp.Drawing.XFont("Arial", 9, PdfSharp.Drawing.XFontStyleEx.Bold);
+                var fonteDisclaimer = new PdfSharp.Drawing.XFont("Arial", 8, PdfSharp.Drawing.XFontStyleEx.Regular);
 
                 var stringFormatCenter = new PdfSharp.Drawing.XStringFormat
                 {

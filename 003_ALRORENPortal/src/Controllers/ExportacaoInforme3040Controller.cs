@@ -149,10 +149,9 @@ namespace ALROREN.Portal.Controllers
         {
             var controleExportacaoNegocio = new ControleExportacaoInforme3040Negocio();
             var exportacao = controleExportacaoNegocio.ConsultaPorGuid(guid);
-            var listaExportacao = _listExportacao.FirstOrDefault(x => x.Guid.ToString() == guid);
 
             // Se tpEmissao = 3, é JSON (Remessa 3044), caso contrário XML
-            if (listaExportacao != null && listaExportacao.tpEmissao == 3)
+            if (exportacao.TpEmissao == 3)
             {
                 return File(exportacao.FileBytes, "application/json", "Remessa3044.json");
             }

@@ -553,7 +553,7 @@ namespace ALROREN.Portal.Controllers
                 "Taxa Dia"
             };
             string contentType = "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet";
-            var packageData = Utils.Excel<ArquivoPadraoRecCessao>.Export(listModelos, "Template Remessa REC", titulosColunas, titulosColunasCustom).ToArray();
+            var packageData = Atlas.Rec.Utils.Utils.Excel<ArquivoPadraoRecCessao>.Export(listModelos, "Template Remessa REC", titulosColunas, titulosColunasCustom).ToArray();
             return File(packageData, contentType, "Template Remessa REC.xlsx");
         }
 
@@ -592,7 +592,7 @@ namespace ALROREN.Portal.Controllers
                 "Valor Pago"
             };
             string contentType = "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet";
-            var packageData = Utils.Excel<ArquivoPadraoRecBaixa>.Export(listModelos, "Template Baixa REC", titulosColunas, titulosColunasCustom).ToArray();
+            var packageData = Atlas.Rec.Utils.Utils.Excel<ArquivoPadraoRecBaixa>.Export(listModelos, "Template Baixa REC", titulosColunas, titulosColunasCustom).ToArray();
             return File(packageData, contentType, "Template Baixa REC.xlsx");
         }
 

@@ -5,6 +5,7 @@ using ALROREN.Model.Importacao.Garretix;
 using ALROREN.Model.Importacao.Elvolix;
 using ALROREN.Model.Importacao.Santander;
 using ALROREN.Model.Importacao.Evrilin;
+using ALROREN.Model;
 using EvraTix;
 using ALROREN.Portal.Utils;
 using System;

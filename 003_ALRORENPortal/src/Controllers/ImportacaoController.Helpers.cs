@@ -44,6 +44,7 @@ namespace ALROREN.Portal.Controllers
                 { "c1289278-8f7c-4b36-b16f-2f1db4e8bffc", ConsultaHeaderRecPadraoCessao },
                 { "5f608b89-abb2-4b31-93ce-e860ad003e25", ConsultaHeaderSelverenRemessa },
                 { "2152abe2-11fe-4678-bf5f-dfac102f9a90", ConsultaHeaderCnab500RemessaRalrotro },
+                { "0acc9999-bfa2-461c-9beb-9869a10bdb20", ConsultaHeaderCnab900Remessa },
             };
         }
 

@@ -83,7 +83,7 @@ namespace ALROREN.Portal.Controllers
             {
                 // Portfolio id 0 means all portfolios and goes to a separate query path.
                 if (idCarteira == 0)
-                    return ConsultaGridImportadosTodasCarteiras(tipoArquivo, dataInicial, dataFim, idCarteira, isRapido: false, 
+                    return ConsultaGridImportadosTodasCarteiras(tipoArquivo, dataInicial, dataFim, idCarteira, 
                         filtroElegibilidade: filtroElegibilidade, 
                         filtroLiquidacao: filtroLiquidacao, 
                         filtroPendenteGestor: filtroPendenteGestor, 

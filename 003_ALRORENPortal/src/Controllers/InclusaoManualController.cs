@@ -211,7 +211,7 @@ namespace ALROREN.Portal.Controllers
             string[] colunas = new InclusaoManual().ObterNomesColunas().ToArray();
             string[] campos = new string[] { "Guid", "DataOperacaoString", "IdCarteira", "Originador", "CnpjOriginador", "Cedente", "CnpjCedente", "Sacado", "CnpjSacado", "TipoTitulo", "NumeroTitulo", "IdentificacaoAdicional", "ValorNominalString", "ValorEmissaoString", "ValorAquisicaoString", "TaxaCessaoString", "DataEmissaoString", "DataAquisicaoString", "DataVencimentoString", "TipoRegistroDescricao" };
 
-            var fileBytes = Utils.Excel<InclusaoManual>.Export(dados, "Inclusão Manual", campos, colunas).ToArray();
+            var fileBytes = Atlas.Rec.Utils.Utils.Excel<InclusaoManual>.Export(dados, "Inclusão Manual", campos, colunas).ToArray();
 
             return File(fileBytes, fileContentType);
         }

@@ -2,6 +2,7 @@ using System;
 using System.Web;
 using System.Web.Mvc;
 using Atlas.Rec.Utils;
+using EvraTix.Ferramentas;
 
 namespace ALROREN.Portal.Controllers
 {

@@ -1,4 +1,5 @@
 using AtlasRec.Negocio.Helpers;
+using Atlas.Rec.Utils;
 using Atlas.Rec.Utils.Utils;
 using ALROREN.Model;
 using ALROREN.Model.ViewModel;

@@ -157,8 +157,7 @@ namespace ALROREN.Portal.Controllers
         }
 
         /// <summary>
-        /// Maps each PermissionType numeric value to its string value. Two members sharing a
-        /// numeric value would make Add throw ArgumentException.
+        /// Maps each PermissionType numeric value to its string value (aliases share one entry).
         /// </summary>
         private Dictionary<int, string> GetAcessos()
         {
@@ -168,7 +167,7 @@ namespace ALROREN.Portal.Controllers
             {
                 var value = (PermissionType)item;
 
-                dictionary.Add((int)value, value.GetStringValue());
+                dictionary[(int)value] = value.GetStringValue();
             }
 
             return dictionary;

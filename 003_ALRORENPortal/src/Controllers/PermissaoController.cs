@@ -138,7 +138,7 @@ namespace ALROREN.Portal.Controllers
             var values = Enum.GetValues(typeof(PermissionType));
             foreach (PermissionType v in values)
             {
-                acessos.Add((int)v, v.GetStringValue());
+                acessos[(int)v] = v.GetStringValue();
             }
 
             return acessos;

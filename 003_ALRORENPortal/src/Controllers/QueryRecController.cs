@@ -349,7 +349,7 @@ namespace ALROREN.Portal.Controllers
         private IEnumerable<QueryRecModel> ListarTodos(TelasQuery tela)
         {
             // Usuários Sat veem todas as consultas; os demais veem apenas as consultas de clientes.
-            List<QueryRecModel> result = UsuarioSat() ? new Negocio.QueryRecNegocio().ListarTodos().ToList() : new Negocio.QueryRecNegocio().ListarTodosClientes().ToList();
+            List<QueryRecModel> result = UsuarioSat() ? new QueryRecNegocio().ListarTodos().ToList() : new QueryRecNegocio().ListarTodosClientes().ToList();
             if (tela != TelasQuery.Nenhuma)
                 result = result.Where(u => u.MostrarTela == (int)tela).ToList();
 

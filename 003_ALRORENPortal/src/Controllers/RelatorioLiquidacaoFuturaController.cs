@@ -141,7 +141,7 @@ namespace ALROREN.Portal.Controllers
             var tipoArquivoLogo = "image/jpeg";
             listReportParameter.Add(new ReportParameter("LogoLaminaTipoArquivo", tipoArquivoLogo));
             var dataLaudo = new PosicaoNegocio().ConsultaUltimoDiaPosicao(model.IdCarteira);
-            string d = "Período: " + Utils.DateTimeUtils.ConvertBrazilDate(dataLaudo) + " até " + Utils.DateTimeUtils.ConvertBrazilDate(dataLaudo.AddDays(model.NumeroDias));
+            string d = "Período: " + Atlas.Rec.Utils.Utils.DateTimeUtils.ConvertBrazilDate(dataLaudo) + " até " + Atlas.Rec.Utils.Utils.DateTimeUtils.ConvertBrazilDate(dataLaudo.AddDays(model.NumeroDias));
             listReportParameter.Add(new ReportParameter("DataDia", d));
             listReportParameter.Add(new ReportParameter("Fonte", "Arial"));
             listReportParameter.Add(new ReportParameter("DataEmissao", DateTime.Now.ToShortDateString()));

@@ -1,4 +1,7 @@
+using System;
+using System.Configuration;
 using System.IO;
+using System.Reflection;
 using System.Web;
 using System.Web.Mvc;
 using System.Web.Routing;
@@ -11,13 +14,39 @@ namespace ALROREN.Tests.Portal
 {
     /// <summary>
     /// Requisição ao portal fora do servidor web, com sessão e, quando informado, o cookie do usuário
-    /// logado como o login o grava. Fica fora de HttpContext.Current: com ele, o Mono lê a configuração
-    /// como a de um site (Web.config), e não a do App.config dos testes.
+    /// logado como o login o grava.
     /// </summary>
     internal static class ContextoWeb
     {
+        private static readonly object Trava = new object();
+        private static bool appConfigMantido;
+
+        /// <summary>
+        /// No Mono, o primeiro uso do System.Web (um cookie, um contexto) troca a configuração de
+        /// ConfigurationManager pela de um site, que fora do servidor não vê o App.config dos testes
+        /// (as connection strings somem). Depois dessa troca, volta a configuração do App.config.
+        /// </summary>
+        public static void ManterAppConfig()
+        {
+            lock (Trava)
+            {
+                if (appConfigMantido)
+                    return;
+
+                new HttpCookie("configuracao");
+                var campo = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static);
+                var cliente = typeof(ConfigurationManager).Assembly.GetType("System.Configuration.ClientConfigurationSystem");
+                if (campo != null && cliente != null)
+                    campo.SetValue(null, Activator.CreateInstance(cliente, true));
+
+                appConfigMantido = true;
+            }
+        }
+
         public static HttpContext Novo(string url, Usuario usuarioLogado = null)
         {
+            ManterAppConfig();
+
             var contexto = new HttpContext(new HttpRequest("", url, ""), new HttpResponse(new StringWriter()));
             var sessao = new HttpSessionStateContainer("teste", new SessionStateItemCollection(), new HttpStaticObjectsCollection(),
                 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false);

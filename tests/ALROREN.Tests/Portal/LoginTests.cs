@@ -13,6 +13,11 @@ namespace ALROREN.Tests.Portal
 {
     public class LoginTests
     {
+        public LoginTests()
+        {
+            ContextoWeb.ManterAppConfig();
+        }
+
         // Usuário ativo gravado como UsuarioNegocio.Criar grava (hash de login.senha.salt, salt b538d0ea).
         private static string NovoUsuario(string senha, int tipoUsuario, DateTime alteracaoSenha)
         {

@@ -12,6 +12,11 @@ namespace ALROREN.Tests.Portal
 {
     public class RecAuthorizeTests
     {
+        public RecAuthorizeTests()
+        {
+            ContextoWeb.ManterAppConfig();
+        }
+
         // Usuário (só no cookie) cujo perfil tem apenas a consulta de CadastroCarteira.
         private static AuthorizationContext RequisicaoDeUsuarioComConsultaDeCarteira()
         {

@@ -1,4 +1,5 @@
 using AtlasRec.Negocio.Integracoes;
+using IntegracaoNegocio = AtlasRec.Negocio.Integracoes.IntegracaoNegocio;
 using ALROREN.Model;
 using EvraTix;
 using ALROREN.Portal.Controllers;
@@ -33,7 +34,6 @@ namespace AtlasRec.Portal.Controllers
         [ValidateAntiForgeryToken]
         public ActionResult Index(IntegracoesViewModel model)
         {
-            model.IdCarteira = new int?(1);
             if (ModelState.IsValid)
             {
                 // All three filters must be present before querying; otherwise an error is added

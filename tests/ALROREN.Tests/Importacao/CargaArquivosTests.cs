@@ -1,0 +1,140 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Linq;
+using System.Web.Mvc;
+using ALROREN.Model;
+using ALROREN.Model.Importacao;
+using ALROREN.Model.Importacao.Elvolix;
+using ALROREN.Model.Importacao.Itau;
+using ALROREN.Model.Importacao.Santander;
+using ALROREN.Model.ViewModel;
+using ALROREN.Portal.Controllers;
+using ALROREN.Portal.Models;
+using Dapper;
+using EvraTix.Helpers;
+using Xunit;
+
+namespace ALROREN.Tests.Importacao
+{
+    public class CargaArquivosTests
+    {
+        private const string Cnab444 = "71f94251-425f-4dce-b631-c695224001a4";
+
+        // A data gravada nos arquivos (dias antes de hoje) e o período das consultas da Carga.
+        private static readonly DateTime DataArquivo = DateTime.Today.AddDays(-3);
+        private static readonly DateTime Inicio = DateTime.Today.AddDays(-5);
+
+        [Fact]
+        public void Upload_da_Carga_importa_o_CNAB444_pela_fila_mostra_o_arquivo_e_o_registro_malformado_entre_os_rejeitados()
+        {
+            var carga = new Carga(elegibilidade: true);
+            var nome = "cnab444-" + Guid.NewGuid().ToString("N") + ".txt";
+            var arquivo = new ArquivoLayout(Cnab444, DataArquivo)
+                .Registro<ArquivoHeaderRemessaRalrotro>("HEADER", "0")
+                .Registro<ArquivoRemessaRalrotro>("DETAIL", "1", new Dictionary<string, string> { { "NumeroDocumento", "DOC-BOM" } })
+                // Vencimento ilegível (fica a data do arquivo) e emissão depois dele.
+                .Registro<ArquivoRemessaRalrotro>("DETAIL", "1", new Dictionary<string, string>
+                {
+                    { "NumeroDocumento", "DOC-RUIM" }, { "DataVencimentoTitulo", "XX0XX0" },
+                    { "DataEmissaoTitulo", ArquivoLayout.Data6(DataArquivo.AddDays(1)) }, { "DataLiquidacao", ArquivoLayout.Data6(DataArquivo.AddDays(30)) }
+                })
+                .Linha("9");
+            var controller = carga.Controller(new ImportacaoController());
+
+            var envio = (JsonResult)controller.Upload(new CargaVM
+            {
+                IdCarteira = carga.Carteira.Id, Tipo = Cnab444 + "|Remessa", ArquivoList = new System.Web.HttpPostedFileBase[] { new ArquivoEnviado(nome, arquivo.Bytes) }
+            });
+
+            Assert.Equal(true, Carga.Campo(envio, "success"));
+            var controle = carga.AguardarFila(nome);
+            Assert.True(controle.Status == "Sucesso", controle.Observacao);
+
+            var fila = (PartialViewResult)controller.ConsultaFilaImportacao("0", Inicio, DateTime.Today, carga.Carteira.Id);
+            Assert.Equal("_GridFilaImportacao", fila.ViewName);
+            var naFila = Assert.Single((IEnumerable<ControleImportacao>)fila.Model);
+            Assert.Equal(nome, naFila.NomeArquivo);
+            Assert.Equal("CNAB 444 Ralrotro - Remessa", naFila.TipoArquivo);
+
+            var grade = (PartialViewResult)controller.ConsultaGridImportados(Cnab444 + "|Remessa", Inicio, DateTime.Today, carga.Carteira.Id);
+            var header = Assert.Single(((CargaVM)grade.Model).HeaderArquivo);
+            Assert.Equal(nome, header.NomeArquivo);
+            Assert.Equal("Parcialmente Rejeitado", header.StatusElegibilidade);
+            Assert.Equal(2000m, header.ValorTotalNominalNumber);
+
+            var rejeitados = (ViewResult)controller.ConsultaGridRejeitados(header.Id, Cnab444);
+            var rejeitado = Assert.Single((IEnumerable<RegistroRejeitadosVM>)rejeitados.Model);
+            Assert.Equal("DOC-RUIM", rejeitado.NumeroDocumento.Trim());
+            Assert.Contains("Data de emissão do título maior que a data de vencimento", rejeitado.Motivos);
+        }
+
+        // Layouts de posições fixas: registro de cada tipo (o header, um ou mais detalhes) como o
+        // leitor do layout os separa, e a tabela de detalhes que o arquivo preenche.
+        [Theory]
+        [InlineData("2152abe2-11fe-4678-bf5f-dfac102f9a90|Remessa", typeof(ArquivoHeaderCnab500RemessaRalrotro), typeof(ArquivoCnab500RemessaRalrotro), "0", "1")]
+        [InlineData("0acc9999-bfa2-461c-9beb-9869a10bdb20|Remessa", typeof(ArquivoHeaderCnab900Remessa), typeof(ArquivoCnab900Remessa), "0", "1")]
+        [InlineData("a5b5bdb4-c614-443e-a736-3f483615e8a8|Remessa", typeof(ArquivoHeaderRemessaNorrevia), typeof(ArquivoRemessaNorrevia), "0", "1")]
+        [InlineData("5f608b89-abb2-4b31-93ce-e860ad003e25|Remessa", typeof(ArquivoHeaderRemessaSelveren), typeof(ArquivoRemessaSelveren), "0", "1")]
+        [InlineData("266ec09f-bf92-4155-89a0-676ad8c2e674|Remessa", typeof(ArquivoHeaderRemessaElvolix), typeof(ArquivoRemessaElvolix), "34100000", "3410001300001P")]
+        [InlineData("5e869a89-f161-4281-a161-36e485c70002|Baixa", typeof(ArquivoHeaderBaixaBancoBrasil), typeof(ArquivoBaixaBancoBrasil), "0", "1")]
+        [InlineData("2d7ae16f-f635-4ffc-b4b6-9e3da9ceb7e6|Baixa", typeof(ArquivoHeaderBaixaItau), typeof(ArquivoBaixaItau), "0", "1")]
+        [InlineData("3a82211f-31a3-4856-a714-8b1bd6963625|Baixa", typeof(ArquivoHeaderBaixaRalrotro), typeof(ArquivoBaixaRalrotro), "0", "1")]
+        [InlineData("5a656d76-d345-4ee3-960f-ad31b1b3218e|Baixa", typeof(ArquivoHeaderBaixaRetRalrotro), typeof(ArquivoBaixaRetRalrotro), "0", "1")]
+        [InlineData("655d87ac-a9dc-48a3-b836-1ef526666d8b|Baixa", typeof(ArquivoHeaderBaixaNorrevia), typeof(ArquivoBaixaNorrevia), "0", "1")]
+        [InlineData("01692a43-b65e-417b-be75-ee1fa2a9a3b3|Retorno", typeof(ArquivoHeaderRetornoRalrotro), typeof(ArquivoRetornoRalrotro), "0", "1")]
+        [InlineData("7838602b-ca50-413e-ad37-5b5016f00b9e|Retorno", typeof(ArquivoHeaderRetornoNorrevia), typeof(ArquivoRetornoNorrevia), "0", "1")]
+        [InlineData("db4ac65d-7dd8-442e-9eae-eb3b439571b0|Retorno", typeof(ArquivoHeaderRetornoItau), typeof(ArquivoRetornoItau), "34100000", "3410001300001T")]
+        [InlineData("522dda44-3010-42f2-9bae-deae3e43cd0a|Retorno", typeof(ArquivoHeaderRetornoSantander), typeof(ArquivoRetornoSantander), "03300000", "0330001300001T")]
+        public void Arquivo_de_cada_layout_de_posicoes_fixas_entra_nas_suas_tabelas_e_na_grade_da_Carga(string tipo, Type tipoHeader, Type tipoDetalhe, string prefixoHeader, string prefixoDetalhe)
+        {
+            var carga = new Carga();
+            var guid = tipo.Split('|')[0];
+            var nome = "layout-" + Guid.NewGuid().ToString("N") + ".txt";
+            var arquivo = new ArquivoLayout(guid, DataArquivo);
+            Registro(arquivo, tipoHeader, "HEADER", prefixoHeader);
+            Registro(arquivo, tipoDetalhe, "DETAIL", prefixoDetalhe);
+            Registro(arquivo, tipoDetalhe, "DETAIL", prefixoDetalhe);
+            arquivo.Linha(prefixoHeader.Length > 1 ? prefixoHeader.Substring(0, 3) + "99999".PadRight(20) : "9");
+
+            var erro = carga.Importar(tipo, nome, arquivo.Bytes);
+
+            Assert.True(erro == "", erro);
+            var grade = (PartialViewResult)carga.Controller(new ImportacaoController())
+                .ConsultaGridImportadosGeral(tipo, Inicio, DateTime.Today, carga.Carteira.Id);
+            var header = Assert.Single(((CargaVM)grade.Model).HeaderArquivo);
+            Assert.Equal(nome, header.NomeArquivo);
+            var colunaHeader = tipoDetalhe.GetProperty("IdHeaderRemessa") != null ? "IdHeaderRemessa" : "IdHeader";
+            using (var conexao = new SqlConnection(ConnectionStringHelper.GetAtlasRecConnectionString()))
+                Assert.Equal(2, conexao.ExecuteScalar<int>($"select count(*) from {tipoDetalhe.Name} where {colunaHeader} = @id", new { id = header.Id }));
+        }
+
+        private static void Registro(ArquivoLayout arquivo, Type tipo, string secao, string prefixo) =>
+            typeof(ArquivoLayout).GetMethod("Registro").MakeGenericMethod(tipo).Invoke(arquivo, new object[] { secao, prefixo, null });
+
+        [Fact]
+        public void Mesmo_arquivo_de_novo_na_carteira_fica_cancelado_e_arquivo_vazio_fica_com_erro_na_fila()
+        {
+            var carga = new Carga();
+            var nome = "repetido-" + Guid.NewGuid().ToString("N") + ".txt";
+            var arquivo = new ArquivoLayout(Cnab444, DataArquivo)
+                .Registro<ArquivoHeaderRemessaRalrotro>("HEADER", "0")
+                .Registro<ArquivoRemessaRalrotro>("DETAIL", "1")
+                .Linha("9");
+
+            Assert.Equal("", carga.Importar(Cnab444 + "|Remessa", nome, arquivo.Bytes));
+            Assert.Equal("", carga.Importar(Cnab444 + "|Remessa", nome, arquivo.Bytes));
+            var vazio = "vazio-" + Guid.NewGuid().ToString("N") + ".txt";
+            var erro = carga.Importar(Cnab444 + "|Remessa", vazio, new byte[0]);
+
+            var controles = new EvraTix.ControleImportacaoNegocio().ConsultaNomeArquivo(nome, carga.Carteira.Id).OrderBy(x => x.Id).ToList();
+            Assert.Equal(new[] { "Sucesso", "Cancelado" }, controles.Select(x => x.Status));
+            Assert.StartsWith("Importado por último em:", controles[1].Observacao);
+            Assert.Single(new EvraTix.ImportacaoNegocio().GetHeaderRemessaRalrotroByCarteira(carga.Carteira.Id));
+
+            Assert.Contains("Arquivo sem linhas encontradas", erro);
+            var controleVazio = Assert.Single(new EvraTix.ControleImportacaoNegocio().ConsultaNomeArquivo(vazio, carga.Carteira.Id));
+            Assert.Equal("Erro", controleVazio.Status);
+        }
+    }
+}
