@@ -1,5 +1,8 @@
+using Atlas.Rec.Utils.Enums;
+using Atlas.Rec.Utils.Utils;
 using ALROREN.Model;
 using ALROREN.Model.Cedente;
+using ALROREN.Model.Importacao;
 using ALROREN.Model.Importacao.PadraoRec;
 using ALROREN.Model.Integracao;
 using EvraTix.Repositorio;
@@ -99,6 +102,63 @@ namespace EvraTix
                 escritor.Flush();
                 return stream.ToArray();
             }
+        }
+
+        /// <summary>
+        /// Envia a remessa CNAB 444 do header à certificadora da carteira pelo mesmo caminho da CNAB
+        /// 500 (os registros têm os mesmos campos) e grava no header o status, o usuário e a data.
+        /// </summary>
+        public string Integracao444(int idHeader, string usuarioIntegracao, Certificadora certificadora,
+            int? idDemaisParticipante = null, byte[] termoCessaoQCertifica = null)
+        {
+            AtualizarIntegracao(idHeader, usuarioIntegracao, "Enviando", idDemaisParticipante);
+
+            var importacaoNegocio = new ImportacaoNegocio();
+            var dadosHeader = importacaoNegocio.GetHeaderRemessaRalrotroById(idHeader) ?? throw new Exception("Não encontrado dados para o header solicitado.");
+            var dadosOperacoes = importacaoNegocio.ListarDetalhesRemessaRalrotroPorHeader(idHeader);
+            if (dadosOperacoes is null || !dadosOperacoes.Any()) throw new Exception("Não encontrado dados dos detalhes, para o header solicitado.");
+
+            var retornoIntegracao = new IntegracaoCnab500Negocio().EnviarCertificadora(Copiar<ArquivoHeaderCnab500RemessaRalrotro>(dadosHeader),
+                dadosOperacoes.Select(Copiar<ArquivoCnab500RemessaRalrotro>).ToList(), certificadora, termoCessaoQCertifica);
+            AtualizarIntegracao(idHeader, usuarioIntegracao, retornoIntegracao, idDemaisParticipante);
+
+            if (!string.IsNullOrEmpty(retornoIntegracao))
+                throw new Exception(retornoIntegracao);
+
+            return string.Empty;
+        }
+
+        // Como na CNAB 500: "PENDENTE…" vira "Pendente Assinatura" e vazio é "Enviado"; um header já
+        // integrado, ou o status "Assinado", não muda de status.
+        private static void AtualizarIntegracao(int idHeader, string usuarioIntegracao, string status, int? idDemaisParticipante)
+        {
+            var negocio = new ImportacaoNegocio();
+            var header = negocio.GetHeaderRemessaRalrotroById(idHeader);
+            header.DataIntegracao = DateTime.Now;
+            header.UsuarioIntegracao = usuarioIntegracao;
+            if (header.StatusIntegracao != StatusIntegracao.Integrado.GetDisplayString()
+                && status != StatusIntegracao.Assinado.GetDisplayString())
+            {
+                header.StatusIntegracao = status.ToUpper().Contains("PENDENTE") ? "Pendente Assinatura" : status == string.Empty
+                    ? StatusIntegracao.Enviado.GetDisplayString() : status;
+                header.DescricaoIntegracao = status == string.Empty
+                    ? StatusIntegracao.Enviado.GetDisplayString() : status;
+            }
+            header.ConsultorId = idDemaisParticipante;
+            negocio.AtualizarHeaderRemessaRalrotro(header);
+        }
+
+        // Cópia, pelo nome, das propriedades de mesmo tipo de um registro para o seu equivalente.
+        private static T Copiar<T>(object origem) where T : new()
+        {
+            var destino = new T();
+            foreach (var propriedade in typeof(T).GetProperties().Where(p => p.CanWrite))
+            {
+                var fonte = origem.GetType().GetProperty(propriedade.Name);
+                if (fonte != null && fonte.PropertyType == propriedade.PropertyType)
+                    propriedade.SetValue(destino, fonte.GetValue(origem));
+            }
+            return destino;
         }
 
         private static TituloVortx MontarTitulo(ArquivoPadraoRecCessao titulo)

@@ -51,6 +51,25 @@ namespace EvraTix
             var dadosOperacoes = new ImportacaoNegocio().ListarDetalhesRemessaRalrotroCnab500PorHeader(idHeader);
             if (dadosOperacoes is null || !dadosOperacoes.Any()) throw new Exception("Não encontrado dados dos detalhes, para o header solicitado.");
 
+            var retornoIntegracao = EnviarCertificadora(dadosHeader, dadosOperacoes, certificadora, termoCessaoQCertifica);
+            // The provider reply is non-empty only on failure. It is stored as the header status
+            // first and then raised, so the status records the error even though the call throws.
+            AtualizarIntegracao(idHeader, usuarioIntegracao, retornoIntegracao, idDemaisParticipante);
+
+            if (!string.IsNullOrEmpty(retornoIntegracao))
+                throw new Exception(retornoIntegracao);
+
+            return string.Empty;
+        }
+
+        /// <summary>
+        /// Monta a requisição da certificadora com o header e as operações da remessa (também as da
+        /// CNAB 444, nos mesmos campos) e a envia; devolve a resposta de falha ou vazio.
+        /// </summary>
+        internal string EnviarCertificadora(ArquivoHeaderCnab500RemessaRalrotro dadosHeader, List<ArquivoCnab500RemessaRalrotro> dadosOperacoes,
+            Certificadora certificadora, byte[] termoCessaoQCertifica)
+        {
+            var idHeader = dadosHeader.Id;
             var carteiraModel = new CarteiraNegocio().GetCarteiraById(dadosHeader.IdCarteira);
 
             var demaisParticipantesNegocio = new DemaisParticipantesNegocio();
@@ -183,14 +202,7 @@ namespace EvraTix
                     retornoIntegracao = EnviarIntegracao(envioFinanblue, envioFinanblue.id.ToString(), Certificadora.Finanblue);
                     break;
             }
-            // The provider reply is non-empty only on failure. It is stored as the header status
-            // first and then raised, so the status records the error even though the call throws.
-            AtualizarIntegracao(idHeader, usuarioIntegracao, retornoIntegracao, idDemaisParticipante);
-
-            if (!string.IsNullOrEmpty(retornoIntegracao))
-                throw new Exception(retornoIntegracao);
-
-            return string.Empty;
+            return retornoIntegracao;
         }
 
         /// <summary>

@@ -225,7 +225,7 @@ namespace ALROREN.Portal.Controllers
                     return false;
             }
 
-            if (model.De > model.Ate)
+            if (model.Ate > 0 && model.De > model.Ate)
                 return false;
 
             if (faixaModel.Where(x => x.De == model.De && x.Ate == model.Ate &&

@@ -49,6 +49,7 @@ namespace ALROREN.Tests.Cadastros
         /// <summary>Carteira gravada como a tela de criação grava, com um código PAS só dela.</summary>
         public static CarteiraModel NovaCarteira()
         {
+            ContextoWeb.ManterAppConfig();
             var carteira = new CarteiraModel
             {
                 Guid = Guid.NewGuid(), CodigoPas = Sorteio.Next(100000, 999999), Nome = Nome("Carteira"), Cnpj = "11222333000181",

@@ -50,6 +50,9 @@ namespace ALROREN.Tests.Exportacoes
             throw new TimeoutException("A geração em segundo plano não terminou.");
         }
 
+        /// <summary>Um campo da resposta JSON de uma action (objeto anônimo do portal).</summary>
+        public static object Campo(JsonResult resposta, string campo) => resposta.Data.GetType().GetProperty(campo)?.GetValue(resposta.Data);
+
         public static string Unico(string prefixo) => prefixo + Guid.NewGuid().ToString("N").Substring(0, 8);
 
         public static CarteiraModel NovaCarteira()
@@ -102,6 +105,20 @@ namespace ALROREN.Tests.Exportacoes
                     AutorizacaoConsulta = "S", PorteCliente = "2", TipoControle = "01", FaturamentoAnual = "1000000", Cosif = "1",
                     OrigemRecurso = "0199", Indexador = "011", PercentualIndex = "100", VariacaoCambial = "790", NaturezaOperacao = "01", TipoEmissor = 1
                 });
+                repositorio.Commit();
+            }
+        }
+
+        /// <summary>O usuário com que o REC chama os serviços do PAS (parâmetros da empresa).</summary>
+        public static void GarantirUsuarioIntegracao()
+        {
+            using (var repositorio = new Repositorio<DadosParametros>())
+            {
+                var parametros = repositorio.GetTodos().OrderBy(x => x.Id).First();
+                if (!string.IsNullOrEmpty(parametros.UsuarioIntegracao)) return;
+                parametros.UsuarioIntegracao = "integracao.rec";
+                parametros.PsIntegracao = "Integracao@2026";
+                repositorio.Atualizar(parametros);
                 repositorio.Commit();
             }
         }

@@ -1,6 +1,9 @@
 using System;
 using System.Linq;
+using System.Text;
+using System.Web.Mvc;
 using System.Xml.Linq;
+using ALROREN.Portal.Controllers;
 using EvraTix;
 using Xunit;
 
@@ -9,6 +12,36 @@ namespace ALROREN.Tests.Exportacoes
     public class InformeCvm489Tests
     {
         private static readonly DateTime DataBase = new DateTime(2026, 4, 30);
+
+        [Fact]
+        public void Exportar_o_informe_CVM_489_pela_tela_baixa_o_XML_e_o_PDF_da_carteira()
+        {
+            var carteira = DadosExportacao.NovaCarteira();
+            DadosExportacao.NovaPosicao(carteira.Id, DataBase, DadosExportacao.NovoCnpj(), "Duplicata", 1234.5m, DataBase.AddDays(10));
+            // A carteira no PAS, com a sua classe de cota, e o usuário de integração com os serviços do PAS.
+            DadosExportacao.ExecutarPas("INSERT INTO ClasseCota (IdClasseCota, IdCliente, Nome, TipoClasse) VALUES (@c, @c, 'Sênior', 'Senior')", ("@c", carteira.CodigoPas));
+            DadosExportacao.ExecutarPas("INSERT INTO Carteira (IdCarteira, Nome, IdIndiceBenchmark, IdClasseCota) VALUES (@c, @n, 1, @c)", ("@c", carteira.CodigoPas), ("@n", carteira.Nome));
+            DadosExportacao.GarantirUsuarioIntegracao();
+            var tela = DadosExportacao.Tela(new ExportarInformeCvm489Controller(), "ExportarInformeCvm489/Index");
+
+            tela.ChamarExportarMultiplo(new[] { carteira.Id }, DataBase);
+            var exportacao = DadosExportacao.Aguardar(() => new ControleExportacaoInformeCvmNegocio().ConsultaTodos()
+                .FirstOrDefault(x => x.IdCarteira == carteira.Id && x.Status != "Iniciado"));
+            var xml = Assert.IsType<FileContentResult>(tela.DownloadArquivoXml(exportacao.Guid.ToString()));
+
+            Assert.Equal("Finalizado", exportacao.Status);
+            Assert.Equal($"Informe-CVM_{carteira.Id}_2026-04-30.xml", xml.FileDownloadName);
+            var informe = XDocument.Parse(Encoding.UTF8.GetString(xml.FileContents)).Root;
+            Assert.Equal(carteira.Cnpj, (string)informe.Element("CAB_INFORM").Element("NR_CNPJ_FUNDO"));
+            Assert.Equal("1234.50", (string)informe.Element("LISTA_INFORM").Element("APLIC_ATIVO").Element("VL_CARTEIRA"));
+
+            var guid = DadosExportacao.Campo(tela.ChamarExportar(carteira.Id, DataBase), "Guid").ToString();
+            var gerado = tela.GerarArquivo(guid);
+            Assert.True((bool)DadosExportacao.Campo(gerado, "Retorno"), (string)DadosExportacao.Campo(gerado, "Message"));
+            var pdf = Assert.IsType<FileContentResult>(tela.DownloadArquivo(guid));
+            Assert.Equal("application/pdf", pdf.ContentType);
+            Assert.StartsWith("%PDF", Encoding.ASCII.GetString(pdf.FileContents, 0, 4));
+        }
 
         [Fact]
         public void Informe_CVM_489_da_carteira_processada_e_um_XML_com_a_carteira_o_comportamento_e_o_patrimonio()

@@ -32,13 +32,10 @@ namespace ALROREN.Tests.Importacao
             var nome = "cnab444-" + Guid.NewGuid().ToString("N") + ".txt";
             var arquivo = new ArquivoLayout(Cnab444, DataArquivo)
                 .Registro<ArquivoHeaderRemessaRalrotro>("HEADER", "0")
-                .Registro<ArquivoRemessaRalrotro>("DETAIL", "1", new Dictionary<string, string> { { "NumeroDocumento", "DOC-BOM" } })
+                .Registro<ArquivoRemessaRalrotro>("DETAIL", "1", Titulo("DOC-BOM"))
                 // Vencimento ilegível (fica a data do arquivo) e emissão depois dele.
-                .Registro<ArquivoRemessaRalrotro>("DETAIL", "1", new Dictionary<string, string>
-                {
-                    { "NumeroDocumento", "DOC-RUIM" }, { "DataVencimentoTitulo", "XX0XX0" },
-                    { "DataEmissaoTitulo", ArquivoLayout.Data6(DataArquivo.AddDays(1)) }, { "DataLiquidacao", ArquivoLayout.Data6(DataArquivo.AddDays(30)) }
-                })
+                .Registro<ArquivoRemessaRalrotro>("DETAIL", "1", Titulo("DOC-RUIM", ("DataVencimentoTitulo", "XX0XX0"),
+                    ("DataEmissaoTitulo", ArquivoLayout.Data6(DataArquivo.AddDays(1))), ("DataLiquidacao", ArquivoLayout.Data6(DataArquivo.AddDays(30)))))
                 .Linha("9");
             var controller = carga.Controller(new ImportacaoController());
 
@@ -67,6 +64,18 @@ namespace ALROREN.Tests.Importacao
             var rejeitado = Assert.Single((IEnumerable<RegistroRejeitadosVM>)rejeitados.Model);
             Assert.Equal("DOC-RUIM", rejeitado.NumeroDocumento.Trim());
             Assert.Contains("Data de emissão do título maior que a data de vencimento", rejeitado.Motivos);
+        }
+
+        // Título CNAB 444 com cedente (pessoa jurídica) e sacado de documentos válidos.
+        private static Dictionary<string, string> Titulo(string documento, params (string campo, string valor)[] outros)
+        {
+            var valores = new Dictionary<string, string>
+            {
+                { "NumeroDocumento", documento }, { "TipoPessoaCedente", "02" }, { "Cedente", "11222333000181" },
+                { "IdTipoInscricaoSacado", "02" }, { "NumeroInscricaoSacado", "11444777000161" }
+            };
+            foreach (var (campo, valor) in outros) valores[campo] = valor;
+            return valores;
         }
 
         // Layouts de posições fixas: registro de cada tipo (o header, um ou mais detalhes) como o

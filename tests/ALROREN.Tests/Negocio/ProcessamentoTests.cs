@@ -167,7 +167,8 @@ namespace ALROREN.Tests.Negocio
                 titulo[0] = carteira.Id.ToString();
                 titulo[16] = dataLote;
             }
-            var cabecalho = new List<string[]> { new[] { "Versao", "2.0" }, new[] { "Data lote", dataLote }, new[] { "" }, new[] { "" }, new[] { "" } };
+            // as linhas 0 a 5 são o cabeçalho da versão 2.0 (versão em B1, data do lote em B2)
+            var cabecalho = new List<string[]> { new[] { "Versao", "2.0" }, new[] { "Data lote", dataLote }, new[] { "" }, new[] { "" }, new[] { "" }, new[] { "" } };
             Importar(carteira, EnumLayoutArquivo.LayoutRecPadraoCessaoV2 + "|Cessão V2", Planilha(cabecalho.Concat(titulos)));
         }
 
