@@ -571,11 +571,13 @@ namespace EvraTix
         }
 
         /// <summary>
-        /// Paid-off titles between DataInicio and DataFim, limited by quantidade; parents are
-        /// queried across their linked ids in one call.
+        /// Paid-off titles between DataInicio and DataFim, limited by quantidade (0: no limit, as
+        /// the callers pass it); parents are queried across their linked ids in one call.
         /// </summary>
         public List<DadosRecCalculadoBaixados> ConsultarPosicaoCalculadaBaixados(FiltroDadosCalculadosModel filtro, int quantidade)
         {
+            if (quantidade <= 0)
+                quantidade = int.MaxValue;
             var carteiraNegocio = new CarteiraNegocio();
             var carteira = carteiraNegocio.ConsultaCarteiraByIdComVinculadas(filtro.IdCarteira);
             if (carteira.IsCarteiraFilha())

@@ -70,7 +70,7 @@ namespace ALROREN.Portal.Controllers
 
 				if (conciliacoes != null && !conciliacoes.Any())
 					return Json(new { sucesso = false, mensagem = "Não encontrado registros para o envio" });
-				var notFounds = conciliacoes.Any(x => x.StatusGlobal == "Divergente" || x.StatusGlobal == "Apenas Rec");
+				var notFounds = conciliacoes.Any(x => x.StatusGlobal == "Divergente" || x.StatusGlobal == "Apenas REC");
 				if (notFounds)
 					return Json(new { sucesso = false, mensagem = "Existem registros que não foram batidos para serem enviados a Registradora" });
 				AtualizarDadosRegistradora(conciliacoes.Select(x => x.AssertId), idCarteira, dataConsulta, margemVl, margemTx);

@@ -74,14 +74,14 @@ namespace ALROREN.Tests.Exportacoes
         }
 
         /// <summary>Um título em aberto na posição da carteira na data.</summary>
-        public static DadosRecCalculadoModel NovaPosicao(int idCarteira, DateTime dataPos, string cnpjSacado, string tipoTitulo, decimal valorPresente, DateTime vencimento, decimal valorPdd = 0)
+        public static DadosRecCalculadoModel NovaPosicao(int idCarteira, DateTime dataPos, string cnpjSacado, string tipoTitulo, decimal valorPresente, DateTime vencimento, decimal valorPdd = 0, DateTime? aquisicao = null)
         {
             var titulo = new DadosRecCalculadoModel
             {
                 DataPos = dataPos, IdCarteira = idCarteira, CpfCnpjCedente = NovoCnpj(), NomeCedente = "Cedente teste",
                 CpfCnpjSacado = cnpjSacado, NomeSacado = "Sacado teste", SeuNumero = Unico("S"), NumeroDocumento = Unico("D"),
                 CEP = "01310-100", TipoTitulo = tipoTitulo, Coobrigacao = "N", DataEmissaoTitulo = dataPos.AddDays(-30),
-                DataAquisicaoTitulo = dataPos.AddDays(-29), DataVencimento = vencimento, ValorNominal = valorPresente + 100,
+                DataAquisicaoTitulo = aquisicao ?? dataPos.AddDays(-29), DataVencimento = vencimento, ValorNominal = valorPresente + 100,
                 ValorAquisicao = valorPresente - 100, ValorPresente = valorPresente, ValorPresenteAtualizado = valorPresente,
                 TaxaAARecebivel = 24.5m, TaxaPeriodo = 2m, ValorPDD = valorPdd, FaixaPDD = 0, StatusRecebivel = vencimento < dataPos ? "Vencidos" : "A vencer"
             };
