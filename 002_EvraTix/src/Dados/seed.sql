@@ -8,6 +8,10 @@ INSERT INTO [Perfil] ([Nome], [Descricao], [Administrador])
 VALUES (N'Administrador', N'Acesso a todas as telas', 1);
 INSERT INTO [Usuario] ([Guid], [Nome], [Login], [Senha], [Salt], [Email], [Ativo], [Status], [DataAlteracaoSenha], [TipoUsuario], [AcessoUsuario], [IdGrupo], [MenuFixado], [IsUsuarioCedente], [UserSat], [UserMaster], [PerfilId])
 SELECT '3D1C6A5E-7B2F-4C1E-9A8D-2F4B6C8E0A11', N'Administrador', N'admin', N'ddf936182bb4bd3a074129aed368fb8d45f678f4370aade52ad7b74481e974b7', N'b538d0ea', N'admin@localhost', 1, 1, '20260101', 0, 1, 8, 0, 0, 0, 0, [Id] FROM [Perfil] WHERE [Nome] = N'Administrador';
+-- O usuário de suporte que as telas de novidades, configurações do sistema e Master pedem
+-- (UserSat, UserMaster): login suporte@sistema, senha Suporte@2026, gravada do mesmo modo.
+INSERT INTO [Usuario] ([Guid], [Nome], [Login], [Senha], [Salt], [Email], [Ativo], [Status], [DataAlteracaoSenha], [TipoUsuario], [AcessoUsuario], [IdGrupo], [MenuFixado], [IsUsuarioCedente], [UserSat], [UserMaster], [PerfilId])
+SELECT 'B7E2C4D1-5A3F-4E8B-9C6D-1F2A3B4C5D6E', N'Suporte', N'suporte@sistema', N'5372a8db55bcc4394ea695772293f8d83a35c7b690d79cda329d4d73446fca9f', N'b538d0ea', N'suporte@sistema', 1, 1, '20260101', 0, 1, 8, 0, 0, 1, 1, [Id] FROM [Perfil] WHERE [Nome] = N'Administrador';
 
 -- Uma permissão por tela e nível de acesso (PermissionType: 1 Consulta, 2 Inclusão, 3 Alteração,
 -- 4 Exclusão). Tela é o nome que RecAuthorize e VerificaAcesso pedem.

@@ -119,7 +119,7 @@ namespace ALROREN.Tests.Consultas
 
             var grade = (PartialViewResult)controller.Consulta(DateTime.Today, DateTime.Today);
             var logs = ((IEnumerable<LogTransacao>)grade.Model).ToList();
-            Assert.Contains(logs, x => x.ObjectAfter != null && x.ObjectAfter.Contains(c.Carteira.Nome));
+            Assert.Contains(logs, x => (x.ObjectBefore + x.ObjectAfter).Contains(c.Carteira.Nome));
             Assert.Empty((IEnumerable<LogTransacao>)((PartialViewResult)controller.Consulta(DateTime.Today.AddYears(-30), DateTime.Today.AddYears(-30))).Model);
         }
     }

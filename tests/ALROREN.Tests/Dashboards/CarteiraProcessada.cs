@@ -41,6 +41,14 @@ namespace ALROREN.Tests.Dashboards
                 repositorio.Adicionar(Titulo("3", "Cedente B", "44444444000191", "Sacado Z", "55555555000191", "CCB", data.AddDays(-10), Vencido, PddVencido));
                 repositorio.Commit();
             }
+
+            // Faixas de PDD da carteira: em dia (AA, 0%) e de 1 a 30 dias de atraso (B, 50%).
+            using (var repositorio = new Repositorio<FaixaPDDModel>())
+            {
+                repositorio.Adicionar(new FaixaPDDModel { IdCarteira = Carteira.Id, Guid = Guid.NewGuid(), De = 0, Ate = 0, Percentual = 0, Risco = "AA", Ativo = true, TipoCalculoPdd = 1 });
+                repositorio.Adicionar(new FaixaPDDModel { IdCarteira = Carteira.Id, Guid = Guid.NewGuid(), De = 1, Ate = 30, Percentual = 50, Risco = "B", Ativo = true, TipoCalculoPdd = 1 });
+                repositorio.Commit();
+            }
         }
 
         public decimal Total => AVencer1 + AVencer2 + Vencido;
@@ -58,14 +66,17 @@ namespace ALROREN.Tests.Dashboards
             };
         }
 
-        /// <summary>O usuário SAT e interno (vê todas as carteiras), só no cookie.</summary>
-        public static T Controller<T>(T controller, string url) where T : Controller
+        /// <summary>
+        /// O controller numa requisição do usuário (só no cookie): SAT e interno, que vê todas as
+        /// carteiras, ou, com sat = false, um usuário sem carteiras liberadas.
+        /// </summary>
+        public static T Controller<T>(T controller, string url, bool sat = true) where T : Controller
         {
-            var usuario = new Usuario { Id = -1, Login = "dashboard", Nome = "Dashboard teste", UserSat = true, AcessoUsuario = (int)TipoAcessoUsuarioEnum.INTERNO };
-            System.Web.HttpContext.Current = null;
+            var usuario = new Usuario { Id = -1, Login = "dashboard", Nome = "Dashboard teste", UserSat = sat, AcessoUsuario = (int)TipoAcessoUsuarioEnum.INTERNO };
             var contexto = ContextoWeb.Novo("http://localhost/" + url, usuario);
-            System.Web.HttpContext.Current = contexto;
-            return ContextoWeb.Preparar(controller, contexto);
+            ContextoWeb.Preparar(controller, contexto);
+            controller.ControllerContext.RouteData.Values["controller"] = url.Split('/')[0];
+            return controller;
         }
     }
 }

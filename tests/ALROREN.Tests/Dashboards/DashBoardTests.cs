@@ -1,8 +1,16 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Web.Mvc;
+using System.Web.Routing;
+using ALROREN.Model;
+using ALROREN.Model.ViewModel;
 using ALROREN.Portal.Controllers;
 using ALROREN.Tests.Portal;
+using ClosedXML.Excel;
+using EvraTix.Repositorio;
+using PdfSharp.Pdf.IO;
 using Xunit;
 
 namespace ALROREN.Tests.Dashboards
@@ -14,21 +22,188 @@ namespace ALROREN.Tests.Dashboards
             ContextoWeb.ManterAppConfig();
         }
 
-        private static dynamic Dados(JsonResult json) => new System.Web.Routing.RouteValueDictionary(json.Data);
+        private static DashBoardController Controller() => CarteiraProcessada.Controller(new DashBoardController(), "DashBoard/ResumoPorftolio");
+
+        private static RouteValueDictionary Dados(JsonResult json) => new RouteValueDictionary(json.Data);
+
+        private static T Modelo<T>(ActionResult resultado) => (T)Assert.IsType<PartialViewResult>(resultado).Model;
+
+        internal static int Paginas(Stream pdf)
+        {
+            pdf.Position = 0;
+            return PdfReader.Open(pdf, PdfDocumentOpenMode.Import).PageCount;
+        }
+
+        internal static List<string> Textos(byte[] xlsx)
+        {
+            using (var pasta = new XLWorkbook(new MemoryStream(xlsx)))
+                return pasta.Worksheets.SelectMany(a => a.CellsUsed()).Select(c => c.GetFormattedString()).ToList();
+        }
 
         [Fact]
         public void Processar_monta_os_quadros_do_portfolio_com_os_valores_da_posicao()
         {
             var posicao = new CarteiraProcessada(new DateTime(2026, 3, 16));
-            var controller = CarteiraProcessada.Controller(new DashBoardController(), "DashBoard/ResumoPorftolio");
+            var guid = posicao.Carteira.Guid.ToString();
 
-            var processado = controller.Processar(posicao.Carteira.Id, posicao.Data);
-            Assert.Equal(true, new System.Web.Routing.RouteValueDictionary(processado.Data)["success"]);
+            Assert.Equal(true, Dados(Controller().Processar(posicao.Carteira.Id, posicao.Data))["success"]);
 
-            var quadros = new System.Web.Routing.RouteValueDictionary(controller.QuadrosIniciais(posicao.Carteira.Guid.ToString(), posicao.Data).Data);
+            var quadros = Dados(Controller().QuadrosIniciais(guid, posicao.Data));
             Assert.Equal(posicao.Total.ToString("N2"), quadros["direitosCreditorios"]);
             Assert.Equal(CarteiraProcessada.Vencido.ToString("N2"), quadros["vencidosNaoPagos"]);
             Assert.Equal(CarteiraProcessada.PddVencido.ToString("N2"), quadros["pdd"]);
+
+            var liquidez = Modelo<List<DadosLiquidezFuturo>>(Controller().ConsultaLiquidezFuturo(guid, posicao.Data));
+            Assert.Equal(new[] { CarteiraProcessada.AVencer1, CarteiraProcessada.AVencer2 }, liquidez.OrderBy(x => x.Ordem).Select(x => x.Valor));
+
+            var cedentes = Modelo<IEnumerable<QuadroCedentesDTO>>(Controller().ConsultaQuadroCedente(guid, posicao.Data)).ToList();
+            Assert.Equal(new[] { "Cedente A", "Cedente B" }, cedentes.OrderBy(x => x.Id).Select(x => x.Nome));
+            Assert.Equal(CarteiraProcessada.AVencer1 + CarteiraProcessada.AVencer2, cedentes.First(x => x.Nome == "Cedente A").Valor);
+        }
+
+        [Fact]
+        public void Resumo_geral_reparte_o_total_da_data_entre_as_carteiras_e_gera_o_pdf()
+        {
+            var data = new DateTime(2025, 11, 14);
+            var primeira = new CarteiraProcessada(data);
+            var segunda = new CarteiraProcessada(data);
+
+            var portfolios = Modelo<IEnumerable<QuadroPortfoliosDTO>>(Controller().ConsultaQuadroPortfolio(data)).ToList();
+
+            Assert.Equal(new[] { primeira.Carteira.Nome, segunda.Carteira.Nome }.OrderBy(x => x), portfolios.Select(x => x.Nome).OrderBy(x => x));
+            Assert.All(portfolios, p => Assert.Equal(50m, Math.Round(p.PcTotal, 2)));
+            var pdf = Assert.IsType<FileStreamResult>(Controller().RelatorioGeralReport(data));
+            Assert.Equal("application/pdf", pdf.ContentType);
+            Assert.True(Paginas(pdf.FileStream) > 0);
+        }
+
+        [Fact]
+        public void Consulta_da_posicao_processa_os_quadros_que_faltam_ou_avisa_que_nao_ha_posicao()
+        {
+            var posicao = new CarteiraProcessada(new DateTime(2026, 5, 15));
+            var guid = posicao.Carteira.Guid.ToString();
+
+            var semPosicao = Dados(Controller().ConsultaExistePosicao(guid, posicao.Data.AddDays(3)));
+            Assert.Equal(false, semPosicao["retorno"]);
+            Assert.Equal("Não existe posição para esse dia e carteira informados.", semPosicao["mensagem"]);
+
+            Assert.Equal(true, Dados(Controller().ConsultaExistePosicao(guid, posicao.Data))["retorno"]);
+            var evolucaoPdd = (IEnumerable<GraficoLinhaDTO>)Controller().ConsultaGraficoPDD(guid, posicao.Data).Data;
+            Assert.Equal(CarteiraProcessada.PddVencido, evolucaoPdd.Single().Valor);
+            var faixas = Modelo<IEnumerable<FaixaPDDPorFaixaDTO>>(Controller().CarregarModalPDD(guid, posicao.Data)).ToList();
+            Assert.Equal(CarteiraProcessada.Vencido, faixas.Single(x => x.Risco == "B").ValorVencidos);
+        }
+
+        [Fact]
+        public void Comentario_do_gestor_e_gravado_uma_vez_por_data_e_vai_para_o_relatorio_do_portfolio()
+        {
+            var posicao = new CarteiraProcessada(new DateTime(2026, 6, 15));
+            var guid = posicao.Carteira.Guid.ToString();
+            Controller().Processar(posicao.Carteira.Id, posicao.Data);
+
+            Assert.Equal(true, Dados(Controller().InserirComentario(guid, posicao.Data, "Primeira leitura"))["success"]);
+            Assert.Equal(true, Dados(Controller().InserirComentario(guid, posicao.Data, "Carteira sem eventos"))["success"]);
+
+            Assert.Equal("Carteira sem eventos", Dados(Controller().ConsultaDadosPortfolio(guid, posicao.Data))["Texto"]);
+            using (var repositorio = new Repositorio<ResumoPortfolio>())
+                Assert.Single(repositorio.Get(x => x.PortFolio == posicao.Carteira.Id.ToString()));
+            var pdf = Assert.IsType<FileStreamResult>(Controller().RelatorioPortfolioReport(posicao.Data, guid));
+            Assert.True(Paginas(pdf.FileStream) > 0);
+        }
+
+        [Fact]
+        public void Concentracao_mostra_os_quadros_e_exporta_pdf_e_excel_pelo_guid_do_pedido()
+        {
+            var posicao = new CarteiraProcessada(new DateTime(2026, 7, 15));
+            var id = posicao.Carteira.Id;
+
+            var inadimplentes = Modelo<IEnumerable<QuadroConcentracaoCedentesDTO>>(Controller().ConsultaQuadroConcentracaoInadimplenciaCedente(id, posicao.Data)).ToList();
+            Assert.Equal("Cedente B", inadimplentes.Single().Nome);
+            Assert.Equal(CarteiraProcessada.Vencido, inadimplentes.Single().Valor);
+
+            var guid = Dados(Controller().ChamarExportacaoResumoConcentracao(posicao.Data, id))["Guid"].ToString();
+            var textos = Textos(Assert.IsType<FileContentResult>(Controller().RelatorioResumoConcentracaoExcel(guid)).FileContents);
+            Assert.Contains("Cedente A", textos);
+            Assert.Contains("Sacado Z", textos);
+            var pdf = Assert.IsType<FileStreamResult>(Controller().RelatorioResumoConcentracaoReport(guid));
+            Assert.True(Paginas(pdf.FileStream) > 0);
+
+            var erro = Assert.Throws<Exception>(() => Controller().RelatorioResumoConcentracaoReport(Guid.NewGuid().ToString()));
+            Assert.Equal("Erro ao exportar, tente novamente", erro.Message);
+        }
+
+        [Fact]
+        public void Risco_processado_aparece_na_consulta_e_no_relatorio()
+        {
+            var posicao = new CarteiraProcessada(new DateTime(2026, 8, 14));
+            var guid = posicao.Carteira.Guid.ToString();
+
+            Assert.Equal(true, Dados(Controller().ProcessarDadosRisco(guid, posicao.Data))["success"]);
+
+            var consulta = Dados(Controller().ConsultaDadosRisco(guid, posicao.Data.ToString("yyyy-MM-dd")));
+            var risco = Assert.IsType<RiscoVM>(consulta["data"]);
+            // Prazo médio dos títulos a vencer ponderado pelo valor: (1000 × 20 + 3000 × 75) / 4000 dias.
+            Assert.Equal(61.25m, risco.PrazoMedio.PrazoMedioPonderado);
+            Assert.Equal(new[] { "Sacado Y", "Sacado X", "Sacado Z" }, risco.DevedoresPrincipais.OrderByDescending(x => x.ValorExposicao).Select(x => x.NomeDevedor));
+            Assert.Equal(posicao.Data.ToString("yyyy-MM-dd"), Dados(Controller().ConsultaUltimaDataRisco(guid))["dataBase"]);
+            Assert.True(Paginas(Controller().MontarRiscoReport(guid, posicao.Data)) > 0);
+        }
+
+        [Fact]
+        public void Risco_por_periodo_nao_passa_da_ultima_posicao_da_carteira()
+        {
+            var posicao = new CarteiraProcessada(new DateTime(2026, 8, 17));
+
+            var resposta = Dados(Controller().ProcessarDadosRiscoPeriodo(posicao.Carteira.Guid.ToString(), posicao.Data, posicao.Data.AddDays(1)));
+
+            Assert.Equal(false, resposta["success"]);
+            Assert.Equal("A data fim do período não pode ser maior que a data da última posição disponível da carteira.", resposta["message"]);
+        }
+
+        [Fact]
+        public void Book_sem_nenhuma_secao_escolhida_responde_400()
+        {
+            var posicao = new CarteiraProcessada(new DateTime(2026, 8, 18));
+
+            var resposta = Assert.IsType<HttpStatusCodeResult>(Controller().GerarRelatorioBook(posicao.Carteira.Guid.ToString(), posicao.Data, false, false));
+
+            Assert.Equal(400, resposta.StatusCode);
+        }
+
+        [Fact]
+        public void Evolucao_patrimonial_mostra_e_exporta_a_posicao_do_periodo()
+        {
+            var posicao = new CarteiraProcessada(new DateTime(2026, 9, 15));
+            var guid = posicao.Carteira.Guid.ToString();
+            Controller().Processar(posicao.Carteira.Id, posicao.Data);
+
+            var consulta = Dados(Controller().ConsultarEvolucaoPatrimonial(guid, posicao.Data.AddDays(-10), posicao.Data));
+            var dia = Assert.Single((IEnumerable<EvolucaoPatrimonialVM>)consulta["data"]);
+            Assert.Equal(posicao.Total, dia.TotalDireitosCreditorios);
+            Assert.Equal(CarteiraProcessada.Vencido, dia.TotalVencidosNaoPagos);
+            Assert.Equal(CarteiraProcessada.PddVencido, dia.ProvisaoParaPerdas);
+
+            var excel = Assert.IsType<FileContentResult>(Controller().ExportarEvolucaoPatrimonialExcel(guid, posicao.Data.AddDays(-10).ToString("yyyy-MM-dd"), posicao.Data.ToString("yyyy-MM-dd")));
+            Assert.Contains(posicao.Carteira.Nome, string.Join(" ", Textos(excel.FileContents)));
+
+            var semCarteira = Dados(Controller().ConsultarEvolucaoPatrimonial(Guid.NewGuid().ToString(), posicao.Data, posicao.Data));
+            Assert.Equal("Carteira não encontrada.", semCarteira["message"]);
+        }
+
+        [Fact]
+        public void Configuracao_nova_dos_quadros_e_gravada_com_os_quadros_marcados()
+        {
+            var resposta = Dados(Controller().AtualizarConfiguracao(true, false, true, false, true, false, true, false, true, false,
+                true, false, true, false, true, false, true, false, true, 0, Guid.NewGuid().ToString()));
+
+            Assert.Equal(true, resposta["success"]);
+            using (var repositorio = new Repositorio<ConfiguracaoRelatorio>())
+            {
+                var configuracao = repositorio.GetTodos().OrderByDescending(x => x.Id).First();
+                Assert.Equal(1, configuracao.ExibirDireitosCreditorios);
+                Assert.Equal(0, configuracao.ExibirDireitosCreditoriosVencer);
+                Assert.Equal(1, configuracao.ExibirGraficoMaximoPdd);
+            }
         }
     }
 }

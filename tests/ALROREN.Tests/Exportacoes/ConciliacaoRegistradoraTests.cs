@@ -12,6 +12,7 @@ using Xunit;
 
 namespace ALROREN.Tests.Exportacoes
 {
+    [Collection("Exportacoes")]
     public class ConciliacaoRegistradoraTests
     {
         /// <summary>Registra as duplicatas na registradora (o stand-in da Grafeno) e devolve o id de cada ativo.</summary>
@@ -27,7 +28,7 @@ namespace ALROREN.Tests.Exportacoes
                 });
             var servico = new IntegracaoRegistradoraGrafenoService();
             var idLote = (string)JObject.Parse(servico.EnviarDuplicata(lote).Content)["data"]["id"];
-            return JObject.Parse(servico.BuscarDetalhesRemessa(idLote).Content)["data"]
+            return JObject.Parse(servico.BuscarDetalhesRemessa(idLote).Content)["resources"]["data"]
                 .ToDictionary(x => (string)x["attributes"]["assetNumber"], x => (string)x["attributes"]["assetId"]);
         }
 

@@ -8,6 +8,7 @@ using Xunit;
 
 namespace ALROREN.Tests.Exportacoes
 {
+    [Collection("Exportacoes")]
     public class ConciliacaoResumoTests
     {
         [Fact]

@@ -16,23 +16,13 @@ using Xunit;
 
 namespace ALROREN.Tests.Exportacoes
 {
+    [Collection("Exportacoes")]
     public class ConciliacaoTests
     {
         private static readonly DateTime Data = new DateTime(2026, 5, 29);
 
-        /// <summary>Arquivo enviado pelo formulário da tela.</summary>
-        private class ArquivoEnviado : HttpPostedFileBase
-        {
-            private readonly byte[] conteudo;
-            public ArquivoEnviado(byte[] conteudo, string nome, string tipo) { this.conteudo = conteudo; FileName = nome; ContentType = tipo; }
-            public override Stream InputStream => new MemoryStream(conteudo);
-            public override int ContentLength => conteudo.Length;
-            public override string FileName { get; }
-            public override string ContentType { get; }
-        }
-
         /// <summary>Planilha no modelo "REC" (o do template ConciliacaoREC): uma linha por título.</summary>
-        private static ArquivoEnviado PlanilhaRec(int idCarteira, params (string Documento, string ValorPresente)[] titulos)
+        private static DadosExportacao.ArquivoEnviado PlanilhaRec(int idCarteira, params (string Documento, string ValorPresente)[] titulos)
         {
             using (var livro = new XLWorkbook())
             {
@@ -48,7 +38,7 @@ namespace ALROREN.Tests.Exportacoes
                 using (var memoria = new MemoryStream())
                 {
                     livro.SaveAs(memoria);
-                    return new ArquivoEnviado(memoria.ToArray(), "conciliacao.xlsx", "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet");
+                    return new DadosExportacao.ArquivoEnviado(memoria.ToArray(), "conciliacao.xlsx", "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet");
                 }
             }
         }

@@ -1,8 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SqlClient;
+using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Web;
 using System.Web.Mvc;
+using System.Web.Routing;
 using ALROREN.Model;
 using ALROREN.Tests.Portal;
 using EvraTix.Helpers;
@@ -29,13 +33,57 @@ namespace ALROREN.Tests.Exportacoes
             return string.Concat(numeros) + d1 + d2;
         }
 
-        /// <summary>O controller com a requisição do administrador do seed (o cookie do login).</summary>
-        public static T Tela<T>(T controller, string url) where T : Controller
+        /// <summary>A requisição do administrador do seed, com o cookie que o login grava.</summary>
+        private static HttpContext ContextoAdmin(string url)
         {
             Usuario admin;
             using (var repositorio = new Repositorio<Usuario>())
                 admin = repositorio.GetTodos().First(x => x.Login == "admin");
-            return ContextoWeb.Preparar(controller, ContextoWeb.Novo("http://localhost/" + url, admin));
+            return ContextoWeb.Novo("http://localhost/" + url, admin);
+        }
+
+        public static T Tela<T>(T controller, string url) where T : Controller => ContextoWeb.Preparar(controller, ContextoAdmin(url));
+
+        /// <summary>Arquivo enviado por um formulário da tela.</summary>
+        public class ArquivoEnviado : HttpPostedFileBase
+        {
+            private readonly byte[] conteudo;
+            public ArquivoEnviado(byte[] conteudo, string nome, string tipo) { this.conteudo = conteudo; FileName = nome; ContentType = tipo; }
+            public override Stream InputStream => new MemoryStream(conteudo);
+            public override int ContentLength => conteudo.Length;
+            public override string FileName { get; }
+            public override string ContentType { get; }
+        }
+
+        private class Arquivos : HttpFileCollectionBase
+        {
+            private readonly List<HttpPostedFileBase> lista;
+            public Arquivos(IEnumerable<HttpPostedFileBase> arquivos) { lista = arquivos.ToList(); }
+            public override int Count => lista.Count;
+            public override HttpPostedFileBase this[int index] => lista[index];
+            public override HttpPostedFileBase Get(int index) => lista[index];
+            public override string[] AllKeys => lista.Select((_, i) => "ArquivoList").ToArray();
+        }
+
+        private class RequisicaoComArquivos : HttpRequestWrapper
+        {
+            private readonly HttpFileCollectionBase arquivos;
+            public RequisicaoComArquivos(HttpRequest requisicao, HttpFileCollectionBase arquivos) : base(requisicao) { this.arquivos = arquivos; }
+            public override HttpFileCollectionBase Files => arquivos;
+        }
+
+        private class ContextoComArquivos : HttpContextWrapper
+        {
+            private readonly HttpRequestBase requisicao;
+            public ContextoComArquivos(HttpContext contexto, HttpFileCollectionBase arquivos) : base(contexto) { requisicao = new RequisicaoComArquivos(contexto.Request, arquivos); }
+            public override HttpRequestBase Request => requisicao;
+        }
+
+        /// <summary>O controller com a requisição do administrador que envia os arquivos (Request.Files).</summary>
+        public static T TelaComArquivos<T>(T controller, string url, params HttpPostedFileBase[] arquivos) where T : Controller
+        {
+            controller.ControllerContext = new ControllerContext(new ContextoComArquivos(ContextoAdmin(url), new Arquivos(arquivos)), new RouteData(), controller);
+            return controller;
         }
 
         /// <summary>Espera (até 60 s) o que a tela gera em segundo plano.</summary>

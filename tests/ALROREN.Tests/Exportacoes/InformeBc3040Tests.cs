@@ -10,6 +10,7 @@ using Xunit;
 
 namespace ALROREN.Tests.Exportacoes
 {
+    [Collection("Exportacoes")]
     public class InformeBc3040Tests
     {
         private static readonly DateTime DataBase = new DateTime(2026, 3, 31);

@@ -9,6 +9,7 @@ using Xunit;
 
 namespace ALROREN.Tests.Exportacoes
 {
+    [Collection("Exportacoes")]
     public class InformeCvm489Tests
     {
         private static readonly DateTime DataBase = new DateTime(2026, 4, 30);
