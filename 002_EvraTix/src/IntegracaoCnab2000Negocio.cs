@@ -1,4 +1,3 @@
-using Atlas.Rec.ExternalServices.Finanblue.ws;
 using Atlas.Rec.ExternalServices.RecApi;
 using Atlas.Rec.Utils.Enums;
 using Atlas.Rec.Utils.Utils;
@@ -75,7 +74,7 @@ namespace EvraTix
                 var dadosAssine = new EnvioCnabIntegracao();
                 var dadosCRDC = new CRDCModel();
                 var dadosQCertifica = new QCertificaModel();
-                var dadosFinanBlue = new requisicaoCertificadoDigital();
+                var dadosFinanBlue = new CRDCModel.RequisicaoCertificado();
 
                 // Both "PESSOA JURÍDICA" and "02" count as a legal entity. That case takes the
                 // last 14 characters of Cedente; any other value takes the last 11. For example,
@@ -276,7 +275,7 @@ namespace EvraTix
         /// Fills in the FinanBlue titles. Every drawee is given the same party list, built from the
         /// representatives of both the consultant and the administrator.
         /// </summary>
-        private static void TratarCedentesFinanBlue(List<ArquivoCnab900Remessa> dadosOperacoes, requisicaoCertificadoDigital dadosFinanBlue, string nomeCedente, int idConsultor)
+        private static void TratarCedentesFinanBlue(List<ArquivoCnab900Remessa> dadosOperacoes, CRDCModel.RequisicaoCertificado dadosFinanBlue, string nomeCedente, int idConsultor)
         {
             var sacados = new SacadoNegocio().ConsultaTodos();
             var demaisParticipantes = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess();
@@ -288,7 +287,7 @@ namespace EvraTix
             var demaisConsulterRepre = new DemaisParticipantesNegocio().ConsultaRepresentantesPorIdDemaisParticipantes(demaisConsulter.Guid.ToString());
             var demaisAdmRepre = new DemaisParticipantesNegocio().ConsultaRepresentantesPorIdDemaisParticipantes(demaisAdm.Guid.ToString());
 
-            var partes = demaisConsulterRepre.Select(item => new parteRepresentante
+            var partes = demaisConsulterRepre.Select(item => new CRDCModel.Parte
             {
                 nome = item.Nome,
                 cpf = item.Cpf?.LimparCnpj(),
@@ -299,7 +298,7 @@ namespace EvraTix
                 assinaTermoCessao = item.AssinaTermoCessao ?? false,
                 emiteDuplicata = item.EmiteDuplicata ?? false
             }).ToList();
-            partes.AddRange(demaisAdmRepre.Select(item => new parteRepresentante
+            partes.AddRange(demaisAdmRepre.Select(item => new CRDCModel.Parte
             {
                 nome = item.Nome,
                 cpf = item.Cpf?.LimparCnpj(),
@@ -320,7 +319,7 @@ namespace EvraTix
                           item,
                           sac = sacados.FirstOrDefault(a => a.Nome.ToUpper() == item.NomeSacado.ToUpper().Trim())
                       })
-                      .Select(a => new tituloRequisicao
+                      .Select(a => new CRDCModel.Titulo
                       {
                           numero = a.item.NumeroDocumento,
                           numeroControleParticipante = a.item.NumeroControleParticipante,
@@ -335,7 +334,7 @@ namespace EvraTix
                           comCoobrigacao = !a.item.Coobrigacao.Contains("SEM"),
                           dataVencimentoOriginal = null,
                           tipo = tipoTituloEnum.DUPLICATA,
-                          sacado = new sacado
+                          sacado = new CRDCModel.Sacado
                           {
                               nome = a.item.NomeSacado.Trim(),
                               cpf = a.sac?.CpfCnpj?.LimparCnpj(),
@@ -344,12 +343,12 @@ namespace EvraTix
                               numero = a.sac?.Numero,
                               email = a.sac?.Email,
                               complemento = a.sac?.Complemento,
-                              partes = partes.ToArray()
+                              partes = new CRDCModel.Partes { parte = partes }
                           }
                       })
-                      .ToArray();
+                      .ToList();
 
-            dadosFinanBlue.cedente.titulos = titulos;
+            dadosFinanBlue.cedente.titulos = new CRDCModel.Titulos { titulo = titulos };
         }
 
         /// <summary>
@@ -512,7 +511,7 @@ namespace EvraTix
         /// instead of an exception. The titles are left null, to be filled by
         /// TratarCedentesFinanBlue.
         /// </summary>
-        private requisicaoCertificadoDigital MontarDadosFinanBlue(ArquivoHeaderCnab900Remessa dadosHeader, List<ArquivoCnab900Remessa> dadosOperacoes, CarteiraModel carteira, string termoCessao, string cedenteCnpj)
+        private CRDCModel.RequisicaoCertificado MontarDadosFinanBlue(ArquivoHeaderCnab900Remessa dadosHeader, List<ArquivoCnab900Remessa> dadosOperacoes, CarteiraModel carteira, string termoCessao, string cedenteCnpj)
         {
             var demaisParticipantes = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess();
             var demaisConsulter = demaisParticipantes.FirstOrDefault(a => a.TipoParticipante == 2 && a.Id == carteira.IdConsultor);
@@ -521,7 +520,7 @@ namespace EvraTix
             var cedenteRepre = new List<RepresentanteCedenteModel>();
             if (cedenteCnpj != null && cedente != null)
                 cedenteRepre = new CedenteNegocio().ConsultaRepresentantesPorIdCedente(cedente.Guid.ToString()).ToList();
-            var partesCedenteFinan = cedenteRepre.Select(item => new parteRepresentante
+            var partesCedenteFinan = cedenteRepre.Select(item => new CRDCModel.ParteCedente
             {
                 nome = item.Nome,
                 cpf = item.Cpf.LimparCnpj(),
@@ -531,13 +530,13 @@ namespace EvraTix
                 emiteDuplicata = true,
                 assinaPorEndosso = true,
                 assinaTermoCessao = true
-            }).ToArray();
-            var dadosFinanBlue = new requisicaoCertificadoDigital
+            }).ToList();
+            var dadosFinanBlue = new CRDCModel.RequisicaoCertificado
             {
                 id = dadosHeader.Id,
                 prorrogacaoVencimento = null
             };
-            dadosFinanBlue.operacao = new operacao
+            dadosFinanBlue.operacao = new CRDCModel.Operacao
             {
                 valorLiquido = dadosOperacoes.Sum(x => x.ValorPresenteParcela),
                 valorBruto = dadosOperacoes.Sum(x => x.ValorTitulo),
@@ -545,10 +544,10 @@ namespace EvraTix
                 termoCessao = termoCessao,
                 valorRecompra = 0.00M
             };
-            dadosFinanBlue.custodiante = new custodiante { nomeCustodiante = demaisCustodiante?.Nome, cnpjCustodiante = demaisCustodiante?.CpfCnpj?.LimparCnpj() };
-            dadosFinanBlue.fundo = new fundo { cnpjFundo = carteira.Cnpj.LimparCnpj(), nomeFundo = carteira.Nome };
-            dadosFinanBlue.consultoria = new consultoria { nomeConsultoria = demaisConsulter?.Nome, cnpjConsultoria = demaisConsulter?.CpfCnpj.LimparCnpj() };
-            dadosFinanBlue.cedente = new cedenteRequisicao
+            dadosFinanBlue.custodiante = new CRDCModel.Custodiante { nomeCustodiante = demaisCustodiante?.Nome, cnpjCustodiante = demaisCustodiante?.CpfCnpj?.LimparCnpj() };
+            dadosFinanBlue.fundo = new CRDCModel.Fundo { cnpjFundo = carteira.Cnpj.LimparCnpj(), nomeFundo = carteira.Nome };
+            dadosFinanBlue.consultoria = new CRDCModel.Consultoria { nomeConsultoria = demaisConsulter?.Nome, cnpjConsultoria = demaisConsulter?.CpfCnpj.LimparCnpj() };
+            dadosFinanBlue.cedente = new CRDCModel.Cedente
             {
                 nome = cedente?.Nome,
                 cnpj = cedente?.CpfCnpj.LimparCnpj(),
@@ -562,7 +561,7 @@ namespace EvraTix
                 telefone = string.Empty,
                 inscricaoEstadual = cedente?.InscricaoEstadual ?? string.Empty,
                 inscricaoMunicipal = cedente?.InscricaoMunicipal ?? string.Empty,
-                partes = partesCedenteFinan,
+                partes = new CRDCModel.PartesCedentes { parte = partesCedenteFinan },
                 avalistas = null,
                 titulos = null,
                 titulosRecompra = null

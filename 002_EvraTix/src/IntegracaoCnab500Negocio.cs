@@ -1,4 +1,3 @@
-using Atlas.Rec.ExternalServices.Finanblue.ws;
 using Atlas.Rec.ExternalServices.RecApi;
 using Atlas.Rec.Utils;
 using Atlas.Rec.Utils.Enums;
@@ -145,7 +144,7 @@ namespace EvraTix
 			var envioCnab = new EnvioCnabIntegracao();
 			var cnabQCertifica = new QCertificaModel();
 			var dadosCRDC = new CRDCModel();
-			var envioFinanblue = new requisicaoCertificadoDigital();
+			var envioFinanblue = new CRDCModel.RequisicaoCertificado();
 			string retornoIntegracao = string.Empty;
 			switch (certificadora)
             {
@@ -300,7 +299,7 @@ namespace EvraTix
         /// of signing parties is attached to every drawee.
         /// </summary>
         private static void TratarCedentesFinanBlue(List<ArquivoCnab500RemessaRalrotro> dadosOperacoes,
-            requisicaoCertificadoDigital dadosFinanBlue, string nomeCedente, int idConsultor)
+            CRDCModel.RequisicaoCertificado dadosFinanBlue, string nomeCedente, int idConsultor)
         {
             var demaisParticipantesNegocio = new DemaisParticipantesNegocio();
             var sacadoNegocio = new SacadoNegocio();
@@ -316,7 +315,7 @@ namespace EvraTix
                 demaisParticipantesNegocio.ConsultaRepresentantesPorIdDemaisParticipantes(administrador.Guid.ToString());
             var partes = consultorRepresentante.Select(item =>
             {
-                var parteRepresentante = new parteRepresentante
+                var parteRepresentante = new CRDCModel.Parte
                 {
                     nome = item.Nome,
                     cpf = item.Cpf?.LimparCnpj(),
@@ -331,7 +330,7 @@ namespace EvraTix
             }).ToList();
             partes.AddRange(administradorRepresentante.Select(item =>
             {
-                var parteRepresentante = new parteRepresentante
+                var parteRepresentante = new CRDCModel.Parte
                 {
                     nome = item.Nome,
                     cpf = item.Cpf?.LimparCnpj(),
@@ -348,7 +347,7 @@ namespace EvraTix
             // as in the other builders. Every title is sent as a bank slip (boleto).
             var titulos = dadosOperacoes.Where(item => item.Cedente.Contains(nomeCedente))
                 .Select(item => new { item, sac = sacados.FirstOrDefault(a => a.Nome.ToUpper() == item.NomeSacado.ToUpper().Trim()) })
-                .Select(a => new tituloRequisicao
+                .Select(a => new CRDCModel.Titulo
                 {
                     numero = a.item.NumeroDocumento,
                     numeroControleParticipante = a.item.NumeroControleParticipante,
@@ -363,7 +362,7 @@ namespace EvraTix
                     comCoobrigacao = !a.item.Coobrigacao.Contains("SEM"),
                     dataVencimentoOriginal = null,
                     tipo = tipoTituloEnum.boleto,
-                    sacado = new sacado
+                    sacado = new CRDCModel.Sacado
                     {
                         nome = a.item.NomeSacado.Trim(),
                         cpf = a.sac?.CpfCnpj?.LimparCnpj(),
@@ -372,11 +371,11 @@ namespace EvraTix
                         numero = a.sac?.Numero,
                         email = a.sac?.Email,
                         complemento = a.sac?.Complemento,
-                        partes = partes.ToArray()
+                        partes = new CRDCModel.Partes { parte = partes }
                     }
                 })
-                .ToArray();
-            dadosFinanBlue.cedente.titulos = titulos;
+                .ToList();
+            dadosFinanBlue.cedente.titulos = new CRDCModel.Titulos { titulo = titulos };
         }
         /// <summary>
         /// Builds the CRDC request for the batch. The consultant is optional and gives an empty
@@ -543,7 +542,7 @@ namespace EvraTix
         /// are always flagged as issuing the duplicata, endorsing and signing the term. titulos
         /// stays null until TratarCedentesFinanBlue sets it.
         /// </summary>
-        private requisicaoCertificadoDigital MontarDadosFinanBlue(ArquivoHeaderCnab500RemessaRalrotro dadosHeader,
+        private CRDCModel.RequisicaoCertificado MontarDadosFinanBlue(ArquivoHeaderCnab500RemessaRalrotro dadosHeader,
             List<ArquivoCnab500RemessaRalrotro> dadosOperacoes, CarteiraModel carteira, string termoCessao, string cedenteCnpj)
         {
             var demaisParticipantesNegocio = new DemaisParticipantesNegocio();
@@ -554,7 +553,7 @@ namespace EvraTix
             var cedenteRepresentanteModelList = new List<RepresentanteCedenteModel>();
             if (cedenteCnpj != null)
                 cedenteRepresentanteModelList = new CedenteNegocio().ConsultaRepresentantesPorIdCedente(cedenteModel.Guid.ToString()).ToList();
-            var consultoriaRepresentante = cedenteRepresentanteModelList.Select(item => new parteRepresentante
+            var consultoriaRepresentante = cedenteRepresentanteModelList.Select(item => new CRDCModel.ParteCedente
             {
                 nome = item.Nome,
                 cpf = item.Cpf.LimparCnpj(),
@@ -564,13 +563,13 @@ namespace EvraTix
                 emiteDuplicata = true,
                 assinaPorEndosso = true,
                 assinaTermoCessao = true
-            }).ToArray();
-            var envioFinanblue = new requisicaoCertificadoDigital
+            }).ToList();
+            var envioFinanblue = new CRDCModel.RequisicaoCertificado
             {
                 id = dadosHeader.Id,
                 prorrogacaoVencimento = null
             };
-            envioFinanblue.operacao = new operacao
+            envioFinanblue.operacao = new CRDCModel.Operacao
             {
                 valorLiquido = dadosOperacoes.Sum(x => x.ValorPresenteParcela),
                 valorBruto = dadosOperacoes.Sum(x => x.ValorTitulo),
@@ -578,22 +577,22 @@ namespace EvraTix
                 termoCessao = termoCessao,
                 valorRecompra = 0
             };
-            envioFinanblue.custodiante = new custodiante
+            envioFinanblue.custodiante = new CRDCModel.Custodiante
             {
                 nomeCustodiante = administradorRepresentante?.Nome,
                 cnpjCustodiante = administradorRepresentante?.CpfCnpj?.LimparCnpj()
             };
-            envioFinanblue.fundo = new fundo
+            envioFinanblue.fundo = new CRDCModel.Fundo
             {
                 cnpjFundo = carteira.Cnpj.LimparCnpj(),
                 nomeFundo = carteira.Nome
             };
-            envioFinanblue.consultoria = new consultoria
+            envioFinanblue.consultoria = new CRDCModel.Consultoria
             {
                 nomeConsultoria = consultorRepresentanteModel?.Nome,
                 cnpjConsultoria = consultorRepresentanteModel?.CpfCnpj?.LimparCnpj()
             };
-            envioFinanblue.cedente = new cedenteRequisicao
+            envioFinanblue.cedente = new CRDCModel.Cedente
             {
                 nome = cedenteModel?.Nome,
                 cnpj = cedenteModel?.CpfCnpj?.LimparCnpj(),
@@ -607,7 +606,7 @@ namespace EvraTix
                 telefone = string.Empty,
                 inscricaoEstadual = cedenteModel?.InscricaoEstadual ?? string.Empty,
                 inscricaoMunicipal = cedenteModel?.InscricaoMunicipal ?? string.Empty,
-                partes = consultoriaRepresentante,
+                partes = new CRDCModel.PartesCedentes { parte = consultoriaRepresentante },
                 avalistas = null,
                 titulos = null,
                 titulosRecompra = null

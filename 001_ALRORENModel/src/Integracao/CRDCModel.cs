@@ -191,7 +191,7 @@ namespace ALROREN.Model.Integracao
             public DateTime dataDeVencimentoDuplicata { get; set; }
             public decimal valorBruto { get; set; }
             public decimal valorLiquido { get; set; }
-            public int numeroDaNotaFiscal { get; set; }
+            public string numeroDaNotaFiscal { get; set; }
             public string serieDaNotaFiscal { get; set; } = "";
             public Sacado sacado { get; set; }
             public bool comCoobrigacao { get; set; }

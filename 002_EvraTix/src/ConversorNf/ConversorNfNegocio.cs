@@ -869,6 +869,10 @@ namespace EvraTix.ConversorNf
                 }
             }
 
+            // A nota não traz o tipo de pessoa do emitente: é jurídica quando ele tem CNPJ.
+            foreach (var emitente in nfProcessadas.Select(x => x.NFe?.InfNFe?.Emit).Where(x => x != null && x.TipoPessoa == null))
+                emitente.TipoPessoa = string.IsNullOrEmpty(emitente.CNPJ) ? 1 : 2;
+
             return nfProcessadas;
         }
 

@@ -14,6 +14,7 @@ using Xunit;
 namespace ALROREN.Tests.Consultas
 {
     /// <summary>PDD histórica, base cruzada, movimentação, monitoramento e log de transações.</summary>
+    [Collection("Consultas")]
     public class ConsultasTests
     {
         private static readonly DateTime Data = new DateTime(2026, 3, 16);

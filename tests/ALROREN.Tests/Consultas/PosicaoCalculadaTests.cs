@@ -12,6 +12,7 @@ using Xunit;
 
 namespace ALROREN.Tests.Consultas
 {
+    [Collection("Consultas")]
     public class PosicaoCalculadaTests
     {
         private static readonly DateTime Data = new DateTime(2026, 3, 16);

@@ -11,6 +11,7 @@ using Xunit;
 
 namespace ALROREN.Tests.Consultas
 {
+    [Collection("Consultas")]
     public class TitulosTests
     {
         private static readonly DateTime Data = new DateTime(2026, 3, 16);

@@ -1,4 +1,8 @@
 using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using ClosedXML.Excel;
 using System.Web;
 using System.Web.Mvc;
 using System.Web.Routing;
@@ -84,8 +88,14 @@ namespace ALROREN.Tests.Dashboards
 
             var arquivo = Assert.IsType<FileContentResult>(Controller(new RelatorioMovimentacaoEstoqueController()).DownloadArquivo(guid));
 
-            var textos = DashBoardTests.Textos(arquivo.FileContents);
-            Assert.Contains("Direitos Creditórios a Vencer", textos);
+            // Aba de cada quadro: Tipo na primeira coluna, Valor na segunda.
+            using (var pasta = new XLWorkbook(new MemoryStream(arquivo.FileContents)))
+            {
+                string Valor(string aba, string tipo) => pasta.Worksheet(aba).RowsUsed().First(l => l.Cell(1).GetString() == tipo).Cell(2).GetString();
+                Assert.Equal("2", Valor("Vencer", "Número de Recebíveis"));
+                Assert.Equal(CarteiraProcessada.AVencer1 + CarteiraProcessada.AVencer2, decimal.Parse(Valor("Vencer", "Valor Presente Atualizado"), new CultureInfo("pt-BR")));
+                Assert.Equal("1", Valor("VencidosNaoPagos", "Número de Recebíveis"));
+            }
             var erro = Assert.Throws<Exception>(() => Controller(new RelatorioMovimentacaoEstoqueController()).DownloadArquivo(guid));
             Assert.Equal("Arquivo não encontrado ou já baixado.", erro.Message);
         }

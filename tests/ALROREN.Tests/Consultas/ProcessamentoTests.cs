@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Web.Mvc;
+using ALROREN.Model;
+using ALROREN.Model.BaseConsultas;
+using ALROREN.Model.Importacao;
+using ALROREN.Model.ViewModel;
+using ALROREN.Portal.Controllers;
+using EvraTix;
+using NPOI.XSSF.UserModel;
+using Xunit;
+
+namespace ALROREN.Tests.Consultas
+{
+    /// <summary>
+    /// Processamento pela tela (fila, processamento em segundo plano, grades) de uma carteira cuja
+    /// remessa REC padrão foi importada pela CargaArquivosNegocio, e as consultas sobre o resultado.
+    /// </summary>
+    [Collection("Consultas")]
+    public class ProcessamentoTests : IDisposable
+    {
+        private static readonly DateTime Lote = new DateTime(2026, 3, 2), Fim = new DateTime(2026, 3, 4);
+        private readonly CultureInfo culturaAnterior = Thread.CurrentThread.CurrentCulture;
+
+        public ProcessamentoTests()
+        {
+            // a planilha traz datas dd/MM/yyyy e valores com vírgula, lidos na cultura corrente
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
+        }
+
+        public void Dispose()
+        {
+            Thread.CurrentThread.CurrentCulture = culturaAnterior;
+        }
+
+        private static ProcessamentoController Controller(bool sat = true) =>
+            CarteiraConsultas.Controller(new ProcessamentoController(), "Processamento/Processar", sat);
+
+        [Fact]
+        public void Carteira_importada_e_processada_pela_tela_aparece_nas_grades_e_nas_consultas()
+        {
+            var carteira = NovaCarteira();
+            ImportarCessao(carteira, "PRC1", "PRC2");
+
+            var resposta = CarteiraConsultas.Json(Controller().ProcessarCarteira(carteira.Id.ToString(), Lote, Fim));
+            Assert.Equal(false, resposta["erro"]);
+            AguardarFila(carteira);
+
+            var logs = new LogProcessamentoNegocio().ListarPorIdCarteira(carteira.Id);
+            Assert.Equal(3, logs.Count);
+            Assert.All(logs, x => Assert.Equal("Sucesso", x.Status));
+            var concluidos = (IEnumerable<ProcessamentoCarteiraVM>)((PartialViewResult)Controller().GridProcessamentoConcluidos()).Model;
+            Assert.Equal("Concluído", concluidos.Single(x => x.IdCarteira == carteira.Id.ToString()).StatusUltimoProcessamento);
+
+            var posicao = (FiltroDadosCalculadosModel)((ViewResult)CarteiraConsultas.Controller(new ConsultaController(), "Consulta/PosicaoCalculada")
+                .PosicaoCalculada(new FiltroDadosCalculadosModel { IdCarteira = carteira.Id, Data = Fim })).Model;
+            Assert.Equal(new[] { "PRC1", "PRC2" }, posicao.Dados.Select(x => x.NumeroDocumento).OrderBy(x => x));
+
+            var baseImportada = (ViewResult)CarteiraConsultas.Controller(new ConsultaController(), "Consulta/Posicao")
+                .PosicaoConsulta(carteira.Id, DateTime.Today, EnumLayoutArquivo.LayoutRecPadraoCessao + "|Cessão");
+            Assert.Equal("_GridDados", baseImportada.ViewName);
+            Assert.Equal(new[] { "PRC1", "PRC2" }, ((ConsultaHeader<CessaoRecPadraoConsulta>)baseImportada.Model).Operacoes.Select(x => x.NumeroDocumento).OrderBy(x => x));
+        }
+
+        [Fact]
+        public void Processamento_recusa_periodo_invertido_e_carteira_ja_em_processamento()
+        {
+            var carteira = NovaCarteira();
+
+            Assert.Equal("Data fim não pode ser menor que a data início!", CarteiraConsultas.Json(Controller().ProcessarCarteira(carteira.Id.ToString(), Fim, Lote))["mensagem"]);
+
+            var fila = new FilaProcessamentoNegocio().Criar(new FilaProcessamentoModel { DataProcessamento = Lote, Status = (int)EnumFilaProcessamento.INICIADO_AGENDADO });
+            new FilaProcessamentoNegocio().Criar(new FilaProcessamento_CarteiraModel { CarteiraId = carteira.Id, FilaProcessamentoId = fila.Id });
+            var emProcessamento = CarteiraConsultas.Json(Controller().ProcessarCarteira(carteira.Id.ToString(), Lote, Fim));
+            Assert.Equal(true, emProcessamento["erro"]);
+            Assert.Equal("A carteira " + carteira.Id + ";  já está em processamento. Processo Cancelado!", emProcessamento["mensagem"]);
+            Assert.Contains(carteira.Id.ToString(), CarteiraConsultas.Json(Controller().ConsultaCarteirasEmProcessamento())["mensagem"].ToString().Split(','));
+
+            Controller().InterromperProcessamento(carteira.Id);
+            Assert.Equal((int)EnumFilaProcessamento.INTERROMPIDO, new FilaProcessamentoNegocio().ListarId(fila.Id).Status);
+            Assert.Empty(new FilaProcessamentoNegocio().GetProcessamentoAtivoCarteira(carteira.Id));
+        }
+
+        [Fact]
+        public void Reset_do_processamento_e_so_do_usuario_SAT()
+        {
+            var carteira = NovaCarteira();
+            var log = new FilaProcessamentoNegocio().InserirLogProcessamento(Lote, Fim, carteira.Id, "consultas");
+
+            Assert.Equal("Acesso negado. Esta operação é restrita ao usuário SAT.", CarteiraConsultas.Json(Controller(sat: false).ResetarProcessamentoCarteira(carteira.Id))["mensagem"]);
+            Assert.Null(new LogProcessamentoNegocio().ListarPorId(log.Id).Status);
+
+            Assert.Equal(false, CarteiraConsultas.Json(Controller().ResetarProcessamentoCarteira(carteira.Id))["erro"]);
+            Assert.Equal("Sucesso", new LogProcessamentoNegocio().ListarPorId(log.Id).Status);
+        }
+
+        private static CarteiraModel NovaCarteira()
+        {
+            var carteira = new CarteiraModel
+            {
+                CodigoPas = 1, Guid = Guid.NewGuid(), Nome = "Processada " + Guid.NewGuid().ToString("N").Substring(0, 8), Cnpj = "11222333000181",
+                Ativo = true, DataInicio = new DateTime(2026, 1, 1), DataTransferencia = new DateTime(2026, 1, 1), TipoCarteira = 1,
+                TipoCalculoPdd = 1, DiasBase = 252, StopAccrual = 1, TipoTituloVencido = 1
+            };
+            new CarteiraNegocio().Criar(carteira);
+            return carteira;
+        }
+
+        /// <summary>Remessa REC padrão de cessão (planilha 2.0, lote em <see cref="Lote"/>) importada como o upload da Carga importa.</summary>
+        private static void ImportarCessao(CarteiraModel carteira, params string[] documentos)
+        {
+            var lote = Lote.ToString("dd/MM/yyyy");
+            var linhas = new List<string[]> { new[] { "Versao", "2.0" }, new[] { "Data lote", lote }, new[] { "" }, new[] { "" }, new[] { "" }, new[] { "" } };
+            linhas.AddRange(documentos.Select(d => new[] { carteira.Id.ToString(), "11111111000191", "Originador", "33444555000199", "Cedente", "22222222000191", "Sacado " + d, d, d + "-S",
+                "DM", "", "Rua", "01000000", "", "NAO", "01/02/2026", lote, "30/04/2026", "", "1000,00", "950,00" }));
+
+            var planilha = new XSSFWorkbook();
+            var aba = planilha.CreateSheet("Planilha1");
+            for (var l = 0; l < linhas.Count; l++)
+            {
+                var row = aba.CreateRow(l);
+                for (var c = 0; c < linhas[l].Length; c++)
+                    row.CreateCell(c).SetCellValue(linhas[l][c]);
+            }
+            var arquivo = new MemoryStream();
+            planilha.Write(arquivo);
+
+            var erro = new CargaArquivosNegocio().RealizarImportacoes(new[]
+            {
+                new ImportacaoDTO { IdCarteira = carteira.Id, Tipo = EnumLayoutArquivo.LayoutRecPadraoCessao + "|Cessão", Usuario = "consultas",
+                                    NomeArquivo = Guid.NewGuid().ToString("N") + ".xlsx", Arquivo = new MemoryStream(arquivo.ToArray()) }
+            });
+            Assert.Equal("", erro);
+        }
+
+        private static void AguardarFila(CarteiraModel carteira)
+        {
+            for (int i = 0; i < 240 && new FilaProcessamentoNegocio().GetProcessamentoAtivoCarteira(carteira.Id).Any(); i++)
+                Thread.Sleep(250);
+            Assert.Empty(new FilaProcessamentoNegocio().GetProcessamentoAtivoCarteira(carteira.Id));
+        }
+    }
+}
