@@ -164,7 +164,7 @@ namespace ALROREN.Portal.Controllers
                 cmdCotista = cmdCotista + " and C.CriadoEm >= '" + ((DateTime)DataDe).ToString("yyyyMMdd HH:mm") + "'";
             if (DataAte != null)
                 cmdCotista = cmdCotista + " and C.CriadoEm <= '" + ((DateTime)DataAte).ToString("yyyyMMdd HH:mm") + "'";
-            List<Cotista> listaCotistas = _dao.Consulta<Cotista>(cmdCotista, cnPAS).ToList();
+            List<Cotista> listaCotistas = new SATDao(cnPAS).Consulta<Cotista>(cmdCotista, true).ToList();
             if (listaCotistas.Count > 0)
                 Cotistas.Add(new Cotista { IdCotista = 0, Nome = "Todos" });
             Cotistas.AddRange(listaCotistas);
@@ -183,7 +183,7 @@ namespace ALROREN.Portal.Controllers
 
             cmdCotista = "select distinct C.IdCotista, C.Nome from Cotista C inner join TabelaCotistaAgenteMercado T on C.idCotista = T.idCotista where T.IdAgente = " + idAgente;
 
-            List<Cotista> listaCotistas = _dao.Consulta<Cotista>(cmdCotista, cnPAS).ToList();
+            List<Cotista> listaCotistas = new SATDao(cnPAS).Consulta<Cotista>(cmdCotista, true).ToList();
 
             Cotistas.Add(new Cotista { IdCotista = 0, Nome = "Todos" });
 
@@ -197,7 +197,7 @@ namespace ALROREN.Portal.Controllers
             cmdAgente = "select IdAgente, Nome from AgenteMercado Where FuncaoAgenteAutonomoInvestimento = 'S' Order By Nome";
 
             Agentes.Add(new AgenteMercado { IdAgente = 0, Nome = "Todos" });
-            List<AgenteMercado> listaAgentes = _dao.Consulta<AgenteMercado>(cmdAgente, cnPAS).ToList();
+            List<AgenteMercado> listaAgentes = new SATDao(cnPAS).Consulta<AgenteMercado>(cmdAgente, true).ToList();
 
             Agentes.AddRange(listaAgentes);
 

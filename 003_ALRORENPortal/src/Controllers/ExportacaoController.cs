@@ -196,7 +196,7 @@ namespace ALROREN.Portal.Controllers
 
             cmdCotista = "select IdCotista, Nome from Cotista";
 
-            List<Cotista> listaCotistas = _dao.Consulta<Cotista>(cmdCotista, cnPAS).ToList();
+            List<Cotista> listaCotistas = new SATDao(cnPAS).Consulta<Cotista>(cmdCotista, true).ToList();
 
             if (listaCotistas.Count > 0)
             {
@@ -221,7 +221,7 @@ namespace ALROREN.Portal.Controllers
 
             Fundos.Add(new Fundo { IdCarteira = 0, Nome = "Todos" });
 
-            List<Fundo> listaFundos = _dao.Consulta<Fundo>(cmdFundo, cnPAS).ToList();
+            List<Fundo> listaFundos = new SATDao(cnPAS).Consulta<Fundo>(cmdFundo, true).ToList();
 
             Fundos.AddRange(listaFundos);
 

@@ -60,6 +60,7 @@ namespace ALROREN.Tests.Consultas
                 .PosicaoCalculada(new FiltroDadosCalculadosModel { IdCarteira = carteira.Id, Data = Fim })).Model;
             Assert.Equal(new[] { "PRC1", "PRC2" }, posicao.Dados.Select(x => x.NumeroDocumento).OrderBy(x => x));
 
+            // os registros importados ficam com o dia da importação (hoje), a data que a tela pede
             var baseImportada = (ViewResult)CarteiraConsultas.Controller(new ConsultaController(), "Consulta/Posicao")
                 .PosicaoConsulta(carteira.Id, DateTime.Today, EnumLayoutArquivo.LayoutRecPadraoCessao + "|Cessão");
             Assert.Equal("_GridDados", baseImportada.ViewName);

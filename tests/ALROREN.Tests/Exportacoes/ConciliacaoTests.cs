@@ -100,7 +100,7 @@ namespace ALROREN.Tests.Exportacoes
         {
             var (carteira, _, divergente) = CarteiraComArquivo();
 
-            var resposta = Tela().AcatarValoresExternos(carteira.Id, Data, "0", "0", divergente);
+            Tela().AcatarValoresExternos(carteira.Id, Data, "0", "0", divergente);
 
             Assert.Equal("Batido", Consultar(carteira.Id).Single(x => x.NumeroDocumento == divergente).StatusGlobal);
             using (var repositorio = new Repositorio<DadosRecCalculadoModel>())

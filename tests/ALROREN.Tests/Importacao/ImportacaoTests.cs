@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web.Mvc;
+using ALROREN.Model;
+using ALROREN.Model.Importacao;
+using ALROREN.Portal.Controllers;
+using EvraTix;
+using EvraTix.Repositorio;
+using Xunit;
+
+namespace ALROREN.Tests.Importacao
+{
+    /// <summary>As ações da Carga sobre um arquivo CNAB 444 importado (dois títulos).</summary>
+    public class ImportacaoTests
+    {
+        private const string Cnab444 = "71f94251-425f-4dce-b631-c695224001a4";
+        private static readonly DateTime DataArquivo = DateTime.Today.AddDays(-3);
+
+        private static ArquivoHeaderRemessaRalrotro Importar(Carga carga)
+        {
+            var arquivo = new ArquivoLayout(Cnab444, DataArquivo)
+                .Registro<ArquivoHeaderRemessaRalrotro>("HEADER", "0")
+                .Registro<ArquivoRemessaRalrotro>("DETAIL", "1", new Dictionary<string, string> { { "NumeroDocumento", "DOC-1" }, { "Cedente", "11222333000181" } })
+                .Registro<ArquivoRemessaRalrotro>("DETAIL", "1", new Dictionary<string, string> { { "NumeroDocumento", "DOC-2" }, { "Cedente", "11222333000181" } })
+                .Linha("9");
+            Assert.Equal("", carga.Importar(Cnab444 + "|Remessa", "cnab444-" + Guid.NewGuid().ToString("N") + ".txt", arquivo.Bytes));
+            return new ImportacaoNegocio().GetHeaderRemessaRalrotroByCarteira(carga.Carteira.Id).Single();
+        }
+
+        [Fact]
+        public void Aprovacao_da_elegibilidade_por_papel_e_em_lote_grava_o_status_de_cada_papel()
+        {
+            var carga = new Carga();
+            var header = Importar(carga);
+            var controller = carga.Controller(new ImportacaoController());
+
+            var gestor = (JsonResult)controller.AprovarReprovarStatusElegibilidade(header.Id, 1, true, Cnab444, carga.Carteira.Id.ToString());
+            var lote = (JsonResult)controller.AprovarReprovarStatusElegibilidadeLote(header.Id + "$" + Cnab444, 2, false);
+
+            Assert.Equal(true, Carga.Campo(gestor, "success"));
+            Assert.Equal(true, Carga.Campo(lote, "success"));
+            var gravado = new ImportacaoNegocio().GetHeaderRemessaRalrotroById(header.Id);
+            Assert.Equal("Aprovado", gravado.StatusAprovacaoGestor);
+            Assert.Equal(carga.Usuario.Nome, gravado.UsuarioGestor);
+            Assert.Equal("Reprovado", gravado.StatusAprovacaoAdministrador);
+            Assert.Null(gravado.StatusAprovacaoConsultor);
+        }
+
+        [Fact]
+        public void Carteira_que_exige_anexo_nao_aprova_sem_documento_e_aprova_com_o_documento_anexado()
+        {
+            var carga = new Carga();
+            carga.Carteira.ValidarAnexoIntegracao = true;
+            using (var repositorio = new Repositorio<CarteiraModel>())
+            {
+                repositorio.Atualizar(carga.Carteira);
+                repositorio.Commit();
+            }
+            var header = Importar(carga);
+            var controller = carga.Controller(new ImportacaoController());
+
+            var semAnexo = (JsonResult)controller.AprovarReprovarStatusElegibilidade(header.Id, 1, true, Cnab444, carga.Carteira.Id.ToString());
+            // Como ImportarUploadRemessa grava cada arquivo enviado.
+            new DocumentosHeaderNegocio().Criar(new DocumentosHeader
+            {
+                IdHeader = header.Id, Layout = Cnab444, NomeArquivo = "termo.pdf", DataUpload = DateTime.Now, FileBytes = new byte[] { 1, 2, 3 }, Usuario = carga.Usuario.Nome
+            });
+            var documentos = (PartialViewResult)controller.ModalUploadRemessa(header.Id, Cnab444, carga.Carteira.Id);
+            var comAnexo = (JsonResult)controller.AprovarReprovarStatusElegibilidade(header.Id, 1, true, Cnab444, carga.Carteira.Id.ToString());
+
+            Assert.Equal(false, Carga.Campo(semAnexo, "success"));
+            Assert.Equal("Anexo obrigatório não está preenchido", Carga.Campo(semAnexo, "message"));
+            var documento = Assert.Single((IEnumerable<DocumentosHeaderVM>)documentos.Model);
+            Assert.Equal(new byte[] { 1, 2, 3 }, ((FileContentResult)controller.DownloadArquivoUploadRemessa(documento.Id)).FileContents);
+            Assert.Equal(true, Carga.Campo(comAnexo, "success"));
+            Assert.Equal("Aprovado", new ImportacaoNegocio().GetHeaderRemessaRalrotroById(header.Id).StatusAprovacaoGestor);
+        }
+
+        [Fact]
+        public void Exclusao_de_um_registro_o_marca_e_a_reversao_o_devolve_e_a_exclusao_da_importacao_apaga_o_arquivo()
+        {
+            var carga = new Carga();
+            var header = Importar(carga);
+            var controller = carga.Controller(new ImportacaoController());
+            var registro = new ImportacaoNegocio().ListarDetalhesRemessaRalrotroPorHeader(header.Id).First(x => x.NumeroDocumento.Trim() == "DOC-1");
+
+            controller.ExcluirRegistro(registro.Id, Cnab444, "título em duplicidade", false, header.Id);
+            var excluido = new ImportacaoNegocio().ListarDetalhesRemessaRalrotroPorHeader(header.Id).Single(x => x.Id == registro.Id);
+            controller.ExcluirRegistro(registro.Id, Cnab444, "exclusão indevida", true, header.Id);
+            var revertido = new ImportacaoNegocio().ListarDetalhesRemessaRalrotroPorHeader(header.Id).Single(x => x.Id == registro.Id);
+            controller.ExcluirImportacao(Cnab444, header.Id, carga.Carteira.Id, header.NomeArquivo);
+
+            Assert.NotNull(excluido.DataExclusao);
+            Assert.Equal("título em duplicidade", excluido.JustificativaExclusao);
+            Assert.Null(revertido.DataExclusao);
+            Assert.Empty(new ImportacaoNegocio().GetHeaderRemessaRalrotroByCarteira(carga.Carteira.Id));
+            Assert.Empty(new ImportacaoNegocio().ListarDetalhesRemessaRalrotroPorHeader(header.Id));
+        }
+
+        [Fact]
+        public void Datas_de_liquidacao_criadas_no_modal_ficam_no_arquivo_ao_salvar()
+        {
+            var carga = new Carga();
+            var header = Importar(carga);
+            var controller = carga.Controller(new ImportacaoController());
+
+            var modal = (PartialViewResult)controller.ModalDataLiquidacao(header.Id, Cnab444, "2.000,00", carga.Carteira.Id, DataArquivo.ToString("dd/MM/yyyy"));
+            string hash = modal.ViewBag.HashTemporario;
+            var criada = (JsonResult)controller.CriarDataLiquidacao(DateTime.Today.AddDays(10), 1500m, header.Id, Cnab444, hash, carga.Carteira.Id, DataArquivo, "11222333000181");
+            var salva = (JsonResult)controller.SalvarFinalizacaoLiquidacao(hash);
+
+            Assert.Equal((decimal)2000, (decimal)modal.ViewBag.TotalPago);
+            Assert.Equal(true, Carga.Campo(criada, "Success"));
+            Assert.Equal(true, Carga.Campo(salva, "Success"));
+            var liquidacao = Assert.Single(new LiquidacaoArquivoNegocio().ListarPorIdHeader(header.Id, Cnab444, carga.Carteira.Id));
+            Assert.Equal(DateTime.Today.AddDays(10), liquidacao.DataLiquidacao);
+            Assert.Equal(1500m, liquidacao.Valor);
+        }
+    }
+}
