@@ -176,11 +176,7 @@ namespace EvraTix
         /// </summary>
         public byte[] ExportToPdf(DataTable dataTable, string titulo, Dictionary<string, string> filtros, List<ChartDataModel> graficos)
         {
-            lock (TravaFontes)
-            {
-                if (GlobalFontSettings.FontResolver == null)
-                    GlobalFontSettings.FontResolver = new FontesDoSistema();
-            }
+            FontesDoSistema.Registrar();
 
             const double margem = 30, alturaLinha = 12;
             var documento = new PdfDocument();
@@ -271,29 +267,6 @@ namespace EvraTix
             {
                 documento.Save(saida, false);
                 return saida.ToArray();
-            }
-        }
-
-        private static readonly object TravaFontes = new object();
-
-        /// <summary>
-        /// Fora do Windows o PDFsharp não tem fontes: toda família vira DejaVu Sans (normal ou negrito)
-        /// lida das fontes do sistema.
-        /// </summary>
-        private sealed class FontesDoSistema : IFontResolver
-        {
-            public FontResolverInfo ResolveTypeface(string familyName, bool isBold, bool isItalic) =>
-                new FontResolverInfo(isBold ? "DejaVuSans-Bold" : "DejaVuSans");
-
-            public byte[] GetFont(string faceName)
-            {
-                foreach (var pasta in new[] { "/usr/share/fonts", "/usr/local/share/fonts" })
-                {
-                    if (!Directory.Exists(pasta)) continue;
-                    var arquivo = Directory.GetFiles(pasta, faceName + ".ttf", SearchOption.AllDirectories).FirstOrDefault();
-                    if (arquivo != null) return File.ReadAllBytes(arquivo);
-                }
-                throw new FileNotFoundException($"Fonte {faceName}.ttf não encontrada em /usr/share/fonts.");
             }
         }
 

@@ -28,6 +28,7 @@ namespace ALROREN.Tests.Consultas
 
             AVencer = Titulo("A" + Sufixo, "Cedente A", CnpjCedenteA, "Sacado X", "22222222000191", data.AddDays(20), 1000m, 0m);
             Vencido = Titulo("V" + Sufixo, "Cedente B", CnpjCedenteB, "Sacado Z", "55555555000191", data.AddDays(-10), 600m, 300m);
+            Vencido.Endereco = null; // como o processamento deixa os títulos da inclusão manual
             using (var repositorio = new Repositorio<DadosRecCalculadoModel>())
             {
                 repositorio.Adicionar(AVencer);

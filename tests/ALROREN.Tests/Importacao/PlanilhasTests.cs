@@ -126,7 +126,11 @@ namespace ALROREN.Tests.Importacao
             var consulta = (PartialViewResult)consulta0;
             var visualizar = (PartialViewResult)controller.Visualizar(carga.Carteira.Id, DateTime.Today.ToString("yyyy-MM-dd"));
 
-            Assert.True(false, Carga.Campo(progresso, "concluido")?.GetType() + " " + ((ViewResultBase)visualizar).Model?.GetType());
+            var l = ((IEnumerable<NovosPrecosVM>)consulta.Model).ToList();
+            var q = l[0].QuantidadeRegistros;
+            var pr = ((IEnumerable<NovoPrecoModel>)visualizar.Model).ToList();
+            var vp = pr[0].NovoValorPresente;
+            Assert.True(false, q + " " + vp + " " + pr[0].TipoAtualizacao);
             Assert.Equal(true, Carga.Campo(progresso, "concluido"));
             Assert.Equal(1, Assert.Single((IEnumerable<NovosPrecosVM>)consulta.Model).QuantidadeRegistros);
             var preco = Assert.Single((IEnumerable<NovoPrecoModel>)visualizar.Model);
