@@ -2,8 +2,10 @@
 -- que o código nomeia (Carteira, Cotista, TabelaCotistaAgenteMercado, AgenteMercado, Pessoa,
 -- usuario, ExecucaoRobo, LogIntegracao, StatusIntegracao) e as que as consultas *PAS devolvem
 -- (conta corrente, classe de cota, posição da carteira, outros ativos e suas operações), com as
--- colunas das classes em que as linhas são lidas. Os códigos (IdCarteira, IdAgente, ...) são os
--- do próprio PAS, gravados sem IDENTITY.
+-- colunas das classes em que as linhas são lidas. As exportações de cotistas (Exportacao,
+-- Importacao, IntegracaoPessoa) leem também a posição e as operações dos cotistas, suas contas
+-- externas, co-titulares e o cadastro completo da pessoa (endereços, e-mails, telefones). Os
+-- códigos (IdCarteira, IdAgente, ...) são os do próprio PAS, gravados sem IDENTITY.
 
 CREATE TABLE [Carteira] (
     [IdCarteira] int NOT NULL PRIMARY KEY,
@@ -38,7 +40,8 @@ GO
 CREATE TABLE [Cotista] (
     [IdCotista] int NOT NULL PRIMARY KEY,
     [Nome] nvarchar(max) NULL,
-    [Cpfcnpj] nvarchar(max) NULL
+    [Cpfcnpj] nvarchar(max) NULL,
+    [CriadoEm] datetime NULL DEFAULT (getdate())
 );
 GO
 
@@ -49,10 +52,45 @@ CREATE TABLE [TabelaCotistaAgenteMercado] (
 );
 GO
 
+-- Cadastro de pessoas (CadastrarPessoa, AtualizarPessoa: PessoaModel). DataCadatro é o nome que o
+-- PAS usa.
 CREATE TABLE [Pessoa] (
     [IdPessoa] int NOT NULL PRIMARY KEY,
     [Nome] nvarchar(max) NULL,
-    [Cpfcnpj] nvarchar(max) NULL
+    [Cpfcnpj] nvarchar(max) NULL,
+    [Apelido] nvarchar(max) NULL,
+    [Tipo] int NULL,
+    [DataCadatro] datetime NULL,
+    [DataUltimaAlteracao] datetime NULL,
+    [IdAgenteDistribuidor] int NULL,
+    [EstadoCivil] int NULL,
+    [Sexo] nvarchar(max) NULL,
+    [DataNascimento] datetime NULL,
+    [Profissao] nvarchar(max) NULL,
+    [CodigoInterface] nvarchar(max) NULL,
+    [FiliacaoNomePai] nvarchar(max) NULL,
+    [FiliacaoNomeMae] nvarchar(max) NULL,
+    [UFNaturalidade] nvarchar(max) NULL,
+    [PessoaPoliticamenteExposta] nvarchar(max) NULL,
+    [IdPerfilInvestidor] int NULL,
+    [SituacaoLegal] int NULL,
+    [PessoaVinculada] nvarchar(max) NULL,
+    [NaturezaJuridica] int NULL,
+    [TipoRenda] nvarchar(max) NULL,
+    [IndicadorFatca] nvarchar(max) NULL,
+    [GiinTin] nvarchar(max) NULL,
+    [JustificativaGiin] nvarchar(max) NULL,
+    [CnaeDivisao] int NULL,
+    [CnaeGrupo] int NULL,
+    [CnaeClasse] int NULL,
+    [CnaeSubClasse] int NULL,
+    [Nacionalidade] int NULL,
+    [OffShore] nvarchar(max) NULL,
+    [DataVencimentoCadastro] datetime NULL,
+    [AlertaCadastro] nvarchar(max) NULL,
+    [EmailAlerta] nvarchar(max) NULL,
+    [IdGrupoEconomico] int NULL,
+    [RegimeEspecialTributacao] nvarchar(max) NULL
 );
 GO
 
@@ -183,5 +221,122 @@ CREATE TABLE [OperacaoOutrosAtivos] (
     [Contraparte] nvarchar(max) NULL,
     [CadastradoRec] bit NOT NULL,
     [GuidRec] uniqueidentifier NULL
+);
+GO
+
+-- Endereços, e-mails e telefones da pessoa (CadastrarEndereco, CadastrarEmail, CadastrarTelefone:
+-- EnderecoModel, EmailModel, TelefoneModel; Endereco da exportação do cadastro de cotistas).
+CREATE TABLE [PessoaEndereco] (
+    [IdEndereco] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [IdPessoa] int NOT NULL,
+    [RecebeCorrespondencia] nvarchar(max) NULL,
+    [Endereco] nvarchar(max) NULL,
+    [Numero] nvarchar(max) NULL,
+    [Complemento] nvarchar(max) NULL,
+    [Bairro] nvarchar(max) NULL,
+    [Cidade] nvarchar(max) NULL,
+    [CEP] nvarchar(max) NULL,
+    [UF] nvarchar(max) NULL,
+    [Pais] nvarchar(max) NULL,
+    [TipoEndereco] nvarchar(max) NULL,
+    [CodigoMunicipio] int NULL
+);
+GO
+
+CREATE TABLE [PessoaEmail] (
+    [IdEmail] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [IdPessoa] int NOT NULL,
+    [Email] nvarchar(max) NULL
+);
+GO
+
+CREATE TABLE [PessoaTelefone] (
+    [IdTelefone] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [IdPessoa] int NOT NULL,
+    [DDI] nvarchar(max) NULL,
+    [DDD] nvarchar(max) NULL,
+    [Numero] nvarchar(max) NULL,
+    [Ramal] nvarchar(max) NULL,
+    [TipoTelefone] int NULL
+);
+GO
+
+-- Contas bancárias externas do cotista (ContaExterna, ImportarCotistaCC).
+CREATE TABLE [ContaExterna] (
+    [IdContaExterna] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [IdCotista] int NOT NULL,
+    [Banco] nvarchar(max) NULL,
+    [Agencia] nvarchar(max) NULL,
+    [Conta] nvarchar(max) NULL,
+    [DigitoConta] nvarchar(max) NULL
+);
+GO
+
+-- Co-titulares do cotista: pessoas do cadastro (CotistaCoTitular).
+CREATE TABLE [CotistaCoTitular] (
+    [IdCotista] int NOT NULL,
+    [IdPessoa] int NOT NULL,
+    PRIMARY KEY ([IdCotista], [IdPessoa])
+);
+GO
+
+-- Posição diária do cotista por nota de aplicação (PosicaoCotista da exportação de posição).
+CREATE TABLE [PosicaoCotista] (
+    [IdPosicao] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [DataPosicao] datetime NOT NULL,
+    [IdCotista] int NOT NULL,
+    [IdCarteira] int NOT NULL,
+    [IdNota] int NOT NULL,
+    [DataAplicacao] datetime NULL,
+    [ValorAplicacao] decimal(18,2) NULL,
+    [CotaAplicacao] decimal(28,12) NULL,
+    [CotaDia] decimal(28,12) NULL,
+    [Quantidade] decimal(28,12) NULL,
+    [ValorCorrigido] decimal(18,2) NULL,
+    [ValorBruto] decimal(18,2) NULL,
+    [DataUltimoResgateIR] datetime NULL,
+    [ValorUltimoResgateIR] decimal(18,2) NULL,
+    [ValorCorrigidoPerformance] decimal(18,2) NULL,
+    [ValorIR] decimal(18,2) NULL,
+    [ValorIOF] decimal(18,2) NULL,
+    [Benchmark] nvarchar(max) NULL,
+    [ValorPerformance] decimal(18,2) NULL,
+    [ValorTaxaAdministracao] decimal(18,2) NULL,
+    [ValorResgate] decimal(18,2) NULL,
+    [DataInicioPerformance] datetime NULL,
+    [CotaPerformance] decimal(28,12) NULL,
+    [CodigoDistribuidor] int NULL,
+    [NomeDistribuidor] nvarchar(max) NULL,
+    [CodigoOperador] int NULL,
+    [NomeOperador] nvarchar(max) NULL
+);
+GO
+
+-- Aplicações e resgates do cotista (MovimentacaoCotista da exportação de movimentação; TipoOperacao é
+-- o código numérico do PAS: 1 aplicação, 2 resgate bruto, ...).
+CREATE TABLE [OperacaoCotista] (
+    [IdOperacao] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [DataOperacao] datetime NOT NULL,
+    [IdCotista] int NOT NULL,
+    [IdCarteira] int NOT NULL,
+    [IdNota] int NOT NULL,
+    [IdNotaAplicacao] int NULL,
+    [TipoOperacao] int NOT NULL,
+    [DataLiquidacaoFisica] datetime NULL,
+    [DataLiquidacaoFinanceira] datetime NULL,
+    [ValorBruto] decimal(18,2) NULL,
+    [ValorIR] decimal(18,2) NULL,
+    [ValorIOF] decimal(18,2) NULL,
+    [ValorPerformance] decimal(18,2) NULL,
+    [Quantidade] decimal(28,12) NULL,
+    [CotaOperacao] decimal(28,12) NULL,
+    [ValorLiquido] decimal(18,2) NULL,
+    [Benchmark] nvarchar(max) NULL,
+    [DataInicioPerformance] datetime NULL,
+    [CotaInicioPerformance] decimal(28,12) NULL,
+    [CodigoDistribuidor] int NULL,
+    [NomeDistribuidor] nvarchar(max) NULL,
+    [CodigoOperador] int NULL,
+    [NomeOperador] nvarchar(max) NULL
 );
 GO

@@ -17,6 +17,8 @@ using Xunit;
 
 namespace ALROREN.Tests.Importacao
 {
+    // Uma classe por vez: as importações em segundo plano gravam nas mesmas tabelas.
+    [Collection("Importacao")]
     public class CargaArquivosTests
     {
         private const string Cnab444 = "71f94251-425f-4dce-b631-c695224001a4";

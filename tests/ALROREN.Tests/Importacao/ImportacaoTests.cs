@@ -12,6 +12,8 @@ using Xunit;
 namespace ALROREN.Tests.Importacao
 {
     /// <summary>As ações da Carga sobre um arquivo CNAB 444 importado (dois títulos).</summary>
+    // Uma classe por vez: as importações em segundo plano gravam nas mesmas tabelas.
+    [Collection("Importacao")]
     public class ImportacaoTests
     {
         private const string Cnab444 = "71f94251-425f-4dce-b631-c695224001a4";
@@ -21,8 +23,8 @@ namespace ALROREN.Tests.Importacao
         {
             var arquivo = new ArquivoLayout(Cnab444, DataArquivo)
                 .Registro<ArquivoHeaderRemessaRalrotro>("HEADER", "0")
-                .Registro<ArquivoRemessaRalrotro>("DETAIL", "1", new Dictionary<string, string> { { "NumeroDocumento", "DOC-1" }, { "Cedente", "11222333000181" } })
-                .Registro<ArquivoRemessaRalrotro>("DETAIL", "1", new Dictionary<string, string> { { "NumeroDocumento", "DOC-2" }, { "Cedente", "11222333000181" } })
+                .Registro<ArquivoRemessaRalrotro>("DETAIL", "1", new Dictionary<string, string> { { "NumeroDocumento", "DOC-1" }, { "Cedente", "11222333000181" }, { "TipoPessoaCedente", "02" } })
+                .Registro<ArquivoRemessaRalrotro>("DETAIL", "1", new Dictionary<string, string> { { "NumeroDocumento", "DOC-2" }, { "Cedente", "11222333000181" }, { "TipoPessoaCedente", "02" } })
                 .Linha("9");
             Assert.Equal("", carga.Importar(Cnab444 + "|Remessa", "cnab444-" + Guid.NewGuid().ToString("N") + ".txt", arquivo.Bytes));
             return new ImportacaoNegocio().GetHeaderRemessaRalrotroByCarteira(carga.Carteira.Id).Single();
@@ -45,6 +47,45 @@ namespace ALROREN.Tests.Importacao
             Assert.Equal(carga.Usuario.Nome, gravado.UsuarioGestor);
             Assert.Equal("Reprovado", gravado.StatusAprovacaoAdministrador);
             Assert.Null(gravado.StatusAprovacaoConsultor);
+        }
+
+        [Fact]
+        public void Ultima_aprovacao_pedida_pela_carteira_envia_a_remessa_a_certificadora_e_grava_o_envio_no_arquivo()
+        {
+            var carga = new Carga();
+            carga.Carteira.HabilitarCertificadora = true;
+            carga.Carteira.HabilitarCertificadoraAutomatica = true;
+            carga.Carteira.HabilitarWorkFlowAprovacao = true;
+            carga.Carteira.HabilitarAprovacaoGestor = true;
+            carga.Carteira.Certificadora = (int)Atlas.Rec.Utils.Enums.Certificadora.AssinePelaInternet;
+            using (var repositorio = new Repositorio<CarteiraModel>())
+            {
+                repositorio.Atualizar(carga.Carteira);
+                repositorio.Commit();
+            }
+            using (var repositorio = new Repositorio<ALROREN.Model.Cedente.CedenteModel>())
+            {
+                repositorio.Adicionar(new ALROREN.Model.Cedente.CedenteModel
+                {
+                    Guid = Guid.NewGuid(), Nome = "Cedente Certificado", CpfCnpj = "11.222.333/0001-81", TipoPessoa = 2,
+                    Status = EStatusCedente.Aprovado, DataConstituicao = DateTime.Today.AddYears(-5), DataCadastro = DateTime.Today
+                });
+                repositorio.Commit();
+            }
+            var header = Importar(carga);
+            var controller = carga.Controller(new ImportacaoController());
+
+            controller.AprovarReprovarStatusElegibilidade(header.Id, 1, true, Cnab444, carga.Carteira.Id.ToString());
+            ArquivoHeaderRemessaRalrotro enviado = null;
+            for (var i = 0; i < 120 && (enviado == null || enviado.StatusIntegracao == null || enviado.StatusIntegracao == "Enviando"); i++)
+            {
+                System.Threading.Thread.Sleep(250);
+                enviado = new ImportacaoNegocio().GetHeaderRemessaRalrotroById(header.Id);
+            }
+
+            Assert.Equal("Enviado", enviado.StatusIntegracao);
+            Assert.Equal(carga.Usuario.Login, enviado.UsuarioIntegracao);
+            Assert.NotNull(enviado.DataIntegracao);
         }
 
         [Fact]

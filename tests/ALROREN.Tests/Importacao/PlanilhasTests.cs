@@ -23,6 +23,8 @@ namespace ALROREN.Tests.Importacao
     /// Importações por planilha e por XML das telas Baixa manual, Novos preços, Importação de despesas,
     /// Inclusão manual e XML Anbima, na cultura do portal (pt-BR: datas dd/MM/yyyy, valores 1.234,56).
     /// </summary>
+    // Uma classe por vez: as importações em segundo plano gravam nas mesmas tabelas.
+    [Collection("Importacao")]
     public class PlanilhasTests : IDisposable
     {
         private readonly CultureInfo _culturaAnterior = Thread.CurrentThread.CurrentCulture;
@@ -108,13 +110,11 @@ namespace ALROREN.Tests.Importacao
             var carga = new Carga();
             var controller = carga.Controller(new NovosPrecosController());
 
-            var envio0 = controller.Upload(new CargaVM
+            var envio = (JsonResult)controller.Upload(new CargaVM
             {
                 Arquivo = Planilha("precos.xlsx", new[] { "Id Carteira", "Data", "Documento", "Seu Número", "Emissão", "Vencimento", "VP", "PDD", "VN", "Tipo" },
                     new[] { carga.Carteira.Id.ToString(), Hoje, "DOC-NP1", "SN1", Hoje, DateTime.Today.AddDays(60).ToString("dd/MM/yyyy"), "980,50", "0", "0", "1" })
             });
-            Assert.True(envio0 is JsonResult, envio0 is PartialViewResult ? string.Join("; ", Erros(envio0)) : "");
-            var envio = (JsonResult)envio0;
             var chave = (string)Carga.Campo(envio, "chave");
             JsonResult progresso = null;
             for (var i = 0; i < 120 && (progresso == null || !(bool)Carga.Campo(progresso, "concluido") && !(bool)Carga.Campo(progresso, "erro")); i++)
@@ -122,18 +122,13 @@ namespace ALROREN.Tests.Importacao
                 Thread.Sleep(250);
                 progresso = controller.ConsultarProgresso(chave);
             }
-            var consulta0 = controller.Consulta(carga.Carteira.Id, DateTime.Today);
-            var consulta = (PartialViewResult)consulta0;
-            var visualizar = (PartialViewResult)controller.Visualizar(carga.Carteira.Id, DateTime.Today.ToString("yyyy-MM-dd"));
+            // O modelo de cada resultado fica no ViewData do controller: lido antes da ação seguinte.
+            var lotes = (IEnumerable<NovosPrecosVM>)((PartialViewResult)controller.Consulta(carga.Carteira.Id, DateTime.Today)).Model;
+            var precos = (IEnumerable<NovoPrecoModel>)((PartialViewResult)controller.Visualizar(carga.Carteira.Id, DateTime.Today.ToString("yyyy-MM-dd"))).Model;
 
-            var l = ((IEnumerable<NovosPrecosVM>)consulta.Model).ToList();
-            var q = l[0].QuantidadeRegistros;
-            var pr = ((IEnumerable<NovoPrecoModel>)visualizar.Model).ToList();
-            var vp = pr[0].NovoValorPresente;
-            Assert.True(false, q + " " + vp + " " + pr[0].TipoAtualizacao);
             Assert.Equal(true, Carga.Campo(progresso, "concluido"));
-            Assert.Equal(1, Assert.Single((IEnumerable<NovosPrecosVM>)consulta.Model).QuantidadeRegistros);
-            var preco = Assert.Single((IEnumerable<NovoPrecoModel>)visualizar.Model);
+            Assert.Equal(1, Assert.Single(lotes).QuantidadeRegistros);
+            var preco = Assert.Single(precos);
             Assert.Equal(980.50m, preco.NovoValorPresente);
             Assert.Equal(1, preco.TipoAtualizacao);
         }
