@@ -87,7 +87,7 @@ namespace EvraTix
 
                         // The "L" details are saved only after the other details were saved
                         // successfully.
-                        var dadosDetalheL = arquivoRecNegocio.GerarDetalheRemessaNorreviaL(lines.Skip(1).Where(x => x.Substring(0, 1) == "L"), tipoLayout, headerGerado.DataGravacao, headerGerado.IdCarteira);
+                        var dadosDetalheL = arquivoRecNegocio.GerarDetalheRemessaNorreviaL(lines.Skip(1).Where(x => x.Substring(0, 1) == "L"), "f861f06f-82a9-416b-9757-50c4fea5d7b3", headerGerado.DataGravacao, headerGerado.IdCarteira);
                         dadosDetalheL.ToList().ForEach(x => x.IdHeaderRemessa = headerId);
 
                         var gravaDadosL = importacaoNegocio.CriarDetalhesRemessaNorreviaL(dadosDetalheL);

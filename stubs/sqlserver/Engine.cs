@@ -445,7 +445,7 @@ partial class Session
     {
         if (TranCount++ == 0)
         {
-            Raw("BEGIN");
+            Raw("BEGIN IMMEDIATE");  // takes the write lock now: two writers never wait on each other's upgrade
             txnId = Program.NextTxn();
             O.EnvChange(8, BitConverter.GetBytes(txnId), Array.Empty<byte>());
         }

@@ -111,6 +111,7 @@ static class Conv
             case double x: return new DateTime(1900, 1, 1).AddDays(x);
         }
         var s = v.ToString().Trim();
+        if (s.Length == 0) return new DateTime(1900, 1, 1);  // SQL Server reads '' as 1900-01-01
         if (s.Length >= 23 && s[4] == '-' && s[10] == ' ' && DateTime.TryParseExact(s, DateFmt, Inv, DateTimeStyles.None, out var r)) return r;
         if (style is 103 or 104 or 105 && DateTime.TryParseExact(s, new[] { "dd/MM/yyyy", "dd.MM.yyyy", "dd-MM-yyyy", "dd/MM/yyyy HH:mm:ss" }, Inv, DateTimeStyles.None, out r)) return r;
         if (DateTime.TryParseExact(s, DateFormats, Inv, DateTimeStyles.AllowWhiteSpaces, out r)) return r.Year == 1 && r.Month == 1 && r.Day == 1 && s.Length <= 16 && s.Contains(':') ? new DateTime(1900, 1, 1) + r.TimeOfDay : r;

@@ -140,7 +140,12 @@ CREATE TABLE [PosicaoAProcessar] (
     [IndicePos] int NULL,
     [PcIndice] decimal(18,2) NULL,
     -- só o SQL de PosicaoNegocio.AtualizarPosicaoNovosPrecos grava esta coluna
-    [InfoComplementar] nvarchar(max) NULL
+    [InfoComplementar] nvarchar(max) NULL,
+    [TipoCompra] nvarchar(max) NULL,
+    [DataLiqAgendada] datetime NULL,
+    [VlIndiceDia] decimal(28,10) NULL,
+    [VlTaxaOpDia] decimal(28,10) NULL,
+    [VPATaxaOp] decimal(18,2) NULL
 );
 GO
 

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
+using System.Data.SqlClient;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -97,6 +99,51 @@ namespace ALROREN.Tests.Consultas
 
             Assert.Equal(false, CarteiraConsultas.Json(Controller().ResetarProcessamentoCarteira(carteira.Id))["erro"]);
             Assert.Equal("Sucesso", new LogProcessamentoNegocio().ListarPorId(log.Id).Status);
+        }
+
+        [Fact]
+        public void Integracao_com_o_PAS_envia_os_movimentos_da_posicao_da_carteira_aberta_no_PAS()
+        {
+            var c = new CarteiraConsultas(new DateTime(2026, 3, 16));
+            var naoEncontrada = CarteiraConsultas.Json(Controller().IntegrarCarteira(c.Carteira.Id.ToString(), c.Data, c.Data));
+            Assert.Equal($"A Carteira: {c.Carteira.Id}, com código legado 0 não foi encontrada no PAS!", naoEncontrada["Message"]);
+
+            // a carteira aberta no PAS (sistema legado) e o usuário da integração nos parâmetros
+            var codigoPas = new Random().Next(10000, 99999);
+            using (var conexao = new SqlConnection(ConfigurationManager.ConnectionStrings["AtlasPAS"].ConnectionString))
+            {
+                conexao.Open();
+                new SqlCommand("INSERT INTO Carteira (IdCarteira, Nome, Status, Cpfcnpj) VALUES (@id, 'PAS', 'ABERTO', @cnpj)", conexao)
+                { Parameters = { new SqlParameter("@id", codigoPas), new SqlParameter("@cnpj", c.Carteira.Cnpj) } }.ExecuteNonQuery();
+            }
+            c.Carteira.CodigoPas = codigoPas;
+            new CarteiraNegocio().Atualizar(c.Carteira);
+            string usuarioAnterior;
+            using (var negocio = new DadosParametrosNegocio())
+            {
+                var parametros = negocio.ListarPrimeiro();
+                usuarioAnterior = parametros.UsuarioIntegracao;
+                parametros.UsuarioIntegracao = "rec";
+                parametros.PsIntegracao = "rec";
+                negocio.Atualizar(parametros);
+            }
+
+            try
+            {
+                var integrada = CarteiraConsultas.Json(Controller().IntegrarCarteira(c.Carteira.Id.ToString(), c.Data, c.Data));
+                Assert.Equal(true, integrada["success"]);
+                var movimentos = File.ReadAllText(Path.Combine(Path.GetDirectoryName(Environment.GetEnvironmentVariable("ALROREN_MAIL_DIR")), "pas-movimentos.json"));
+                Assert.Contains("2026-03-16", movimentos);
+            }
+            finally
+            {
+                using (var negocio = new DadosParametrosNegocio())
+                {
+                    var parametros = negocio.ListarPrimeiro();
+                    parametros.UsuarioIntegracao = usuarioAnterior;
+                    negocio.Atualizar(parametros);
+                }
+            }
         }
 
         private static CarteiraModel NovaCarteira()

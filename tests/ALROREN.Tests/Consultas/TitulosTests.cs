@@ -74,7 +74,7 @@ namespace ALROREN.Tests.Consultas
         }
 
         [Fact]
-        public void Retirada_de_titulo_sem_tipo_pede_a_atualizacao_do_tipo()
+        public void Retirada_de_titulo_sem_tipo_pede_a_atualizacao_do_tipo_pela_modalidade()
         {
             var c = new CarteiraConsultas(Data);
             using (var repositorio = new Repositorio<DadosRecCalculadoBaixados>())
@@ -89,6 +89,18 @@ namespace ALROREN.Tests.Consultas
             Assert.Equal("_ModalRetirar", resposta.ViewName);
             Assert.Contains("Por favor, atualizar o Tipo Título", resposta.ViewData.ModelState[""].Errors.Select(x => x.ErrorMessage));
             Assert.Empty(Inclusoes(c));
+
+            var modalidade = new ModOperacao { CodConcac = 301, Dominio = 3, DescDominio = "Direitos creditórios", Sub = 1, DescSub = "Duplicata " + c.Sufixo };
+            using (var repositorio = new Repositorio<ModOperacao>())
+            {
+                repositorio.Adicionar(modalidade);
+                repositorio.Commit();
+            }
+            Controller().AtualizarTipoTitulo(modalidade.Id, c.Baixado.Id);
+            Assert.Equal("Duplicata " + c.Sufixo, new DadosRecCalculadoBaixadosNegocio().ListarPorId(c.Baixado.Id).TipoTitulo);
+
+            Assert.Equal(true, CarteiraConsultas.Json(Controller().Retirar(new RetirarVM { IdBaixado = c.Baixado.Id, Valor = 100m, DataRetirada = Data, IdentificacaoAdicional = "X" }))["data"]);
+            Assert.Equal(6, Assert.Single(Inclusoes(c)).TipoRegistro);
         }
 
         [Fact]

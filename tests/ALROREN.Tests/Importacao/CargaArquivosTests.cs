@@ -123,6 +123,64 @@ namespace ALROREN.Tests.Importacao
         private static void Registro(ArquivoLayout arquivo, Type tipo, string secao, string prefixo) =>
             typeof(ArquivoLayout).GetMethod("Registro").MakeGenericMethod(tipo).Invoke(arquivo, new object[] { secao, prefixo, null });
 
+        // Baixas em texto separado por ponto e vírgula, com a linha de títulos que os leitores pulam.
+        [Theory]
+        [InlineData("0e74c489-f194-4197-833e-d258cdf057de|Baixa", "ArquivoBaixaGarretix")]
+        [InlineData("d5654c15-0b5d-4402-a44b-e30b0d9776ba|Baixa", "ArquivoBaixaEvrilin")]
+        [InlineData("9d4928ff-a847-4613-8e40-d9fe3ea71cba|Baixa", "ArquivoBaixaSelveren")]
+        public void Baixa_em_texto_separado_entra_nas_suas_tabelas_e_na_grade_da_Carga(string tipo, string tabelaDetalhe)
+        {
+            var carga = new Carga();
+            var hoje = DateTime.Today;
+            string linha;
+            switch (tabelaDetalhe)
+            {
+                case "ArquivoBaixaGarretix":
+                    linha = "1;CCB-1;1;" + hoje.ToString("yyyy-MM-dd") + ";100.50;90.00;10.50;0;0";
+                    break;
+                case "ArquivoBaixaEvrilin":
+                    linha = "DOC-77;" + hoje.AddDays(60).ToString("yyyy-MM-dd") + ";1234.56;100.5;N;" + hoje.ToString("yyyyMMdd") + ";S;0;lote.csv;1234.56;1000.00;" + hoje.ToString("yyyy-MM-dd");
+                    break;
+                default:
+                    var d = hoje.ToString("dd/MM/yyyy");
+                    linha = string.Join(";", "SEL", d, d, d, d, "admin", d, d, hoje.AddDays(60).ToString("dd/MM/yyyy"), "11222333000181", "Fundo", "Cedente A", "C1", "Sacado X",
+                        "11444777000161", "CT1", "CCB1", "SN1", "1", "950,00", "950,00", "1000,00", "1000,00", "900,00", "0", "0", "", "", "", "", "", "", "", "", "");
+                    break;
+            }
+            var nome = "baixa-" + Guid.NewGuid().ToString("N") + ".csv";
+
+            var erro = carga.Importar(tipo, nome, System.Text.Encoding.UTF8.GetBytes("titulos;da;planilha\r\n" + linha + "\r\n"));
+
+            Assert.True(erro == "", erro);
+            var grade = (PartialViewResult)carga.Controller(new ImportacaoController())
+                .ConsultaGridImportadosGeral(tipo, Inicio, DateTime.Today, carga.Carteira.Id);
+            var header = Assert.Single(((CargaVM)grade.Model).HeaderArquivo);
+            using (var conexao = new SqlConnection(ConnectionStringHelper.GetAtlasRecConnectionString()))
+                Assert.Equal(1, conexao.ExecuteScalar<int>($"select count(*) from {tabelaDetalhe} where IdHeader = @id", new { id = header.Id }));
+        }
+
+        [Fact]
+        public void Remessa_Elnodor_grava_os_registros_L_no_seu_layout_e_os_demais_como_detalhes()
+        {
+            var carga = new Carga();
+            const string elnodor = "a5b5bdb4-c614-443e-a736-3f483615e8a8";
+            var arquivo = new ArquivoLayout(elnodor, DataArquivo)
+                .Registro<ArquivoHeaderRemessaNorrevia>("HEADER", "0")
+                .Registro<ArquivoRemessaNorrevia>("DETAIL", "1");
+            var registroL = new ArquivoLayout("f861f06f-82a9-416b-9757-50c4fea5d7b3", DataArquivo)
+                .Registro<ArquivoRemessaNorreviaL>("DETAIL", "L", new Dictionary<string, string> { { "NumeroTitulo", "NF-L1" } });
+            var conteudo = arquivo.Bytes.Concat(registroL.Bytes).Concat(System.Text.Encoding.UTF8.GetBytes("9\r\n")).ToArray();
+
+            Assert.Equal("", carga.Importar(elnodor + "|Remessa", "elnodor-" + Guid.NewGuid().ToString("N") + ".txt", conteudo));
+
+            var header = new EvraTix.ImportacaoNegocio().GetHeaderRemessaNorreviaByCarteira(carga.Carteira.Id).Single();
+            using (var conexao = new SqlConnection(ConnectionStringHelper.GetAtlasRecConnectionString()))
+            {
+                Assert.Equal(1, conexao.ExecuteScalar<int>("select count(*) from ArquivoRemessaNorrevia where IdHeaderRemessa = @id", new { id = header.Id }));
+                Assert.Equal("NF-L1", conexao.ExecuteScalar<string>("select NumeroTitulo from ArquivoRemessaNorreviaL where IdHeaderRemessa = @id", new { id = header.Id }).Trim());
+            }
+        }
+
         [Fact]
         public void Mesmo_arquivo_de_novo_na_carteira_fica_cancelado_e_arquivo_vazio_fica_com_erro_na_fila()
         {
