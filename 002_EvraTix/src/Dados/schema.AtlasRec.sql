@@ -2520,7 +2520,7 @@ CREATE TABLE [ArquivoRemessaEvrilin] (
     [DataProximoVencimento] datetime NOT NULL,
     [DataVencimento] datetime NOT NULL,
     [ValorParcela] decimal(18,2) NOT NULL,
-    [ValorNominal] decimal(18,2) NOT NULL,
+    [ValorNominal] decimal(18,2) NOT NULL DEFAULT 0,
     [QuantidadeParcelasAverbadas] int NOT NULL,
     [QuantidadeParcelasAberto] int NOT NULL,
     [DataNascimento] datetime NOT NULL,

@@ -159,6 +159,99 @@ namespace ALROREN.Tests.Importacao
                 Assert.Equal(1, conexao.ExecuteScalar<int>($"select count(*) from {tabelaDetalhe} where IdHeader = @id", new { id = header.Id }));
         }
 
+        // Layouts em que a data do arquivo é o dia da importação: um arquivo de hoje enviado pela Carga
+        // termina "Sucesso" na fila e grava seus títulos; a grade geral só consulta os headers REC Padrão.
+        [Theory]
+        [InlineData("b9d0f69f-0dce-4189-97b2-e0832b8a9770|Cessão", "ArquivoHeaderRemessaGarretix", "ArquivoRemessaGarretix", 1, false)]
+        [InlineData("c1289278-8f7c-4b36-b16f-2f1db4e8bffc|Cessão", "ArquivoHeaderCessaoPadraoRec", "ArquivoPadraoRecCessao", 1, true)]
+        [InlineData("2f3e8948-8c6b-45df-ac2b-27ab2fbd3083|Cessão V2", "ArquivoHeaderCessaoPadraoRec", "ArquivoPadraoRecCessao", 1, true)]
+        [InlineData("f3dcaef6-5dd4-42e0-8c7d-9c38aa0858a1|Remessa", "ArquivoHeaderRemessaEvrilin", "ArquivoRemessaEvrilin", 2, false)]
+        public void Arquivo_de_hoje_nos_layouts_datados_pela_importacao_termina_Sucesso_na_fila_e_grava_os_titulos(string tipo, string tabelaHeader, string tabelaDetalhe, int titulos, bool naGradeGeral)
+        {
+            var carga = new Carga();
+            var hoje = DateTime.Today.ToString("yyyy-MM-dd");
+            var vencimento = DateTime.Today.AddDays(60).ToString("yyyy-MM-dd");
+            var nome = "hoje-" + Guid.NewGuid().ToString("N");
+            int? idCedente = null;
+            ArquivoEnviado arquivo;
+            switch (tipo.Substring(0, 8))
+            {
+                case "b9d0f69f":
+                    // Originador, cedente, emissão, CCB, tipo, -, cliente, CPF/CNPJ … datas de emissão, vencimento e compra.
+                    arquivo = PlanilhasTests.Planilha(nome + ".xlsx", new[] { "Originador" }, new[] { "Orig", "Ced", "E1", "CCB-1", "P", "", "Cliente", "11444777000161", "Rua", "01000000",
+                        "SP", "SP", "1000", "2", "1", "500", "10", "1", "0", "1", "1", hoje, vencimento, hoje, "0", "2" });
+                    break;
+                case "c1289278":
+                    // Layout 1.0: carteira, cedente, sacado, documento, tipo, coobrigação, datas, valores e seu número.
+                    var colunas10 = Enumerable.Repeat("", 27).ToArray();
+                    new[] { carga.Carteira.Cnpj, "", "11222333000181", "Orig", "11222333000181", "Ced", "11444777000161", "Sacado", "DOC-C1", "Rua", "01000000", "DM", "NAO",
+                        hoje, hoje, vencimento, "", "1000", "900" }.CopyTo(colunas10, 0);
+                    colunas10[26] = "SN-C1";
+                    arquivo = PlanilhasTests.Planilha(nome + ".xlsx", new[] { "CNPJ Carteira", "Nome Carteira" }, colunas10);
+                    break;
+                case "2f3e8948":
+                    // Versão em B1, data do lote em B2, títulos de coluna até a linha 6.
+                    arquivo = PlanilhasTests.Planilha(nome + ".xlsx", new[] { "Versão", "2.0" }, new[] { "Data", hoje }, new string[0], new string[0], new string[0], new string[0],
+                        new[] { carga.Carteira.Id.ToString(), "11222333000181", "Orig", "11222333000181", "Ced", "11444777000161", "Sacado", "DOC-V2", "SN-V2", "DM", "", "Rua", "01000000", "",
+                            "NAO", hoje, hoje, vencimento, "", "1000", "900" });
+                    break;
+                default:
+                    using (var repositorio = new EvraTix.Repositorio.Repositorio<ALROREN.Model.Cedente.CedenteModel>())
+                    {
+                        var cedente = new ALROREN.Model.Cedente.CedenteModel
+                        {
+                            Guid = Guid.NewGuid(), Nome = "Cedente Evrilin", CpfCnpj = "11222333000181", TipoPessoa = 2, Status = EStatusCedente.Aprovado,
+                            DataConstituicao = DateTime.Today.AddYears(-5), DataCadastro = DateTime.Today
+                        };
+                        repositorio.Adicionar(cedente);
+                        repositorio.Commit();
+                        idCedente = cedente.Id;
+                    }
+                    // Contrato com duas parcelas em aberto; a data base (coluna 4) é a do arquivo.
+                    var contrato = string.Join(";", "CT1", "11444777000161", vencimento, hoje, hoje, DateTime.Today.AddDays(30).ToString("yyyy-MM-dd"), "550.00", "2", "2", "1980-01-01",
+                        "SP", "Sacado", "M", "Rua", "1", "", "Cidade", "Bairro", "01000", "000", "1000.00", "10", "20", "1.5", "5", "3", "25");
+                    arquivo = new ArquivoEnviado(nome + ".csv", System.Text.Encoding.UTF8.GetBytes("cabecalho\r\n" + contrato + "\r\n"));
+                    break;
+            }
+            var controller = carga.Controller(new ImportacaoController());
+
+            controller.Upload(new CargaVM { IdCarteira = carga.Carteira.Id, Tipo = tipo, IdCedente = idCedente, ArquivoList = new System.Web.HttpPostedFileBase[] { arquivo } });
+            var controle = carga.AguardarFila(arquivo.FileName);
+
+            Assert.True(controle.Status == "Sucesso", controle.Observacao);
+            var fila = (IEnumerable<ControleImportacao>)((PartialViewResult)controller.ConsultaFilaImportacao(tipo, DateTime.Today, DateTime.Today, carga.Carteira.Id)).Model;
+            Assert.Equal("Sucesso", Assert.Single(fila).Status);
+            using (var conexao = new SqlConnection(ConnectionStringHelper.GetAtlasRecConnectionString()))
+                Assert.Equal(titulos, conexao.ExecuteScalar<int>($"select count(*) from {tabelaDetalhe} d join {tabelaHeader} h on h.Id = d.IdHeader where h.NomeArquivo = @nome and h.DataImportacao >= @hoje",
+                    new { nome = arquivo.FileName, hoje = DateTime.Today }));
+            var geral = (PartialViewResult)controller.ConsultaGridImportadosGeral("todos", DateTime.Today, DateTime.Today, carga.Carteira.Id);
+            Assert.Equal(naGradeGeral, ((CargaVM)geral.Model).HeaderArquivo.Any(h => h.NomeArquivo == arquivo.FileName));
+        }
+
+        [Fact]
+        public void Varios_arquivos_enviados_juntos_pela_Carga_terminam_todos_Sucesso_na_fila()
+        {
+            var carga = new Carga();
+            var controller = carga.Controller(new ImportacaoController());
+            var nomes = Enumerable.Range(1, 5).Select(i => "lote" + i + "-" + Guid.NewGuid().ToString("N") + ".txt").ToList();
+
+            // Um envio por arquivo, um logo após o outro, como a tela permite: as importações correm juntas.
+            foreach (var nome in nomes)
+            {
+                var arquivo = new ArquivoLayout(Cnab444, DataArquivo)
+                    .Registro<ArquivoHeaderRemessaRalrotro>("HEADER", "0")
+                    .Registro<ArquivoRemessaRalrotro>("DETAIL", "1", Titulo("DOC-" + nome.Substring(0, 5)))
+                    .Linha("9");
+                controller.Upload(new CargaVM { IdCarteira = carga.Carteira.Id, Tipo = Cnab444 + "|Remessa", ArquivoList = new System.Web.HttpPostedFileBase[] { new ArquivoEnviado(nome, arquivo.Bytes) } });
+            }
+            var controles = nomes.Select(carga.AguardarFila).ToList();
+
+            Assert.All(controles, c => Assert.True(c.Status == "Sucesso", c.NomeArquivo + ": " + c.Observacao));
+            var fila = (IEnumerable<ControleImportacao>)((PartialViewResult)controller.ConsultaFilaImportacao("0", Inicio, DateTime.Today, carga.Carteira.Id)).Model;
+            Assert.Equal(nomes.OrderBy(n => n), fila.Select(x => x.NomeArquivo).OrderBy(n => n));
+            Assert.Equal(5, new EvraTix.ImportacaoNegocio().GetHeaderRemessaRalrotroByCarteira(carga.Carteira.Id).Count());
+        }
+
         [Fact]
         public void Remessa_Elnodor_grava_os_registros_L_no_seu_layout_e_os_demais_como_detalhes()
         {

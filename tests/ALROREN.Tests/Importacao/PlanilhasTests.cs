@@ -41,7 +41,7 @@ namespace ALROREN.Tests.Importacao
         }
 
         // Primeira linha de títulos, como os templates; as demais são os dados.
-        private static ArquivoEnviado Planilha(string nome, params string[][] linhas)
+        internal static ArquivoEnviado Planilha(string nome, params string[][] linhas)
         {
             var planilha = new XSSFWorkbook();
             var aba = planilha.CreateSheet("Plan1");
@@ -179,6 +179,53 @@ namespace ALROREN.Tests.Importacao
             Assert.Equal("DOC-IM1", listada.NumeroTitulo);
             Assert.Equal("Cessão", listada.TipoRegistroDescricao);
             Assert.Empty((List<InclusaoManual>)((PartialViewResult)controller.Consultar(carga.Carteira.Id, DateTime.Today, DateTime.Today)).Model);
+        }
+
+        [Fact]
+        public void Implantacao_da_planilha_do_template_grava_a_posicao_a_processar_e_a_exclusao_da_data_a_apaga()
+        {
+            var carga = new Carga();
+            var controller = carga.Controller(new ImplantacaoController());
+            // Colunas A..AS do template ~/Excel/Implantacao.xlsx; em branco as que a implantação deixa em zero.
+            var linha = Enumerable.Repeat("", 45).ToArray();
+            new[] { Hoje, carga.Carteira.Id.ToString(), carga.Carteira.Cnpj, "11222333000181", "", "Originador", "11222333000181", "Cedente", "11444777000161", "Sacado",
+                "SN-IMP1", "DOC-IMP1", "", "", "", "", "", "DM", "N", Hoje, Hoje, DateTime.Today.AddDays(90).ToString("dd/MM/yyyy"), "1.000,00", "900,00", "950,00" }.CopyTo(linha, 0);
+            var titulos = Enumerable.Range(0, 45).Select(i => "Coluna " + i).ToArray();
+
+            var envio = (JsonResult)controller.Upload(new CargaVM { IdCarteira = carga.Carteira.Id, Layout = "excel", Arquivo = Planilha("implantacao.xlsx", titulos, linha) });
+            var upload = AguardarProcesso(controller, carga, "Upload");
+            List<PosicaoAProcessarModel> posicoes;
+            using (var repositorio = new Repositorio<PosicaoAProcessarModel>())
+                posicoes = repositorio.Get(x => x.IdCarteira == carga.Carteira.Id).ToList();
+            var exclusao = (JsonResult)controller.ExcluirImplantacao(DateTime.Today, carga.Carteira.Id);
+            var excluido = AguardarProcesso(controller, carga, "Exclusão - " + DateTime.Today.ToShortDateString());
+
+            Assert.Equal(true, Carga.Campo(envio, "success"));
+            Assert.True(upload.Status == "Finalizado", upload.Observacao);
+            Assert.Equal(carga.Usuario.Login, upload.Usuario);
+            var posicao = Assert.Single(posicoes);
+            Assert.Equal("DOC-IMP1", posicao.NumeroDocumento);
+            Assert.Equal(DateTime.Today, posicao.DataPos);
+            Assert.Equal(1000m, posicao.ValorNominal);
+            Assert.Equal(950m, posicao.ValorPresente);
+            Assert.Equal(true, Carga.Campo(exclusao, "success"));
+            Assert.True(excluido.Status == "Finalizado", excluido.Observacao);
+            using (var repositorio = new Repositorio<PosicaoAProcessarModel>())
+                Assert.Empty(repositorio.Get(x => x.IdCarteira == carga.Carteira.Id));
+        }
+
+        // O processo da carteira na lista de processos da tela, quando o segundo plano termina.
+        private static ControleImportacaoEstoque AguardarProcesso(ImplantacaoController controller, Carga carga, string processo)
+        {
+            for (var i = 0; i < 120; i++)
+            {
+                var execucoes = (IEnumerable<ControleImportacaoEstoque>)((PartialViewResult)controller.CarregarModalExportacao()).Model;
+                var execucao = execucoes.FirstOrDefault(x => x.IdCarteira == carga.Carteira.Id && x.Processo == processo && x.Status != "Iniciado");
+                if (execucao != null)
+                    return execucao;
+                Thread.Sleep(250);
+            }
+            throw new TimeoutException(processo + " não terminou");
         }
 
         [Fact]
