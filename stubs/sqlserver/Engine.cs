@@ -135,7 +135,9 @@ partial class Session
         var (s, name) = ParseName(n);
         var t = Table(s, name);
         if (t?.Ident == null) return "NULL";
-        return Conv.Str(Scalar($"SELECT max({Tr.Q(t.Ident.Name)}) FROM {t.Sql()}", null)) ?? "NULL";
+        // tables made by older builds of the stand-in keep no value: their triggers take max + 1
+        var kept = Table(t.Schema, "__identity") == null ? null : Scalar($"SELECT value FROM {(t.Schema == "temp" ? "temp." : Tr.Q(t.Schema) + ".")}\"__identity\" WHERE name = {Tr.Lit(t.Name)}", null);
+        return Conv.Str(kept ?? Scalar($"SELECT max({Tr.Q(t.Ident.Name)}) FROM {t.Sql()}", null)) ?? "NULL";
     }
     public string DbId(string db) => (Program.DbNames().Select((x, i) => (x, i)).FirstOrDefault(p => p.x.Equals(db, StringComparison.OrdinalIgnoreCase)).i + 5).ToString(CultureInfo.InvariantCulture);
 
@@ -345,6 +347,7 @@ partial class Session
                     var o = new Tr(this).Obj(tt.TableName);
                     var ti = Table(o.schema, o.name) ?? throw new SqlErr(4701, $"Cannot find the object \"{o.name}\" because it does not exist or you do not have permissions.");
                     Raw("DELETE FROM " + ti.Sql());
+                    if (ti.Ident != null && Table(o.schema, "__identity") != null) Raw($"UPDATE {(o.schema == "temp" ? "temp." : Tr.Q(o.schema) + ".")}\"__identity\" SET value = NULL WHERE name = {Tr.Lit(ti.Name)}");
                     break;
                 }
             case AlterTableAddTableElementStatement at: AlterAdd(at); break;
@@ -551,8 +554,14 @@ partial class Session
             t.Identity = true;
             long seed = col.IdentityOptions.IdentitySeed == null ? 1 : System.Convert.ToInt64(Eval(col.IdentityOptions.IdentitySeed, new SqlType("bigint")));
             long inc = col.IdentityOptions.IdentityIncrement == null ? 1 : System.Convert.ToInt64(Eval(col.IdentityOptions.IdentityIncrement, new SqlType("bigint")));
-            var tn = Tr.Q(table.name);
-            extra.Add($"CREATE {(table.schema == "temp" ? "TEMP TRIGGER " : "TRIGGER " + Tr.Q(table.schema) + ".")}{Tr.Q(table.name + "__identity")} AFTER INSERT ON {tn} FOR EACH ROW WHEN NEW.{Tr.Q(name)} IS NULL BEGIN UPDATE {tn} SET {Tr.Q(name)} = (SELECT ifnull(max({Tr.Q(name)}), {seed - inc}) + {inc} FROM {tn}) WHERE rowid = NEW.rowid; END");
+            // the last value handed out is kept per table in "__identity" (as SQL Server's IDENT_CURRENT): deleted
+            // values are never handed out again; an explicit value beyond it (IDENTITY_INSERT) moves it on
+            string tn = Tr.Q(table.name), c = "NEW." + Tr.Q(name), key = Tr.Lit(table.name), pre = table.schema == "temp" ? "temp." : Tr.Q(table.schema) + ".";
+            extra.Add($"CREATE TABLE IF NOT EXISTS {pre}\"__identity\" (name TEXT PRIMARY KEY, value INTEGER)");
+            extra.Add($"INSERT OR REPLACE INTO {pre}\"__identity\" VALUES ({key}, NULL)");
+            extra.Add($"CREATE {(table.schema == "temp" ? "TEMP TRIGGER " : "TRIGGER " + Tr.Q(table.schema) + ".")}{Tr.Q(table.name + "__identity")} AFTER INSERT ON {tn} FOR EACH ROW BEGIN "
+                      + $"UPDATE \"__identity\" SET value = CASE WHEN {c} IS NULL THEN ifnull(value + {inc}, {seed}) ELSE {(inc > 0 ? "max" : "min")}(ifnull(value, {c}), {c}) END WHERE name = {key}; "
+                      + $"UPDATE {tn} SET {Tr.Q(name)} = (SELECT value FROM \"__identity\" WHERE name = {key}) WHERE rowid = NEW.rowid AND {c} IS NULL; END");
         }
         var sb = new System.Text.StringBuilder(Tr.Q(name));
         if (col.ComputedColumnExpression != null)
@@ -730,12 +739,12 @@ partial class Session
         var r = new Rd(payload);
         if (r.U8() != 0x81) throw new SqlErr(4022, "Bulk load data stream is malformed.");
         int n = r.U16();
-        var wires = new List<Wire>(); var names = new List<string>();
+        var wires = new List<Wire>(); var types = new List<SqlType>(); var names = new List<string>();
         for (int i = 0; i < n; i++)
         {
             r.I32(); r.U16();
-            var (_, w) = TdsType.ReadTypeInfo(r, true);
-            wires.Add(w); names.Add(r.BVarChar());
+            var (t, w) = TdsType.ReadTypeInfo(r, true);
+            wires.Add(w); types.Add(t); names.Add(r.BVarChar());
         }
         var cols = names.Select(x => ti.Col(x) ?? throw new SqlErr(207, $"Invalid column name '{x}'.")).ToList();
         using var cmd = Db.CreateCommand();
@@ -755,6 +764,7 @@ partial class Session
                 {
                     var v = TdsType.ReadValue(r, wires[i], true);
                     if (v is string s && cols[i].Type?.Cat == Cat.Date) v = Conv.ParseDate(s);
+                    if (v is DateTime d) v = Conv.InRange(d, cols[i].Type, types[i]);
                     ps[i].Value = Conv.ToDb(v);
                 }
                 cmd.ExecuteNonQuery();

@@ -248,7 +248,7 @@ static class Funcs
                     var d = Conv.ParseDate(v, style).Value;
                     if (t.Name == "date") d = d.Date;
                     if (t.Name == "smalldatetime") d = new DateTime(d.Year, d.Month, d.Day, d.Hour, d.Minute, 0).AddMinutes(d.Second >= 30 ? 1 : 0);
-                    return Conv.Canon(d);
+                    return Conv.Canon(Conv.InRange(d, t, src));
                 }
             case Cat.Time: return (v is string ts && TimeSpan.TryParse(ts, Inv, out var tv) ? tv : Conv.ParseDate(v).Value.TimeOfDay).ToString(@"hh\:mm\:ss\.fffffff", Inv);
             case Cat.Guid: return Conv.ToClr(t, v).ToString().ToUpperInvariant();

@@ -119,6 +119,16 @@ static class Conv
         throw new SqlErr(241, "Conversion failed when converting date and/or time from character string.");
     }
     public static string Canon(DateTime d) => d.ToString(DateFmt, Inv);
+    // The ranges of datetime and smalldatetime: a value of type src outside them fails as in SQL Server.
+    public static bool Fits(DateTime d, SqlType t) => t?.Name is not ("datetime" or "smalldatetime")
+        || (t.Name == "datetime" ? d >= new DateTime(1753, 1, 1) && d <= new DateTime(9999, 12, 31, 23, 59, 59, 997) : d >= new DateTime(1900, 1, 1) && d <= new DateTime(2079, 6, 6, 23, 59, 0));
+    public static DateTime InRange(DateTime d, SqlType t, SqlType src)
+    {
+        if (Fits(d, t)) return d;
+        if (src?.IsNumeric == true) throw new SqlErr(8115, $"Arithmetic overflow error converting expression to data type {t.Name}.");
+        if (t.Name == "smalldatetime" && src?.Name == "datetime") throw new SqlErr(298, "The conversion from datetime data type to smalldatetime data type resulted in a smalldatetime overflow error.");
+        throw new SqlErr(242, $"The conversion of a {src?.Name ?? "varchar"} data type to a {t.Name} data type resulted in an out-of-range value.");
+    }
     public static string DateText(object v, int style = 0) { var d = ParseDate(v, style); return d == null ? null : Canon(d.Value); }
 
     // A CLR value (from a TDS parameter or bulk row) as SQLite stores it.

@@ -544,20 +544,21 @@ sealed class Tr
         var v = E(x, sc, out var vt);
         if (x is NullLiteral) return "NULL";
         if (x is IntegerLiteral il && t.Cat is Cat.Int or Cat.Bit && style == null) return t.Cat == Cat.Bit ? (il.Value.Trim('0') == "" ? "0" : "1") : il.Value;
-        if (x is StringLiteral sl && t.Cat == Cat.Date && style == null && !tryMode && t.Name != "date") return Lit(Conv.DateText(sl.Value));
+        if (x is StringLiteral sl && t.Cat == Cat.Date && style == null && !tryMode && t.Name != "date" && Conv.ParseDate(sl.Value) is DateTime d && Conv.Fits(d, t)) return Lit(Conv.Canon(d));
         var st = style == null ? "0" : E(style, sc, out _);
         return (tryMode ? "t_trycv(" : "t_cv(") + v + ", " + Lit(t.Decl()) + ", " + st + ", " + Lit(vt?.Decl() ?? "") + ")";
     }
 
     // A value stored into a column of type target (INSERT, UPDATE, SET @v): dates, bits, guids normalised.
+    // A date literal outside datetime's range is left to t_cv, which fails when it is evaluated.
     public string Assign(string sql, SqlType vt, ScalarExpression x, SqlType target)
     {
         if (target == null || x is NullLiteral) return sql;
         var c = target.Cat;
-        if (x is StringLiteral sl && c == Cat.Date && target.Name != "date") return Lit(Conv.DateText(sl.Value));
+        if (x is StringLiteral sl && c == Cat.Date && target.Name != "date" && Conv.ParseDate(sl.Value) is DateTime d && Conv.Fits(d, target)) return Lit(Conv.Canon(d));
         if (c is Cat.Date or Cat.Bit or Cat.Guid or Cat.Time || c == Cat.Int && vt != null && vt.Cat is Cat.Float or Cat.Dec or Cat.Money or Cat.Str)
         {
-            if (vt != null && vt.Cat == c && (c != Cat.Date || (vt.Name == "date") == (target.Name == "date"))) return sql;
+            if (vt != null && vt.Cat == c && (c != Cat.Date || vt.Name == target.Name || (vt.Name == "date") == (target.Name == "date") && target.Name is not ("datetime" or "smalldatetime"))) return sql;
             return "t_cv(" + sql + ", " + Lit(target.Decl()) + ", 0, " + Lit(vt?.Decl() ?? "") + ")";
         }
         return sql;
