@@ -72,26 +72,58 @@ namespace Microsoft.Reporting.WebForms
                 y += AlturaLinha + 2;
                 if (tabela.Columns.Count == 0) continue;
 
-                var coluna = largura / tabela.Columns.Count;
-                void Cabecalho()
+                // each column as wide as its header and values; a table wider than the page goes in bands of
+                // columns, each band repeating the row's first column
+                var larguras = new double[tabela.Columns.Count];
+                for (int c = 0; c < larguras.Length; c++)
                 {
-                    g.DrawRectangle(XBrushes.LightGray, Margem, y, largura, AlturaLinha);
-                    for (int c = 0; c < tabela.Columns.Count; c++)
-                        Texto(tabela.Columns[c].ColumnName, fonteNegrito, Margem + c * coluna, coluna);
-                    y += AlturaLinha;
+                    var w = g.MeasureString(tabela.Columns[c].ColumnName, fonteNegrito).Width;
+                    foreach (DataRow linha in tabela.Rows)
+                        w = Math.Max(w, g.MeasureString(Formatar(linha[c]), fonte).Width);
+                    larguras[c] = Math.Min(w + 8, c == 0 ? (larguras.Length == 1 ? largura : largura / 2) : largura - larguras[0]);
                 }
-                Cabecalho();
-                foreach (DataRow linha in tabela.Rows)
+                var faixas = new List<List<int>> { new List<int> { 0 } };
+                for (int c = 1; c < larguras.Length; c++)
                 {
-                    if (!Cabe(AlturaLinha))
+                    var ultima = faixas.Last();
+                    if (ultima.Count > 1 && ultima.Sum(i => larguras[i]) + larguras[c] > largura)
+                        faixas.Add(ultima = new List<int> { 0 });
+                    ultima.Add(c);
+                }
+
+                foreach (var faixa in faixas)
+                {
+                    var larguraFaixa = faixa.Sum(i => larguras[i]);
+                    void Cabecalho()
                     {
-                        NovaPagina();
-                        Cabecalho();
+                        g.DrawRectangle(XBrushes.LightGray, Margem, y, larguraFaixa, AlturaLinha);
+                        var x = Margem;
+                        foreach (var c in faixa)
+                        {
+                            Texto(tabela.Columns[c].ColumnName, fonteNegrito, x, larguras[c]);
+                            x += larguras[c];
+                        }
+                        y += AlturaLinha;
                     }
-                    for (int c = 0; c < tabela.Columns.Count; c++)
-                        Texto(Formatar(linha[c]), fonte, Margem + c * coluna, coluna);
-                    g.DrawLine(XPens.LightGray, Margem, y + AlturaLinha, Margem + largura, y + AlturaLinha);
-                    y += AlturaLinha;
+                    if (faixa != faixas[0]) y += AlturaLinha;
+                    if (!Cabe(2 * AlturaLinha)) NovaPagina();
+                    Cabecalho();
+                    foreach (DataRow linha in tabela.Rows)
+                    {
+                        if (!Cabe(AlturaLinha))
+                        {
+                            NovaPagina();
+                            Cabecalho();
+                        }
+                        var x = Margem;
+                        foreach (var c in faixa)
+                        {
+                            Texto(Formatar(linha[c]), fonte, x, larguras[c]);
+                            x += larguras[c];
+                        }
+                        g.DrawLine(XPens.LightGray, Margem, y + AlturaLinha, Margem + larguraFaixa, y + AlturaLinha);
+                        y += AlturaLinha;
+                    }
                 }
             }
             g.Dispose();
