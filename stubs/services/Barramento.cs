@@ -1,11 +1,13 @@
 // Stand-in of the REC "barramento": sessions, layout configurations and layouts, SAT domains and
 // configuration values (read from the data files barramento-configlayouts.json, barramento-layouts.json,
 // barramento-satdominio.json, barramento-valores.json), and ANBIMA XML position files (imported, kept in
-// anbima-posicoes.json and summed back by asset group or as the fund's net worth).
+// anbima-posicoes.json and summed back by asset group or as the fund's net worth; their headers go into
+// AtlasRec's HeaderFundoAnbima / HeaderCarteiraAnbima through the SQL Server at --sql).
 using System.Globalization;
 using System.Text;
 using System.Text.Json.Nodes;
 using System.Xml.Linq;
+using Microsoft.Data.SqlClient;
 using static Services.Armazem;
 
 namespace Services;
@@ -20,7 +22,7 @@ public static class Barramento
         ["imoveis"] = "Imóveis", ["outrasdisp"] = "Outras Disponibilidades", ["corretagem"] = "Corretagem",
     };
 
-    public static void Mapear(WebApplication app, Armazem a)
+    public static void Mapear(WebApplication app, Armazem a, string conexaoSql)
     {
         app.MapPost("/sessao", async (HttpRequest req) =>
         {
@@ -97,6 +99,7 @@ public static class Barramento
             }
 
             var posicoes = new List<JsonObject>();
+            var cabecalhos = new List<(string Sql, long Cnpj)>();
             foreach (var fundo in xml.Descendants().Where(e => e.Name.LocalName is "fundo" or "carteira"))
             {
                 var header = fundo.Elements().FirstOrDefault(e => e.Name.LocalName == "header");
@@ -104,6 +107,10 @@ public static class Barramento
                 var data = Data(Valor(header, "dtposicao"));
                 if (cnpj.Length == 0 || data == null)
                     return Http.Mensagem("Header sem cnpj ou dtposicao", 400);
+                cabecalhos.Add((fundo.Name.LocalName == "fundo"
+                    ? "IF NOT EXISTS (SELECT 1 FROM HeaderFundoAnbima WHERE CnpjFundo = @Cnpj) INSERT INTO HeaderFundoAnbima (CnpjFundo) VALUES (@Cnpj)"
+                    : "IF NOT EXISTS (SELECT 1 FROM HeaderCarteiraAnbima WHERE CnpjCpfTitular = @Cnpj) INSERT INTO HeaderCarteiraAnbima (CnpjCpfTitular) VALUES (@Cnpj)",
+                    long.Parse(cnpj)));
 
                 var ativos = new JsonArray();
                 foreach (var grupo in fundo.Elements().Where(e => e.Name.LocalName != "header"))
@@ -137,6 +144,16 @@ public static class Barramento
                     lista.Add(p);
                 }
                 a.Gravar("anbima-posicoes");
+            }
+            using (var conexao = new SqlConnection(conexaoSql))
+            {
+                conexao.Open();
+                foreach (var (sql, cnpj) in cabecalhos)
+                {
+                    using var comando = new SqlCommand(sql, conexao);
+                    comando.Parameters.AddWithValue("@Cnpj", cnpj);
+                    comando.ExecuteNonQuery();
+                }
             }
             return Http.Json(new JsonObject { ["mensagem"] = "Arquivo importado", ["posicoes"] = posicoes.Count });
         });

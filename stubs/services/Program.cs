@@ -5,13 +5,14 @@
 // the CRDC signature-status SOAP service, the AutBank customer SOAP service and an SMTP server.
 // It keeps what it is sent (in memory and in JSON files of the data folder) and answers from it;
 // sign-in steps (sessions, tokens) accept any non-empty credentials.
-// Run: dotnet Services.dll --port N --data <folder> [--smtp-port M]   (mail goes to <data>/mail)
+// Run: dotnet Services.dll --port N --data <folder> [--smtp-port M] --sql <AtlasRec connection string>
+// (mail goes to <data>/mail; the ANBIMA headers are written into AtlasRec)
 using System.Text;
 using System.Text.Json.Nodes;
 using Services;
 
 int porta = 5080, portaSmtp = 0;
-string pasta = "data";
+string pasta = "data", conexaoSql = null;
 for (int i = 0; i + 1 < args.Length; i += 2)
 {
     switch (args[i])
@@ -19,6 +20,7 @@ for (int i = 0; i + 1 < args.Length; i += 2)
         case "--port": porta = int.Parse(args[i + 1]); break;
         case "--smtp-port": portaSmtp = int.Parse(args[i + 1]); break;
         case "--data": pasta = args[i + 1]; break;
+        case "--sql": conexaoSql = args[i + 1]; break;
     }
 }
 
@@ -37,7 +39,7 @@ builder.Logging.ClearProviders();
 builder.WebHost.UseUrls($"http://127.0.0.1:{porta}");
 var app = builder.Build();
 
-Barramento.Mapear(app, armazem);
+Barramento.Mapear(app, armazem, conexaoSql);
 RecApi.Mapear(app, armazem);
 Pas.Mapear(app, armazem);
 Registradoras.Mapear(app, armazem);
