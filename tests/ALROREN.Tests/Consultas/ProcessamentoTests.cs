@@ -70,6 +70,37 @@ namespace ALROREN.Tests.Consultas
         }
 
         [Fact]
+        public void PDD_historica_lista_o_titulo_repactuado_com_os_dois_vencimentos()
+        {
+            var carteira = NovaCarteira();
+            var faixa = new FaixaPDDNegocio().Criar(new FaixaPDDModel { IdCarteira = carteira.Id, De = 0, Ate = 9999, Percentual = 1m, Ativo = true, Risco = "A", TipoCalculoPdd = 1, EfeitoVagaoFaixa = 1 });
+            ImportarCessao(carteira, "PDH1", "PDH2");
+            // repactuação de PDH1 em 03/03: vencimento de 30/04 para 29/05
+            new InclusaoManualNegocio().Inserir(new InclusaoManual
+            {
+                DataOperacao = new DateTime(2026, 3, 3), IdCarteira = carteira.Id, Originador = "Originador", CnpjOriginador = "11111111000191", Cedente = "Cedente",
+                CnpjCedente = "33444555000199", Sacado = "Sacado PDH1", CnpjSacado = "22222222000191", TipoTitulo = "DM", SeuNumero = "PDH1-S", NumeroTitulo = "PDH1",
+                IdentificacaoAdicional = "R", ValorNominal = 1000m, ValorEmissao = 950m, ValorAquisicao = 950m, DataEmissao = new DateTime(2026, 2, 1),
+                DataAquisicao = Lote, DataVencimento = new DateTime(2026, 5, 29), TipoRegistro = 7, ValorPago = 0m, ValorRenegociado = 1000m
+            });
+
+            Assert.Equal(false, CarteiraConsultas.Json(Controller().ProcessarCarteira(carteira.Id.ToString(), Lote, Fim))["erro"]);
+            AguardarFila(carteira);
+
+            var grade = (PartialViewResult)CarteiraConsultas.Controller(new ConsultaController(), "Consulta/PddHistorica")
+                .ConsultaPddHistorica(new FiltroHistoricoPddTitulosAlteradosModel { IdCarteira = carteira.Id });
+            var historico = Assert.Single((List<HistoricoPddTitulosAlteradosModel>)grade.Model);
+            Assert.Equal("PDH1", historico.NumeroDocumento);
+            Assert.Equal("PDH1-S", historico.SeuNumero);
+            Assert.Equal("DM", historico.TipoTitulo);
+            Assert.Equal("22222222000191", historico.CpfCnpjSacado);
+            Assert.Equal(new DateTime(2026, 3, 3), historico.DataAlteracao);
+            Assert.Equal(new DateTime(2026, 4, 30), historico.DataVencimentoAnterior);
+            Assert.Equal(new DateTime(2026, 5, 29), historico.DataVencimentoNova);
+            Assert.Equal(faixa, historico.FaixaPDD);
+        }
+
+        [Fact]
         public void Processamento_recusa_periodo_invertido_e_carteira_ja_em_processamento()
         {
             var carteira = NovaCarteira();

@@ -132,6 +132,31 @@ namespace ALROREN.Tests.Negocio
             Assert.Equal(0m, posicao["WO3"].ValorPDD);
         }
 
+        [Fact]
+        public void Recompra_parcial_depois_da_repactuacao_abate_o_nominal_nos_dias_seguintes()
+        {
+            var carteira = NovaCarteira();
+            ImportarCessao(carteira, "02/03/2026", Titulo("RP1", "88888888888", "16/03/2026", "1000,00", "900,00"));
+            // repactuação em 03/03 (vencimento 30/04, nominal 1.200,00) e recompra parcial de 300,00 em 04/03
+            foreach (var (data, tipo, pago) in new[] { (new DateTime(2026, 3, 3), 7, 0m), (new DateTime(2026, 3, 4), 5, 300m) })
+                new InclusaoManualNegocio().Inserir(new InclusaoManual
+                {
+                    DataOperacao = data, IdCarteira = carteira.Id, Originador = "Cedente", CnpjOriginador = "33444555000199", Cedente = "Cedente",
+                    CnpjCedente = "33444555000199", Sacado = "Sacado", CnpjSacado = "88888888888", TipoTitulo = "DM", SeuNumero = "RP1-S",
+                    NumeroTitulo = "RP1", IdentificacaoAdicional = "R", ValorNominal = 1200m, ValorEmissao = 900m, ValorAquisicao = 900m,
+                    DataEmissao = new DateTime(2026, 2, 1), DataAquisicao = new DateTime(2026, 3, 2), DataVencimento = new DateTime(2026, 4, 30),
+                    TipoRegistro = tipo, ValorPago = pago, ValorRenegociado = 1200m
+                });
+
+            Processar(carteira, new DateTime(2026, 3, 2), new DateTime(2026, 3, 3), new DateTime(2026, 3, 4), new DateTime(2026, 3, 5));
+
+            var repactuado = Posicao(carteira, new DateTime(2026, 3, 3)).Single();
+            Assert.Equal(1200.00m, repactuado.ValorNominal);
+            Assert.Equal(new DateTime(2026, 4, 30), repactuado.DataVencimento);
+            Assert.Equal(900.00m, Posicao(carteira, new DateTime(2026, 3, 4)).Single().ValorNominal);
+            Assert.Equal(900.00m, Posicao(carteira, new DateTime(2026, 3, 5)).Single().ValorNominal);
+        }
+
         private static CarteiraModel NovaCarteira()
         {
             var carteira = new CarteiraModel
