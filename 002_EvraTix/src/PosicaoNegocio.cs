@@ -387,7 +387,8 @@ namespace EvraTix
                     filtro.Sacados ?? "-1",
                     filtro.TipoTitulos ?? "-1",
                     filtro.NumeroTitulos ?? "-1",
-                    filtro.CpfCnpjSacado ?? "-1")
+                    filtro.CpfCnpjSacado ?? "-1",
+                    filtro.SeuNumero ?? "-1")
                 .ToList();
 
                 // In this export the Vencidos and Pdd flags remove due titles and keep only

@@ -36,6 +36,16 @@ namespace ALROREN.Tests.Consultas
         }
 
         [Fact]
+        public void PosicaoCalculada_filtrada_pelo_seu_numero_mostra_so_esse_titulo()
+        {
+            var c = new CarteiraConsultas(Data);
+
+            var filtrada = (FiltroDadosCalculadosModel)((ViewResult)Controller().PosicaoCalculada(new FiltroDadosCalculadosModel { IdCarteira = c.Carteira.Id, Data = Data, SeuNumero = c.Vencido.SeuNumero })).Model;
+
+            Assert.Equal(new[] { c.Vencido.NumeroDocumento }, filtrada.Dados.Select(x => x.NumeroDocumento));
+        }
+
+        [Fact]
         public void Ultimo_dia_e_existencia_da_posicao_vem_do_que_foi_processado()
         {
             var c = new CarteiraConsultas(Data);

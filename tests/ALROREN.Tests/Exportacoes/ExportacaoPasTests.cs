@@ -37,5 +37,32 @@ namespace ALROREN.Tests.Exportacoes
             Assert.Equal("Todos", fundos.First().Nome);
             Assert.Contains(fundos, x => x.IdCarteira == codigo && x.Nome == fundo);
         }
+
+        [Fact]
+        public void Exportacao_com_todos_os_fundos_e_cotistas_lista_a_posicao_e_a_movimentacao_de_cada_cotista()
+        {
+            var data = new System.DateTime(2031, 7, 15);
+            var codigo = new System.Random().Next(1000000, 2000000000);
+            var cotistas = new[] { DadosExportacao.Unico("Cotista "), DadosExportacao.Unico("Cotista ") };
+            DadosExportacao.ExecutarPas("INSERT INTO Carteira (IdCarteira, Nome, Apelido) VALUES (@c, @n, @n)", ("@c", codigo), ("@n", DadosExportacao.Unico("Fundo PAS ")));
+            for (var i = 0; i < cotistas.Length; i++)
+            {
+                DadosExportacao.ExecutarPas("INSERT INTO Cotista (IdCotista, Nome, Cpfcnpj) VALUES (@i, @n, '12345678909')", ("@i", codigo + i), ("@n", cotistas[i]));
+                DadosExportacao.ExecutarPas("INSERT INTO PosicaoCotista (DataPosicao, IdCotista, IdCarteira, IdNota, DataAplicacao, ValorAplicacao, Quantidade, DataUltimoResgateIR, DataInicioPerformance) " +
+                    "VALUES (@d, @i, @c, 1, @d, 1000, 1000, @d, @d)", ("@d", data), ("@i", codigo + i), ("@c", codigo));
+                DadosExportacao.ExecutarPas("INSERT INTO OperacaoCotista (DataOperacao, IdCotista, IdCarteira, IdNota, TipoOperacao, DataLiquidacaoFisica, DataLiquidacaoFinanceira, ValorBruto, DataInicioPerformance) " +
+                    "VALUES (@d, @i, @c, 1, 1, @d, @d, 1000, @d)", ("@d", data), ("@i", codigo + i), ("@c", codigo));
+            }
+            GravarConfiguracaoPas();
+            var controller = DadosExportacao.Tela(new ExportacaoController(), "Exportacao/Index");
+            controller.Session["nomeUsuarioLogado"] = "Administrador";
+
+            foreach (var tipo in new[] { 0, 1 })
+            {
+                var arquivo = Assert.IsType<FileStreamResult>(controller.Index(data, data, 0, 0, "consulta", tipo));
+                var texto = new System.IO.StreamReader(arquivo.FileStream).ReadToEnd();
+                Assert.All(cotistas, x => Assert.Contains(x, texto));
+            }
+        }
     }
 }

@@ -76,6 +76,27 @@ namespace ALROREN.Tests.Exportacoes
         }
 
         [Fact]
+        public void Informe_CVM_489_grava_as_cotas_e_a_rentabilidade_do_mes_de_cada_classe_da_carteira_no_PAS()
+        {
+            var carteira = DadosExportacao.NovaCarteira();
+            DadosExportacao.ExecutarPas("INSERT INTO ClasseCota (IdClasseCota, IdCliente, Nome, TipoClasse) VALUES (@c, @c, 'Sênior 1', 'Senior')", ("@c", carteira.CodigoPas));
+            foreach (var (data, cota) in new[] { (new DateTime(2026, 3, 31), 1.2m), (DataBase, 1.26m) })
+                DadosExportacao.ExecutarPas("INSERT INTO PosicaoCarteira (IdCarteira, Data, Patrimonio, ValorCota, ValorCotaLiquida, QuantidadeCotas, SaldoCC, CPR12Meses, Captacao, Resgate, DespesasUlt30Dias, DespesasUlt12Meses, AtivosLiquidos) " +
+                    "VALUES (@c, @d, 3528, @v, @v, 2800, 0, 0, 0, 0, 0, 0, 0)", ("@c", carteira.CodigoPas), ("@d", data), ("@v", cota));
+            var negocio = new ProcessamentoCvmNegocio();
+
+            negocio.ProcessamentoBases(carteira.Id, DataBase);
+
+            var linhas = negocio.ConsultaDados(carteira.Id, DataBase).Where(x => x.Conta == "X - Outras Informações").ToList();
+            var cotas = Assert.Single(linhas, x => x.SubConta == "2) Descrição da Série/Classe (separar por classe e série)" && x.TagXML == "QT_COTAS");
+            Assert.Equal(new[] { "Classe Sênior", "Sênior 1", "Quantidade de Cotas", "Valor da Cota (R$)" }, new[] { cotas.Detalhe1, cotas.Detalhe2, cotas.Detalhe3, cotas.Detalhe4 });
+            Assert.Equal(2800m, cotas.Quantidade);
+            Assert.Equal(1.26m, cotas.Valor);
+            var rentabilidade = Assert.Single(linhas, x => x.SubConta == "3) Rentabilidade Apurada no Mês" && x.TagXML == "RENT_CLASSE_SENIOR");
+            Assert.Equal(5m, rentabilidade.Valor);
+        }
+
+        [Fact]
         public void Reprocessar_a_data_base_substitui_as_linhas_gravadas_do_informe()
         {
             var carteira = DadosExportacao.NovaCarteira();
