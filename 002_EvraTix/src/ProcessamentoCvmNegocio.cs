@@ -123,9 +123,13 @@ namespace EvraTix
             var posicoes = new List<KeyValuePair<string, Action<string>>>();
             MapearTags(informe.ArquivoXmlInformeCvmListaInformacoes, posicoes);
 
+            var linhas = ConsultaDados(idCarteira, dataBase).Where(x => !string.IsNullOrEmpty(x.TagXML)).OrderBy(x => x.Ordem).ToList();
+            var classes = linhas.Where(x => x.SubConta == SubContaClasses && x.TagXML == "QT_COTAS" || x.SubConta == SubContaRentabilidade).ToList();
+            PreencherClasses(informe.ArquivoXmlInformeCvmListaInformacoes.OutrasInformacoesInformeCvm489, classes);
+
             var erros = new StringBuilder();
             var usadas = new HashSet<int>();
-            foreach (var linha in ConsultaDados(idCarteira, dataBase).Where(x => !string.IsNullOrEmpty(x.TagXML)).OrderBy(x => x.Ordem))
+            foreach (var linha in linhas.Except(classes))
             {
                 var indice = -1;
                 for (var i = 0; i < posicoes.Count && indice < 0; i++)
@@ -142,6 +146,27 @@ namespace EvraTix
 
             mensagemErro = erros.ToString();
             return informe;
+        }
+
+        private const string SubContaClasses = "2) Descrição da Série/Classe (separar por classe e série)";
+        private const string SubContaRentabilidade = "3) Rentabilidade Apurada no Mês";
+
+        /// <summary>
+        /// Cada classe de cota (linhas QT_COTAS e RENT_CLASSE_* do CargaCvmPAS) vira uma entrada das listas
+        /// de DESC_SERIE_CLASSE e RENT_MES, sênior ou subordinada como o PDF do informe as separa.
+        /// </summary>
+        private static void PreencherClasses(OutrasInformacoesInformeCvm489 outras, List<InformeCVM> linhas)
+        {
+            Func<decimal?, string> formatar = v => (v ?? 0M).ToString("0.00", CultureInfo.InvariantCulture);
+            var cotas = linhas.Where(x => x.SubConta == SubContaClasses).ToList();
+            outras.OutrasInformacoesDescricaoClasse.OutrasInformacoesDescricaoClasseSenior = cotas.Where(x => x.Detalhe1 == "Classe Sênior")
+                .Select(x => new OutrasInformacoesDescricaoClasseSenior { Serie = x.Serie, Quantidade = formatar(x.Quantidade), Valor = formatar(x.Valor) }).ToList();
+            outras.OutrasInformacoesDescricaoClasse.OutrasInformacoesDescricaoClasseSubordinadas = cotas.Where(x => x.Detalhe1 == "Classe Subordinada")
+                .Select(x => new OutrasInformacoesDescricaoClasseSubordinadas { Serie = x.Serie, Quantidade = formatar(x.Quantidade), Valor = formatar(x.Valor) }).ToList();
+            outras.OutrasInformacoesRentabilidadeApurada.OutrasInformacoesRentabilidadeApuradaSenior = linhas.Where(x => x.TagXML == "RENT_CLASSE_SENIOR")
+                .Select(x => new OutrasInformacoesRentabilidadeApuradaSenior { Serie = x.Serie, PrApurada = formatar(x.Valor) }).ToList();
+            outras.OutrasInformacoesRentabilidadeApurada.OutrasInformacoesRentabilidadeApuradaSubordinada = linhas.Where(x => x.TagXML == "RENT_CLASSE_SUBORD")
+                .Select(x => new OutrasInformacoesRentabilidadeApuradaSubordinada { Serie = x.Serie, PrApurada = formatar(x.Valor) }).ToList();
         }
 
         /// <summary>

@@ -76,24 +76,23 @@ namespace ALROREN.Tests.Exportacoes
         }
 
         [Fact]
-        public void Informe_CVM_489_grava_as_cotas_e_a_rentabilidade_do_mes_de_cada_classe_da_carteira_no_PAS()
+        public void Informe_CVM_489_leva_ao_XML_as_cotas_e_a_rentabilidade_do_mes_de_cada_classe_da_carteira_no_PAS()
         {
             var carteira = DadosExportacao.NovaCarteira();
             DadosExportacao.ExecutarPas("INSERT INTO ClasseCota (IdClasseCota, IdCliente, Nome, TipoClasse) VALUES (@c, @c, 'Sênior 1', 'Senior')", ("@c", carteira.CodigoPas));
             foreach (var (data, cota) in new[] { (new DateTime(2026, 3, 31), 1.2m), (DataBase, 1.26m) })
                 DadosExportacao.ExecutarPas("INSERT INTO PosicaoCarteira (IdCarteira, Data, Patrimonio, ValorCota, ValorCotaLiquida, QuantidadeCotas, SaldoCC, CPR12Meses, Captacao, Resgate, DespesasUlt30Dias, DespesasUlt12Meses, AtivosLiquidos) " +
                     "VALUES (@c, @d, 3528, @v, @v, 2800, 0, 0, 0, 0, 0, 0, 0)", ("@c", carteira.CodigoPas), ("@d", data), ("@v", cota));
-            var negocio = new ProcessamentoCvmNegocio();
 
-            negocio.ProcessamentoBases(carteira.Id, DataBase);
+            string mensagemErro;
+            var bytes = new ProcessamentoCvmNegocio().Processamento(carteira.Id, DataBase, out mensagemErro);
 
-            var linhas = negocio.ConsultaDados(carteira.Id, DataBase).Where(x => x.Conta == "X - Outras Informações").ToList();
-            var cotas = Assert.Single(linhas, x => x.SubConta == "2) Descrição da Série/Classe (separar por classe e série)" && x.TagXML == "QT_COTAS");
-            Assert.Equal(new[] { "Classe Sênior", "Sênior 1", "Quantidade de Cotas", "Valor da Cota (R$)" }, new[] { cotas.Detalhe1, cotas.Detalhe2, cotas.Detalhe3, cotas.Detalhe4 });
-            Assert.Equal(2800m, cotas.Quantidade);
-            Assert.Equal(1.26m, cotas.Valor);
-            var rentabilidade = Assert.Single(linhas, x => x.SubConta == "3) Rentabilidade Apurada no Mês" && x.TagXML == "RENT_CLASSE_SENIOR");
-            Assert.Equal(5m, rentabilidade.Valor);
+            var outras = XDocument.Parse(System.Text.Encoding.UTF8.GetString(bytes)).Root.Element("LISTA_INFORM").Element("OUTRAS_INFORM");
+            Assert.Equal("", mensagemErro);
+            var classe = outras.Element("DESC_SERIE_CLASSE").Element("DESC_SERIE_CLASSE_SENIOR");
+            Assert.Equal(new[] { "Sênior 1", "2800.00", "1.26" }, new[] { (string)classe.Element("SERIE"), (string)classe.Element("QT_COTAS"), (string)classe.Element("VL_COTAS") });
+            var rentabilidade = outras.Element("RENT_MES").Element("RENT_CLASSE_SENIOR");
+            Assert.Equal(new[] { "Sênior 1", "5.00" }, new[] { (string)rentabilidade.Element("SERIE"), (string)rentabilidade.Element("PR_APURADA") });
         }
 
         [Fact]
