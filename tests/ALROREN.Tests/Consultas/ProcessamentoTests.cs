@@ -14,6 +14,7 @@ using ALROREN.Model.ViewModel;
 using ALROREN.Portal.Controllers;
 using EvraTix;
 using NPOI.XSSF.UserModel;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace ALROREN.Tests.Consultas
@@ -46,7 +47,7 @@ namespace ALROREN.Tests.Consultas
         public void Carteira_importada_e_processada_pela_tela_aparece_nas_grades_e_nas_consultas()
         {
             var carteira = NovaCarteira();
-            ImportarCessao(carteira, "PRC1", "PRC2");
+            ImportarCessao(carteira, "30/04/2026", "PRC1", "PRC2");
 
             var resposta = CarteiraConsultas.Json(Controller().ProcessarCarteira(carteira.Id.ToString(), Lote, Fim));
             Assert.Equal(false, resposta["erro"]);
@@ -108,26 +109,7 @@ namespace ALROREN.Tests.Consultas
             var naoEncontrada = CarteiraConsultas.Json(Controller().IntegrarCarteira(c.Carteira.Id.ToString(), c.Data, c.Data));
             Assert.Equal($"A Carteira: {c.Carteira.Id}, com código legado 0 não foi encontrada no PAS!", naoEncontrada["Message"]);
 
-            // a carteira aberta no PAS (sistema legado) e o usuário da integração nos parâmetros
-            var codigoPas = new Random().Next(10000, 99999);
-            using (var conexao = new SqlConnection(ConfigurationManager.ConnectionStrings["AtlasPAS"].ConnectionString))
-            {
-                conexao.Open();
-                new SqlCommand("INSERT INTO Carteira (IdCarteira, Nome, Status, Cpfcnpj) VALUES (@id, 'PAS', 'ABERTO', @cnpj)", conexao)
-                { Parameters = { new SqlParameter("@id", codigoPas), new SqlParameter("@cnpj", c.Carteira.Cnpj) } }.ExecuteNonQuery();
-            }
-            c.Carteira.CodigoPas = codigoPas;
-            new CarteiraNegocio().Atualizar(c.Carteira);
-            string usuarioAnterior;
-            using (var negocio = new DadosParametrosNegocio())
-            {
-                var parametros = negocio.ListarPrimeiro();
-                usuarioAnterior = parametros.UsuarioIntegracao;
-                parametros.UsuarioIntegracao = "rec";
-                parametros.PsIntegracao = "rec";
-                negocio.Atualizar(parametros);
-            }
-
+            var usuarioAnterior = AbrirNoPas(c.Carteira);
             try
             {
                 var integrada = CarteiraConsultas.Json(Controller().IntegrarCarteira(c.Carteira.Id.ToString(), c.Data, c.Data));
@@ -137,12 +119,92 @@ namespace ALROREN.Tests.Consultas
             }
             finally
             {
-                using (var negocio = new DadosParametrosNegocio())
-                {
-                    var parametros = negocio.ListarPrimeiro();
-                    parametros.UsuarioIntegracao = usuarioAnterior;
-                    negocio.Atualizar(parametros);
-                }
+                RestaurarUsuarioIntegracao(usuarioAnterior);
+            }
+        }
+
+        [Fact]
+        public void Integracao_com_o_PAS_envia_precos_que_seguem_a_posicao_a_ida_para_VNP_e_a_liquidacao()
+        {
+            // PIV1 vence em 03/03 e está vencido em 04/03; PIL1 é liquidado em 04/03; PIA1 segue a vencer
+            var carteira = NovaCarteira();
+            ImportarCessao(carteira, "03/03/2026", "PIV1");
+            ImportarCessao(carteira, "30/04/2026", "PIA1", "PIL1");
+            new BaixaManualNegocio().Criar(new BaixaManual { IdCarteira = carteira.Id, DataBaixa = Fim, Valor = 990m, Quitacao = true, SeuNumero = "PIL1-S", CpfCnpjSacado = "22222222000191", Usuario = "consultas" });
+            Assert.Equal(false, CarteiraConsultas.Json(Controller().ProcessarCarteira(carteira.Id.ToString(), Lote, Fim))["erro"]);
+            AguardarFila(carteira);
+
+            // 27/02, antes da compra, a carteira não tem estoque
+            var usuarioAnterior = AbrirNoPas(carteira);
+            try
+            {
+                Assert.Equal(true, CarteiraConsultas.Json(Controller().IntegrarCarteira(carteira.Id.ToString(), new DateTime(2026, 2, 27), Fim))["success"]);
+            }
+            finally
+            {
+                RestaurarUsuarioIntegracao(usuarioAnterior);
+            }
+
+            var pasta = Path.GetDirectoryName(Environment.GetEnvironmentVariable("ALROREN_MAIL_DIR"));
+            var movimentos = JArray.Parse(File.ReadAllText(Path.Combine(pasta, "pas-movimentos.json"))).Where(x => (string)x["Cnpj"] == carteira.Cnpj && (DateTime)x["DataMovimento"] <= Fim && (DateTime)x["DataMovimento"] >= new DateTime(2026, 2, 27)).ToList();
+            var precos = JArray.Parse(File.ReadAllText(Path.Combine(pasta, "pas-mtm.json"))).Where(x => (string)x["CpfCnpj"] == carteira.Cnpj && (DateTime)x["DataVigencia"] <= Fim && (DateTime)x["DataVigencia"] >= new DateTime(2026, 2, 27)).ToList();
+            JToken Movimento(DateTime dia, string ativo, TipoMovimentoPAS tipo) =>
+                movimentos.Single(x => (DateTime)x["DataMovimento"] == dia && (string)x["CodigoAtivo"] == ativo && (string)x["TipoMovimento"] == ((int)tipo).ToString());
+            decimal Preco(DateTime dia, string ativo) => (decimal)precos.Single(x => (DateTime)x["DataVigencia"] == dia && (string)x["CodigoAtivo"] == ativo)["PuMTM"];
+            var posicao = new DadosRecCalculadoNegocio().ListarPorCarteiraEData(carteira.Id, Lote, Fim);
+            decimal PrecoDC(DateTime dia) => posicao.Where(x => x.DataPos == dia && x.DataVencimento >= dia).Sum(x => x.ValorPresenteAtualizado.Value)
+                                             / posicao.Where(x => x.DataPos == dia && x.DataVencimento >= dia).Sum(x => x.ValorAquisicao.Value);
+
+            Assert.DoesNotContain(movimentos, x => (DateTime)x["DataMovimento"] < Lote);
+            Assert.Equal(2850m, (decimal)Movimento(Lote, "DC", TipoMovimentoPAS.Aquisição)["Quantidade"]);
+            Assert.Equal(1m, Preco(Lote, "DC"), 9);
+            var dia2 = Lote.AddDays(1);
+            Assert.True(PrecoDC(dia2) > 1m);
+            Assert.Equal(PrecoDC(dia2), Preco(dia2, "DC"), 9);
+            Assert.Equal(PrecoDC(Fim), Preco(Fim, "DC"), 9);
+            Assert.DoesNotContain(precos, x => (string)x["CodigoAtivo"] == "VNP" && (DateTime)x["DataVigencia"] < Fim);
+
+            // em 04/03 PIV1 (aquisição 950,00, valor 1.000,00) sai de DC e vai para VNP; PIL1 é liquidado por 990,00
+            Assert.Equal(950m, (decimal)Movimento(Fim, "DC", TipoMovimentoPAS.CorrecaoPosicao)["Quantidade"]);
+            var ida = Movimento(Fim, "VNP", TipoMovimentoPAS.Venda);
+            Assert.Equal(950m, (decimal)ida["Quantidade"]);
+            Assert.Equal(1000m, (decimal)ida["ValorFinanceiro"]);
+            Assert.Equal(1000m / 950m, Preco(Fim, "VNP"), 9);
+            var liquidacao = Movimento(Fim, "DC", TipoMovimentoPAS.Liquidacao);
+            Assert.Equal(950m, (decimal)liquidacao["Quantidade"]);
+            Assert.Equal(990m, (decimal)liquidacao["ValorFinanceiro"]);
+        }
+
+        /// <summary>A carteira aberta no PAS (sistema legado) e o usuário da integração nos parâmetros; devolve o usuário anterior.</summary>
+        private static string AbrirNoPas(CarteiraModel carteira)
+        {
+            var codigoPas = new Random().Next(10000, 99999);
+            using (var conexao = new SqlConnection(ConfigurationManager.ConnectionStrings["AtlasPAS"].ConnectionString))
+            {
+                conexao.Open();
+                new SqlCommand("INSERT INTO Carteira (IdCarteira, Nome, Status, Cpfcnpj) VALUES (@id, 'PAS', 'ABERTO', @cnpj)", conexao)
+                { Parameters = { new SqlParameter("@id", codigoPas), new SqlParameter("@cnpj", carteira.Cnpj) } }.ExecuteNonQuery();
+            }
+            carteira.CodigoPas = codigoPas;
+            new CarteiraNegocio().Atualizar(carteira);
+            using (var negocio = new DadosParametrosNegocio())
+            {
+                var parametros = negocio.ListarPrimeiro();
+                var usuarioAnterior = parametros.UsuarioIntegracao;
+                parametros.UsuarioIntegracao = "rec";
+                parametros.PsIntegracao = "rec";
+                negocio.Atualizar(parametros);
+                return usuarioAnterior;
+            }
+        }
+
+        private static void RestaurarUsuarioIntegracao(string usuarioAnterior)
+        {
+            using (var negocio = new DadosParametrosNegocio())
+            {
+                var parametros = negocio.ListarPrimeiro();
+                parametros.UsuarioIntegracao = usuarioAnterior;
+                negocio.Atualizar(parametros);
             }
         }
 
@@ -158,13 +220,13 @@ namespace ALROREN.Tests.Consultas
             return carteira;
         }
 
-        /// <summary>Remessa REC padrão de cessão (planilha 2.0, lote em <see cref="Lote"/>) importada como o upload da Carga importa.</summary>
-        private static void ImportarCessao(CarteiraModel carteira, params string[] documentos)
+        /// <summary>Remessa REC padrão de cessão (planilha 2.0, lote em <see cref="Lote"/>, os títulos com o vencimento dado) importada como o upload da Carga importa.</summary>
+        private static void ImportarCessao(CarteiraModel carteira, string vencimento, params string[] documentos)
         {
             var lote = Lote.ToString("dd/MM/yyyy");
             var linhas = new List<string[]> { new[] { "Versao", "2.0" }, new[] { "Data lote", lote }, new[] { "" }, new[] { "" }, new[] { "" }, new[] { "" } };
             linhas.AddRange(documentos.Select(d => new[] { carteira.Id.ToString(), "11111111000191", "Originador", "33444555000199", "Cedente", "22222222000191", "Sacado " + d, d, d + "-S",
-                "DM", "", "Rua", "01000000", "", "NAO", "01/02/2026", lote, "30/04/2026", "", "1000,00", "950,00" }));
+                "DM", "", "Rua", "01000000", "", "NAO", "01/02/2026", lote, vencimento, "", "1000,00", "950,00" }));
 
             var planilha = new XSSFWorkbook();
             var aba = planilha.CreateSheet("Planilha1");

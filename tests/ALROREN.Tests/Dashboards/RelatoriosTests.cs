@@ -99,5 +99,42 @@ namespace ALROREN.Tests.Dashboards
             var erro = Assert.Throws<Exception>(() => Controller(new RelatorioMovimentacaoEstoqueController()).DownloadArquivo(guid));
             Assert.Equal("Arquivo não encontrado ou já baixado.", erro.Message);
         }
+
+        [Fact]
+        public void Movimentacao_de_estoque_traz_o_rendimento_do_dia_e_o_titulo_vencido_saindo_de_DC_para_VNP()
+        {
+            // Véspera: a posição da CarteiraProcessada. No dia, o título 1 (vencimento na véspera + 20) já venceu
+            // e o título 2 rendeu 140,43.
+            var vespera = new CarteiraProcessada(new DateTime(2026, 12, 1));
+            var dia = vespera.Data.AddDays(21);
+            using (var repositorio = new Repositorio<DadosRecCalculadoModel>())
+            {
+                foreach (var titulo in new EvraTix.DadosRecCalculadoNegocio().ListarPorCarteiraEData(vespera.Carteira.Id, vespera.Data, vespera.Data))
+                {
+                    titulo.Id = 0;
+                    titulo.DataPos = dia;
+                    titulo.ValorDiaDcAtualizado = titulo.NumeroDocumento == "2" ? 140.43m : 0m;
+                    titulo.ValorPresenteAtualizado += titulo.ValorDiaDcAtualizado;
+                    repositorio.Adicionar(titulo);
+                }
+                repositorio.Commit();
+            }
+
+            var guid = Dados(Controller(new RelatorioMovimentacaoEstoqueController()).ChamarExportar(vespera.Carteira.Id, dia, 1))["guid"].ToString();
+            Assert.Equal(true, Dados(Controller(new RelatorioMovimentacaoEstoqueController()).GerarArquivo(guid))["sucesso"]);
+            var arquivo = Assert.IsType<FileContentResult>(Controller(new RelatorioMovimentacaoEstoqueController()).DownloadArquivo(guid));
+
+            using (var pasta = new XLWorkbook(new MemoryStream(arquivo.FileContents)))
+            {
+                string Texto(string aba, string tipo) => pasta.Worksheet(aba).RowsUsed().First(l => l.Cell(1).GetString() == tipo).Cell(2).GetString();
+                decimal Valor(string aba, string tipo) => decimal.Parse(Texto(aba, tipo), new CultureInfo("pt-BR"));
+                Assert.Equal(140.43m, Valor("Header", "Total de rendimento apurado no dia"));
+                Assert.Equal(140.43m, Valor("Vencer", "Total de rendimento apurado no dia"));
+                Assert.Equal(CarteiraProcessada.AVencer1, Valor("Vencer", "Retirada por não pagamento"));
+                Assert.Equal(CarteiraProcessada.AVencer1, Valor("VencidosNaoPagos", "Depósito por não pagamento na data"));
+                Assert.Equal("1", Texto("Vencer", "Número de Recebíveis"));
+                Assert.Equal("2", Texto("VencidosNaoPagos", "Número de Recebíveis"));
+            }
+        }
     }
 }
