@@ -75,7 +75,7 @@ namespace ALROREN.Tests.Consultas
         {
             var carteira = NovaCarteira();
             var faixa = new FaixaPDDNegocio().Criar(new FaixaPDDModel { IdCarteira = carteira.Id, De = 0, Ate = 9999, Percentual = 1m, Ativo = true, Risco = "A", TipoCalculoPdd = 1, EfeitoVagaoFaixa = 1 });
-            ImportarCessao(carteira, "PDH1", "PDH2");
+            ImportarCessao(carteira, "30/04/2026", "PDH1", "PDH2");
             // repactuação de PDH1 em 03/03: vencimento de 30/04 para 29/05
             new InclusaoManualNegocio().Inserir(new InclusaoManual
             {
