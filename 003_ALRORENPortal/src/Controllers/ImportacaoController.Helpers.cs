@@ -35,6 +35,7 @@ namespace ALROREN.Portal.Controllers
                 { "db4ac65d-7dd8-442e-9eae-eb3b439571b0", ConsultaHeaderRetornoItau },
                 { "522dda44-3010-42f2-9bae-deae3e43cd0a", ConsultaHeaderRetornoSantander },
                 { "d5654c15-0b5d-4402-a44b-e30b0d9776ba", ConsultaHeaderBaixaEvrilin },
+                { "f3dcaef6-5dd4-42e0-8c7d-9c38aa0858a1", ConsultaHeaderRemessaEvrilin },
                 { "655d87ac-a9dc-48a3-b836-1ef526666d8b", ConsultaHeaderElnodorBaixa },
                 { "0e74c489-f194-4197-833e-d258cdf057de", ConsultaHeaderGarretixBaixa },
                 { "773bc88c-8c84-48d9-8da5-575281fb186c", ConsultaHeaderRecPadraoBaixa },

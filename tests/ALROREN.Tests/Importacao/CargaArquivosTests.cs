@@ -160,12 +160,12 @@ namespace ALROREN.Tests.Importacao
         }
 
         // Layouts em que a data do arquivo é o dia da importação: um arquivo de hoje enviado pela Carga
-        // termina "Sucesso" na fila e grava seus títulos; a grade geral só consulta os headers REC Padrão.
+        // termina "Sucesso" na fila e grava seus títulos; a grade geral consulta os headers REC Padrão e Evrilin.
         [Theory]
         [InlineData("b9d0f69f-0dce-4189-97b2-e0832b8a9770|Cessão", "ArquivoHeaderRemessaGarretix", "ArquivoRemessaGarretix", 1, false)]
         [InlineData("c1289278-8f7c-4b36-b16f-2f1db4e8bffc|Cessão", "ArquivoHeaderCessaoPadraoRec", "ArquivoPadraoRecCessao", 1, true)]
         [InlineData("2f3e8948-8c6b-45df-ac2b-27ab2fbd3083|Cessão V2", "ArquivoHeaderCessaoPadraoRec", "ArquivoPadraoRecCessao", 1, true)]
-        [InlineData("f3dcaef6-5dd4-42e0-8c7d-9c38aa0858a1|Remessa", "ArquivoHeaderRemessaEvrilin", "ArquivoRemessaEvrilin", 2, false)]
+        [InlineData("f3dcaef6-5dd4-42e0-8c7d-9c38aa0858a1|Remessa", "ArquivoHeaderRemessaEvrilin", "ArquivoRemessaEvrilin", 2, true)]
         public void Arquivo_de_hoje_nos_layouts_datados_pela_importacao_termina_Sucesso_na_fila_e_grava_os_titulos(string tipo, string tabelaHeader, string tabelaDetalhe, int titulos, bool naGradeGeral)
         {
             var carga = new Carga();
