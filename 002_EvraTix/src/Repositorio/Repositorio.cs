@@ -55,8 +55,7 @@ namespace EvraTix.Repositorio
             }
             var cookie = HttpContext.Current.Request?.Cookies["nomeUsuarioLogado"].Value;
             var usuario = Atlas.Rec.Utils.Utils.Criptography.Decode(cookie);
-            var user = JsonConvert.DeserializeObject<Usuario>(usuario);
-            _nameUserLogin = user.Login;
+            _nameUserLogin = usuario == null ? string.Empty : JsonConvert.DeserializeObject<Usuario>(usuario).Login;
         }
 
         /// <summary>

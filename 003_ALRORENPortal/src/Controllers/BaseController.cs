@@ -35,7 +35,7 @@ namespace ALROREN.Portal.Controllers
 
         protected override void OnActionExecuting(ActionExecutingContext filterContext)
         {
-            if (HttpContext.Request.Cookies["nomeUsuarioLogado"] == null)
+            if (VerificaAcesso.UsuarioLogado(HttpContext) == null)
                 Response.Redirect("/Login");
             else if (Request.Cookies["nomeUsuarioLogado"] == null)
             {

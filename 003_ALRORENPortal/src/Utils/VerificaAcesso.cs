@@ -22,7 +22,7 @@ namespace ALROREN.Portal.Utils
         }
 
         /// <summary>
-        /// Usuário gravado no cookie pelo login, ou null sem cookie.
+        /// Usuário gravado no cookie pelo login, ou null sem cookie ou com um cookie que Decode não abre.
         /// </summary>
         public static Usuario UsuarioLogado(HttpContextBase contexto)
         {
@@ -31,7 +31,7 @@ namespace ALROREN.Portal.Utils
                 return null;
 
             var json = Atlas.Rec.Utils.Utils.Criptography.Decode(cookie.Value);
-            return JsonConvert.DeserializeObject<Usuario>(json);
+            return json == null ? null : JsonConvert.DeserializeObject<Usuario>(json);
         }
 
         /// <summary>

@@ -1,10 +1,13 @@
 using System;
+using System.Collections;
 using System.Configuration;
 using System.IO;
 using System.Reflection;
 using System.Web;
+using System.Web.Configuration;
 using System.Web.Mvc;
 using System.Web.Routing;
+using System.Web.Security;
 using System.Web.SessionState;
 using ALROREN.Model;
 using Atlas.Rec.Utils.Utils;
@@ -25,6 +28,9 @@ namespace ALROREN.Tests.Portal
         /// No Mono, o primeiro uso do System.Web (um cookie, um contexto) troca a configuração de
         /// ConfigurationManager pela de um site, que fora do servidor não vê o App.config dos testes
         /// (as connection strings somem). Depois dessa troca, volta a configuração do App.config.
+        /// Fora do servidor, com HttpContext.Current, o Mono procura a configuração pelo caminho da
+        /// requisição e não a acha (MachineKey.Protect/Unprotect falham): o caminho "/" fica registrado como
+        /// o da aplicação, e a MachineKey começa aqui, sem requisição.
         /// </summary>
         public static void ManterAppConfig()
         {
@@ -39,6 +45,10 @@ namespace ALROREN.Tests.Portal
                 if (campo != null && cliente != null)
                     campo.SetValue(null, Activator.CreateInstance(cliente, true));
 
+                var web = typeof(WebConfigurationManager);
+                ((Hashtable)web.GetField("configPaths", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))["/"] = Activator.CreateInstance(
+                    web.GetNestedType("ConfigPath", BindingFlags.NonPublic), BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance, null, new object[] { "/", false }, null);
+                MachineKey.Protect(new byte[1]);
                 appConfigMantido = true;
             }
         }

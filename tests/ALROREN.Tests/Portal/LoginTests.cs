@@ -1,8 +1,12 @@
 using System;
 using System.Linq;
+using System.Text;
+using System.Web;
 using System.Web.Mvc;
 using ALROREN.Model;
 using ALROREN.Portal.Controllers;
+using ALROREN.Portal.Fitros;
+using Atlas.Rec.Utils;
 using Atlas.Rec.Utils.Utils;
 using EvraTix;
 using EvraTix.Repositorio;
@@ -57,6 +61,23 @@ namespace ALROREN.Tests.Portal
             Assert.Equal(login, usuario.Login);
             Assert.True(cookie.Expires > DateTime.Now.AddHours(8) && cookie.Expires <= DateTime.Now.AddHours(9));
             Assert.Equal(usuario.Nome, contexto.Session["nomeUsuarioLogado"]);
+        }
+
+        [Fact]
+        public void Cookie_com_o_json_do_usuario_alterado_a_mao_conta_como_sem_login()
+        {
+            var login = NovoUsuario("Senha@123", EUsuario.USUARIO_BACK_OFFICE, DateTime.Now);
+            Controller(out var contexto).Login(login, "Senha@123");
+            var usuario = JsonConvert.DeserializeObject<Usuario>(Criptography.Decode(contexto.Response.Cookies["nomeUsuarioLogado"].Value));
+            usuario.UserSat = true;
+
+            // O JSON do usuário, com UserSat, em base64 no cookie: o que se escreve à mão.
+            var requisicao = ContextoWeb.Novo("http://localhost/ConfiguracaoSistema");
+            requisicao.Request.Cookies.Add(new HttpCookie("nomeUsuarioLogado", Convert.ToBase64String(Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(usuario)))));
+            var autorizacao = new AuthorizationContext { HttpContext = new HttpContextWrapper(requisicao) };
+            new RecAuthorizeAttribute("ConfiguracaoSistema", PermissionType.View).OnAuthorization(autorizacao);
+
+            Assert.Equal("~/Login", Assert.IsType<RedirectResult>(autorizacao.Result).Url);
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
+using System.Web.Security;
 
 namespace Atlas.Rec.Utils.Utils
 {
@@ -11,21 +12,29 @@ namespace Atlas.Rec.Utils.Utils
     public static class Criptography
     {
         /// <summary>
-        /// Texto em UTF-8 codificado em base64 (o cookie "nomeUsuarioLogado" guarda o JSON do usuário assim).
+        /// Texto em UTF-8 protegido pela MachineKey e codificado em base64 (o cookie "nomeUsuarioLogado"
+        /// guarda o JSON do usuário assim).
         /// </summary>
         public static string Encode(string texto)
         {
             if (texto == null) return null;
-            return Convert.ToBase64String(Encoding.UTF8.GetBytes(texto));
+            return Convert.ToBase64String(MachineKey.Protect(Encoding.UTF8.GetBytes(texto), "UsuarioLogado"));
         }
 
         /// <summary>
-        /// Inverso de Encode: base64 de volta ao texto UTF-8.
+        /// Inverso de Encode; null quando o texto não foi protegido por Encode (alterado, ou de outra chave).
         /// </summary>
         public static string Decode(string textoBase64)
         {
             if (textoBase64 == null) return null;
-            return Encoding.UTF8.GetString(Convert.FromBase64String(textoBase64));
+            try
+            {
+                return Encoding.UTF8.GetString(MachineKey.Unprotect(Convert.FromBase64String(textoBase64), "UsuarioLogado"));
+            }
+            catch
+            {
+                return null;
+            }
         }
 
         /// <summary>
