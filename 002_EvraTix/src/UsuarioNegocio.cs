@@ -235,7 +235,7 @@ namespace EvraTix
 
             string pIis = AppSettingsProvider.Get("AplicationIIS");
             var url = $"{HttpContext.Current.Request.Url.Scheme}://{HttpContext.Current.Request.Url.Authority}";
-            if (!string.IsNullOrEmpty(pIis)) url += "/" + pIis + "/";
+            url += string.IsNullOrEmpty(pIis) ? "/" : "/" + pIis + "/";
             // Adicionar o link de ativação com hash
             string hash = $"{model.Id}${model.Email}".EncodeTo64();
             url += $"Login/ConfirmarConta?hash={hash}";
@@ -416,7 +416,7 @@ namespace EvraTix
 
             string pIis = AppSettingsProvider.Get("AplicationIIS");
             var baseUrl = $"{HttpContext.Current.Request.Url.Scheme}://{HttpContext.Current.Request.Url.Authority}";
-            if (!string.IsNullOrEmpty(pIis)) baseUrl += "/" + pIis + "/";
+            baseUrl += string.IsNullOrEmpty(pIis) ? "/" : "/" + pIis + "/";
 
             var resetUrl = $"{baseUrl}Login/RedefinirSenha?token={System.Web.HttpUtility.UrlEncode(token)}";
 

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Web;
 using System.Web.Mvc;
 using ALROREN.Model;
 using ALROREN.Model.ViewModel;
@@ -117,6 +120,24 @@ namespace ALROREN.Tests.Administracao
             Assert.Equal("b538d0ea", gravado.Salt);
             var email = Admin.Email(login + "@teste.local", "Seja Bem Vindo ao REC");
             Assert.NotNull(email);
+        }
+
+        [Fact]
+        public void EsqueciSenha_manda_o_link_que_abre_RedefinirSenha_do_usuario()
+        {
+            var login = Admin.Unico("usu");
+            Criar(NovoUsuario(login));
+            var controller = Admin.Controller(new LoginController(), null, out var contexto, "http://localhost/Login/EsqueciSenha");
+
+            Admin.NoContexto(contexto, () => controller.EsqueciSenha(login));
+
+            // Corpo do .eml em base64; o primeiro href é o botão com o link.
+            var email = Admin.Email(login + "@teste.local", "Recupera");
+            var corpo = Encoding.UTF8.GetString(Convert.FromBase64String(email.Substring(email.IndexOf("\r\n\r\n") + 4)));
+            var link = new Uri(Regex.Match(corpo, "href='([^']*)'").Groups[1].Value);
+            Assert.Equal("http://localhost/Login/RedefinirSenha", link.GetLeftPart(UriPartial.Path));
+            var tela = Assert.IsType<ViewResult>(Admin.Controller(new LoginController(), null).RedefinirSenha(HttpUtility.ParseQueryString(link.Query)["token"]));
+            Assert.Equal("Usuário " + login, tela.ViewBag.Usuario);
         }
 
         [Fact]
