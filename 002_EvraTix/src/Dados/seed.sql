@@ -223,9 +223,10 @@ SELECT p.[Id], x.[Id] FROM [Perfil] p, [Permissao] x WHERE p.[Nome] = N'Administ
 INSERT INTO [UsuarioPermissao] ([UsuarioId], [PermissaoId])
 SELECT u.[Id], x.[Id] FROM [Usuario] u, [Permissao] x WHERE u.[Login] = N'admin';
 
--- Parâmetros gerais: senha sem vencimento (PrazoVencimentoSenha 1), alerta de limites a 10%.
+-- Parâmetros gerais: senha sem vencimento (PrazoVencimentoSenha 1), alerta de limites a 10%; logo provisório
+-- (PNG 1x1 branco) até a administradora enviar o seu.
 INSERT INTO [DadosParametros] ([RazaoSocial], [Logo], [PercentualAlerta], [PrazoVencimentoSenha], [HabilitarNotificacaoIntegracao])
-VALUES (N'Administradora', 0x, 10, 1, 0);
+VALUES (N'Administradora', 0x89504E470D0A1A0A0000000D4948445200000001000000010802000000907753DE0000000C4944415478DA63F8FFFF3F0005FE02FE331295140000000049454E44AE426082, 10, 1, 0);
 
 -- Quadros exibidos no dashboard e no dashboard de risco.
 INSERT INTO [ConfiguracaoRelatorio] ([Guid], [ExibirDireitosCreditorios], [ExibirDireitosCreditoriosVencer], [ExibirVencidosNaoPagos], [ExibirPdd], [ExibirPatrimonio], [Exibir12Meses], [ExibirFluxoLiquidezFuturo], [ExibirEvolucaoInadimplecia], [ExibirEvolucaoPDD], [ExibirQuadroTaxas], [ExibirConcentracaoPortfolio], [ExibirConcentracaoCedente], [ExibirConcentracaoSacado], [ExibirConcentracaoTipoRecebivel], [ExibirGrafico10MaioresPortfolios], [ExibirGrafico10MaioresCedentes], [ExibirGrafico10MaioresSacados], [ExibirGraficoMinimoDC], [ExibirGraficoMaximoPdd])
