@@ -21,6 +21,8 @@ static class Funcs
             }, det);
 
         F("t_dt", a => Conv.DateText(a[0]));
+        // a divisor of 0 fails as in SQL Server (ANSI_WARNINGS ON, as SqlClient connects)
+        F("t_nz", a => a[0] is long l && l == 0 || a[0] is double d && d == 0 ? throw new SqlErr(8134, "Divide by zero error encountered.") : a[0]);
         F("t_cv", a => Cv(a, false));
         F("t_trycv", a => Cv(a, true));
         F("t_len", a => a[0] switch { null => null, string s => (object)(long)s.TrimEnd(' ').Length, byte[] b => (long)b.Length, var x => (long)Conv.Str(x).Length });

@@ -508,8 +508,8 @@ sealed class Tr
             case BinaryExpressionType.Multiply: t = Arith(lt, rt, '*'); return "(" + l + " * " + r + ")";
             case BinaryExpressionType.Divide:
                 t = Arith(lt, rt, '/');
-                return t != null && t.Cat == Cat.Int ? "(" + l + " / " + r + ")" : "(" + l + " * 1.0 / " + r + ")";
-            case BinaryExpressionType.Modulo: t = Arith(lt, rt, '%'); return "(" + l + " % " + r + ")";
+                return t != null && t.Cat == Cat.Int ? "(" + l + " / t_nz(" + r + "))" : "(" + l + " * 1.0 / t_nz(" + r + "))";
+            case BinaryExpressionType.Modulo: t = Arith(lt, rt, '%'); return "(" + l + " % t_nz(" + r + "))";
             case BinaryExpressionType.BitwiseAnd: t = lt ?? rt; return "(" + l + " & " + r + ")";
             case BinaryExpressionType.BitwiseOr: t = lt ?? rt; return "(" + l + " | " + r + ")";
             case BinaryExpressionType.BitwiseXor: t = lt ?? rt; return "((" + l + " | " + r + ") - (" + l + " & " + r + "))";
