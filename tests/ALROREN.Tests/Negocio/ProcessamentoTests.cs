@@ -92,12 +92,16 @@ namespace ALROREN.Tests.Negocio
             ImportarCessao(carteira, "02/03/2026",
                 Titulo("LQ1", "44444444444", "16/03/2026", "1000,00", "950,00"),
                 Titulo("LQ2", "55555555555", "16/03/2026", "600,00", "570,00"));
-            ImportarBaixa(carteira, new[] { "44444444444", "LQ1", "16/03/2026", "03/03/2026", "990,00", "LQ1-S" });
+            ImportarBaixa(carteira, new[] { "44444444444", "LQ1", "16/03/2026", "03/03/2026", "990,00", "LQ1-S" },
+                new[] { "55555555555", "LQ2", "16/03/2026", "04/03/2026", "600,00", "LQ2-S" });
 
-            Processar(carteira, new DateTime(2026, 3, 2), new DateTime(2026, 3, 3));
+            Processar(carteira, new DateTime(2026, 3, 2), new DateTime(2026, 3, 3), new DateTime(2026, 3, 4), new DateTime(2026, 3, 5));
 
             Assert.Equal(new[] { "LQ1", "LQ2" }, Posicao(carteira, new DateTime(2026, 3, 2)).Select(x => x.NumeroDocumento).OrderBy(x => x));
             Assert.Equal(new[] { "LQ2" }, Posicao(carteira, new DateTime(2026, 3, 3)).Select(x => x.NumeroDocumento));
+            // com tudo liquidado em 04/03, o dia seguinte parte da posição vazia
+            Assert.Empty(Posicao(carteira, new DateTime(2026, 3, 4)));
+            Assert.Empty(Posicao(carteira, new DateTime(2026, 3, 5)));
 
             var baixa = new DadosRecCalculadoBaixadosNegocio().ListarPorCarteiraETitulo(carteira.Id, "LQ1");
             Assert.Equal(new DateTime(2026, 3, 3), baixa.DataPos);
