@@ -135,7 +135,7 @@ namespace ALROREN.Model.Cedente
         {
             get
             {
-                return AssinaSozinho.HasValue || AssinaPorEndosso.HasValue || AssinaTermoCessao.HasValue;
+                return AssinaSozinho == true || AssinaPorEndosso == true || AssinaTermoCessao == true;
             }
         }
 
