@@ -104,7 +104,7 @@ namespace EvraTix
                 }
                 if (aceitaSacadosinadimplentes == true)
                 {
-                    motivosInelegibilidadeamento += listaSacadosInadimplentes.Contains(item.CpfCnpjSacado) ? "Sacado Inadimplente;" : "";
+                    motivosInelegibilidadeamento += listaSacadosInadimplentes.Contains(item.CpfCnpjSacado.TrimCompleto().LimparCnpj()) ? "Sacado Inadimplente;" : "";
                 }
                 if (excecao.HabilitarElegibilidadeConcentracaoTipoTitulo)
                 {
@@ -119,13 +119,14 @@ namespace EvraTix
                     // the day difference made positive, so it counts the days already overdue. For
                     // example, due on the 1st and acquired on the 11th gives 10.
                     var prazoVencimento = (item.DataVencimento > item.DataAquisicaoTitulo) ? 0 : CalcularElegibilidadePrazoVencimento(item.DataVencimento, item.DataAquisicaoTitulo) * -1;
+                    var prazoAVencer = CalcularElegibilidadePrazoVencimento(item.DataVencimento, item.DataAquisicaoTitulo);
                     if (excecao.HabilitarElegibilidadePrazoVencimentoMaximo)
                     {
-                        motivosInelegibilidadeamento += prazoVencimento > (excecao.ElegibilidadePrazoVencimentoMaximo ?? 0) ? "Prazo Vencimento Máximo;" : "";
+                        motivosInelegibilidadeamento += prazoAVencer > (excecao.ElegibilidadePrazoVencimentoMaximo ?? 0) ? "Prazo Vencimento Máximo;" : "";
                     }
                     if (excecao.HabilitarElegibilidadePrazoVencimentoMinimo)
                     {
-                        motivosInelegibilidadeamento += prazoVencimento < (excecao.ElegibilidadePrazoVencimentoMinimo ?? 0) ? "Prazo Vencimento Mínimo;" : "";
+                        motivosInelegibilidadeamento += prazoAVencer < (excecao.ElegibilidadePrazoVencimentoMinimo ?? 0) ? "Prazo Vencimento Mínimo;" : "";
                     }
                     if (excecao.ElegibilidadeAceitaTitulosVencido == 1)
                     {
@@ -162,13 +163,13 @@ namespace EvraTix
                     else
                     {
                         // The count comes from the business-day routine despite the variable name.
-                        // A result of 0 would make the decimal division below throw.
+                        // A result of 0 keeps the whole-term rate.
                         decimal diasCorridos = new DatasNegocio().QuantidadeDiasUteis(item.DataAquisicaoTitulo, item.DataVencimento);
-                        var juros = (double)((taxaCessao / 100) + 1) * 100;
+                        var juros = (double)taxaCessao;
                         var baseJuros = (juros / 100) + 1;
                         // Base 3 scales the rate over 21 business days and any other base of 2 or
                         // more over 252.
-                        var expoente = (excecao.BasePeriodo ?? 0) == 3 ? 21 / diasCorridos : 252 / diasCorridos;
+                        var expoente = diasCorridos == 0 ? 1 : ((excecao.BasePeriodo ?? 0) == 3 ? 21 / diasCorridos : 252 / diasCorridos);
                         var tx1 = Math.Pow(baseJuros, (double)expoente);
                         taxaCessaoMensal = (decimal)(tx1 - 1) * 100;
                     }
@@ -362,7 +363,7 @@ namespace EvraTix
 
                 ArquivoPadraoRecBaixa novoDadoDetalheBaixa = new ArquivoPadraoRecBaixa()
                 {
-                    Guid = new Guid(),
+                    Guid = Guid.NewGuid(),
                     IdCarteira = idCarteira,
                     DataImportacao = DateTime.Now.Date,
                     CnpjCarteira = cnpjCarteira,
