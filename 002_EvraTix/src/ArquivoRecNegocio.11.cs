@@ -74,11 +74,13 @@ namespace EvraTix
 
                     foreach (var excecao in listExcecao)
                     {
-                        // Uses the same key as the regular split with the condition inverted, so
-                        // each title goes to either the regular or the exception screening.
+                        // Uses the same key as the regular split, matched against this exception's
+                        // own document, so each title goes to either the regular or the exception screening,
+                        // and a title already screened under an earlier exception is not taken again.
                         var tituloExcecao = arquivo.Select(item => ((item.TipoPessoaCedente.ToUpper() == "PESSOA JURÍDICA" || item.TipoPessoaCedente.ToUpper() == "02") ? item.Cedente.Substring(item.Cedente.Length - 14, 14) : item.Cedente.Substring(item.Cedente.Length - 11, 11), item))
                             .Select(a => (a.Item1, item: a.item, sacadoDado: a.item.NumeroInscricaoSacado.LimparCnpj()))
-                            .Where(a => (listCedenteExcecao.Contains(a.Item1) || listSacadoExcecao.Contains(a.sacadoDado))).Select(a => a.item).ToList();
+                            .Where(a => excecao.Cedente == true ? a.Item1 == excecao.CpfCnpj.LimparCnpj() : a.sacadoDado == excecao.CpfCnpj.LimparCnpj())
+                            .Where(a => !arquivoProcessar.Contains(a.item)).Select(a => a.item).ToList();
 
                         // Titles are screened under this exception's own rules, and any survivors
                         // are appended after the regularly screened titles.
