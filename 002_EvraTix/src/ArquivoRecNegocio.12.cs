@@ -74,6 +74,7 @@ namespace EvraTix
             foreach (var item in retorno)
             {
                 var motivos = "";
+                var criteriosRegistro = criteriosAplicados;
                 var idOcorrencias = new List<string>
                 {
                     "14","71","72","73","74","75","77","76"
@@ -143,17 +144,18 @@ namespace EvraTix
                     dadosCarteira.ElegibilidadeAceitaTitulosVencido == 1)
                 {
                     // Yields 0 when the due date is after the acquisition date, otherwise the
-                    // negated result of CalcularElegibilidadePrazoVencimento. The maximum, minimum
-                    // and overdue checks below all compare against this same value.
+                    // negated result of CalcularElegibilidadePrazoVencimento. The overdue check
+                    // below compares against it; the maximum and minimum use the days to maturity.
                     var prazoVencimento = item.DataVencimentoTitulo > dataAquisicao ? 0 : -1 * CalcularElegibilidadePrazoVencimento(item.DataVencimentoTitulo, dataAquisicao);
+                    var prazoAVencer = CalcularElegibilidadePrazoVencimento(item.DataVencimentoTitulo, dataAquisicao);
 
                     if (dadosCarteira.HabilitarElegibilidadePrazoVencimentoMaximo)
-                        motivos += prazoVencimento > dadosCarteira.ElegibilidadePrazoVencimentoMaximo.GetValueOrDefault(0)
+                        motivos += prazoAVencer > dadosCarteira.ElegibilidadePrazoVencimentoMaximo.GetValueOrDefault(0)
                             ? "Prazo Vencimento Máximo;"
                             : "";
 
                     if (dadosCarteira.HabilitarElegibilidadePrazoVencimentoMinimo)
-                        motivos += prazoVencimento < dadosCarteira.ElegibilidadePrazoVencimentoMinimo.GetValueOrDefault(0)
+                        motivos += prazoAVencer < dadosCarteira.ElegibilidadePrazoVencimentoMinimo.GetValueOrDefault(0)
                             ? "Prazo Vencimento Mínimo;"
                             : "";
 
@@ -193,13 +195,13 @@ namespace EvraTix
                     else
                     {
                         var quantidadeDiasUteis = new DatasNegocio().QuantidadeDiasUteis(item.DataEmissaoTitulo, item.DataVencimentoTitulo);
-                        var parteFracionadaTaxaCessao = (((double)taxaCessao / 100) + 1) * 100;
+                        var parteFracionadaTaxaCessao = (double)taxaCessao;
                         var potenciaBase = ((double)parteFracionadaTaxaCessao /
                                             100) + 1;
-                        // The exponent divides by quantidadeDiasUteis, so a decimal zero here
-                        // throws DivideByZeroException. For example, 252 / 21 working days gives
-                        // an exponent of 12.
-                        var valorPotencia = baseDias == 3 ? (decimal)21 / quantidadeDiasUteis : (decimal)252 / quantidadeDiasUteis;
+                        // The exponent divides by quantidadeDiasUteis; with zero working days the
+                        // rate is kept unconverted. For example, 252 / 21 working days gives an
+                        // exponent of 12.
+                        var valorPotencia = quantidadeDiasUteis == 0 ? 1 : baseDias == 3 ? (decimal)21 / quantidadeDiasUteis : (decimal)252 / quantidadeDiasUteis;
                         var resultPow = Math.Pow((double)potenciaBase, (double)valorPotencia);
                         taxaCessaoCalculada = (decimal)(resultPow - 1) * 100;
                     }
@@ -445,12 +447,11 @@ namespace EvraTix
                     var totalSequencialArquivo = retorno.Where(x => x.NumeroControleParticipante == item.NumeroControleParticipante).Count();
                     var totalSequenciaDoit = retorno.Where(x => x.NumeroDocumento == item.NumeroDocumento).Count();
 
-                    // criteriosAplicados is shared across all records and grows on every
-                    // iteration. Each record stores the accumulated string, so later records list
-                    // the rule titles repeated once per earlier record.
+                    // criteriosRegistro starts from the shared criteriosAplicados for each record
+                    // and receives this record's rule titles only.
                     foreach (var regra in queries)
                     {
-                        criteriosAplicados += regra.Query.TituloResumido + ";";
+                        criteriosRegistro += regra.Query.TituloResumido + ";";
                         using (var dao = new SATDao(_connectionStringRec))
                         {
                             // Positional placeholders: {0} carteira, {1} emission date, {2}/{3}
@@ -478,7 +479,7 @@ namespace EvraTix
                 //Status
                 item.MotivosElegibilidade = motivos;
                 item.StatusElegibilidade = string.IsNullOrEmpty(motivos) ? "Aceito" : "Rejeitado";
-                item.CriteriosAplicados = criteriosAplicados;
+                item.CriteriosAplicados = criteriosRegistro;
             }
             return retorno;
         }
