@@ -117,12 +117,13 @@ namespace EvraTix
                     // A due date after the purchase date gives zero. Otherwise the helper's result
                     // is negated.
                     var prazoVencimento = remessa.DataVencimentoTitulo > dataAquisicao ? 0 : CalcularElegibilidadePrazoVencimento(remessa.DataVencimentoTitulo, dataAquisicao) * -1;
+                    var prazoAVencer = CalcularElegibilidadePrazoVencimento(remessa.DataVencimentoTitulo, dataAquisicao);
 
                     if (excecao.HabilitarElegibilidadePrazoVencimentoMaximo)
-                        motivosElegibilidade += prazoVencimento > (excecao.ElegibilidadePrazoVencimentoMaximo ?? 0) ? "Prazo Vencimento Máximo;" : "";
+                        motivosElegibilidade += prazoAVencer > (excecao.ElegibilidadePrazoVencimentoMaximo ?? 0) ? "Prazo Vencimento Máximo;" : "";
 
                     if (excecao.HabilitarElegibilidadePrazoVencimentoMinimo)
-                        motivosElegibilidade += prazoVencimento < (excecao.ElegibilidadePrazoVencimentoMinimo ?? 0) ? "Prazo Vencimento Mínimo;" : "";
+                        motivosElegibilidade += prazoAVencer < (excecao.ElegibilidadePrazoVencimentoMinimo ?? 0) ? "Prazo Vencimento Mínimo;" : "";
 
                     // With no defaulter day count, the comparison is against prazoVencimento
                     // itself, so it is never true. "Título Vencido" is added only when the term
@@ -160,12 +161,11 @@ namespace EvraTix
                         var calendario = new DatasNegocio();
                         var qntDias = calendario.QuantidadeDiasUteis(remessa.DataEmissaoTitulo, remessa.DataVencimentoTitulo);
 
-                        var taxaMensal = (double)((taxaPrimer / 100 + 1) * 100);
+                        var taxaMensal = (double)taxaPrimer;
                         var taxaDiariaDb = taxaMensal / 100 + 1;
                         // Exponent is 21 / business days when the base period is 3, and 252 /
-                        // business days otherwise. Zero business days makes this decimal division
-                        // throw.
-                        var dias = periodo == 3 ? 21m / qntDias : 252m / qntDias;
+                        // business days otherwise. Zero business days keep the rate unconverted.
+                        var dias = qntDias == 0 ? 1 : periodo == 3 ? 21m / qntDias : 252m / qntDias;
                         var potencia = Math.Pow(taxaDiariaDb, (double)dias);
                         var resultado = (potencia - 1) * 100;
 
