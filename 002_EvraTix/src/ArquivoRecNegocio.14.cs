@@ -118,8 +118,8 @@ namespace EvraTix
             // rules.
             dadosRemessaSemExcecao = RodarElegibilidadeRemessaCnab900(dadosRemessaSemExcecao, carteira, dataAquisicao);
 
-            // Every listed line is checked again under each exception rule. A line accepted by
-            // several rules is appended once per rule.
+            // Each listed line is checked only under the exception rules for its own assignor or
+            // debtor, and a line already screened is not appended again.
             foreach (var criterio in excecoes)
             {
                 var dadosRemessaExcecao = dadosRemessa.Select(item => new
@@ -131,7 +131,8 @@ namespace EvraTix
                 })
                 .Select(a => new { a, sacadoDado = a.item.NumeroInscricaoSacado.LimparCnpj() })
 
-                .Where(a => cedentesExcecao.Contains(a.a.cedenteDado) || sacadosExcecao.Contains(a.sacadoDado))
+                .Where(a => criterio.Cedente ? a.a.cedenteDado == criterio.CpfCnpj.LimparCnpj() : a.sacadoDado == criterio.CpfCnpj.LimparCnpj())
+                .Where(a => !dadosRemessaSemExcecao.Contains(a.a.item))
                 .Select(a => a.a.item).ToList();
 
                 dadosRemessaExcecao = RodarElegibilidadeRemessaCnab900Excecao(dadosRemessaExcecao, carteira, dataAquisicao, criterio);
