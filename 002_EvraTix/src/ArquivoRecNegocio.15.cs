@@ -71,6 +71,7 @@ namespace EvraTix
                 if (lstOcorrenciasNaoVerificar.Contains(item.IdOcorrencia)) continue;
 
                 string motivosRejeicao = "";
+                string criteriosAplicadosTitulo = criteriosAplicadosCarteira;
 
                 string valorCedenteImportado = (item.TipoPessoaCedente.ToUpper() == "PESSOA JURÍDICA" || item.TipoPessoaCedente.ToUpper() == "02") ? item.Cedente.Substring(item.Cedente.Length - 14, 14) : item.Cedente.Substring(item.Cedente.Length - 11, 11);
 
@@ -180,10 +181,11 @@ namespace EvraTix
                 if (dadosCarteira.HabilitarElegibilidadePrazoVencimentoMaximo || dadosCarteira.HabilitarElegibilidadePrazoVencimentoMinimo || dadosCarteira.ElegibilidadeAceitaTitulosVencido == 1)
                 {
                     var prazoVencimento = item.DataVencimentoTitulo > dataAquisicao ? 0 : CalcularElegibilidadePrazoVencimento(item.DataVencimentoTitulo, dataAquisicao) * -1;
+                    var prazoAVencer = CalcularElegibilidadePrazoVencimento(item.DataVencimentoTitulo, dataAquisicao);
                     if (dadosCarteira.HabilitarElegibilidadePrazoVencimentoMaximo)
-                        motivosRejeicao += prazoVencimento > (dadosCarteira.ElegibilidadePrazoVencimentoMaximo ?? 0) ? "Prazo Vencimento Máximo;" : "";
+                        motivosRejeicao += prazoAVencer > (dadosCarteira.ElegibilidadePrazoVencimentoMaximo ?? 0) ? "Prazo Vencimento Máximo;" : "";
                     if (dadosCarteira.HabilitarElegibilidadePrazoVencimentoMinimo)
-                        motivosRejeicao += prazoVencimento < (dadosCarteira.ElegibilidadePrazoVencimentoMinimo ?? 0) ? "Prazo Vencimento Mínimo;" : "";
+                        motivosRejeicao += prazoAVencer < (dadosCarteira.ElegibilidadePrazoVencimentoMinimo ?? 0) ? "Prazo Vencimento Mínimo;" : "";
 
                     if (dadosCarteira.ElegibilidadeAceitaTitulosVencido == 1 && prazoVencimento > (ElegibilidadeAceitaSacadoInadimplenteDias == 0 ? prazoVencimento : ElegibilidadeAceitaSacadoInadimplenteDias))
                         motivosRejeicao += "Título Vencido;";
@@ -206,8 +208,8 @@ namespace EvraTix
                     {
                         var nrDias = new DatasNegocio().QuantidadeDiasUteis(item.DataEmissaoTitulo, item.DataVencimentoTitulo);
                         var taxa = (double)((taxaCessao / 100) + 1) * 100;
-                        var taxaAux = (double)(taxa / 100) + 1;
-                        var exponenciador = basePeriodo == 3 ? (decimal)21 / nrDias : (decimal)252 / nrDias;
+                        var taxaAux = (double)(taxa / 100);
+                        var exponenciador = nrDias == 0 ? 1 : basePeriodo == 3 ? (decimal)21 / nrDias : (decimal)252 / nrDias;
                         var extensionMethodsDecimal = Math.Pow((double)taxaAux, (double)exponenciador);
                         taxaCessaoAnualizada = (decimal)(extensionMethodsDecimal - 1) * 100;
                     }
@@ -387,7 +389,7 @@ namespace EvraTix
 
                     foreach (var elegibilidade in carteiraAlgoritmosEleg)
                     {
-                        criteriosAplicadosCarteira += elegibilidade.Query.TituloResumido + ";";
+                        criteriosAplicadosTitulo += elegibilidade.Query.TituloResumido + ";";
 
                         using (SATDao satDao = new SATDao(_connectionStringRec))
                         {
@@ -409,7 +411,7 @@ namespace EvraTix
                 }
                 item.MotivosElegibilidade = motivosRejeicao;
                 item.StatusElegibilidade = string.IsNullOrEmpty(motivosRejeicao) ? "Aceito" : "Rejeitado";
-                item.CriteriosAplicados = criteriosAplicadosCarteira;
+                item.CriteriosAplicados = criteriosAplicadosTitulo;
             }
 
             //aplica rejeição nas saídas cujas entradas da substituição foram rejeitadas
@@ -417,7 +419,7 @@ namespace EvraTix
             {
                 if (lstOcSubstituicaoSaida.Contains(item.IdOcorrencia))
                 {
-                    var remrejAux = retorno.Where(x => x.NumeroDocumento == item.NumeroDocumento && lstOcSubstituicaoSaida.Contains(x.IdOcorrencia) && x.StatusElegibilidade == "Rejeitado");
+                    var remrejAux = retorno.Where(x => x.NumeroDocumento == item.NumeroDocumento && lstOcSubstituicaoEntrada.Contains(x.IdOcorrencia) && x.StatusElegibilidade == "Rejeitado");
                     if (remrejAux.Count() > 0)
                     {
                         item.StatusElegibilidade = "Rejeitado";
