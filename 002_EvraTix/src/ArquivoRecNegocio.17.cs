@@ -10,6 +10,7 @@ using EvraTix.Repositorio;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 
@@ -186,19 +187,20 @@ namespace EvraTix
                         var ValorIof = lin[25] != null ? lin[25].ToString() : "";
                         var CustoEfetivoTotal = lin[26] != null ? lin[26].ToString() : "";
 
-                        // Decimal fields swap '.' for ',' before parsing, so parsing depends on a
+                        // Decimal fields swap '.' for ',' before parsing, and are parsed with a
                         // culture that uses a comma decimal separator. A value that fails to parse
                         // silently becomes 0 rather than rejecting the line.
-                        decimal.TryParse(ValorParcela.Replace(".", ","), out decimal valorParcela);
+                        var culturaVirgula = CultureInfo.GetCultureInfo("pt-BR");
+                        decimal.TryParse(ValorParcela.Replace(".", ","), NumberStyles.Number, culturaVirgula, out decimal valorParcela);
                         int.TryParse(QuantidadeParcelasAverbadas, out int QtdeParcelasAverbadas);
                         int.TryParse(QuantidadeParcelasAberto, out int QtdeParcelasAbertas);
-                        decimal.TryParse(ValorLiquido.Replace(".", ","), out decimal valorLiquido);
-                        decimal.TryParse(ValorTaxaOperacao.Replace(".", ","), out decimal valorTaxaOperacao);
-                        decimal.TryParse(TaxaAno.Replace(".", ","), out decimal taxaAno);
-                        decimal.TryParse(TaxaMes.Replace(".", ","), out decimal taxaMes);
-                        decimal.TryParse(CustoEmissaoCCB.Replace(".", ","), out decimal custoEmissaoccb);
-                        decimal.TryParse(CustoEfetivoTotal.Replace(".", ","), out decimal custoEfetivoTotal);
-                        decimal.TryParse(ValorIof.Replace(".", ","), out decimal valorIof);
+                        decimal.TryParse(ValorLiquido.Replace(".", ","), NumberStyles.Number, culturaVirgula, out decimal valorLiquido);
+                        decimal.TryParse(ValorTaxaOperacao.Replace(".", ","), NumberStyles.Number, culturaVirgula, out decimal valorTaxaOperacao);
+                        decimal.TryParse(TaxaAno.Replace(".", ","), NumberStyles.Number, culturaVirgula, out decimal taxaAno);
+                        decimal.TryParse(TaxaMes.Replace(".", ","), NumberStyles.Number, culturaVirgula, out decimal taxaMes);
+                        decimal.TryParse(CustoEmissaoCCB.Replace(".", ","), NumberStyles.Number, culturaVirgula, out decimal custoEmissaoccb);
+                        decimal.TryParse(CustoEfetivoTotal.Replace(".", ","), NumberStyles.Number, culturaVirgula, out decimal custoEfetivoTotal);
+                        decimal.TryParse(ValorIof.Replace(".", ","), NumberStyles.Number, culturaVirgula, out decimal valorIof);
 
                         // Every date is required: the .Value reads below throw when a conversion
                         // yields null, and that surfaces as a line error.
@@ -248,7 +250,7 @@ namespace EvraTix
 
                             var remessaEvrilin = new ArquivoRemessaEvrilin
                             {
-                                Guid = new Guid(),
+                                Guid = Guid.NewGuid(),
                                 IdCarteira = idCarteira,
                                 DataImportacao = DateTime.Now.Date,
 
@@ -332,10 +334,10 @@ namespace EvraTix
 
                 // Each exception picks its rows by matching either the debtor or the creditor
                 // document and runs its own rule set. A row that matches more than one exception
-                // can therefore be added once per match.
+                // is taken and added only by the first one.
                 foreach (var excecao in excecoes)
                 {
-                    var pedidosExcecao = response.Where(x => excecao.CpfCnpj.LimparCnpj().Equals(x.CpfCnpjSacado.TrimCompleto().LimparCnpj()) || excecao.CpfCnpj.LimparCnpj().Equals(x.CpfCnpjCedente.TrimCompleto().LimparCnpj())).ToList();
+                    var pedidosExcecao = response.Where(x => excecao.CpfCnpj.LimparCnpj().Equals(x.CpfCnpjSacado.TrimCompleto().LimparCnpj()) || excecao.CpfCnpj.LimparCnpj().Equals(x.CpfCnpjCedente.TrimCompleto().LimparCnpj())).Where(x => !consideradosEmExcecao.Contains(x)).ToList();
 
                     pedidosExcecao = RodarElegibilidadeExcecaoRemessaEvrilin(pedidosExcecao, carteira, excecao);
 
