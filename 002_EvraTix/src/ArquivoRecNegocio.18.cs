@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.OleDb;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Web.Hosting;
@@ -101,7 +102,7 @@ namespace EvraTix
                 }
                 if (analisaInadinplente)
                 {
-                    mensagem += listaSacadoInadimplente.Contains(registro.CpfCnpjSacado) ? "Sacado Inadimplente;" : "";
+                    mensagem += listaSacadoInadimplente.Contains(registro.CpfCnpjSacado.TrimCompleto().LimparCnpj()) ? "Sacado Inadimplente;" : "";
                 }
 
                 //concentração tipo de título
@@ -116,12 +117,13 @@ namespace EvraTix
                 if (dadosCarteira.HabilitarElegibilidadePrazoVencimentoMaximo || dadosCarteira.HabilitarElegibilidadePrazoVencimentoMinimo || dadosCarteira.ElegibilidadeAceitaTitulosVencido == 1)
                 {
                     var prazoVencimento = registro.DataVencimento > registro.DataBase ? 0 : CalcularElegibilidadePrazoVencimento(registro.DataVencimento, registro.DataBase) * -1;
+                    var prazoAVencer = CalcularElegibilidadePrazoVencimento(registro.DataVencimento, registro.DataBase);
 
                     if (dadosCarteira.HabilitarElegibilidadePrazoVencimentoMaximo)
-                        mensagem += prazoVencimento > dadosCarteira.ElegibilidadePrazoVencimentoMaximo.GetValueOrDefault(0) ? "Prazo Vencimento Máximo;" : "";
+                        mensagem += prazoAVencer > dadosCarteira.ElegibilidadePrazoVencimentoMaximo.GetValueOrDefault(0) ? "Prazo Vencimento Máximo;" : "";
 
                     if (dadosCarteira.HabilitarElegibilidadePrazoVencimentoMinimo)
-                        mensagem += prazoVencimento < dadosCarteira.ElegibilidadePrazoVencimentoMinimo.GetValueOrDefault(0) ? "Prazo Vencimento Mínimo;" : "";
+                        mensagem += prazoAVencer < dadosCarteira.ElegibilidadePrazoVencimentoMinimo.GetValueOrDefault(0) ? "Prazo Vencimento Mínimo;" : "";
 
                     if (dadosCarteira.ElegibilidadeAceitaTitulosVencido == 1 && prazoVencimento > (diasInadimplentes == 0 ? prazoVencimento : diasInadimplentes))
                         mensagem += "Título Vencido;";
@@ -148,7 +150,7 @@ namespace EvraTix
                     else
                     {
                         var qtdDias = new DatasNegocio().QuantidadeDiasUteis(registro.DataBase, registro.DataVencimento);
-                        var percentualComposto = Math.Pow((double)((double)(taxaOperacao / 100 + 1) * 100) / 100 + 1, (double)((basePeriodo == 3 ? 21m : 252m) / qtdDias));
+                        var percentualComposto = qtdDias == 0 ? (double)(taxaOperacao / 100 + 1) : Math.Pow((double)(taxaOperacao / 100 + 1), (double)((basePeriodo == 3 ? 21m : 252m) / qtdDias));
 
                         taxaOperacaoAplicada = (decimal)(percentualComposto - 1) * 100;
                     }
@@ -239,8 +241,8 @@ namespace EvraTix
                     var regraProibida = dadosCarteira.HabilitarElegibilidadeEspecieEmpresaStatus;
                     var regraUniao = dadosCarteira.HabilitarElegibilidadeUniaoEstavelEmpresaStatus;
 
-                    mensagem += !dadosCarteira.HabilitarElegibilidadeUniaoEstavelEmpresa ? (uniao == null ? "" : regraUniao ? "" : "União não permitida;") : "";
-                    mensagem += !dadosCarteira.HabilitarElegibilidadeEspecieEmpresa ? (proibida == null ? "" : regraProibida ? "" : $"Espécie {proibida.Especie} proibida para esta empresa") : "";
+                    mensagem += dadosCarteira.HabilitarElegibilidadeUniaoEstavelEmpresa ? (uniao == null ? "" : regraUniao ? "" : "União não permitida;") : "";
+                    mensagem += dadosCarteira.HabilitarElegibilidadeEspecieEmpresa ? (proibida == null ? "" : regraProibida ? "" : $"Espécie {proibida.Especie} proibida para esta empresa") : "";
                 }
 
                 //Algoritmos dinamicos extras de elegibilidade
@@ -384,7 +386,7 @@ namespace EvraTix
                 }
                 if (analisaInadinplente)
                 {
-                    mensagem += listaSacadoInadimplente.Contains(registro.CpfCnpjSacado) ? "Sacado Inadimplente;" : "";
+                    mensagem += listaSacadoInadimplente.Contains(registro.CpfCnpjSacado.TrimCompleto().LimparCnpj()) ? "Sacado Inadimplente;" : "";
                 }
 
                 //concentração tipo de título
@@ -399,12 +401,13 @@ namespace EvraTix
                 if (excecao.HabilitarElegibilidadePrazoVencimentoMaximo || excecao.HabilitarElegibilidadePrazoVencimentoMinimo || excecao.ElegibilidadeAceitaTitulosVencido == 1)
                 {
                     var prazoVencimento = registro.DataVencimento > registro.DataBase ? 0 : CalcularElegibilidadePrazoVencimento(registro.DataVencimento, registro.DataBase) * -1;
+                    var prazoAVencer = CalcularElegibilidadePrazoVencimento(registro.DataVencimento, registro.DataBase);
 
                     if (excecao.HabilitarElegibilidadePrazoVencimentoMaximo)
-                        mensagem += prazoVencimento > excecao.ElegibilidadePrazoVencimentoMaximo.GetValueOrDefault(0) ? "Prazo Vencimento Máximo;" : "";
+                        mensagem += prazoAVencer > excecao.ElegibilidadePrazoVencimentoMaximo.GetValueOrDefault(0) ? "Prazo Vencimento Máximo;" : "";
 
                     if (excecao.HabilitarElegibilidadePrazoVencimentoMinimo)
-                        mensagem += prazoVencimento < excecao.ElegibilidadePrazoVencimentoMinimo.GetValueOrDefault(0) ? "Prazo Vencimento Mínimo;" : "";
+                        mensagem += prazoAVencer < excecao.ElegibilidadePrazoVencimentoMinimo.GetValueOrDefault(0) ? "Prazo Vencimento Mínimo;" : "";
 
                     if (excecao.ElegibilidadeAceitaTitulosVencido == 1 && prazoVencimento > (diasInadimplentes == 0 ? prazoVencimento : diasInadimplentes))
                         mensagem += "Título Vencido;";
@@ -431,7 +434,7 @@ namespace EvraTix
                     else
                     {
                         var qtdDias = new DatasNegocio().QuantidadeDiasUteis(registro.DataBase, registro.DataVencimento);
-                        var percentualComposto = Math.Pow((double)((double)(taxaOperacao / 100 + 1) * 100) / 100 + 1, (double)((basePeriodo == 3 ? 21m : 252m) / qtdDias));
+                        var percentualComposto = qtdDias == 0 ? (double)(taxaOperacao / 100 + 1) : Math.Pow((double)(taxaOperacao / 100 + 1), (double)((basePeriodo == 3 ? 21m : 252m) / qtdDias));
 
                         taxaOperacaoAplicada = (decimal)(percentualComposto - 1) * 100;
                     }
@@ -506,8 +509,8 @@ namespace EvraTix
                     var regraProibida = excecao.HabilitarElegibilidadeEspecieEmpresaStatus;
                     var regraUniao = excecao.HabilitarElegibilidadeUniaoEstavelEmpresaStatus;
 
-                    mensagem += !excecao.HabilitarElegibilidadeUniaoEstavelEmpresa ? (uniao == null ? "" : regraUniao ? "" : "União não permitida;") : "";
-                    mensagem += !excecao.HabilitarElegibilidadeEspecieEmpresa ? (proibida == null ? "" : regraProibida ? "" : $"Espécie {proibida.Especie} proibida para esta empresa") : "";
+                    mensagem += excecao.HabilitarElegibilidadeUniaoEstavelEmpresa ? (uniao == null ? "" : regraUniao ? "" : "União não permitida;") : "";
+                    mensagem += excecao.HabilitarElegibilidadeEspecieEmpresa ? (proibida == null ? "" : regraProibida ? "" : $"Espécie {proibida.Especie} proibida para esta empresa") : "";
                 }
 
                 registro.MotivosElegibilidade = mensagem;
@@ -547,10 +550,11 @@ namespace EvraTix
                         var valAquisEstoq = dados[10] == null ? "" : dados[10].ToString();
                         var dataAquis = dados[11] == null ? "" : dados[11].ToString();
 
-                        decimal.TryParse(valParcela.Replace(".", ","), out decimal valParcelaConv);
-                        decimal.TryParse(quantiPaga.Replace(".", ","), out decimal quantiPagaConv);
-                        decimal.TryParse(totBaix.Replace(".", ","), out decimal totBaixConv);
-                        decimal.TryParse(valAquisEstoq.Replace(".", ","), out decimal valAquisEstoqConv);
+                        var culturaVirgula = CultureInfo.GetCultureInfo("pt-BR");
+                        decimal.TryParse(valParcela.Replace(".", ","), NumberStyles.Number, culturaVirgula, out decimal valParcelaConv);
+                        decimal.TryParse(quantiPaga.Replace(".", ","), NumberStyles.Number, culturaVirgula, out decimal quantiPagaConv);
+                        decimal.TryParse(totBaix.Replace(".", ","), NumberStyles.Number, culturaVirgula, out decimal totBaixConv);
+                        decimal.TryParse(valAquisEstoq.Replace(".", ","), NumberStyles.Number, culturaVirgula, out decimal valAquisEstoqConv);
 
                         DateTime? date1 = ConverterDatas(dataVenc);
                         DateTime? date2 = ConverterDatas(dataRepor);
