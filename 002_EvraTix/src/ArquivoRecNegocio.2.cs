@@ -76,6 +76,7 @@ namespace EvraTix
                 index++;
                 System.Diagnostics.Debug.WriteLine("Analisando linha " + index.ToString());
                 var mensagemErroElegibilidade = "";
+                var criteriosAplicadosItem = criteriosAplicados;
                 var codigosGravacao = new List<string>() { "14", "71", "72", "73", "74", "75", "77", "76" };
                 if (codigosGravacao.Contains(item.IdOcorrencia))
                 {
@@ -113,15 +114,15 @@ namespace EvraTix
                     dadosCarteira.ElegibilidadeAceitaTitulosVencido == 1)
                 {
                     var prazoVencimentoTitularApenasPositivo = item.DataVencimentoTitulo > dataAquisicao ? 0 : CalcularElegibilidadePrazoVencimento(item.DataVencimentoTitulo, dataAquisicao) * -1;
+                    var prazoVencimentoTitularApenasNegativo = CalcularElegibilidadePrazoVencimento(item.DataVencimentoTitulo, dataAquisicao);
 
                     if (dadosCarteira.HabilitarElegibilidadePrazoVencimentoMaximo)
                     {
-                        mensagemErroElegibilidade = mensagemErroElegibilidade + (prazoVencimentoTitularApenasPositivo > dadosCarteira.ElegibilidadePrazoVencimentoMaximo.GetValueOrDefault(0) ? "Prazo Vencimento Máximo;" : "");
+                        mensagemErroElegibilidade = mensagemErroElegibilidade + (prazoVencimentoTitularApenasNegativo > dadosCarteira.ElegibilidadePrazoVencimentoMaximo.GetValueOrDefault(0) ? "Prazo Vencimento Máximo;" : "");
                     }
 
                     if (dadosCarteira.HabilitarElegibilidadePrazoVencimentoMinimo)
                     {
-                        var prazoVencimentoTitularApenasNegativo = CalcularElegibilidadePrazoVencimento(item.DataVencimentoTitulo, dataAquisicao);
                         mensagemErroElegibilidade = mensagemErroElegibilidade + (prazoVencimentoTitularApenasNegativo < dadosCarteira.ElegibilidadePrazoVencimentoMinimo.GetValueOrDefault(0) ? "Prazo Vencimento Mínimo;" : "");
                     }
 
@@ -151,13 +152,13 @@ namespace EvraTix
                     else
                     {
                         var dias = new DatasNegocio().QuantidadeDiasUteis(item.DataEmissaoTitulo, item.DataVencimentoTitulo);
-                        double days = ((double)((taxaCessaoTitulo / 100M) + 1) * 100 / 100) + 1;
+                        double days = ((double)((taxaCessaoTitulo / 100M) + 1) * 100 / 100);
 
-                        decimal baseperiodo = basePeriodo == 3 ? (21M / dias) : (252M / dias);
+                        decimal baseperiodo = dias == 0 ? 0M : (basePeriodo == 3 ? (21M / dias) : (252M / dias));
 
                         double result = Math.Pow((double)days, (double)baseperiodo);
 
-                        taxaCessaoOperacaoInformada = (decimal)(result - 1) * 100M;
+                        taxaCessaoOperacaoInformada = dias == 0 ? taxaCessaoTitulo : (decimal)(result - 1) * 100M;
                     }
 
                     var taxaCessaoMaxima = dadosCarteira.ElegibilidadeTaxaCessaoMaxima ?? 0;
@@ -339,7 +340,7 @@ namespace EvraTix
 
                     foreach (var algoritmo in listaAlgoritmo)
                     {
-                        criteriosAplicados += algoritmo.Query.TituloResumido + ";";
+                        criteriosAplicadosItem += algoritmo.Query.TituloResumido + ";";
                         var valorConcentracaoSacadoSelecionado = valorConcentracaoSacado.Where(x => x.CpfCnpjSacado == cpfCnpjSacado).Sum(a => a.ValorNominal);
                         using (var dao = new SATDao(_connectionStringRec))
                         {
@@ -380,7 +381,7 @@ namespace EvraTix
 
                 item.MotivosElegibilidade = mensagemErroElegibilidade;
                 item.StatusElegibilidade = string.IsNullOrEmpty(mensagemErroElegibilidade) ? "Aceito" : "Rejeitado";
-                item.CriteriosAplicados = criteriosAplicados;
+                item.CriteriosAplicados = criteriosAplicadosItem;
             }
 
             foreach (var deleta in listaParaDeletar)
