@@ -106,18 +106,19 @@ namespace EvraTix
                 if ((excecao.HabilitarElegibilidadePrazoVencimentoMaximo || excecao.HabilitarElegibilidadePrazoVencimentoMinimo) || excecao.ElegibilidadeAceitaTitulosVencido == 1)
                 {
                     // A due date after the acquisition date counts as 0. Otherwise the result of
-                    // CalcularElegibilidadePrazoVencimento is negated before the maximum, minimum
-                    // and overdue rules compare against it.
+                    // CalcularElegibilidadePrazoVencimento is negated before the overdue rule
+                    // compares against it; the maximum and minimum rules use the days to maturity.
                     int prazoVencimento = remessa.DataVencimentoTitulo > dataAquisicao ? 0 : CalcularElegibilidadePrazoVencimento(remessa.DataVencimentoTitulo, dataAquisicao) * -1;
+                    var prazoAVencer = CalcularElegibilidadePrazoVencimento(remessa.DataVencimentoTitulo, dataAquisicao);
 
                     if (excecao.HabilitarElegibilidadePrazoVencimentoMaximo)
                     {
-                        motivo += prazoVencimento > (excecao.ElegibilidadePrazoVencimentoMaximo ?? 0) ? "Prazo Vencimento Máximo;" : "";
+                        motivo += prazoAVencer > (excecao.ElegibilidadePrazoVencimentoMaximo ?? 0) ? "Prazo Vencimento Máximo;" : "";
                     }
 
                     if (excecao.HabilitarElegibilidadePrazoVencimentoMinimo)
                     {
-                        motivo += prazoVencimento < (excecao.ElegibilidadePrazoVencimentoMinimo ?? 0) ? "Prazo Vencimento Mínimo;" : "";
+                        motivo += prazoAVencer < (excecao.ElegibilidadePrazoVencimentoMinimo ?? 0) ? "Prazo Vencimento Mínimo;" : "";
                     }
 
                     // When no overdue-payer day count is set, the right side equals
@@ -155,14 +156,14 @@ namespace EvraTix
                     else
                     {
                         var diasUteis = new DatasNegocio().QuantidadeDiasUteis(remessa.DataEmissaoTitulo, remessa.DataVencimentoTitulo);
-                        // A rate of 10 gives resultTaxa 110 and then resultCalculoTaxa 110 / 100 +
-                        // 1 = 2.1. That base is raised to 21 / business days when BasePeriodo is
+                        // A rate of 10 gives resultTaxa 110 and then resultCalculoTaxa 110 / 100
+                        // = 1.1. That base is raised to 21 / business days when BasePeriodo is
                         // 3, and to 252 / business days otherwise.
                         var resultTaxa = (double)((taxaMensal / 100) + 1) * 100;
-                        var resultCalculoTaxa = (resultTaxa / 100) + 1;
-                        // The division is decimal, so zero business days between issue and due
-                        // date throws DivideByZeroException.
-                        var prazolooping = baseDias == 3 ? (decimal)21 / diasUteis : (decimal)252 / diasUteis;
+                        var resultCalculoTaxa = resultTaxa / 100;
+                        // The division is decimal; with zero business days between issue and due
+                        // date the rate is kept unconverted.
+                        var prazolooping = diasUteis == 0 ? 1 : baseDias == 3 ? (decimal)21 / diasUteis : (decimal)252 / diasUteis;
                         var valLoopTaxa = Math.Pow((double)resultCalculoTaxa, (double)prazolooping);
                         taxaCessaoTitulo = (decimal)(valLoopTaxa - 1) * 100;
                     }
