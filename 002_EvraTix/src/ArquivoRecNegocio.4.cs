@@ -106,7 +106,7 @@ namespace EvraTix
                     foreach (var excecao in excecoes)
                     {
                         var recebiveis = models.Where(x => excecao.CpfCnpj.LimparCnpj().Equals(x.NumeroInscricaoCedente.TrimCompleto().LimparCnpj())
-                        || excecao.CpfCnpj.LimparCnpj().Equals(x.NumeroInscricao.TrimCompleto().LimparCnpj())).ToList();
+                        || excecao.CpfCnpj.LimparCnpj().Equals(x.NumeroInscricao.TrimCompleto().LimparCnpj())).Where(x => !retorno.Contains(x)).ToList();
                         var listaExcecao = RodarElegibilidadeExcecaoRemessaElnodor(recebiveis, dadosCarteira, dataAquisicao, excecao);
                         if (listaExcecao.Any())
                             retorno.AddRange(listaExcecao);
@@ -226,7 +226,7 @@ namespace EvraTix
                 #region SACADO INADIMPLENTE
                 if (consideraSacadoInadimplente)
                 {
-                    id += sacadosInadimplentes.Contains(item.CodigoInscricao) ? "Sacado Inadimplente;" : "";
+                    id += sacadosInadimplentes.Contains(item.NumeroInscricao.TrimCompleto().LimparCnpj()) ? "Sacado Inadimplente;" : "";
                 }
                 #endregion
 
@@ -244,15 +244,16 @@ namespace EvraTix
                     dadosCarteira.ElegibilidadeAceitaTitulosVencido == 1)
                 {
                     var prazoVencimento = item.DataVencimento > dataAquisicao ? 0 : CalcularElegibilidadePrazoVencimento(item.DataVencimento, dataAquisicao) * -1;
+                    var prazoAVencer = CalcularElegibilidadePrazoVencimento(item.DataVencimento, dataAquisicao);
 
                     if (dadosCarteira.HabilitarElegibilidadePrazoVencimentoMaximo)
                     {
-                        id += prazoVencimento > dadosCarteira.ElegibilidadePrazoVencimentoMaximo.GetValueOrDefault(0) ? "Prazo Vencimento Máximo;" : "";
+                        id += prazoAVencer > dadosCarteira.ElegibilidadePrazoVencimentoMaximo.GetValueOrDefault(0) ? "Prazo Vencimento Máximo;" : "";
                     }
 
                     if (dadosCarteira.HabilitarElegibilidadePrazoVencimentoMinimo)
                     {
-                        id += prazoVencimento < dadosCarteira.ElegibilidadePrazoVencimentoMinimo.GetValueOrDefault(0) ? "Prazo Vencimento Mínimo;" : "";
+                        id += prazoAVencer < dadosCarteira.ElegibilidadePrazoVencimentoMinimo.GetValueOrDefault(0) ? "Prazo Vencimento Mínimo;" : "";
                     }
 
                     if (dadosCarteira.ElegibilidadeAceitaTitulosVencido == 1 && prazoVencimento > (diasInadimplentes == 0 ? prazoVencimento : diasInadimplentes))
@@ -285,15 +286,15 @@ namespace EvraTix
                     {
                         var DU = new DatasNegocio().QuantidadeDiasUteis(item.DataEmissaoNF, item.DataVencimento);
                         
-                        double q = (double)(tx / 100 + 1) * 100 / 100 + 1;
+                        double q = (double)(tx / 100 + 1);
 
-                        decimal e = base_ == 3 ? 21 / DU : 252 / DU;
+                        decimal e = DU == 0 ? 1 : base_ == 3 ? 21m / DU : 252m / DU;
                         var h = Math.Pow((double)q, (double)e);
                         taxaMensal = (decimal)(h - 1) * 100;
                     }
 
-                    id += (dadosCarteira.ElegibilidadeTaxaCessaoMinima.GetValueOrDefault(0) <= taxaMensal) &&
-                     (taxaMensal <= dadosCarteira.ElegibilidadeTaxaCessaoMaxima.GetValueOrDefault(0)) ? "Taxa Cessão;" : "";
+                    id += !((dadosCarteira.ElegibilidadeTaxaCessaoMinima.GetValueOrDefault(0) <= taxaMensal) &&
+                     (taxaMensal <= dadosCarteira.ElegibilidadeTaxaCessaoMaxima.GetValueOrDefault(0))) ? "Taxa Cessão;" : "";
                 }
                 #endregion
 
@@ -386,6 +387,11 @@ namespace EvraTix
                             }
                         }
                     }
+                }
+
+                if (dadosCarteira.HabilitarElegibilidadeCadastroSacado)
+                {
+                    id += sacadosAprovados.Contains(valorSacadoImportado) ? "" : "Cadastro Sacado;";
                 }
                 #endregion
 
