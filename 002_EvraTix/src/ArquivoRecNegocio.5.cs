@@ -85,7 +85,7 @@ namespace EvraTix
                 }
                 if (validaInadimplencia)
                 {
-                    validacao += sacadosInadimplentes.Contains(dado.CodigoInscricao) ? "Sacado Inadimplente;" : "";
+                    validacao += sacadosInadimplentes.Contains(dado.NumeroInscricao.TrimCompleto().LimparCnpj()) ? "Sacado Inadimplente;" : "";
                 }
 
                 if (excecao.HabilitarElegibilidadeConcentracaoTipoTitulo)
@@ -96,16 +96,17 @@ namespace EvraTix
                 if (excecao.HabilitarElegibilidadePrazoVencimentoMaximo || excecao.HabilitarElegibilidadePrazoVencimentoMinimo || excecao.ElegibilidadeAceitaTitulosVencido == 1)
                 {
                     // A due date after the acquisition date counts as 0. Otherwise the helper's
-                    // result is negated. Both the maximum and minimum term rules read this single
-                    // value.
+                    // result is negated. The maximum and minimum term rules read the days to
+                    // maturity instead.
                     var prazoVencimento = dado.DataVencimento > dataAquisicao ? 0 : (CalcularElegibilidadePrazoVencimento(dado.DataVencimento, dataAquisicao)) * -1;
+                    var prazoAVencer = CalcularElegibilidadePrazoVencimento(dado.DataVencimento, dataAquisicao);
                     if (excecao.HabilitarElegibilidadePrazoVencimentoMaximo)
                     {
-                        validacao += prazoVencimento > excecao.ElegibilidadePrazoVencimentoMaximo.GetValueOrDefault(0) ? "Prazo Vencimento Máximo;" : "";
+                        validacao += prazoAVencer > excecao.ElegibilidadePrazoVencimentoMaximo.GetValueOrDefault(0) ? "Prazo Vencimento Máximo;" : "";
                     }
                     if (excecao.HabilitarElegibilidadePrazoVencimentoMinimo)
                     {
-                        validacao += prazoVencimento < excecao.ElegibilidadePrazoVencimentoMinimo.GetValueOrDefault(0) ? "Prazo Vencimento Mínimo;" : "";
+                        validacao += prazoAVencer < excecao.ElegibilidadePrazoVencimentoMinimo.GetValueOrDefault(0) ? "Prazo Vencimento Mínimo;" : "";
                     }
                     // When no day limit is configured, the value is compared with itself, which is
                     // never greater, so "Título Vencido" is not added. With a limit set, the title
@@ -142,12 +143,12 @@ namespace EvraTix
                         // business days between emission and due date.
                         var quantidadeDias = new DatasNegocio().QuantidadeDiasUteis(dado.DataEmissaoNF, dado.DataVencimento);
                         // Worked example: taxaCessao 10 gives taxaPercentual 110, and fatorTaxa =
-                        // 110 / 100 + 1 = 2.1.
+                        // 110 / 100 = 1.1.
                         var taxaPercentual = (double)(((taxaCessao / 100) + 1) * 100);
-                        var fatorTaxa = (taxaPercentual / 100) + 1;
+                        var fatorTaxa = taxaPercentual / 100;
                         // Base 3 compounds over 21 days and any other base of 2 or more over 252.
                         // For example, 42 business days with base 3 gives an exponent of 0.5.
-                        var numeroDias = basePeriodo == 3 ? (21m / quantidadeDias) : (252m / quantidadeDias);
+                        var numeroDias = quantidadeDias == 0 ? 1 : basePeriodo == 3 ? (21m / quantidadeDias) : (252m / quantidadeDias);
                         // The pow runs in double and is converted back to decimal, so the result
                         // carries floating-point rounding.
                         var fatorPeriodo = Math.Pow(fatorTaxa, (double)numeroDias);
@@ -229,6 +230,10 @@ namespace EvraTix
                 {
 					validacao += $"Sacado CPF/CNPJ {documentoSacado} inválido;";
 				}
+                if (excecao.HabilitarElegibilidadeCadastroSacado)
+                {
+                    validacao += sacados.Contains(documentoSacado) ? "" : "Cadastro Sacado;";
+                }
 
                 // Duplicate checks apply only to occurrence "01". Other occurrence codes skip both
                 // lookups.
