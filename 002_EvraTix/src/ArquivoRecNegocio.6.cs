@@ -63,18 +63,18 @@ namespace EvraTix
             var sacadosExcecao = cfgExcecaoElegibilidade.Where(x => !x.Cedente).Select(x => x.CpfCnpj.LimparCnpj()).ToList();
             var cedentesExcecao = cfgExcecaoElegibilidade.Where(x => x.Cedente).Select(x => x.CpfCnpj.LimparCnpj()).ToList();
 
-            var dadosElegibilizar = dados.Where(x => !cedentesExcecao.Contains(x.NrInscSacado.TrimCompleto().LimparCnpj())
-                                  && !sacadosExcecao.Contains(x.NrInscCedente.TrimCompleto().LimparCnpj())).ToList();
+            var dadosElegibilizar = dados.Where(x => !cedentesExcecao.Contains(x.NrInscCedente.TrimCompleto().LimparCnpj())
+                                  && !sacadosExcecao.Contains(x.NrInscSacado.TrimCompleto().LimparCnpj())).ToList();
 
             dadosElegibilizar = RodarElegibilidadeRemessaSelveren(dadosElegibilizar, dadosCarteira, dataAquisicao);
 
-            // Each exception re-selects its matching titles from the full list and evaluates them
-            // with that exception's rules. A title matching several exceptions is added once per
-            // match.
+            // Each exception selects its matching titles from the full list and evaluates them
+            // with that exception's rules. A title matching several exceptions is taken only by
+            // the first one.
             foreach (var excecao in cfgExcecaoElegibilidade)
             {
                 var dadosExcecao = dados.Where(x => excecao.CpfCnpj.LimparCnpj().Equals(x.NrInscSacado.TrimCompleto().LimparCnpj())
-                                        || excecao.CpfCnpj.LimparCnpj().Equals(x.NrInscCedente.TrimCompleto().LimparCnpj())).ToList();
+                                        || excecao.CpfCnpj.LimparCnpj().Equals(x.NrInscCedente.TrimCompleto().LimparCnpj())).Where(x => !dadosElegibilizar.Contains(x)).ToList();
                 dadosExcecao = RodarElegibilidadeExcecaoRemessaSelveren(dadosExcecao, dadosCarteira, dataAquisicao, excecao);
                 // Exception results are appended after the generally evaluated titles, so output
                 // order differs from file order.
@@ -156,9 +156,8 @@ namespace EvraTix
 
                 if (verificaSacadoInadimplente)
                 {
-                    // This compares the raw NrInscSacado, not the cleaned tax id used further
-                    // down, so formatting differences cause a miss.
-                    elegivelMotivo += dadosSacadoInadimplente.Contains(dado.NrInscSacado) ? "Sacado Inadimplente;" : "";
+                    // This compares the cleaned tax id, the same form used further down.
+                    elegivelMotivo += dadosSacadoInadimplente.Contains(dado.NrInscSacado.TrimCompleto().LimparCnpj()) ? "Sacado Inadimplente;" : "";
                 }
 
 
@@ -178,14 +177,15 @@ namespace EvraTix
                     // of days, because the computed value is negated. A title due 10 days before
                     // acquisition, for example, gives 10.
                     var prazoVencimento = dado.DataVencimento > dataAquisicao ? 0 : CalcularElegibilidadePrazoVencimento(dado.DataVencimento, dataAquisicao) * -1; //Zerando o valor negativo para calcular corretamente mais adiante
+                    var prazoAVencer = CalcularElegibilidadePrazoVencimento(dado.DataVencimento, dataAquisicao);
 
                     if (dadosCarteira.HabilitarElegibilidadePrazoVencimentoMaximo)
                     {
-                        elegivelMotivo += prazoVencimento > dadosCarteira.ElegibilidadePrazoVencimentoMaximo.GetValueOrDefault() ? "Prazo Vencimento Máximo;" : "";
+                        elegivelMotivo += prazoAVencer > dadosCarteira.ElegibilidadePrazoVencimentoMaximo.GetValueOrDefault() ? "Prazo Vencimento Máximo;" : "";
                     }
                     if (dadosCarteira.HabilitarElegibilidadePrazoVencimentoMinimo)
                     {
-                        elegivelMotivo += prazoVencimento < dadosCarteira.ElegibilidadePrazoVencimentoMinimo.GetValueOrDefault() ? "Prazo Vencimento Mínimo;" : "";
+                        elegivelMotivo += prazoAVencer < dadosCarteira.ElegibilidadePrazoVencimentoMinimo.GetValueOrDefault() ? "Prazo Vencimento Mínimo;" : "";
                     }
 
                     // When diasSacadoInadimplente is 0, the limit becomes prazoVencimento itself
@@ -220,20 +220,27 @@ namespace EvraTix
                     }
                     else
                     {
-                        // Decimal division by diasCorridos below throws DivideByZeroException when
-                        // emission and maturity leave zero days between them.
+                        // When emission and maturity leave zero days between them, the simple rate
+                        // is used without annualising it.
                         var diasCorridos = new DatasNegocio().QuantidadeDiasUteis(dado.DataEmissao, dado.DataVencimento);
                         var parcial1 = (double)((tCessao / 100m) + 1m) * 100;
-                        var parcial2 = (parcial1 / 100) + 1;
+                        var parcial2 = parcial1 / 100;
                         // BasePeriodo 3 scales by 21 periods. Any other value of 2 or more scales
                         // by 252.
-                        var parcial3 = basePeriodo == 3 ? 21m / diasCorridos : 252m / diasCorridos;
-                        var parcial4 = Math.Pow((double)parcial2, (double)parcial3);
-                        taxaCessao = (decimal)(parcial4 - 1) * 100;
+                        if (diasCorridos == 0)
+                        {
+                            taxaCessao = tCessao;
+                        }
+                        else
+                        {
+                            var parcial3 = basePeriodo == 3 ? 21m / diasCorridos : 252m / diasCorridos;
+                            var parcial4 = Math.Pow((double)parcial2, (double)parcial3);
+                            taxaCessao = (decimal)(parcial4 - 1) * 100;
+                        }
                     }
                     var minTaxaCessao = dadosCarteira.ElegibilidadeTaxaCessaoMinima ?? decimal.Zero;
                     var maxTaxaCessao = dadosCarteira.ElegibilidadeTaxaCessaoMaxima ?? decimal.Zero;
-                    elegivelMotivo += minTaxaCessao <= taxaCessao && taxaCessao <= maxTaxaCessao ? "Taxa Cessão;" : "";
+                    elegivelMotivo += minTaxaCessao <= taxaCessao && taxaCessao <= maxTaxaCessao ? "" : "Taxa Cessão;";
                 }
 
                 if (dadosCarteira.HabilitarElegibilidadeValorNominalMaximo)
