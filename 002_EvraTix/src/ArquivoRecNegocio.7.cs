@@ -106,7 +106,7 @@ namespace EvraTix
 
                 if (considerarSacadoInadimplente)
                 {
-                    msg += sacadosInadimplentes.Contains(item.NrInscSacado) ? "Sacado Inadimplente;" : "";
+                    msg += sacadosInadimplentes.Contains(item.NrInscSacado.TrimCompleto().LimparCnpj()) ? "Sacado Inadimplente;" : "";
                 }
 
 
@@ -121,18 +121,19 @@ namespace EvraTix
                 if (excecao.HabilitarElegibilidadePrazoVencimentoMaximo || excecao.HabilitarElegibilidadePrazoVencimentoMinimo || excecao.ElegibilidadeAceitaTitulosVencido == 1)
                 {
                     // Titles not yet due at the acquisition date count as 0; the rest take the
-                    // negated result of CalcularElegibilidadePrazoVencimento, and the maximum,
-                    // minimum and overdue checks below all compare against this one value.
+                    // negated result of CalcularElegibilidadePrazoVencimento, so the overdue check
+                    // below compares the days already overdue.
                     var prazoVencimento = item.DataVencimento > dataAquisicao ? 0 : (CalcularElegibilidadePrazoVencimento(item.DataVencimento, dataAquisicao) * -1);
+                    var prazoAVencer = CalcularElegibilidadePrazoVencimento(item.DataVencimento, dataAquisicao);
 
                     if (excecao.HabilitarElegibilidadePrazoVencimentoMaximo)
                     {
-                        msg += prazoVencimento > excecao.ElegibilidadePrazoVencimentoMaximo.GetValueOrDefault() ? "Prazo Vencimento Máximo;" : "";
+                        msg += prazoAVencer > excecao.ElegibilidadePrazoVencimentoMaximo.GetValueOrDefault() ? "Prazo Vencimento Máximo;" : "";
                     }
 
                     if (excecao.HabilitarElegibilidadePrazoVencimentoMinimo)
                     {
-                        msg += prazoVencimento < excecao.ElegibilidadePrazoVencimentoMinimo.GetValueOrDefault() ? "Prazo Vencimento Mínimo;" : "";
+                        msg += prazoAVencer < excecao.ElegibilidadePrazoVencimentoMinimo.GetValueOrDefault() ? "Prazo Vencimento Mínimo;" : "";
                     }
 
                     if (excecao.ElegibilidadeAceitaTitulosVencido == 1)
@@ -172,12 +173,13 @@ namespace EvraTix
                     else
                     {
                         var diasUteisEntreDataAquisicaoeVencimento = new DatasNegocio().QuantidadeDiasUteis(item.DataEmissao, item.DataVencimento);
-                        // Example: a rate of 10 becomes 110 here and 2.1 in the next step.
-                        var taxaEmPercentagem = ((double)(taxaCessao / 100 + 1) * 100);
+                        // Example: a rate of 10 stays 10 here and becomes 1.1 in the next step.
+                        var taxaEmPercentagem = (double)taxaCessao;
                         var taxaMensalEfetiva = ((taxaEmPercentagem / 100) + 1);
                         // Base 3 scales by 21 business days, every other base of 2 or more by 252,
-                        // each divided by the business days from emission to due date.
-                        var periodoPesquisa = basePeriodoTaxaCessao == taxaCessaoMesComercial ? 21 / diasUteisEntreDataAquisicaoeVencimento : 252 / diasUteisEntreDataAquisicaoeVencimento;
+                        // each divided by the business days from emission to due date; with no
+                        // business days between them the rate is kept unconverted.
+                        var periodoPesquisa = diasUteisEntreDataAquisicaoeVencimento == 0 ? 1 : basePeriodoTaxaCessao == taxaCessaoMesComercial ? 21.0 / diasUteisEntreDataAquisicaoeVencimento : 252.0 / diasUteisEntreDataAquisicaoeVencimento;
                         var taxaCalculada = Math.Pow((double)taxaMensalEfetiva, (double)periodoPesquisa);
 
                         taxaCessaoConvertida = (decimal)(taxaCalculada - 1) * 100;
@@ -186,7 +188,7 @@ namespace EvraTix
                     var minimoTaxaCessaoRegra = excecao.ElegibilidadeTaxaCessaoMinima.GetValueOrDefault();
                     var maximoTaxaCessaoRegra = excecao.ElegibilidadeTaxaCessaoMaxima.GetValueOrDefault();
                     // The rate is checked against both bounds; an unset bound counts as 0.
-                    msg += minimoTaxaCessaoRegra <= taxaCessaoConvertida && taxaCessaoConvertida <= maximoTaxaCessaoRegra ? "Taxa Cessão;" : "";
+                    msg += taxaCessaoConvertida < minimoTaxaCessaoRegra || taxaCessaoConvertida > maximoTaxaCessaoRegra ? "Taxa Cessão;" : "";
                 }
 
                 if (excecao.HabilitarElegibilidadeValorNominalMaximo)
@@ -652,7 +654,7 @@ namespace EvraTix
 
                 var arquivoRemessaGarretix = new ArquivoRemessaGarretix()
                 {
-                    Guid = new System.Guid(),
+                    Guid = System.Guid.NewGuid(),
                     Originador = Originador,
                     Cedente = Cedente,
                     Emissao = Emissao,
