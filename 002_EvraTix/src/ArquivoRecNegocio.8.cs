@@ -57,8 +57,8 @@ namespace EvraTix
                         #region versão
                         // Version detection runs once, on the first data row, and reads header
                         // cell B1. When the layout is 2.x, cell B2 must hold the batch date.
-                        // Anything thrown in this block ends in the catch just below, so reading
-                        // still goes on with the values set so far.
+                        // Anything thrown in this block ends in the catch just below; once a 2.x
+                        // layout is detected, the error is rethrown and the import stops.
                         if (i == 1)
                             if (col.GetCell(1).ToString().Contains("2."))
                             {
@@ -81,6 +81,8 @@ namespace EvraTix
                     }
                     catch (Exception)
                     {
+                        if (versaoLayout.Contains("2."))
+                            throw;
                     }
 
                     // Row indices 1 to 5 of a 2.x file form the header block: version, batch date
@@ -240,7 +242,7 @@ namespace EvraTix
                     {
                         erro += "Coobrigação não informado;";
                     }
-                    if (string.IsNullOrEmpty(cpfCnpjCedente) || string.IsNullOrEmpty(nomeSacado))
+                    if (string.IsNullOrEmpty(cpfCnpjSacado) || string.IsNullOrEmpty(nomeSacado))
                     {
                         erro += "CPF/CNPJ ou Nome Sacado não informado;";
                     }
@@ -363,7 +365,7 @@ namespace EvraTix
                     // at a different one.
                     var td = new ArquivoPadraoRecCessao()
                     {
-                        Guid = new Guid(),
+                        Guid = Guid.NewGuid(),
                         IdCarteira = idCarteira,
                         DataImportacao = DateTime.Now.Date,
                         CnpjCarteira = cnpjCarteira,
