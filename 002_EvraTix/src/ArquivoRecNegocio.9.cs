@@ -28,12 +28,15 @@ namespace EvraTix
 
                 assigment = RodarElegibilidadeRemessaPadraoRec(assigment, dadosCarteira);
 
+                var processados = new HashSet<ArquivoPadraoRecCessao>();
                 foreach (var excecao in excecoes)
                 {
                     //separa o dados
                     var listaExcecao = listaDados
+                        .Where(x => !processados.Contains(x))
                         .Where(x => excecao.CpfCnpj.LimparCnpj().Equals(x.CpfCnpjSacado.TrimCompleto().LimparCnpj()) ||
                                     excecao.CpfCnpj.LimparCnpj().Equals(x.CpfCnpjCedente.TrimCompleto().LimparCnpj())).ToList();
+                    processados.UnionWith(listaExcecao);
 
                     var revisaoAgendamento = RodarElegibilidadeRemessaPadraoRecExcecao(listaExcecao, dadosCarteira, excecao);
 
@@ -118,6 +121,7 @@ namespace EvraTix
             foreach (var item in listaDados)
             {
                 var statusCriticas = "";
+                var criteriosItem = criteriosAplicados;
 
                 if (item.DataEmissaoTitulo > item.DataVencimento)
                 {
@@ -154,7 +158,7 @@ namespace EvraTix
 
                 if (habilitarSacadoInadimplenteDias)
                 {
-                    statusCriticas += sacadosInadimplentesListagem.Contains(item.CpfCnpjSacado) ? "Sacado Inadimplente;" : "";
+                    statusCriticas += sacadosInadimplentesListagem.Contains(item.CpfCnpjSacado.TrimCompleto().LimparCnpj()) ? "Sacado Inadimplente;" : "";
                 }
 
                 var habilitarElegibilidadeConcentracaoTipoTitulo = dadosCarteira.HabilitarElegibilidadeConcentracaoTipoTitulo;
@@ -170,14 +174,15 @@ namespace EvraTix
                 {
                     // busca a quantidade de dias do calculo só aqui para não ter processamento desnecessário! #performance
                     // O cálculo esta retornando positivo quando o titulo esta vencido (o certo é negativo)
-                    var prazoVencimento = item.DataVencimento <= item.DataAquisicaoTitulo ? 0 : CalcularElegibilidadePrazoVencimento(item.DataVencimento, item.DataAquisicaoTitulo) * -1;
+                    var prazoVencimento = item.DataVencimento > item.DataAquisicaoTitulo ? 0 : CalcularElegibilidadePrazoVencimento(item.DataVencimento, item.DataAquisicaoTitulo) * -1;
+                    var prazoAVencer = CalcularElegibilidadePrazoVencimento(item.DataVencimento, item.DataAquisicaoTitulo);
                     if (dadosCarteira.HabilitarElegibilidadePrazoVencimentoMaximo)
                     {
-                        statusCriticas += prazoVencimento > dadosCarteira.ElegibilidadePrazoVencimentoMaximo.GetValueOrDefault(0) ? "Prazo Vencimento Máximo;" : "";
+                        statusCriticas += prazoAVencer > dadosCarteira.ElegibilidadePrazoVencimentoMaximo.GetValueOrDefault(0) ? "Prazo Vencimento Máximo;" : "";
                     }
                     if (dadosCarteira.HabilitarElegibilidadePrazoVencimentoMinimo)
                     {
-                        statusCriticas += prazoVencimento < dadosCarteira.ElegibilidadePrazoVencimentoMinimo.GetValueOrDefault(0) ? "Prazo Vencimento Mínimo;" : "";
+                        statusCriticas += prazoAVencer < dadosCarteira.ElegibilidadePrazoVencimentoMinimo.GetValueOrDefault(0) ? "Prazo Vencimento Mínimo;" : "";
                     }
                     if (dadosCarteira.ElegibilidadeAceitaTitulosVencido == 1 && prazoVencimento > (diasInadimplenciaTitulo == 0 ? prazoVencimento : diasInadimplenciaTitulo)) // se não possui dias de inadimplencia habilitada mas deixou vencidos aceitos
                     {
@@ -207,17 +212,17 @@ namespace EvraTix
                         decimal uteis = new DatasNegocio().QuantidadeDiasUteis(item.DataAquisicaoTitulo, item.DataVencimento);
                         double taxaCessaoMensal = 0;
                         double valor1 = Convert.ToDouble((taxaTitulo / 100) + 1) * 100;
-                        double valor2 = (valor1 / 100) + 1;
+                        double valor2 = (valor1 / 100);
                         if (elegibilidadeMensurarBasePara == 3)
                         {
                             decimal valorfixo21 = 21;
-                            decimal num = valorfixo21 / uteis;
+                            decimal num = uteis == 0 ? 1 : valorfixo21 / uteis;
                             taxaCessaoMensal = Math.Pow((double)valor2, (double)(decimal)num);
                         }
                         else
                         {
                             decimal valorfixo252 = 252;
-                            decimal num = valorfixo252 / uteis;
+                            decimal num = uteis == 0 ? 1 : valorfixo252 / uteis;
                             taxaCessaoMensal = Math.Pow((double)valor2, (double)(decimal)num);
                         }
                         taxaCessao = (decimal)(taxaCessaoMensal - 1) * 100;
@@ -336,7 +341,7 @@ namespace EvraTix
 
                     foreach (var regra in listaElegibilidade)
                     {
-                        criteriosAplicados += (regra.Query.TituloResumido + ";");
+                        criteriosItem += (regra.Query.TituloResumido + ";");
                         using (var sql = new SATDao(_connectionStringRec))
                         {
                             var query = String.Format(regra.Query.Consulta, idCarteira.ToString(),
@@ -360,7 +365,7 @@ namespace EvraTix
 
                 item.MotivosElegibilidade = statusCriticas;
                 item.StatusElegibilidade = string.IsNullOrEmpty(statusCriticas) ? "Aceito" : "Rejeitado";
-                item.CriteriosAplicados = criteriosAplicados;
+                item.CriteriosAplicados = criteriosItem;
             }
 
             return listaDados;
