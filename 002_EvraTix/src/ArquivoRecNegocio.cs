@@ -246,10 +246,9 @@ namespace EvraTix
             //Insere os titulos de excessao nos titulos normais
             foreach (var excecao in cedenteSacadoExcecao)
             {
-                // This selection does not depend on the loop variable, so each pass picks the same
-                // set: every receivable matching any assignor or debtor exception. Each set is
-                // then checked against the current exception's rules. Results from all passes are
-                // appended.
+                // Each pass picks the receivables matching the current exception's assignor or
+                // debtor document, skipping those already in the list, and checks them against that
+                // exception's rules. Results from all passes are appended.
                 var titulosExcecao = response.Select(item => new
                 {
                     item,
@@ -262,11 +261,11 @@ namespace EvraTix
                         sacadoDado = a.item.NumeroInscricaoSacado.LimparCnpj(),
                     }
                 ).Where(
-                    a => cedentesExcecao.Contains(a.a.cedenteDado) || sacadosExcecao.Contains(a.sacadoDado)
+                    a => (excecao.Cedente ? a.a.cedenteDado == excecao.CpfCnpj.LimparCnpj() : a.sacadoDado == excecao.CpfCnpj.LimparCnpj())
+                        && !elegiveis.Contains(a.a.item)
                 ).Select(a => a.a.item).ToList();
 
-                // A receivable that meets several exceptions' rules is added once per passing
-                // exception.
+                // A receivable is screened and added once, by the first exception that matches it.
                 titulosExcecao = RodarElegibilidadeExcecaoRemessaRalrotro(titulosExcecao, carteira, dataAquisicao, excecao);
                 if (titulosExcecao.Any())
                     elegiveis.AddRange(titulosExcecao);
