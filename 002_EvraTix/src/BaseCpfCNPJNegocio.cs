@@ -76,7 +76,18 @@ namespace EvraTix
 
 
                 // Crie e inicie a thread
-                System.Threading.Thread thread = new System.Threading.Thread(() => ProcessarLinhas(model.ToList(), indiceInicial, indiceFinal));
+                System.Threading.Thread thread = new System.Threading.Thread(() =>
+                {
+                    try
+                    {
+                        ProcessarLinhas(model.ToList(), indiceInicial, indiceFinal);
+                    }
+                    catch (Exception ex)
+                    {
+                        Debug.WriteLine("❌ ERRO: " + ex.Message);
+                        Debug.WriteLine("Stack: " + ex.StackTrace);
+                    }
+                });
                 threads.Add(thread);
                 thread.Start();
             }
@@ -95,15 +106,16 @@ namespace EvraTix
             for (int i = indiceInicial; i <= indiceFinal; i++)
             {
                 // All rows in the range go into one batch string built by concatenation, so its
-                // cost grows with the square of the range size. A null Tipo writes "Tipo =" with
-                // no value.
+                // cost grows with the square of the range size. A null Tipo writes NULL.
                 coluna += " Update BaseCPFCNPJ " +
                     " set Raiz = '" + model[i].Raiz?.Replace("'", "''") + "', " +
                     " Cpf = '" + model[i].Cpf?.Replace("'", "''") + "', " +
                     " Cnpj = '" + model[i].Cnpj?.Replace("'", "''") + "', " +
-                    $" Tipo = {model[i].Tipo} " +
+                    $" Tipo = {model[i].Tipo?.ToString() ?? "NULL"} " +
                     $" where id = {model[i].Id}; {Environment.NewLine}";
             }
+            if (coluna.Length == 0)
+                return;
             #region Atualizar BD
 
             try
@@ -135,7 +147,7 @@ namespace EvraTix
                     " set Raiz = '" + item.Raiz?.Replace("'", "''") + "', " +
                     " Cpf = '" + item.Cpf?.Replace("'", "''") + "', " +
                     " Cnpj = '" + item.Cnpj?.Replace("'", "''") + "', " +
-                    $" Tipo = {item.Tipo} " +
+                    $" Tipo = {item.Tipo?.ToString() ?? "NULL"} " +
                     $" where id = {item.Id}; {Environment.NewLine}";
             }
             #region Atualizar BD
@@ -214,10 +226,11 @@ namespace EvraTix
                         }
 
                         // Completar com zeros à esquerda (14 caracteres)
+                        bool ehCpf = doc.Length <= 11;
                         doc = doc.PadLeft(14, '0');
 
                         // Validar e classificar
-                        if (doc.Length <= 11 || ValidadorCPF.ValidarCPF(doc))
+                        if (ehCpf || ValidadorCPF.ValidarCPF(doc))
                         {
                             r.Cpf = doc.TrimCompleto();
                             r.Raiz = doc.TrimCompleto();
@@ -342,9 +355,10 @@ namespace EvraTix
                                 item.Cnpj.Contains("-"))
                                 item.Cnpj = item.Cnpj.LimparCpfCnpj();
 
-                        // Rows longer than 14 characters are skipped and keep Tipo null. The next
+                        // Rows with Cpf or Cnpj longer than 14 characters, or a classified CpfCnpj
+                        // that long, are skipped and keep Tipo null. The next
                         // page will fetch them again.
-                        if (item.Cnpj?.Length > 14 || item.CpfCnpj?.Length > 14 || item.Cpf?.Length > 14)
+                        if (item.Cnpj?.Length > 14 || (item.CpfCnpj?.Length > 14 && item.Tipo != 0) || item.Cpf?.Length > 14)
                             continue;
 
                         dt.Rows.Add(
