@@ -212,7 +212,7 @@ namespace EvraTix
                         if (!excluidos)
                             body3.RemoveAll(x => !string.IsNullOrEmpty(x.StatusExclusao));
                         if (!rejeitados)
-                            body.RemoveAll(x => x.StatusElegibilidade != "Aceito");
+                            body3.RemoveAll(x => !string.IsNullOrEmpty(x.StatusElegibilidade) && x.StatusElegibilidade != "Aceito");
 
                         if (adicionar)
                         {
@@ -384,7 +384,7 @@ namespace EvraTix
                     using (StreamReader leitorArquivo = new StreamReader(model.Arquivo))
                     {
                         StringBuilder fileSb = new StringBuilder();
-                        fileSb.AppendFormat(leitorArquivo.ReadToEnd());
+                        fileSb.Append(leitorArquivo.ReadToEnd());
 
                         var fileContentStr = fileSb.ToString();
 
@@ -475,7 +475,7 @@ namespace EvraTix
                     using (StreamReader leitorArquivo = new StreamReader(model.Arquivo))
                     {
                         StringBuilder fileSb = new StringBuilder();
-                        fileSb.AppendFormat(leitorArquivo.ReadToEnd());
+                        fileSb.Append(leitorArquivo.ReadToEnd());
 
                         var fileContentStr = fileSb.ToString();
 
