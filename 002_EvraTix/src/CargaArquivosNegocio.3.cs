@@ -131,14 +131,13 @@ namespace EvraTix
 
             if (carteira.HabilitarCadastroSacado)
             {
-                // The grouping key includes name, address and CEP. Two rows with the same document
-                // but different names become separate entries and can both be inserted, because
-                // the filter below only compares against debtors already stored.
-                var getItensFromDetalheCriado = dadosDetalhe.GroupBy(a => (a.CpfCnpjSacado, a.NomeSacado, a.Endereco, a.Cep))
+                // Rows are grouped on the cleaned document, so each debtor yields one entry. The
+                // first row of each group supplies the name, address and CEP.
+                var getItensFromDetalheCriado = dadosDetalhe.GroupBy(a => a.CpfCnpjSacado.LimparCpfCnpj())
                                 .Select(g => (
-                           g.Key.CpfCnpjSacado.LimparCpfCnpj().Length <= 11 ? 1 : 2,
-                           cpfCnpj: g.Key.CpfCnpjSacado.LimparCpfCnpj(),
-                                     g.Key.NomeSacado, g.Key.Endereco, g.Key.Cep));
+                           g.Key.Length <= 11 ? 1 : 2,
+                           cpfCnpj: g.Key,
+                                     g.First().NomeSacado, g.First().Endereco, g.First().Cep));
 
                 // All stored debtors are loaded once into a set, so each lookup below is
                 // constant-time instead of a query per row. Both sides are compared after
@@ -365,9 +364,10 @@ namespace EvraTix
                 recPadraoCessao.IdCarteira = carteira.Id;
                 // Each detail row keeps the full timestamp, while the header holds only the date.
                 recPadraoCessao.DataImportacao = DateTime.Now;
-                // The time part is dropped so that the emission/acquisition check compares
-                // calendar days. Rebuilding the value also leaves its Kind as Unspecified.
+                // The time part is dropped from both dates so that the emission/acquisition check
+                // compares calendar days. Rebuilding the values also leaves their Kind as Unspecified.
                 recPadraoCessao.DataAquisicaoTitulo = new DateTime(recPadraoCessao.DataAquisicaoTitulo.Year, recPadraoCessao.DataAquisicaoTitulo.Month, recPadraoCessao.DataAquisicaoTitulo.Day);
+                recPadraoCessao.DataEmissaoTitulo = new DateTime(recPadraoCessao.DataEmissaoTitulo.Year, recPadraoCessao.DataEmissaoTitulo.Month, recPadraoCessao.DataEmissaoTitulo.Day);
                 // Each document is formatted as a CPF when it validates as one, and as a CNPJ
                 // otherwise. This applies even to the portfolio's CNPJ field.
                 recPadraoCessao.CpfCnpjCedente = recPadraoCessao.CpfCnpjCedente.IsCpf() ? recPadraoCessao.CpfCnpjCedente.FormatCpf() : recPadraoCessao.CpfCnpjCedente.FormatCnpj();
