@@ -29,7 +29,7 @@ namespace EvraTix
                     using (var importacaoNegocio = new ImportacaoNegocio())
                     {
                         var arquivostr = new StringBuilder();
-                        arquivostr.AppendFormat(arquivoImportado.ReadToEnd());
+                        arquivostr.Append(arquivoImportado.ReadToEnd());
                         string conteudoArquivo = arquivostr.ToString();
 
                         // The content is split on both CRLF and LF. The split that yields more
@@ -168,11 +168,10 @@ namespace EvraTix
             var carteiraHabilitadaCriarSacado = new CarteiraNegocio().GetCarteiraById(headerGerado.IdCarteira);
             if (carteiraHabilitadaCriarSacado.HabilitarCadastroSacado)
             {
-                // Records are grouped on type, document, name, address and CEP. As a result, the
-                // same CPF/CNPJ appearing with two different addresses yields two entries, and
-                // both pass the existence filter below.
-                var listarSacados = dadosDetalhe.GroupBy(a => new { a.IdTipoInscricaoSacado, a.NumeroInscricaoSacado, a.NomeSacado, a.EnderecoCompleto, a.CEP })
-                    .Select(g => new { tipoPessoa = g.Key.IdTipoInscricaoSacado, cpfCnpj = g.Key.NumeroInscricaoSacado.LimparCpfCnpj(), nome = g.Key.NomeSacado, end = g.Key.EnderecoCompleto, cep = g.Key.CEP });
+                // Records are grouped on the cleaned document, so each debtor yields one entry.
+                // The first record of each group supplies the type, name, address and CEP.
+                var listarSacados = dadosDetalhe.GroupBy(a => a.NumeroInscricaoSacado.LimparCpfCnpj())
+                    .Select(g => new { tipoPessoa = g.First().IdTipoInscricaoSacado, cpfCnpj = g.Key, nome = g.First().NomeSacado, end = g.First().EnderecoCompleto, cep = g.First().CEP });
 
                 // All existing document numbers are loaded once into a HashSet, with punctuation
                 // removed the same way as the file values. This lets the comparison match
@@ -214,7 +213,7 @@ namespace EvraTix
                     using (var importacaoNegocio = new ImportacaoNegocio())
                     {
                         var arquivostr = new StringBuilder();
-                        arquivostr.AppendFormat(arquivoImportado.ReadToEnd());
+                        arquivostr.Append(arquivoImportado.ReadToEnd());
                         string conteudoArquivo = arquivostr.ToString();
 
                         // Here the content is split only on CRLF. An LF-only file becomes one
@@ -232,8 +231,8 @@ namespace EvraTix
                         if (headerDTO == null)
                             return;
 
-                        // The id used for cleanup and logging comes from the parsed header, while
-                        // the details are linked to the id read back after the insert.
+                        // The id used for cleanup and logging starts from the parsed header and is
+                        // replaced by the id read back after the insert, which the details use too.
                         idHeader = headerDTO.Id;
                         headerDTO.NomeArquivo = model.NomeArquivo;
                         headerDTO.IdCarteira = model.IdCarteira;
@@ -241,6 +240,7 @@ namespace EvraTix
                         Guid headerId = importacaoNegocio.CriarHeaderRetornoRalrotro(headerDTO);
                         // The Id is taken from the last row that matches the Guid.
                         int headerIDinsert = importacaoNegocio.ListarHeaderRetornoRalrotro(headerId).LastOrDefault().Id;
+                        idHeader = headerIDinsert;
 
                         // Detalhe
                         var dadosDetalhe = arquivoRecNegocio.GerarDetalheRetornoRalrotro(linhas.Skip(1), tipoLayout);
@@ -296,7 +296,7 @@ namespace EvraTix
                     using (var importacaoNegocio = new ImportacaoNegocio())
                     {
                         var arquivostr = new StringBuilder();
-                        arquivostr.AppendFormat(arquivoImportado.ReadToEnd());
+                        arquivostr.Append(arquivoImportado.ReadToEnd());
                         string conteudoArquivo = arquivostr.ToString();
 
                         // The split falls back to LF only when the CRLF split yields a single
@@ -327,6 +327,7 @@ namespace EvraTix
                         // The Id is read back by Guid, as in the other layouts, and then assigned
                         // to every detail.
                         int headerIDinsert = importacaoNegocio.ListarHeaderBaixaRalrotro(headerId).LastOrDefault().Id;
+                        idHeader = headerIDinsert;
 
                         // Detalhe
                         var dadosDetalhe = arquivoRecNegocio.GerarDetalheBaixaRalrotro(linhas.Skip(1), tipoLayout);
@@ -381,7 +382,7 @@ namespace EvraTix
                     using (var importacaoNegocio = new ImportacaoNegocio())
                     {
                         var arquivostr = new StringBuilder();
-                        arquivostr.AppendFormat(arquivoImportado.ReadToEnd());
+                        arquivostr.Append(arquivoImportado.ReadToEnd());
                         string conteudoArquivo = arquivostr.ToString();
 
                         // Only CRLF is recognised as a line break in this layout.
@@ -403,6 +404,7 @@ namespace EvraTix
                         // The inserted header's integer Id is read back through the Guid and
                         // attached to each detail.
                         int headerIDinsert = importacaoNegocio.ListarHeaderBaixaRetRalrotro(headerId).LastOrDefault().Id;
+                        idHeader = headerIDinsert;
 
                         // Detalhe
                         var dadosDetalhe = arquivoRecNegocio.GerarDetalheBaixaRetRalrotro(linhas.Skip(1), tipoLayout);
@@ -457,7 +459,7 @@ namespace EvraTix
                     using (var importacaoNegocio = new ImportacaoNegocio())
                     {
                         var arquivostr = new StringBuilder();
-                        arquivostr.AppendFormat(arquivoImportado.ReadToEnd());
+                        arquivostr.Append(arquivoImportado.ReadToEnd());
                         string conteudoArquivo = arquivostr.ToString();
 
                         // Only CRLF is recognised as a line break for this bank layout.
@@ -480,6 +482,7 @@ namespace EvraTix
                         // The integer Id of the header just created is looked up by its Guid.
                         // Details are linked to it below.
                         int headerIDinsert = importacaoNegocio.ListarHeaderBaixaBancoBrasil(headerId).LastOrDefault().Id;
+                        idHeader = headerIDinsert;
 
                         // Detalhe
                         var dadosDetalhe = arquivoRecNegocio.GerarBaixaBancoBrasil(linhas.Skip(1), tipoLayout);
@@ -533,7 +536,7 @@ namespace EvraTix
                     using (var importacaoNegocio = new ImportacaoNegocio())
                     {
                         var arquivostr = new StringBuilder();
-                        arquivostr.AppendFormat(arquivoImportado.ReadToEnd());
+                        arquivostr.Append(arquivoImportado.ReadToEnd());
                         string conteudoArquivo = arquivostr.ToString();
 
                         // Only CRLF is recognised as a line break for this bank layout.
@@ -556,6 +559,7 @@ namespace EvraTix
                         // The integer Id of the header just created is looked up by its Guid.
                         // Details are linked to it below.
                         int headerIDinsert = importacaoNegocio.ListarHeaderBaixaItau(headerId).LastOrDefault().Id;
+                        idHeader = headerIDinsert;
 
                         // Detalhe
                         var dadosDetalhe = arquivoRecNegocio.GerarBaixaItau(linhas.Skip(1), tipoLayout);
