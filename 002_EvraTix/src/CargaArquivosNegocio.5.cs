@@ -29,7 +29,7 @@ namespace EvraTix
                     using (var importacaoNegocio = new ImportacaoNegocio())
                     {
                         StringBuilder sb = new StringBuilder();
-                        sb.AppendFormat(sr.ReadToEnd());
+                        sb.Append(sr.ReadToEnd());
                         var arq = sb.ToString();
 
                         var lines = arq.Split(new[] { "\r\n" }, StringSplitOptions.None).ToList();
@@ -54,7 +54,7 @@ namespace EvraTix
                         headerGerado.IdCarteira = model.IdCarteira;
                         headerGerado.NomeArquivo = model.NomeArquivo;
                         headerGerado.LinhaArquivo = lines[0];
-                        headerGerado.Trailer = lines.FirstOrDefault(x => x.Substring(0, 1) != "9");
+                        headerGerado.Trailer = lines.FirstOrDefault(x => x.StartsWith("9", StringComparison.Ordinal));
 
 
                         var gravaHeader = importacaoNegocio.CriarHeaderRemessaNorrevia(headerGerado);
@@ -141,7 +141,7 @@ namespace EvraTix
                     {
                         StringBuilder sb = new StringBuilder();
 
-                        sb.AppendFormat(sr.ReadToEnd());
+                        sb.Append(sr.ReadToEnd());
                         var arq = sb.ToString();
 
                         var lines = arq.Split(new[] { "\r\n" }, StringSplitOptions.None).ToList();
@@ -221,7 +221,7 @@ namespace EvraTix
                     {
                         StringBuilder sb = new StringBuilder();
 
-                        sb.AppendFormat(sr.ReadToEnd());
+                        sb.Append(sr.ReadToEnd());
                         var arq = sb.ToString();
 
                         var lines = arq.Split(new[] { "\r\n" }, StringSplitOptions.None).ToList();
@@ -297,7 +297,7 @@ namespace EvraTix
                     {
                         StringBuilder sb = new StringBuilder();
 
-                        sb.AppendFormat(sr.ReadToEnd());
+                        sb.Append(sr.ReadToEnd());
                         var arq = sb.ToString();
 
                         var lines = arq.Split(new[] { "\r\n" }, StringSplitOptions.None).ToList();
@@ -388,7 +388,7 @@ namespace EvraTix
                     using (var importacaoNegocio = new ImportacaoNegocio())
                     {
                         StringBuilder sb = new StringBuilder();
-                        sb.AppendFormat(sr.ReadToEnd());
+                        sb.Append(sr.ReadToEnd());
                         var arq = sb.ToString();
 
                         var lines = arq.Split(new[] { "\r\n" }, StringSplitOptions.None).ToList();
@@ -478,18 +478,16 @@ namespace EvraTix
             var carteira = new CarteiraNegocio().GetCarteiraById(headerGerado.IdCarteira);
             if (carteira.HabilitarCadastroSacado)
             {
-                // Rows are grouped on all five fields. Only rows identical in document type,
-                // number, name, address and CEP collapse into one entry. The number is cleaned
-                // after grouping, so differently formatted copies of the same number form separate
-                // groups.
-                var cpfCnpjsGrupo = dadosDetalhe.GroupBy(a => new { a.IdTipoInscricaoSacado, a.NumeroInscricaoSacado, a.NomeSacado, a.EnderecoCompleto, a.CEP })
+                // Rows are grouped on the cleaned document number, so each debtor yields one
+                // entry. The first row of each group supplies the type, name, address and CEP.
+                var cpfCnpjsGrupo = dadosDetalhe.GroupBy(a => a.NumeroInscricaoSacado.LimparCpfCnpj())
                      .Select(g => new
                      {
-                         idTipoInscricaoSacado = g.Key.IdTipoInscricaoSacado,
-                         numeroInscricaoSacado = g.Key.NumeroInscricaoSacado.LimparCpfCnpj(),
-                         nomeSacado = g.Key.NomeSacado,
-                         enderecoCompleto = g.Key.EnderecoCompleto,
-                         cep = g.Key.CEP
+                         idTipoInscricaoSacado = g.First().IdTipoInscricaoSacado,
+                         numeroInscricaoSacado = g.Key,
+                         nomeSacado = g.First().NomeSacado,
+                         enderecoCompleto = g.First().EnderecoCompleto,
+                         cep = g.First().CEP
                      });
                 // Both sides are cleaned with LimparCpfCnpj before comparing, so formatting
                 // differences between stored and file values do not cause a mismatch.
