@@ -29,7 +29,7 @@ namespace EvraTix
                     using (ImportacaoNegocio importacaoNegocio = new ImportacaoNegocio())
                     {
                         StringBuilder sb = new StringBuilder();
-                        sb.AppendFormat(reader.ReadToEnd());
+                        sb.Append(reader.ReadToEnd());
 
                         var arquivo = sb.ToString();
                         var linhas = arquivo.Split(new string[] { "\r\n" }, StringSplitOptions.None).ToList();
@@ -178,14 +178,14 @@ namespace EvraTix
                     nome = a.NomeSacado,
                     end = a.EnderecoCompleto,
                     cep = a.CEP
-                }).GroupBy(a => (a.tipoPessoa, a.cpfCnpj, a.nome, a.end, a.cep))
+                }).GroupBy(a => a.cpfCnpj.LimparCpfCnpj())
                   .Select(g => new
                   {
-                      tipoPessoa = g.Key.tipoPessoa,
-                      cpfCnpj = g.Key.cpfCnpj.LimparCpfCnpj(),
-                      nome = g.Key.nome,
-                      end = g.Key.end,
-                      cep = g.Key.cep
+                      tipoPessoa = g.First().tipoPessoa,
+                      cpfCnpj = g.Key,
+                      nome = g.First().nome,
+                      end = g.First().end,
+                      cep = g.First().cep
                   });
 
                 // Both sides go through LimparCpfCnpj, so a number stored with punctuation still
@@ -231,7 +231,7 @@ namespace EvraTix
                     using (ImportacaoNegocio importacaoNegocio = new ImportacaoNegocio())
                     {
                         StringBuilder sb = new StringBuilder();
-                        sb.AppendFormat(reader.ReadToEnd());
+                        sb.Append(reader.ReadToEnd());
 
                         var arquivo = sb.ToString();
                         var linhas = arquivo.Split(new string[] { "\r\n" }, StringSplitOptions.None).ToList();
@@ -349,7 +349,7 @@ namespace EvraTix
                     using (ImportacaoNegocio importacaoNegocio = new ImportacaoNegocio())
                     {
                         StringBuilder sb = new StringBuilder();
-                        sb.AppendFormat(reader.ReadToEnd());
+                        sb.Append(reader.ReadToEnd());
 
                         var arquivo = sb.ToString();
                         var linhas = arquivo.Split(new string[] { "\r\n" }, StringSplitOptions.None).ToList();
