@@ -58,10 +58,10 @@ namespace EvraTix
                 var codigoPropostaClienteEspaco = d.NumeroDocumento.PadRight(25, '0') ?? "";
                 // Amounts lose their decimal point and are zero-filled on the left. For example,
                 // 1234.50 becomes "1234.50", then "123450", then "0000123450". The digits after
-                // the point are whatever the decimal's own scale holds, so 1234.5 gives "12345".
-                var codigoValorOperacao = d.ValorAquisicao.ToString(CultureInfo.InvariantCulture).Replace(",", ".").Replace(".", "").PadLeft(10, '0');
-                var valorParcela = d.ValorParcela.ToString(CultureInfo.InvariantCulture).Replace(",", ".").Replace(".", "").PadLeft(13, '0');
-                var valorOperacao = d.ValorAquisicao.ToString(CultureInfo.InvariantCulture).Replace(",", ".").Replace(".", "").PadLeft(13, '0');
+                // the point are always two, so 1234.5 gives "123450".
+                var codigoValorOperacao = d.ValorAquisicao.ToString("0.00", CultureInfo.InvariantCulture).Replace(",", ".").Replace(".", "").PadLeft(10, '0');
+                var valorParcela = d.ValorParcela.ToString("0.00", CultureInfo.InvariantCulture).Replace(",", ".").Replace(".", "").PadLeft(13, '0');
+                var valorOperacao = d.ValorAquisicao.ToString("0.00", CultureInfo.InvariantCulture).Replace(",", ".").Replace(".", "").PadLeft(13, '0');
                 // The custom format has no separators, so the date is always 6 digits, for example
                 // 05/03/2024 becomes "050324".
                 var dataContratacaoOperacao = d.DataImportacao.ToString("ddMMyy");
@@ -398,7 +398,7 @@ namespace EvraTix
                         // This throw is caught by the catch below. That means the catch then also
                         // calls DeletarHeaderBaixaEvrilin and writes a second "Erro" log entry
                         // for the same failure.
-                        new ImportacaoNegocio().DeletarCessaoRecPadrao(headerId);
+                        new ImportacaoNegocio().DeletarHeaderBaixaEvrilin(headerId);
 
                         var observacao = "Erro ao importar o Arquivo Layout Baixa Evrilin, segue exceção: Erro ao criar o arquivo detalhes Layout Baixa Evrilin";
                         logImportacaoLayout.IdHeader = headerId;
@@ -449,9 +449,8 @@ namespace EvraTix
                     {
 
                         StringBuilder retorno = new StringBuilder();
-                        // AppendFormat treats the file content as a format string. Any '{' or '}'
-                        // in the file makes it throw FormatException.
-                        retorno.AppendFormat(file.ReadToEnd());
+                        // The file content is appended as plain text.
+                        retorno.Append(file.ReadToEnd());
                         var linhaReadToEnd = retorno.ToString();
 
                         // Lines are split only on "\r\n". A file with bare "\n" endings arrives as
