@@ -973,7 +973,7 @@ namespace EvraTix
                 if (!Directory.Exists(tempZipFolder))
                     Directory.CreateDirectory(tempZipFolder);
 
-                var tempZipPath = Path.Combine(tempZipFolder, nomeZip);
+                var tempZipPath = Path.Combine(tempZipFolder, string.IsNullOrEmpty(nomeZip) ? "Kit.zip" : nomeZip);
 
                 // The utility produces Base64, so the text is decoded back into bytes before the
                 // file is written.
