@@ -367,6 +367,7 @@ namespace EvraTix.Context
                     // CurrentTransaction is cleared even when Rollback throws, so the context
                     // never keeps pointing at a failed transaction.
                     CurrentTransaction = null;
+                    _openedTransactions = 0;
                 }
             }
 
