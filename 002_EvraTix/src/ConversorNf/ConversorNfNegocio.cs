@@ -242,8 +242,8 @@ namespace EvraTix.ConversorNf
 
                 nfProcessada.NFe.InfNFe.Destinatario = new Destinatario()
                 {
-                    CNPJ = posicaoRecompra.CpfCnpjSacado?.LimparCnpj() ?? string.Empty,
-                    CPF = posicaoRecompra.CpfCnpjSacado?.LimparCnpj() ?? string.Empty,
+                    CNPJ = ValidadorCPF.ValidarCPF(posicaoRecompra.CpfCnpjSacado?.LimparCnpj()) ? string.Empty : posicaoRecompra.CpfCnpjSacado?.LimparCnpj() ?? string.Empty,
+                    CPF = ValidadorCPF.ValidarCPF(posicaoRecompra.CpfCnpjSacado?.LimparCnpj()) ? posicaoRecompra.CpfCnpjSacado?.LimparCnpj() ?? string.Empty : string.Empty,
                     XNome = posicaoRecompra.NomeSacado ?? string.Empty,
                     EnderDest = new EnderDest()
                     {
@@ -366,9 +366,9 @@ namespace EvraTix.ConversorNf
             // The name is left-padded, so a short name is right-aligned within its 40 characters.
             var nomeOriginador = dadosDemaisParticipante.Nome.PadLeft(40, ' ').Substring(0, 40);
 
-            // The P lines start at 2, so with N P lines the first Q line is N+1. For example, 3 P
-            // lines are numbered 2–4 and the first Q line is 4.
-            var sequencial = quantidadeTipoR + 1;
+            // The P lines start at 2, so with N P lines the first Q line is N+2. For example, 3 P
+            // lines are numbered 2–4 and the first Q line is 5.
+            var sequencial = quantidadeTipoR + 2;
 
             foreach (var item in nfProcessadas)
             {
@@ -382,10 +382,10 @@ namespace EvraTix.ConversorNf
                 var bairro = dadosEnderecoSacado?.XBairro.PadRight(15, ' ').Substring(0, 15);
                 var cidade = dadosEnderecoSacado?.XMun.PadRight(15, ' ').Substring(0, 15);
                 // CEP is padded to 8 digits. The first 5 digits come from index 0 and the next
-                // field takes 3 characters from index 4. For example, "12345678" gives "12345" and
-                // "567".
+                // field takes 3 characters from index 5. For example, "12345678" gives "12345" and
+                // "678".
                 var cep = dadosEnderecoSacado?.CEP.PadRight(8, '0').Substring(0, 5);
-                var cepComplemento = dadosEnderecoSacado?.CEP.PadRight(8, '0').Substring(4, 3);
+                var cepComplemento = dadosEnderecoSacado?.CEP.PadRight(8, '0').Substring(5, 3);
                 var uf = dadosEnderecoSacado?.UF.PadRight(2, ' ').Substring(0, 2);
 
                 var duplicatas = item.NFe?.InfNFe?.Cobranca?.Duplicatas;
@@ -472,9 +472,9 @@ namespace EvraTix.ConversorNf
                 var endereco = (dadosEnderecoSacado.XLgr + dadosEnderecoSacado.Nro + dadosEnderecoSacado.XMun + dadosEnderecoSacado.UF)
                         .PadRight(40, ' ').Substring(0, 40).ToUpper();
                 // The same CEP split as the CNAB240 Q segment applies here: "12345678" gives
-                // "12345" and "567".
+                // "12345" and "678".
                 var cep = dadosEnderecoSacado?.CEP.PadRight(8, '0').Substring(0, 5);
-                var cepComplemento = dadosEnderecoSacado?.CEP.PadRight(8, '0').Substring(4, 3);
+                var cepComplemento = dadosEnderecoSacado?.CEP.PadRight(8, '0').Substring(5, 3);
 
                 var duplicatas = item.NFe?.InfNFe?.Cobranca?.Duplicatas;
                 if (duplicatas == null || !duplicatas.Any())
@@ -485,7 +485,7 @@ namespace EvraTix.ConversorNf
                     var dataVencimento = duplicata.DataVencimentoDuplicata;
                     if (model.Vcto == (int)EnumVencimento.COM) dataVencimento = new DatasNegocio().RetornaProximoDiaUtil(dataVencimento);
 
-                    var numeroDocumento = (numeroNotaFiscal + model.SeparadorParcela + duplicata.NumeroDuplicata.ToString().PadLeft(12, '0')).Substring(0, 12).ToUpper();
+                    var numeroDocumento = (numeroNotaFiscal + model.SeparadorParcela + duplicata.NumeroDuplicata.ToString()).PadLeft(12, '0').Substring(0, 12).ToUpper();
                     
                     var numeroTermoCessao = model.NumeroTermoCessao.PadRight(10, ' ').Substring(0, 10).ToUpper();
                     var valorTitulo = duplicata.ValorDuplicata.ConvertToDecimalLimpo().PadLeft(13, '0');
@@ -587,7 +587,7 @@ namespace EvraTix.ConversorNf
                     var endereco = (dadosEnderecoSacado.XLgr + dadosEnderecoSacado.Nro + dadosEnderecoSacado.XMun + dadosEnderecoSacado.UF)
                             .PadRight(40, ' ').Substring(0, 40).ToUpper();
                     var cep = dadosEnderecoSacado?.CEP.PadRight(8, '0').Substring(0, 5);
-                    var cepComplemento = dadosEnderecoSacado?.CEP.PadRight(8, '0').Substring(4, 3);
+                    var cepComplemento = dadosEnderecoSacado?.CEP.PadRight(8, '0').Substring(5, 3);
 
                     var duplicatas = item.NFe?.InfNFe?.Cobranca?.Duplicatas;
                     if (duplicatas == null || !duplicatas.Any())
