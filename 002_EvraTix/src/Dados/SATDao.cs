@@ -129,7 +129,7 @@ namespace EvraTix.Dados
                 try
                 {
                     string sqlQuery = string.Format(SqlQuery.GetQuery(nomeQuery), param);
-                    var results = _apiClient.ExecuteQueryAsync<T>(sqlQuery, null, this._connectionStringDebug).GetAwaiter().GetResult();
+                    var results = _apiClient.ExecuteQueryAsync<T>(sqlQuery, null, this.stringConnection).GetAwaiter().GetResult();
                     return results.FirstOrDefault();
                 }
                 catch (Exception ex)
