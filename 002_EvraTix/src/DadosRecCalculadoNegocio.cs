@@ -68,9 +68,9 @@ namespace EvraTix
                     "  from DadosRecCalculado " +
                     " Where IdCarteira = " + idCarteira.ToString() +
                     "   and DataPos <= '" + dataBase.ToString("yyyyMMdd") + "'").ToList();
-                  // MAX over no rows still yields one row with a null value, so this count check
-                  // does not by itself detect an empty result.
-                  if (lstPosEnc.Count() > 0)
+                  // MAX over no rows still yields one row, whose null DataPos is left at
+                  // DateTime.MinValue; that row counts as no result.
+                  if (lstPosEnc.Count() > 0 && lstPosEnc.FirstOrDefault().DataPos != DateTime.MinValue)
                     dataRetorno = lstPosEnc.FirstOrDefault().DataPos;
                 }
               }
