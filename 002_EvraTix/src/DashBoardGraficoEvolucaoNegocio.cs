@@ -88,7 +88,9 @@ namespace EvraTix
                     Tipo = (int)TipoGraficoDashBoardEvolucaoEnum.Inadimplencia                    
                 };
 
-                Criar(DashBoardGraficoEvolucao);
+                var erro = Criar(DashBoardGraficoEvolucao);
+                if (!string.IsNullOrEmpty(erro))
+                    throw new InvalidOperationException(erro);
             }
         }
 
@@ -105,7 +107,9 @@ namespace EvraTix
                     Tipo = (int)TipoGraficoDashBoardEvolucaoEnum.PDD
                 };
 
-                Criar(DashBoardGraficoEvolucao);
+                var erro = Criar(DashBoardGraficoEvolucao);
+                if (!string.IsNullOrEmpty(erro))
+                    throw new InvalidOperationException(erro);
             }
         }
 
