@@ -81,9 +81,11 @@ namespace EvraTix
                             Titulo = titulo.Titulo
                         };
 
-                        // Criar returns an error message instead of throwing, and that message is
-                        // ignored here, so failed rows are skipped silently.
-                        Criar(model);
+                        // Criar returns an error message instead of throwing, so a non-empty
+                        // message is raised here.
+                        var erro = Criar(model);
+                        if (!string.IsNullOrEmpty(erro))
+                            throw new InvalidOperationException(erro);
                     }
                 }
 
@@ -103,7 +105,9 @@ namespace EvraTix
                     Titulo = titulo.Titulo
                 };
 
-                Criar(model);
+                var erro = Criar(model);
+                if (!string.IsNullOrEmpty(erro))
+                    throw new InvalidOperationException(erro);
             }
 
         }
