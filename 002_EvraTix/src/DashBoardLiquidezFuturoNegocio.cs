@@ -71,7 +71,9 @@ namespace EvraTix
                         Ordem = item.Ordem
 
                     };
-                    Criar(itemInserir);
+                    var erro = Criar(itemInserir);
+                    if (!string.IsNullOrEmpty(erro))
+                        throw new Exception(erro);
                 }
             }
 
