@@ -1152,17 +1152,14 @@ namespace EvraTix
                 #region Prazo Medio
                 if (monitoramentoPeriodoAtivo.HabilitarPrazoMedio)
                 {
-                    // The average is taken over every loaded row for the date, not only this
-                    // portfolio's rows. When idCarteiraSelecionado is 0, all portfolios share one
-                    // average. A null DiasUteis counts as 0 days.
-                    ValorPrazoMedioApurado = (decimal) dados.Average(x => x.DiasUteis ?? 0);
+                    // The average is taken over this portfolio's loaded rows for the date.
+                    // A null DiasUteis counts as 0 days.
+                    ValorPrazoMedioApurado = (decimal) dados.Where(x => x.IdCarteira == idCarteira).Average(x => x.DiasUteis ?? 0);
 
                     var LimiteAlertaPM = ValorPrazoMedioApurado * percentAlerta;
-                    // Here the raw fraction is subtracted, not a width. With a limit of 60 and
-                    // 0.10 the bound is 59.9, so the "<= bound and >= limit" test can never hold
-                    // and this check only ever gives Enquadrado or Desenquadrado.
-                    var minimoAlertaPm = (monitoramentoPeriodoAtivo.MaximoDiasPrazoMedio ?? 0) - percentAlerta;
-                    if (ValorPrazoMedioApurado <= minimoAlertaPm && ValorPrazoMedioApurado >= (monitoramentoPeriodoAtivo.MaximoDiasPrazoMedio ?? 0))
+                    // The alert band lies just below the maximum, with the width computed above.
+                    var minimoAlertaPm = (monitoramentoPeriodoAtivo.MaximoDiasPrazoMedio ?? 0) - LimiteAlertaPM;
+                    if (ValorPrazoMedioApurado >= minimoAlertaPm && ValorPrazoMedioApurado <= (monitoramentoPeriodoAtivo.MaximoDiasPrazoMedio ?? 0))
                     {
                         statusPrazoMedio = "Alerta";
                     }
@@ -1287,7 +1284,7 @@ namespace EvraTix
                 {
                     var concentracaoSacado = GetDadosCedente(idCarteira, dataConsulta, (int)monitoramentoPeriodoAtivo.QuantidadeConcentracaoMaximaGrupoEconomicoAgrupado);
                     if (concentracaoSacado.Any())
-                        ConcentracaoMaximaGrupoEconomicoApuradoAgrupado = concentracaoSacado.Max(x => x.Percentual);
+                        ConcentracaoMaximaGrupoEconomicoApuradoAgrupado = concentracaoSacado.Take((int)monitoramentoPeriodoAtivo.QuantidadeConcentracaoMaximaGrupoEconomicoAgrupado).Sum(x => x.Percentual);
 
                     var limiteAlerta = (monitoramentoPeriodoAtivo.ConcentracaoMaximaGrupoEconomicoAgrupado ?? 0) * percentAlerta;
                     var minimoAlerta = (monitoramentoPeriodoAtivo.ConcentracaoMaximaGrupoEconomicoAgrupado ?? 0) - limiteAlerta;
