@@ -88,7 +88,9 @@ namespace EvraTix
                 };
                 ordem++;
 
-                Criar(itemInserir);            
+                var erro = Criar(itemInserir);
+                if (!string.IsNullOrEmpty(erro))
+                    throw new Exception(erro);
             }
         }
         /// <summary>
@@ -113,7 +115,9 @@ namespace EvraTix
                 };
                 ordem++;
 
-                Criar(itemInserir);
+                var erro = Criar(itemInserir);
+                if (!string.IsNullOrEmpty(erro))
+                    throw new Exception(erro);
             }
         }
 
