@@ -90,7 +90,7 @@ namespace EvraTix
                 // IdCarteira in the query.
                 var idsCarteiras = carteira.CarteirasVinculadas.Select(x => x.Id.ToString()).Distinct();
 
-                var dadosCarteira = _repositorio.Get(x => idsCarteiras.Contains(x.IdCarteira.ToString()) && x.Data == data);
+                var dadosCarteira = _repositorio.Get(x => idsCarteiras.Contains(x.IdCarteira.ToString()) && x.Data == data).ToList();
 
                 decimal patrimonioConsolidado = 0;
 
@@ -104,14 +104,16 @@ namespace EvraTix
                         patrimonioConsolidado = dadosCarteira.Sum(x => x.DireitosCreditorios);
                 }
 
+                decimal dcConsolidado = dadosCarteira.Sum(x => x.DireitosCreditorios);
+
                 Model.Dashboards.DashBoardQuadrosInicias dashboard = new Model.Dashboards.DashBoardQuadrosInicias()
                 {
-                    DireitosCreditorios = dadosCarteira.Sum(x => x.DireitosCreditorios),
-                    PercentualDireitosCreditorios = dadosCarteira.Sum(x => x.PercentualDireitosCreditorios),
+                    DireitosCreditorios = dcConsolidado,
+                    PercentualDireitosCreditorios = !dadosCarteira.Any() ? 0 : patrimonioConsolidado > 0 ? Math.Min(dcConsolidado * 100 / patrimonioConsolidado, 100) : 100,
                     VencidosNaoPagos = dadosCarteira.Sum(x => x.VencidosNaoPagos),
-                    PercentualVencidosNaoPagos = dadosCarteira.Sum(x => x.PercentualVencidosNaoPagos),
+                    PercentualVencidosNaoPagos = !dadosCarteira.Any() ? 0 : dcConsolidado != 0 ? Math.Min(dadosCarteira.Sum(x => x.VencidosNaoPagos) * 100 / dcConsolidado, 100) : 100,
                     Pdd = dadosCarteira.Sum(x => x.Pdd),
-                    PercentualPdd = dadosCarteira.Sum(x => x.PercentualPdd),
+                    PercentualPdd = patrimonioConsolidado == 0 ? 0 : dadosCarteira.Sum(x => x.Pdd) * 100 / patrimonioConsolidado,
                     Patrimonio = patrimonioConsolidado
                 };
 
@@ -242,9 +244,11 @@ namespace EvraTix
                 PercentualPdd = pddConsultado.Perc
             };
 
-            // Criar returns the error message instead of throwing, and its result is ignored here,
-            // so a failed insert leaves the date with no row after the delete.
-            Criar(dashboard);
+            // Criar returns the error message instead of throwing; a non-empty message is raised
+            // here so a failed insert after the delete is reported to the caller.
+            var erro = Criar(dashboard);
+            if (!string.IsNullOrEmpty(erro))
+                throw new Exception(erro);
         }
 
         /// <summary>
@@ -287,7 +291,7 @@ namespace EvraTix
 
                     // Only positive values count; a zero or negative total leaves the figure
                     // unchanged.
-                    if (patrimonioEmprestadas.Valor > 0)
+                    if (patrimonioEmprestadas != null && patrimonioEmprestadas.Valor > 0)
                     {
                         patrimonio += patrimonioEmprestadas.Valor;
                     }
