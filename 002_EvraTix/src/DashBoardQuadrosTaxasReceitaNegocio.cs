@@ -110,7 +110,9 @@ namespace EvraTix
 
             };
 
-            Criar(itemCriar);
+            var erro = Criar(itemCriar);
+            if (!string.IsNullOrEmpty(erro))
+                throw new InvalidOperationException(erro);
         }
         /// <summary>
         /// Gives every new row a fresh Guid. Returns an empty string on success, or the exception
