@@ -60,7 +60,7 @@ namespace EvraTix
                         risco = "G";
                         break;
                     }
-                    else if (count == 7)
+                    else if (maxRisco >= d.Ate && count == 7)
                     {
                         risco = "H";
                         break;
