@@ -364,7 +364,7 @@ namespace EvraTix
                         //Elemento Venc
                         xml.WriteAttributeString("ProvConsttd", ConverterDecimalNCasas(valPDD ?? 0, 2));
                         var codVenc = DeParaCodigoVencimento(flagRating);
-                        if (flagRating != 0 && int.Parse(codVenc) >= 205) xml.WriteAttributeString("DiaAtraso", flagRating.ToString());
+                        if (flagRating != 0 && int.Parse(codVenc) >= 205) xml.WriteAttributeString("DiaAtraso", Math.Abs(flagRating).ToString());
                         if (flagRatingRes4966 == "3") xml.WriteAttributeString("CaracEspecial", "19");
 
                         xml.WriteStartElement("Venc");
