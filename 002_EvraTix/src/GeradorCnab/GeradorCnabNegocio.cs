@@ -434,15 +434,13 @@ namespace EvraTix.GeradorCnab
 		{
 			var detalhes = new List<string>();
 
-			var vendorInfo = "1" + Brancos(19) + "XX00" + Brancos(4) + Zeros(6) + Brancos(2) + "0";
-
 			foreach (var item in nfProcessadas)
 			{
-				// Positions 4–5 of NatOp give the operation code. Anything other than "01" or "02"
+				// Positions 5–6 of NatOp give the operation code. Anything other than "01" or "02"
 				// is treated as "01".
-				var tipoOperacaoOriginal = item.NFe.InfNFe.Ide.NatOp.Substring(4, 2);
+				var tipoOperacaoOriginal = item.NFe.InfNFe.Ide.NatOp.Substring(5, 2);
 				tipoOperacaoOriginal = tipoOperacaoOriginal != "01" && tipoOperacaoOriginal != "02" ? "01" : tipoOperacaoOriginal;
-				vendorInfo = vendorInfo.Replace("XX", tipoOperacaoOriginal);
+				var vendorInfo = "1" + Brancos(19) + tipoOperacaoOriginal + "00" + Brancos(4) + Zeros(6) + Brancos(2) + "0";
 
 				var tipoOperacao = "77";
 				var numeroNota = item.NFe.InfNFe?.Ide?.NumeroNotaFiscal;
@@ -465,7 +463,7 @@ namespace EvraTix.GeradorCnab
 				var nomeSacado = item.NFe.InfNFe?.Destinatario?.XNome?.PadRight(40, ' ').Substring(0, 40);
 				var enderecoSacado = (item.NFe.InfNFe?.Destinatario?.EnderDest.XLgr + item.NFe.InfNFe?.Destinatario?.EnderDest.Nro + item.NFe.InfNFe?.Destinatario?.EnderDest.XMun + item.NFe.InfNFe?.Destinatario?.EnderDest.UF).PadRight(40, ' ').Substring(0, 40);
 
-				var cepSacado = (item.NFe.InfNFe?.Destinatario?.EnderDest?.CEP);
+				var cepSacado = (item.NFe.InfNFe?.Destinatario?.EnderDest?.CEP ?? string.Empty).LimparCep();
 
 				var listaDuplicatas = item.NFe?.InfNFe?.Cobranca?.Duplicatas;
 
@@ -557,7 +555,7 @@ namespace EvraTix.GeradorCnab
 				nfBaixaManual.NFe.InfNFe.Ide.DataEmissaoTitulo = nfProcessada.DataEmissaoTitulo ?? DateTime.Now;
 				nfBaixaManual.NFe.InfNFe.Id = nfProcessada.ChaveNota ?? string.Empty;
 				// NatOp is synthesised as "REC81" followed by the co-obligation code, so positions
-				// 4–5 feed the vendor field.
+				// 5–6 feed the vendor field.
 				nfBaixaManual.NFe.InfNFe.Ide.NatOp = "REC81" + coobriga;
 				nfBaixaManual.NFe.InfNFe.Emit = new Emit
 				{
@@ -818,7 +816,7 @@ namespace EvraTix.GeradorCnab
 		/// <summary>
 		/// Reads, increments and writes back the persisted "SequencialCnab" value. For example, a
 		/// stored 41 becomes 42 and is returned as "0000042". When no value is stored yet, "1" is
-		/// saved and returned padded to 25 characters.
+		/// saved and returned zero-filled to 7 characters.
 		/// </summary>
 		private string BuscarSequencial()
 		{
@@ -836,7 +834,7 @@ namespace EvraTix.GeradorCnab
 
 				configNegocio.Inserir(config);
 
-				return "1".PadRight(25, ' ');
+				return "1".PadLeft(7, '0');
 			}
 
 			// int.Parse throws if the stored value is not numeric.
