@@ -650,7 +650,7 @@ namespace EvraTix
         /// <summary>
         /// Third layout. The fields are: 1 CNPJ, 2 position date, 3 title type, 5 document number,
         /// 7 SeuNumero, 12/13 assignor, 14/15 drawee, 18 issue, 19 acquisition, 20 maturity,
-        /// 23/24/25 nominal/acquisition/present, 47/48 originator. There is no term field; business
+        /// 23/24/25 nominal/acquisition/present, 27 PDD, 47/48 originator. There is no term field; business
         /// days are derived from the calendar instead, and there are no originator checks.
         /// </summary>
         private List<DataTable> MontarDadosCsv_V3(string stream2, CarteiraModel carteira, out List<string> retorno, out DateTime? dataEstoque)
@@ -742,6 +742,9 @@ namespace EvraTix
                     decimal valorPresenteAtualizado;
                     decimal.TryParse(campos[25], out valorPresenteAtualizado);
 
+                    decimal valorPDD;
+                    decimal.TryParse(campos[27], out valorPDD);
+
                     // The originator is not validated here because it falls back to the assignor
                     // columns when fields 47/48 are blank.
                     if (string.IsNullOrEmpty(campos[12]))
@@ -813,9 +816,9 @@ namespace EvraTix
                     // 0.2546. A DU of zero or less yields a value that decimal conversion rejects,
                     // and that throws.
                     var tx2 = (Math.Pow(Convert.ToDouble(tx1) + 1, Convert.ToDouble(carteira.DiasBase) / DU) - 1);
-                    // Turns the annual rate back into a daily rate over DU, so the result here is
-                    // (1 + tx1)^(DiasBase / DU²) - 1.
-                    var tx3 = (double)Math.Pow(tx2 + 1, 1d / DU) - 1;
+                    // Turns the annual rate back into a daily rate over the portfolio's day base,
+                    // so the result here is (1 + tx1)^(1 / DU) - 1.
+                    var tx3 = (double)Math.Pow(tx2 + 1, 1d / Convert.ToDouble(carteira.DiasBase)) - 1;
 
                     dataEstoque = dataPos;
 
@@ -855,7 +858,7 @@ namespace EvraTix
                         TaxaDia = Convert.ToDecimal(tx3),
                         ValorDiaDcAtualizado = 0,
                         FaixaPDD = 0,
-                        ValorPDD = Convert.ToDecimal(27),
+                        ValorPDD = valorPDD,
                         PDD2682 = 0,
                         PDD489 = 0,
                         NumeroRemessa = "",
