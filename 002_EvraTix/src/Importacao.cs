@@ -51,6 +51,11 @@ namespace EvraTix
                         if (!string.IsNullOrEmpty(linha))
                         {
                             var split = linha.Split(';');
+                            if (split.Length < 2)
+                            {
+                                _log.LogIntegracao("Linha sem separador ';'", string.Empty, "Erro ao criar Cotista [ImportarCotista]. Linha do arquivo: " + numLog.ToString(), "ERRO");
+                                continue;
+                            }
                             var cotPAI = split[0];//1
                             var cotFilho = split[1];//2
 
