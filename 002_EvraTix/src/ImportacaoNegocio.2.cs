@@ -579,7 +579,7 @@ namespace EvraTix
             }
             catch (Exception)
             {
-                return Guid.NewGuid();
+                throw;
             }
         }
     }
