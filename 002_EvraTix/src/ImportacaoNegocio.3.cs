@@ -261,9 +261,8 @@ namespace EvraTix
             }
             catch (Exception e)
             {
-                // On failure a freshly generated Guid is returned, which matches no stored header.
-                // The caller gets no error, and a later lookup by this Guid fails in First.
-                return Guid.NewGuid();
+                // On failure the exception is passed on to the caller.
+                throw;
             }
         }
 
@@ -443,9 +442,8 @@ namespace EvraTix
             }
             catch (Exception e)
             {
-                // On failure an empty, unsaved header is returned, not null. Its Id and Guid keep
-                // their default values.
-                return new ArquivoHeaderBaixaSelveren();
+                // On failure the exception is passed on to the caller.
+                throw;
             }
         }
 
@@ -504,7 +502,7 @@ namespace EvraTix
             }
             catch (Exception e)
             {
-                return Guid.NewGuid();
+                throw;
             }
         }
 
