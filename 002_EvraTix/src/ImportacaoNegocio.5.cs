@@ -41,7 +41,7 @@ namespace EvraTix
             {
                 // Removes only detail rows for that portfolio and import date. Header rows stay in
                 // ArquivoHeaderRemessaGarretix.
-                var sql = string.Format("delete from ArquivoRemessaGarretix where IdCarteira = {0} and DataImportacao = {1}", idCarteira, dataImportacao.ConvertToDateSQL());
+                var sql = string.Format("delete from ArquivoRemessaGarretix where IdCarteira = {0} and DataImportacao = '{1}'", idCarteira, dataImportacao.ConvertToDateSQL());
                 sat.Executar(sql, ConnectionStringSat);
             }
         }
@@ -66,7 +66,7 @@ namespace EvraTix
             }
             catch (Exception ex)
             {
-                return new ArquivoHeaderCessaoPadraoRec();
+                throw;
             }
         }
 
@@ -364,7 +364,7 @@ namespace EvraTix
             }
             catch (Exception ex)
             {
-                return new ArquivoHeaderBaixaPadraoRec();
+                throw;
             }
         }
 
