@@ -256,7 +256,7 @@ namespace EvraTix
                     break;
 
                 case 3:
-                    if (!(carteira.HabilitarAprovacaoConsultor) ?? false)
+                    if (!(carteira.HabilitarAprovacaoConsultor ?? false))
                         return;
                     break;
 
