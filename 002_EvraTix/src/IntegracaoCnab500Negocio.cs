@@ -183,7 +183,7 @@ namespace EvraTix
                     cedenteCadastrado.Cidade, cedenteCadastrado.UF, cedenteCadastrado.Cep, string.Empty, cedenteCadastrado.InscricaoEstadual, cedenteCadastrado.InscricaoMunicipal);
 
                 if (certificadora == Certificadora.Finanblue)
-                    TratarCedentesFinanBlue(dadosOperacoes, envioFinanblue, nomeCedente, carteiraModel.IdConsultor.GetValueOrDefault());
+                    TratarCedentesFinanBlue(dadosOperacoes, envioFinanblue, nomeCedente, carteiraModel.IdConsultor.GetValueOrDefault(), carteiraModel.IdAdministrador.GetValueOrDefault());
             }
 
             switch (certificadora)
@@ -294,12 +294,12 @@ namespace EvraTix
         }
 
         /// <summary>
-        /// Fills the Finanblue titles. Both the consultant and the administrator participants are
-        /// filtered by idConsultor, and both must exist because their Guid is read. The same list
+        /// Fills the Finanblue titles. The consultant is filtered by idConsultor and the administrator
+        /// by idAdministrador, and both must exist because their Guid is read. The same list
         /// of signing parties is attached to every drawee.
         /// </summary>
         private static void TratarCedentesFinanBlue(List<ArquivoCnab500RemessaRalrotro> dadosOperacoes,
-            CRDCModel.RequisicaoCertificado dadosFinanBlue, string nomeCedente, int idConsultor)
+            CRDCModel.RequisicaoCertificado dadosFinanBlue, string nomeCedente, int idConsultor, int idAdministrador)
         {
             var demaisParticipantesNegocio = new DemaisParticipantesNegocio();
             var sacadoNegocio = new SacadoNegocio();
@@ -308,7 +308,7 @@ namespace EvraTix
             var consultor = demaisParticipantes.FirstOrDefault(a =>
                 a.TipoParticipante == (int)DemaisParticipantesDto.DemaisParticipantes.Consultor && a.Id == idConsultor);
             var administrador = demaisParticipantes.FirstOrDefault(a =>
-                a.TipoParticipante == (int)DemaisParticipantesDto.DemaisParticipantes.Administrador && a.Id == idConsultor);
+                a.TipoParticipante == (int)DemaisParticipantesDto.DemaisParticipantes.Administrador && a.Id == idAdministrador);
             var consultorRepresentante =
                 demaisParticipantesNegocio.ConsultaRepresentantesPorIdDemaisParticipantes(consultor.Guid.ToString());
             var administradorRepresentante =
