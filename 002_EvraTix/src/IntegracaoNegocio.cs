@@ -199,6 +199,7 @@ namespace EvraTix
         {
             var liquidacaoArquivoNegocio = new LiquidacaoArquivoNegocio();
             var liquidacoesArquivo = liquidacaoArquivoNegocio.ListarPorIdCarteiraData(idCarteira, data, idCarteira);
+            bool liquidacoesEnviadas = false;
 
             // Every type 1 acquisition is sent, one by one. The other types below use
             // FirstOrDefault, so only the first row of each type is integrated and any later rows
@@ -209,10 +210,12 @@ namespace EvraTix
                 {
                     if (opDC.QTD > 0)
                     {
-                        // With no settlement-file entries for the portfolio and date, the whole
-                        // position goes out as a single acquisition.
-                        if (liquidacoesArquivo.Count() > 0)
+                        // With no settlement-file entries for the portfolio and date, or once an
+                        // earlier position has used them, the whole position goes out as a single
+                        // acquisition.
+                        if (liquidacoesArquivo.Count() > 0 && !liquidacoesEnviadas)
                         {
+                            liquidacoesEnviadas = true;
                             // rest starts at the position's full quantity and each settlement-file
                             // entry subtracts its own amount; whatever is left after the loop is
                             // sent as one more acquisition. Example: QTD 1000 with entries of 300
@@ -445,10 +448,10 @@ namespace EvraTix
 
             if (opOverAmoritzacao != null)
             {
-                // The guard checks PU, but the MTM price is computed as Valor divided by QTD. A
-                // QTD of zero with a positive PU therefore throws DivideByZeroException. Example:
+                // The guard checks PU, and the MTM price is computed as Valor divided by QTD. A
+                // QTD of zero is therefore skipped as well. Example:
                 // Valor 5000 and QTD 1000 give a PuMTM of 5.
-                if (opOverAmoritzacao.PU > 0)
+                if (opOverAmoritzacao.PU > 0 && opOverAmoritzacao.QTD != 0)
                 {
                     var insereMTM = new Model.IntegracaoPAS.InsereMTMManualModel()
                     {
