@@ -73,8 +73,8 @@ namespace EvraTix
                     return $"Pendente | {respostaInttegracao.Content}";
 
                 // Takes the remittance number from the text before the first '|'; with no '|' it
-                // is 0. A non-numeric prefix throws FormatException.
-                numeroRemessa = respostaInttegracao.Content.Split('|').Length > 1 ? Convert.ToInt32(respostaInttegracao.Content.Split('|')[0]) : 0;
+                // is 0. A non-numeric prefix also gives 0.
+                numeroRemessa = respostaInttegracao.Content.Split('|').Length > 1 && int.TryParse(respostaInttegracao.Content.Split('|')[0].Trim(), out int numRalrotro) ? numRalrotro : 0;
 
                 GravarLogIntegracao(int.Parse(codigoRemessa), "EnviarCertificadora - Resposta", JsonConvert.SerializeObject((object)respostaInttegracao.Content, Formatting.Indented), "termo", layout, numeroRemessa, certificadora);
 
@@ -137,9 +137,8 @@ namespace EvraTix
                 }
             }
 
-            // The created status was already checked above, so this condition is never true at
-            // this point.
-            if (!sucessoBool && !respostaInttegracao.IsSuccessCreated)
+            // A QCertifica text answer without a success situation marker is a failed remittance.
+            if (!sucessoBool && contentStr.Contains("QCertifica success"))
             {
                 return $"Pendente | {contentStr}";
             }
