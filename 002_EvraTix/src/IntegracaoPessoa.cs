@@ -388,7 +388,7 @@ namespace EvraTix
                                 dadosInfoBank.pessoa.estCivil.ToUpper().Contains("VIUV") ? 3 :
                                 dadosInfoBank.pessoa.estCivil.ToUpper().Contains("CASAD") ? 1 :
                                 dadosInfoBank.pessoa.estCivil.ToUpper().Contains("SOLTEIR") ? 2 :
-                                dadosInfoBank.pessoa.estCivil.ToUpper().Contains("DIVORCIAD") ? 1 : 5;
+                                dadosInfoBank.pessoa.estCivil.ToUpper().Contains("DIVORCIAD") ? 4 : 5;
 
             pessoa.Sexo = dadosInfoBank.pessoa.sexo;
 
