@@ -124,9 +124,8 @@ namespace EvraTix
                     (detalhes.FirstOrDefault().TipoPessoaCedente.Trim().ToUpper() == "PESSOA JURÍDICA" || detalhes.FirstOrDefault().TipoPessoaCedente.Trim() == "02") ? detalhes.FirstOrDefault().Cedente.Substring(detalhes.FirstOrDefault().Cedente.Length - 14, 14).LimparCnpj() :
                     detalhes.FirstOrDefault().Cedente.Substring(detalhes.FirstOrDefault().Cedente.Length - 11, 11).LimparCnpj();
 
-                // The issuer type is taken from the length of the payer's document, not the
-                // assignor's.
-                var tipoPessoaEmissor = cpfSacadoImportado.Length <= 11 ? 1 : 2;
+                // The issuer type is taken from the length of the assignor's document.
+                var tipoPessoaEmissor = cpfCnpjCedente.Length <= 11 ? 1 : 2;
                 var cedenteCadastrado = new SacadoNegocio().ConsultaTodos().FirstOrDefault(a => a.CpfCnpj.LimparCnpj() == cpfCnpjCedente.Trim());
 
                 requestCerc.Agentes.Devedores = new List<Devedor>
@@ -199,9 +198,9 @@ namespace EvraTix
                     // zero.
                     var diasBasePeriodo = new DatasNegocio().QuantidadeDiasUteis(detalhes.FirstOrDefault().DataEmissaoTitulo, detalhes.Max(x => x.DataVencimentoTitulo));
                     // Worked numbers for a 10% discount: taxa = (0.10 + 1) * 100 = 110, then
-                    // taxaMensal = 110 / 100 + 1 = 2.1.
+                    // taxaMensal = 110 / 100 = 1.1.
                     var taxa = (double)(((double)taxaDescontoPeriodo / 100) + 1) * 100;
-                    double taxaMensal = taxa / 100 + 1;
+                    double taxaMensal = taxa / 100;
                     // BasePeriodo 3 uses 21 days; any other value of 2 or more uses 252.
                     var divisor = basePeriodo == 3 ? 21 : 252;
 
@@ -209,8 +208,8 @@ namespace EvraTix
                     expoente = expoente / diasBasePeriodo;
                     expoente = divisor * expoente;
 
-                    // Raised to divisor / diasBasePeriodo. With taxaMensal 2.1, divisor 21 and 21
-                    // business days, the result is (2.1^1 - 1) * 100 = 110.
+                    // Raised to divisor / diasBasePeriodo. With taxaMensal 1.1, divisor 21 and 21
+                    // business days, the result is (1.1^1 - 1) * 100 = 10.
                     var baseCalc = Math.Pow((double)taxaMensal, (double)expoente);
                     taxaJurosPeriodo = (decimal)(baseCalc - 1) * 100;
                 }
