@@ -238,7 +238,7 @@ namespace EvraTix
                     System.DateTime dataPrimeiraParcela = valoresContrato.FirstOrDefault().DataEmissaoTitulo;
                     System.DateTime dataUltimaParcela = valoresContrato.Max(x => x.DataVencimentoTitulo);
                     var diasCorridosMensal = new DatasNegocio().QuantidadeDiasUteis(dataPrimeiraParcela, dataUltimaParcela);
-                    var jurosAoMes = Convert.ToDouble((valorPresenteParcela / 100 + 1) * 100);
+                    var jurosAoMes = Convert.ToDouble(valorPresenteParcela);
                     var jurosAoDia = jurosAoMes / 100 + 1;
                     // The markup is compounded over the business-day count between issue and last
                     // due date. The exponent is 21/days for BasePeriodo 3 and 252/days otherwise.
@@ -396,7 +396,7 @@ namespace EvraTix
                 // operation due date.
                 var dataMaiorVencimento = valoresContrato.Max(x => x.DataVencimentoTitulo);
                 var nomeCedente = (valoresContrato.FirstOrDefault().TipoPessoaCedente.Trim().ToUpper() == "PESSOA JURÍDICA" || valoresContrato.FirstOrDefault().TipoPessoaCedente.Trim() == "02") ? valoresContrato.FirstOrDefault().Cedente.Substring(valoresContrato.FirstOrDefault().Cedente.Length - 14, 14).LimparCnpj().FormatCnpj() : valoresContrato.FirstOrDefault().Cedente.Substring(valoresContrato.FirstOrDefault().Cedente.Length - 11, 11).LimparCnpj().FormatCpf();
-                var tipoDocumentoFiscal = nomeCedente.Length <= 11 ? "cpf" : "cnpj";
+                var tipoDocumentoFiscal = nomeCedente.LimparCnpj().Length <= 11 ? "cpf" : "cnpj";
 
                 var indexParcela = 1;
 
