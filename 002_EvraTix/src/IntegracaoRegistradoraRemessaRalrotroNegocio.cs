@@ -224,10 +224,9 @@ namespace EvraTix
                 {
                     decimal dias = new DatasNegocio().QuantidadeDiasUteis(operacao.FirstOrDefault().DataEmissaoTitulo, operacao.Max(x => x.DataVencimentoTitulo));
                     // valorPercentualTaxa is (rate/100 + 1) * 100. For a 10% rate that is 110, and
-                    // faoTaxa is then 110/100 + 1 = 2.1. Note that faoTaxa is 1 larger than the
-                    // growth factor.
+                    // faoTaxa is then 110/100 = 1.1, the growth factor.
                     double valorPercentualTaxa = (double)((percentualTaxa / 100) + 1) * 100;
-                    double faoTaxa = (valorPercentualTaxa / 100) + 1;
+                    double faoTaxa = (valorPercentualTaxa / 100);
                     // When dias is 0, this decimal division throws DivideByZeroException. That
                     // happens when the issue date and the latest due date have no business days
                     // between them.
@@ -375,10 +374,9 @@ namespace EvraTix
                 // receivable keeps its own due date.
                 var maiorVencimento = operacao.Max(x => x.DataVencimentoTitulo);
                 var cpfCnpj = operacao.FirstOrDefault().TipoPessoaCedente.Trim().ToUpper() == "PESSOA JURÍDICA" || operacao.FirstOrDefault().TipoPessoaCedente.Trim() == "02" ? operacao.FirstOrDefault().Cedente.Substring(operacao.FirstOrDefault().Cedente.Length - 14, 14).LimparCnpj().FormatCnpj() : operacao.FirstOrDefault().Cedente.Substring(operacao.FirstOrDefault().Cedente.Length - 11, 11).LimparCnpj().FormatCpf(); //importado
-                // The length is checked after formatting, so a formatted CPF of 14 characters is
-                // still at most 11 only if FormatCpf adds no characters. The shown code does not
-                // bear out which type results.
-                var tipoDocumento = cpfCnpj.Length <= 11 ? "cpf" : "cnpj";
+                // The length is checked on the digits only, so a CPF gives "cpf" and a CNPJ
+                // gives "cnpj".
+                var tipoDocumento = cpfCnpj.LimparCnpj().Length <= 11 ? "cpf" : "cnpj";
 
                 int controleOperacao = 1;
                 foreach (var item in operacao)
@@ -524,9 +522,10 @@ namespace EvraTix
         #region GRAFENO
 
         /// <summary>
-        /// This is static, so the value set by one Grafeno send is visible to any later call until
-        /// it is overwritten. After a detail error it is cleared to empty.
+        /// This is thread-static, so the value set by one Grafeno send is visible to later calls on
+        /// the same thread until it is overwritten. After a detail error it is cleared to empty.
         /// </summary>
+        [ThreadStatic]
         private static string _idRetornoRegistradora = string.Empty;
 
         private void EnviarIntegracaoGrafeno(int idHeader, string usuarioIntegracao)
@@ -681,8 +680,8 @@ namespace EvraTix
             }
 
             var responseGrafeno = JsonConvert.DeserializeObject<DuplicataTradeBillResponseGrafeno>(resultEnvio.Content);
-            // The batch id is kept in a static field, so it is shared by every instance and every
-            // call. EnviarIntegracaoGrafeno reads it afterwards to stamp the header. It is reset
+            // The batch id is kept in a thread-static field, so each thread has its own value.
+            // EnviarIntegracaoGrafeno reads it afterwards to stamp the header. It is reset
             // to empty when any detail comes back with errors, so a failed batch id is not stored.
             _idRetornoRegistradora = responseGrafeno.Data.Attributes.BatchId.ToString();
             var resultDetalhesEnvio = new IntegracaoRegistradoraGrafenoService().BuscarDetalhesRemessa(_idRetornoRegistradora);
