@@ -34,6 +34,7 @@ namespace EvraTix
             if (id == 0) return null;
 
             var record = _repositorio.Context.Perfil.FirstOrDefault(x => x.Id == id);
+            if (record == null) return null;
             record.PerfilPermissao = _repositorioPerfilPermissao.Context.PerfilPermissao.Include("Permissao").Where(x => x.PerfilId == id).ToList();
             record.Permissao = record.PerfilPermissao.Select(x => x.Permissao);
             return record;
