@@ -225,10 +225,11 @@ namespace EvraTix
                     break;
                 case "0acc9999-bfa2-461c-9beb-9869a10bdb20":
                     var ListaCnab900 = _importacaoNegocio.ListarDetalhesRemessaCnab900PorHeader(idHeader);
-                    // Matches the first row whose Cedente text contains the requested name. A name
-                    // that is a substring of another assignor's name can therefore pick the wrong
-                    // row.
-                    var clienteCnab900 = ListaCnab900.FirstOrDefault(x => x.Cedente.Contains(cedente));
+                    // Prefers the row whose Cedente text is the requested name followed only by
+                    // document digits, and otherwise takes the first row whose Cedente text
+                    // contains the requested name.
+                    var clienteCnab900 = ListaCnab900.FirstOrDefault(x => MesmoCedente(x.Cedente, cedente))
+                        ?? ListaCnab900.FirstOrDefault(x => x.Cedente.Contains(cedente));
                     // In this layout the Cedente field holds the name followed directly by the
                     // document digits. There are 14 digits for a legal entity (type "PESSOA
                     // JURÍDICA" or "02") and 11 otherwise. For example, "ACME LTDA" followed by a
@@ -243,11 +244,8 @@ namespace EvraTix
                         ? clienteCnab900.Cedente.Substring(clienteCnab900.Cedente.Length - 14, 14)
                         : clienteCnab900.Cedente.Substring(clienteCnab900.Cedente.Length - 11, 11);
                     var cedenteq = new CedenteNegocio().ConsultaPorCpfCnpj(clearCnpjCnab900);
-                    // The debtor name is cut by the assignor's person type, not by the debtor's,
-                    // so the assumed suffix length is 14 or 11 following the assignor.
-                    var sacadorCnab900 = clienteCnab900.TipoPessoaCedente.ToUpper() == "PESSOA JURÍDICA" || clienteCnab900.TipoPessoaCedente.ToUpper() == "02"
-                        ? clienteCnab900.NomeSacado.Substring(0, clienteCnab900.NomeSacado.Length - 14)
-                        : clienteCnab900.NomeSacado.Substring(0, clienteCnab900.NomeSacado.Length - 11);
+                    // The debtor name is cut by the length of its own trailing document digits.
+                    var sacadorCnab900 = RemoverDocumentoSacado(clienteCnab900.NomeSacado);
                     var cnpjSacadorCnab900 = "";
 
 
@@ -312,8 +310,9 @@ namespace EvraTix
                 case "2152abe2-11fe-4678-bf5f-dfac102f9a90":
                     var ListaRalrotroCnab500 = _importacaoNegocio.ListarDetalhesRemessaRalrotroCnab500PorHeader(idHeader);
                     // Same name-plus-document layout as the CNAB 900 branch, with the same
-                    // containment match and suffix lengths.
-                    var clifet500 = ListaRalrotroCnab500.FirstOrDefault(x => x.Cedente.Contains(cedente));
+                    // match and suffix lengths.
+                    var clifet500 = ListaRalrotroCnab500.FirstOrDefault(x => MesmoCedente(x.Cedente, cedente))
+                        ?? ListaRalrotroCnab500.FirstOrDefault(x => x.Cedente.Contains(cedente));
                     var cnpjRalrotrocnab500 = clifet500.TipoPessoaCedente.ToUpper() == "PESSOA JURÍDICA" || clifet500.TipoPessoaCedente.ToUpper() == "02"
                     ? clifet500.Cedente.Substring(0, clifet500.Cedente.Length - 14)
                     : clifet500.Cedente.Substring(0, clifet500.Cedente.Length - 11);
@@ -321,9 +320,7 @@ namespace EvraTix
                         ? clifet500.Cedente.Substring(clifet500.Cedente.Length - 14, 14)
                         : clifet500.Cedente.Substring(clifet500.Cedente.Length - 11, 11);
                     var cedenteqRalrotrocnab500 = new CedenteNegocio().ConsultaPorCpfCnpj(clearCnpjnabRalrotroCnab500);
-                    var sacadorRalrotrocnab500 = clifet500.TipoPessoaCedente.ToUpper() == "PESSOA JURÍDICA" || clifet500.TipoPessoaCedente.ToUpper() == "02"
-                        ? clifet500.NomeSacado.Substring(0, clifet500.NomeSacado.Length - 14)
-                        : clifet500.NomeSacado.Substring(0, clifet500.NomeSacado.Length - 11);
+                    var sacadorRalrotrocnab500 = RemoverDocumentoSacado(clifet500.NomeSacado);
                     var cnpjSacadorRalrotroCnab500 = "";
 
 
@@ -455,9 +452,9 @@ namespace EvraTix
                     break;
                 case "71f94251-425f-4dce-b631-c695224001a4":
                     var ListaRalrotro = _importacaoNegocio.ListarDetalhesRemessaRalrotroPorHeader(idHeader);
-                    // Same name-plus-document split as the CNAB branches, matched by containment
-                    // on the Cedente text.
-                    var clifet = ListaRalrotro.FirstOrDefault(x => x.Cedente.Contains(cedente));
+                    // Same name-plus-document split and match as the CNAB branches.
+                    var clifet = ListaRalrotro.FirstOrDefault(x => MesmoCedente(x.Cedente, cedente))
+                        ?? ListaRalrotro.FirstOrDefault(x => x.Cedente.Contains(cedente));
                     var cnpjRalrotro = clifet.TipoPessoaCedente.ToUpper() == "PESSOA JURÍDICA" || clifet.TipoPessoaCedente.ToUpper() == "02"
                     ? clifet.Cedente.Substring(0, clifet.Cedente.Length - 14)
                     : clifet.Cedente.Substring(0, clifet.Cedente.Length - 11);
@@ -465,9 +462,7 @@ namespace EvraTix
                         ? clifet.Cedente.Substring(clifet.Cedente.Length - 14, 14)
                         : clifet.Cedente.Substring(clifet.Cedente.Length - 11, 11);
                     var cedenteqRalrotro = new CedenteNegocio().ConsultaPorCpfCnpj(clearCnpjnab);
-                    var sacadorRalrotro = clifet.TipoPessoaCedente.ToUpper() == "PESSOA JURÍDICA" || clifet.TipoPessoaCedente.ToUpper() == "02"
-                        ? clifet.NomeSacado.Substring(0, clifet.NomeSacado.Length - 14)
-                        : clifet.NomeSacado.Substring(0, clifet.NomeSacado.Length - 11);
+                    var sacadorRalrotro = RemoverDocumentoSacado(clifet.NomeSacado);
                     var cnpjSacadorRalrotro = "";
                     // The trim happens after the assignor lookup, which therefore used the
                     // untrimmed suffix. Only the length checks and formatting below see the
@@ -703,6 +698,19 @@ namespace EvraTix
                     ValorPago = dados.Recomprados.Sum(x=> x.ValorAquisicao) * -1,
                 }
             };
+        }
+
+        private static bool MesmoCedente(string campo, string cedente)
+        {
+            return campo.StartsWith(cedente, StringComparison.Ordinal) && campo.Substring(cedente.Length).Trim().All(char.IsDigit);
+        }
+
+        private static string RemoverDocumentoSacado(string valor)
+        {
+            var semDigitos = valor.TrimEnd('0', '1', '2', '3', '4', '5', '6', '7', '8', '9');
+            var digitos = valor.Length - semDigitos.Length;
+            var tamanho = digitos >= 14 ? 14 : digitos >= 11 ? 11 : digitos;
+            return valor.Substring(0, valor.Length - tamanho);
         }
     }
 }
