@@ -457,9 +457,9 @@ namespace EvraTix
             else
             {
                 // The linked ids are joined with commas. Ids 3, 7 and 12 become "3,7,12".
-                // Aggregate with no seed throws InvalidOperationException when there are no linked
-                // portfolios.
+                // With no linked portfolios the result is empty.
                 IEnumerable<string> idsCarteiras = carteira.CarteirasVinculadas.Select(x => x.Id.ToString());
+                if (!idsCarteiras.Any()) return new List<QuadroConcentracaoPDDDTO>();
                 var join = idsCarteiras.Aggregate((i, j) => i + "," + j);
 
                 var resultados = new List<QuadroConcentracaoPDDDTO>();
@@ -534,6 +534,7 @@ namespace EvraTix
             else
             {
                 IEnumerable<string> idsCarteiras = carteira.CarteirasVinculadas.Select(x => x.Id.ToString());
+                if (!idsCarteiras.Any()) return new List<QuadroConcentracaoPDDDTO>();
                 var join = idsCarteiras.Aggregate((i, j) => i + "," + j);
 
                 var resultados = new List<QuadroConcentracaoPDDDTO>();
@@ -611,6 +612,7 @@ namespace EvraTix
             else
             {
                 IEnumerable<string> idsCarteiras = carteira.CarteirasVinculadas.Select(x => x.Id.ToString());
+                if (!idsCarteiras.Any()) return new List<QuadroConcentracaoLiquidezCedentesDTO>();
                 var join = idsCarteiras.Aggregate((i, j) => i + "," + j);
 
                 var resultados = new List<QuadroConcentracaoLiquidezCedentesDTO>();
@@ -683,6 +685,7 @@ namespace EvraTix
             else
             {
                 IEnumerable<string> idsCarteiras = carteira.CarteirasVinculadas.Select(x => x.Id.ToString());
+                if (!idsCarteiras.Any()) return new List<QuadroConcentracaoLiquidezSacadosDTO>();
                 var join = idsCarteiras.Aggregate((i, j) => i + "," + j);
 
                 var resultados = new List<QuadroConcentracaoLiquidezSacadosDTO>();
@@ -758,6 +761,7 @@ namespace EvraTix
             else
             {
                 IEnumerable<string> idsCarteiras = carteira.CarteirasVinculadas.Select(x => x.Id.ToString());
+                if (!idsCarteiras.Any()) return new List<QuadroConcentracaoCedentesDTO>();
                 var join = idsCarteiras.Aggregate((i, j) => i + "," + j);
 
                 var resultados = new List<QuadroConcentracaoCedentesDTO>();
@@ -829,6 +833,7 @@ namespace EvraTix
             else
             {
                 IEnumerable<string> idsCarteiras = carteira.CarteirasVinculadas.Select(x => x.Id.ToString());
+                if (!idsCarteiras.Any()) return new List<QuadroConcentracaoSacadosDTO>();
                 var join = idsCarteiras.Aggregate((i, j) => i + "," + j);
 
                 var resultados = new List<QuadroConcentracaoSacadosDTO>();
