@@ -108,7 +108,7 @@ namespace EvraTix
 				relatorios.AddRange(listaReembolso.Select(reembolso => new
 				{
 					reembolso,
-					infoCarteira = carteiras.FirstOrDefault(x => x.Id == reembolso.IdCarteira)
+					infoCarteira = carteiras.FirstOrDefault(x => x.Id == reembolso.IdCarteira) ?? new CarteiraNegocio().ListarPor(x => x.Id == reembolso.IdCarteira).FirstOrDefault()
 				}).OrderBy(a => a.reembolso.DataReembolso).Select(a => new RelatorioLiquidacaoFinanceiraVM()
 				{
 					DescricaoCarteira = "Carteira: " + a.infoCarteira.Nome.Trim(),
