@@ -158,6 +158,7 @@ namespace EvraTix.Repositorio
                     parameters.Add($"@{prop.Name}", prop.GetValue(entity) ?? DBNull.Value);
                 }              
                 var id = _apiClient.ExecuteScalarQueryAsync<int>(query, parameters, _connectionStringDebug).GetAwaiter().GetResult();
+                entity.Id = id;
                 if (log) AddLog(entity, default(T), Operation.Insert);
 
             }
