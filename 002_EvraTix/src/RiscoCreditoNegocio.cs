@@ -68,10 +68,10 @@ namespace EvraTix
                 // Se não houver registros no intervalo, pegar todos os registros anteriores à dataBase
                 if (!listHistorico.Any())
                 {
-                    // This fallback ignores the portfolio filter and the lower date bound, so
-                    // history from other portfolios can be returned.
+                    // This fallback ignores the lower date bound, so older history of this
+                    // portfolio can be returned.
                     listHistorico = repository.GetTodos()
-                        .Where(h => h.DataReferencia <= dataBase)
+                        .Where(h => h.DataReferencia <= dataBase && riscoCred.Contains(h.IdRiscoCredito))
                         .ToList();
                 }
                 
