@@ -63,10 +63,10 @@ namespace EvraTix
                 // Se não houver registros no intervalo, pegar todos os registros anteriores à dataBase
                 if (!listHistorico.Any())
                 {
-                    // This fallback drops both the portfolio filter and the twelve-month lower
+                    // This fallback keeps the portfolio filter but drops the twelve-month lower
                     // bound.
                     listHistorico = repository.GetTodos()
-                        .Where(h => h.DataReferencia <= dataBase)
+                        .Where(h => h.DataReferencia <= dataBase && riscoGP.Contains(h.IdRiscoGanhoPerda))
                         .ToList();
                 }
                 
