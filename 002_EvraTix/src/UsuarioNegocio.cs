@@ -218,7 +218,7 @@ namespace EvraTix
 
             var bodyModelo = $"<p>Seja bem vindo {model.Nome}! Acesse a plataforma de gestão de recebívei através das credencias abaixo:</p>{Environment.NewLine}";
             bodyModelo += $"<p>URL: <a href=\"{url}\">{url}</a></p>";
-            bodyModelo += $"<p>Usuário: {model.Nome} </p>";
+            bodyModelo += $"<p>Usuário: {model.Login} </p>";
             bodyModelo += $"<p>Senha: {model.Senha} </p>";
             bodyModelo += $"<p>Att, </p>{Environment.NewLine}";
 
