@@ -56,6 +56,9 @@ namespace EvraTix
                         int status = 0;
                         foreach (var itemBaixados in documentosSubstituidosPadraoTamanho)
                         {
+                            if (string.IsNullOrEmpty(itemBaixados))
+                                continue;
+
                             //caso nao localize o documento na contraparte ou nos titulos anteiores pendetes, nao calcula
                             if (titulosAnteriores.Where(x => x.Contains(itemBaixados)).Count() == 0)
                             {
@@ -195,15 +198,16 @@ namespace EvraTix
                     // CalcularElegibilidadePrazoVencimento is negated, so past-due titles are
                     // meant to yield a positive count of days.
                     var prazoVencimento = item.DataVencimentoTitulo > dataAquisicao ? 0 : CalcularElegibilidadePrazoVencimento(item.DataVencimentoTitulo, dataAquisicao) * -1;
+                    var prazoAVencer = CalcularElegibilidadePrazoVencimento(item.DataVencimentoTitulo, dataAquisicao);
 
                     if (excecao.HabilitarElegibilidadePrazoVencimentoMaximo)
                     {
-                        motivosElegibilidade += prazoVencimento > (excecao.ElegibilidadePrazoVencimentoMaximo ?? 0) ? "Prazo Vencimento Máximo;" : "";
+                        motivosElegibilidade += prazoAVencer > (excecao.ElegibilidadePrazoVencimentoMaximo ?? 0) ? "Prazo Vencimento Máximo;" : "";
                     }
 
                     if (excecao.HabilitarElegibilidadePrazoVencimentoMinimo)
                     {
-                        motivosElegibilidade += prazoVencimento < (excecao.ElegibilidadePrazoVencimentoMinimo ?? 0) ? "Prazo Vencimento Mínimo;" : "";
+                        motivosElegibilidade += prazoAVencer < (excecao.ElegibilidadePrazoVencimentoMinimo ?? 0) ? "Prazo Vencimento Mínimo;" : "";
                     }
 
                     if (excecao.ElegibilidadeAceitaTitulosVencido == 1)
@@ -236,18 +240,17 @@ namespace EvraTix
                     else
                     {
                         // Despite the name, this value comes from QuantidadeDiasUteis (business
-                        // days). If it returns 0, the decimal division below throws
-                        // DivideByZeroException.
+                        // days). If it returns 0, the flat rate is used instead.
                         var quantidadeDiasCorridos = new DatasNegocio().QuantidadeDiasUteis(item.DataEmissaoTitulo, item.DataVencimentoTitulo);
-                        double taxaNominal = (double)((taxaCessaoCalculada / 100) + 1) * 100;
+                        double taxaNominal = (double)taxaCessaoCalculada;
                         double taxaNaoNominal = (taxaNominal / 100) + 1;
 
                         // Monthly uses 21 business days and any other base uses 252. Example: 42
                         // days, monthly → exponent 0.5.
-                        var periodo = excecao.BasePeriodo.GetValueOrDefault() == (int)EFatorDeCalculo.Mensal ? (decimal)21 / quantidadeDiasCorridos : (decimal)252 / quantidadeDiasCorridos;
+                        var periodo = quantidadeDiasCorridos == 0 ? 0 : (excecao.BasePeriodo.GetValueOrDefault() == (int)EFatorDeCalculo.Mensal ? (decimal)21 / quantidadeDiasCorridos : (decimal)252 / quantidadeDiasCorridos);
 
                         var potencia = Math.Pow(taxaNaoNominal, (double)periodo);
-                        taxaCessao = ((decimal)potencia - 1) * 100;
+                        taxaCessao = quantidadeDiasCorridos == 0 ? taxaCessaoCalculada : ((decimal)potencia - 1) * 100;
                     }
 
                     var taxaCessaoMaxima = excecao.ElegibilidadeTaxaCessaoMaxima ?? 0;
