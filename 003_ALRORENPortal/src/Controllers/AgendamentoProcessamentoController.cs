@@ -35,6 +35,7 @@ namespace ALROREN.Portal.Controllers
         /// Recomputes the same permission flags as Index, so that a grid reloaded after a change
         /// shows the same buttons.
         /// </summary>
+        [RecAuthorize("Agendamentos", PermissionType.Leitura)]
         public ActionResult GridAgendamentos()
         {
             var model = ListarAgendamentosComNomeCarteira();
