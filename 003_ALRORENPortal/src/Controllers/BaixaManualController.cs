@@ -166,6 +166,7 @@ namespace ALROREN.Portal.Controllers
         {
             return this.PartialView("_ModalUpload");
         }
+        [RecAuthorize("ConsultaBaixaManual", Atlas.Rec.Utils.PermissionType.ReadAndWrite)]
         [HttpPost]
         public ActionResult Upload([Bind] CargaVM model)
         {
@@ -303,8 +304,15 @@ namespace ALROREN.Portal.Controllers
 
         }
 
+        [RecAuthorize("ConsultaBaixaManual", Atlas.Rec.Utils.PermissionType.ReadAndWrite)]
+        [HttpPost]
         public ActionResult UploadCydeTor(CargaVM model)
         {
+            if (model.Arquivo == null)
+            {
+                this.AddModelError("Arquivo", "Por favor, subir um arquivo");
+                return this.PartialView("_ModalUpload");
+            }
             var carteiraIdsDb = new CarteiraNegocio().ListarCarteirasCombo().Select(x => x.Id);
             var hssfworkbook = new XSSFWorkbook(model.Arquivo.InputStream);
             var sheet = hssfworkbook.GetSheetAt(0);
