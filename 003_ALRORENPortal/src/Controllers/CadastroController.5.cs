@@ -207,7 +207,7 @@ namespace ALROREN.Portal.Controllers
         /// </summary>
         /// <param name="guid"></param>
         /// <returns></returns>
-        [HttpGet]
+        [HttpPost]
         [RecAuthorize("CadastroCarteira", PermissionType.Delete)]
         public JsonResult DeletarContaCorrente(string guid)
         {
