@@ -97,6 +97,7 @@ namespace ALROREN.Portal.Controllers
                 ViewBag.Cedentes = ConsultaCedentes();
                 ViewBag.Sacados = ConsultaSacados();
                 AddModelError(ex.Message, ex, false);
+                return Json(new { Success = false, Id = model.Guid.ToString(), Messages = GetModelErrors() });
             }
             return Json(new { Success = true, Id = model.Guid.ToString(), Messages = GetModelErrors() });
         }
