@@ -38,8 +38,11 @@ namespace ALROREN.Portal.Controllers
         }
 
         [HttpPost]
+        [RecAuthorize("Conciliacao", PermissionType.LIST)]
         public ActionResult ConciliacaoResumoResultado(int idCarteira, DateTime dataConsulta)
         {
+            if (!UsuarioSat() && !new UsuarioCarteiraNegocio().ConsultaCarteirasUsuario(GetUsuario().Id).Contains(idCarteira))
+                return new HttpStatusCodeResult(403);
             ViewBag.Insert = Acesso.AcessoLiberado("Conciliacao", PermissionType.INSERT);
             var cliente = AppSettingsProvider.Get("ClienteControle");
             var consultaResumo = new ConciliacaoNegocio().ConciliacaoResumo(idCarteira, dataConsulta, cliente);
