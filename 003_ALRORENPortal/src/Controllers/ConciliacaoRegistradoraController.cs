@@ -48,6 +48,7 @@ namespace ALROREN.Portal.Controllers
 		}
 
 		[HttpPost]
+		[RecAuthorize("ConciliacaoRegistradora", Atlas.Rec.Utils.PermissionType.Add)]
 		public JsonResult EnviarValoresGrafeno(List<EnvioConciliacaoGrafenoDto> dtos, int idCarteira, DateTime dataConsulta, string margemVl, string margemTx)
 		{
 			try
@@ -62,6 +63,7 @@ namespace ALROREN.Portal.Controllers
 		}
 		
 		[HttpPost]
+		[RecAuthorize("ConciliacaoRegistradora", Atlas.Rec.Utils.PermissionType.Add)]
 		public JsonResult FinalizarConciliacaoGrafeno(int idCarteira, DateTime dataConsulta, string margemVl, string margemTx)
 		{
 			try
