@@ -34,6 +34,8 @@ namespace ALROREN.Portal.Controllers
         [HttpPost]
         public ActionResult CriarConfiguracao(Configuracao model)
         {
+            if (!UsuarioSat())
+                return Json(new { sucesso = false, message = "Acesso negado." });
             SetCollections();
             using (var configuracaoNegocio = new ConfiguracaoNegocio())
             {
@@ -64,6 +66,8 @@ namespace ALROREN.Portal.Controllers
         [HttpPost]
         public ActionResult EditarConfiguracao(Configuracao model)
         {
+            if (!UsuarioSat())
+                return Json(new { sucesso = false, message = "Acesso negado." });
             SetCollections();
             using (var configuracaoNegocio = new ConfiguracaoNegocio())
             {
@@ -87,6 +91,8 @@ namespace ALROREN.Portal.Controllers
         [HttpPost]
         public JsonResult DeletarConfiguracao(int id)
         {
+            if (!UsuarioSat())
+                return Json(new { sucesso = false, message = "Acesso negado." });
             using (var configuracaoNegocio = new ConfiguracaoNegocio())
             {
 
