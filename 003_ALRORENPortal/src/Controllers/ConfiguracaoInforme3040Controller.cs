@@ -25,6 +25,7 @@ namespace ALROREN.Portal.Controllers
 
         [HttpPost]
         [ValidateInput(false)]
+        [RecAuthorize("ConfiguracaoInforme3040", PermissionType.Edit)]
         public ActionResult EditarConfiguracao(ConfiguracaoInforme3040 model)
         {
 
