@@ -34,6 +34,7 @@ namespace ALROREN.Portal.Controllers
             return View();
         }
 
+        [RecAuthorize(RecurseNames.Configuracoes)]
         [ValidateInput(false)]
         [HttpPost]
         public ActionResult CriarDadosParametros([Bind] DadosParametrosVM model)
@@ -70,6 +71,7 @@ namespace ALROREN.Portal.Controllers
             return View(model);
         }
 
+        [RecAuthorize(RecurseNames.Configuracoes)]
         [ValidateInput(false)]
         [HttpPost]
         public ActionResult EditarDadosParametros(DadosParametrosVM model)
@@ -92,6 +94,7 @@ namespace ALROREN.Portal.Controllers
             return RedirectToAction("DadosParametros"); 
         }
 
+        [RecAuthorize(RecurseNames.Configuracoes)]
         [HttpGet]
         public JsonResult DeletarDadosParametros(string cnpj)
         {
