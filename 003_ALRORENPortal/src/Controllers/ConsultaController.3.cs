@@ -109,6 +109,7 @@ namespace ALROREN.Portal.Controllers
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
 
             var contentType = "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet";
@@ -201,6 +202,7 @@ namespace ALROREN.Portal.Controllers
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
 
             var contentType = "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet";
@@ -363,6 +365,7 @@ namespace ALROREN.Portal.Controllers
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
 
             var contentType = "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet";
@@ -429,6 +432,7 @@ namespace ALROREN.Portal.Controllers
             return Json(new { demora = ObtemQuantidadeDadosPosicao(filtro) > 50000 });
         }
 
+        [RecAuthorize("ConsultaDadosCalculados", PermissionType.Visualizacao)]
         [HttpPost]
         public ActionResult PosicaoCalculada(FiltroDadosCalculadosModel filtro)
         {
@@ -457,6 +461,9 @@ namespace ALROREN.Portal.Controllers
         {
             var posicaoNegocio = new PosicaoNegocio();
             var retorno = new FiltroDadosCalculadosModel();
+
+            if (filtro.IdCarteira != 0 && !UsuarioSat() && !new UsuarioCarteiraNegocio().ConsultaCarteirasUsuario(GetUsuario().Id).Contains(filtro.IdCarteira))
+                filtro.IdCarteira = 0;
 
             if (filtro.IdCarteira != 0)
             {
@@ -538,6 +545,8 @@ namespace ALROREN.Portal.Controllers
 
         private List<DadosPosicaoCalculadaBaixadaVM> ConsultaInfoCalculadaBaixados(FiltroDadosCalculadosModel filtro)
         {
+            if (!UsuarioSat() && !new UsuarioCarteiraNegocio().ConsultaCarteirasUsuario(GetUsuario().Id).Contains(filtro.IdCarteira))
+                return new List<DadosPosicaoCalculadaBaixadaVM>();
             var posicaoNegocio = new PosicaoNegocio();
             var dadosCarteira = new CarteiraNegocio().GetCarteiraById(filtro.IdCarteira);
             var dados = posicaoNegocio.ConsultarPosicaoCalculadaBaixados(filtro, 0);
