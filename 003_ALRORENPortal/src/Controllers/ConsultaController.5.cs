@@ -16,14 +16,16 @@ namespace ALROREN.Portal.Controllers
     {
         /// <summary>
         /// Builds the PDF for an export entry queued under guid, then drops that entry, so each
-        /// guid can be exported only once; a second request finds nothing and fails when
-        /// dadosExportar is dereferenced.
+        /// guid can be exported only once; a second request finds nothing and gets a
+        /// not-found response.
         /// </summary>
         public FileResult ExportarRelatorioPosicaoCalculadaBaixados(string guid)
         {
             // Matching is on the string form of the Guid, so guid must be in the default
             // hyphenated format that Guid.ToString() produces.
             var dadosExportar = _listaExportacaoCalculada.FirstOrDefault(x => x.Guid.ToString() == guid);
+            if (dadosExportar == null)
+                throw new HttpException(404, "Not Found");
             var reportParameterCollection = new List<ReportParameter>();
 
             var reportViewer = new ReportViewer
