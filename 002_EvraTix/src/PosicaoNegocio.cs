@@ -1427,6 +1427,17 @@ namespace EvraTix
             return dictionary;
         }
 
+        public Dictionary<string, string> ConsultaNomeSacadoPorCedente(string cedente)
+        {
+            var lista = _repositorio.Context.DadosRecCalculado.AsNoTracking().Where(x => x.CpfCnpjCedente == cedente && x.CpfCnpjSacado != null && x.NomeSacado != null).Select(x => new { Key = x.CpfCnpjSacado, Value = x.NomeSacado }).Distinct().OrderBy(x => x.Value).ToList();
+            Dictionary<string, string> dictionary = new Dictionary<string, string>();
+            foreach (var item in lista)
+            {
+                if (!dictionary.ContainsKey(item.Key)) dictionary.Add(item.Key, item.Value);
+            }
+            return dictionary;
+        }
+
         public Dictionary<string, string> ConsultaCarteirasPorOriginador(string originador)
         {
             // The ids are text, so they sort as text: "10" comes before "9".

@@ -59,7 +59,7 @@ namespace ALROREN.Portal.Controllers
         public ActionResult CarregarFiltroCedente(string cedente)
         {
             ViewBag.Originador = _posicaoNegocio.ConsultaOriginadoresPorCedente(cedente);
-            ViewBag.Sacados = _posicaoNegocio.ConsultaOriginadoresPorSacado(cedente);
+            ViewBag.Sacados = _posicaoNegocio.ConsultaNomeSacadoPorCedente(cedente);
             ViewBag.Fundo = DeParaCarteiras(_posicaoNegocio.ConsultaCarteirasPorCedente(cedente));
             ViewBag.Titulos = _posicaoNegocio.ConsultaTitulosPorCedente(cedente);
             return View("FiltroCedenteSelecionado");
