@@ -66,7 +66,10 @@ namespace ALROREN.Portal.Controllers
                     case "BAEABB17-5BEE-40F7-82CC-6BC67613331F": nomeArquivo = "QI" + segundos + ".REM"; break;
                 }
                 var guid = Guid.NewGuid().ToString();
-                _dadosGeracao.Add(new ConversorNfDados() { Guid = guid, Bytes = arquivo, NomeArquivo = nomeArquivo });
+                lock (_dadosGeracao)
+                {
+                    _dadosGeracao.Add(new ConversorNfDados() { Guid = guid, Bytes = arquivo, NomeArquivo = nomeArquivo });
+                }
                 return Json(new
                 {
                     success = true,
@@ -82,8 +85,12 @@ namespace ALROREN.Portal.Controllers
         [HttpGet]
         public FileResult DownloadArquivo(string guidExportacao)
         {
-            var dadosGeracao = _dadosGeracao.FirstOrDefault(x => x.Guid == guidExportacao);
-            _dadosGeracao.RemoveAll(x => x.Guid == guidExportacao);
+            ConversorNfDados dadosGeracao;
+            lock (_dadosGeracao)
+            {
+                dadosGeracao = _dadosGeracao.FirstOrDefault(x => x.Guid == guidExportacao);
+                _dadosGeracao.RemoveAll(x => x.Guid == guidExportacao);
+            }
 
             return File(dadosGeracao.Bytes, "application/octet-stream", dadosGeracao.NomeArquivo);
         }
@@ -120,6 +127,9 @@ namespace ALROREN.Portal.Controllers
         [HttpPost]
         public ActionResult ConsultaGridTitulos(FiltroDocumentosBaixadosVM filtro)
         {
+            if (!ListarCarteirasCombo().Any(c => c.Id.ToString() == filtro.IdCarteira.ToString()))
+                return new HttpStatusCodeResult(403);
+
             using (var atlasRecDao = new SATDao(ConnectionStringSat))
             {
                 var query = " select distinct IdCarteira, TipoTitulo, NumeroDocumento, SeuNumero, CpfCnpjSacado  from  TitulosBase ";
