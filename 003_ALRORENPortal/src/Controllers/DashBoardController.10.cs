@@ -301,6 +301,8 @@ namespace ALROREN.Portal.Controllers
                 // The patrimony date is capped at the query date, so a later processing day in the
                 // same month is never used.
                 if (dataConsultaPatrimonio != null && dataConsultaPatrimonio > dataConsulta) dataConsultaPatrimonio = dataConsulta;
+                // If no processing day was found for the month, the patrimony is 0.
+                if (dataConsultaPatrimonio == null) return 0;
 
                 if (carteira != null)
                 {
@@ -322,8 +324,6 @@ namespace ALROREN.Portal.Controllers
                     }
                 }
                 
-                // dataConsultaPatrimonio.Value throws if no processing day was found for the
-                // month.
                 return new DashBoardNegocio().ConsultaCreditorio(portfolio.ToString(), dataConsultaPatrimonio.Value).Valor;
             }
             else
@@ -337,12 +337,12 @@ namespace ALROREN.Portal.Controllers
                     var dataConsultaPatrimonio = new PosicaoNegocio().ConnsultaUltimoDiaProcessamentoMes(dataConsulta, item.Id.ToString());
 
                     if (dataConsultaPatrimonio != null && dataConsultaPatrimonio > dataConsulta) dataConsultaPatrimonio = dataConsulta;
+                    if (dataConsultaPatrimonio == null) continue;
 
                     if (carteira != null)
                     {
-                        // The guard checks the parent's CodigoPas, but the lookup uses each linked
-                        // portfolio's own CodigoPas.
-                        if (carteira.CodigoPas > 0)
+                        // The guard and the lookup both use each linked portfolio's own CodigoPas.
+                        if (item.CodigoPas > 0)
                         {
                             var resultPAS = new DashBoardNegocio().ConsultaPatrimonioCarteira(item.CodigoPas.ToString(), dataConsultaPatrimonio.Value, 1);
                             if (resultPAS != null)
@@ -456,10 +456,10 @@ namespace ALROREN.Portal.Controllers
             var verificacaoMinimoDireitoCreditorios = (totalAtual >= minimoTotal ? 1 : 0);
 
             // Both values are turned into percentages of the base. With base 1,000,000, minimum
-            // 500,000 and current 620,000, this gives 50.00 and 62.00. A base of 0 throws
-            // DivideByZeroException here.
-            minimoTotal = Math.Round(minimoTotal * 100 / PatriminiobaseCalculo, 2);
-            maximo = Math.Round(maximo * 100 / PatriminiobaseCalculo, 2);
+            // 500,000 and current 620,000, this gives 50.00 and 62.00. A base of 0 gives 0 for
+            // both.
+            minimoTotal = PatriminiobaseCalculo != 0 ? Math.Round(minimoTotal * 100 / PatriminiobaseCalculo, 2) : 0;
+            maximo = PatriminiobaseCalculo != 0 ? Math.Round(maximo * 100 / PatriminiobaseCalculo, 2) : 0;
 
             return Json(new
             {
@@ -494,8 +494,8 @@ namespace ALROREN.Portal.Controllers
             var maximo = totalAtual;
             var verificacaoMinimoDireitoCreditorios = (totalAtual >= minimoTotal ? 1 : 0);
 
-            minimoTotal = Math.Round(minimoTotal * 100 / PatriminiobaseCalculo, 2);
-            maximo = Math.Round(maximo * 100 / PatriminiobaseCalculo, 2);
+            minimoTotal = PatriminiobaseCalculo != 0 ? Math.Round(minimoTotal * 100 / PatriminiobaseCalculo, 2) : 0;
+            maximo = PatriminiobaseCalculo != 0 ? Math.Round(maximo * 100 / PatriminiobaseCalculo, 2) : 0;
 
             return new List<GraficoBarras>()
             {
@@ -535,9 +535,9 @@ namespace ALROREN.Portal.Controllers
             // a 5% limit gives 100,000; a provision of 80,000 passes and shows 4.00 against 5.00.
             var verificacaoMaximoPDD = (totalAtual <= maximoTotal ? 1 : 0);
 
-            // A base of 0 throws DivideByZeroException here.
-            maximoTotal = Math.Round(maximoTotal * 100 / totalBase, 2);
-            maximo = Math.Round(maximo * 100 / totalBase, 2);
+            // A base of 0 gives 0 for both values.
+            maximoTotal = totalBase != 0 ? Math.Round(maximoTotal * 100 / totalBase, 2) : 0;
+            maximo = totalBase != 0 ? Math.Round(maximo * 100 / totalBase, 2) : 0;
 
             return Json(new
             {
@@ -571,8 +571,8 @@ namespace ALROREN.Portal.Controllers
             var maximo = totalAtual;
             var verificacaoMaximoPDD = (totalAtual <= maximoTotal ? 1 : 0);
 
-            maximoTotal = Math.Round(maximoTotal * 100 / totalBase, 2);
-            maximo = Math.Round(maximo * 100 / totalBase, 2);
+            maximoTotal = totalBase != 0 ? Math.Round(maximoTotal * 100 / totalBase, 2) : 0;
+            maximo = totalBase != 0 ? Math.Round(maximo * 100 / totalBase, 2) : 0;
 
             return new List<GraficoBarras>()
             {
