@@ -51,7 +51,7 @@ namespace ALROREN.Portal.Controllers
 
             // Report parameters only carry strings, so the stored logo bytes are passed to the
             // report as Base64. This reads the first parameter record that Listar returns.
-            string logoLamina = Convert.ToBase64String(parametros.Logo, 0, parametros.Logo.Length);
+            string logoLamina = parametros?.Logo != null ? Convert.ToBase64String(parametros.Logo, 0, parametros.Logo.Length) : "";
             parametrosRel.Add(new ReportParameter("LogoLamina", logoLamina));
 
             // The report is always told the logo is JPEG, whatever format the stored bytes are in.
