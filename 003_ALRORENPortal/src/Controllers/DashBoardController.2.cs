@@ -73,7 +73,7 @@ namespace ALROREN.Portal.Controllers
             var resultadoGraficoDonutCDI = carteiraId == -1 ? new DashBoardGraficoTipoTituloNegocio().ListarPorData(data) : new DashBoardGraficoTipoTituloNegocio().ListarPorIdCarteiraData(carteiraId, data);
             if (resultadoGraficoDonutCDI == null || !resultadoGraficoDonutCDI.Any())
             {
-                new DashBoardGraficoTipoTituloNegocio().Processar(0, data);
+                new DashBoardGraficoTipoTituloNegocio().Processar(carteiraId, data);
             }
 
             return Json(new
@@ -170,7 +170,7 @@ namespace ALROREN.Portal.Controllers
                     ExibirGraficoMinimoDC                 = graficoMinimoDC ? 1 : 0,
                     ExibirGraficoMaximoPdd                = graficoMaximoPdd ? 1 : 0,
                     Id                                    = idConfiguracao,
-                    Guid                                  = Guid.Parse(guidConfiguracao)
+                    Guid                                  = string.IsNullOrEmpty(guidConfiguracao) ? Guid.NewGuid() : Guid.Parse(guidConfiguracao)
 
 
                 };
@@ -408,6 +408,7 @@ namespace ALROREN.Portal.Controllers
         }
 
         [HttpPost]
+        [RecAuthorize("DashBoardRisco", PermissionType.Visualizar)]
         public ActionResult GerarPDFRisco(string idCarteira, string dataBase)
         {
             try
