@@ -101,9 +101,8 @@ namespace ALROREN.Portal.Controllers
                 plist.Add(new ReportParameter("IndicadorRiscoCredProb", $"{risco.RiscoCredito.ProbabilidadeDefault:F2}%"));
                 plist.Add(new ReportParameter("IndicadorRiscoVariacaoCredProb", (risco.RiscoCredito.VariacaoProbabilidadeDefault > 0 ? "+" : "") + $"{risco.RiscoCredito.VariacaoProbabilidadeDefault:F2}%"));
 
-                // ToList throws if DevedoresPrincipais is null, before the ?? is reached, so the
-                // fallback only ever applies to a non-null result, which ToList never returns.
-                rv.LocalReport.DataSources.Add(new ReportDataSource("DevedoresPrincipais", (risco.DevedoresPrincipais.ToList() ?? new List<RiscoDevedoresPrincipais>())));
+                // When DevedoresPrincipais is null, an empty list is supplied instead.
+                rv.LocalReport.DataSources.Add(new ReportDataSource("DevedoresPrincipais", (risco.DevedoresPrincipais?.ToList() ?? new List<RiscoDevedoresPrincipais>())));
 
                 var riscoCredEnum = new RiscoCreditoNegocio();
                 var riscoHist = riscoCredEnum.ObterHistorico(idCarteira, risco.DataBase).ToList();
@@ -170,9 +169,8 @@ namespace ALROREN.Portal.Controllers
                 plist.Add(new ReportParameter("GanhoPerdaResultadoBruto", $"{risco.GanhoPerda.ResultadoBruto / 1_000:N0}"));
                 plist.Add(new ReportParameter("GanhoPerdaVariacaoResultadoBruto", (risco.GanhoPerda.VariacaoResultadoBruto > 0 ? "+" : "") + $"R${risco.GanhoPerda.VariacaoResultadoBruto:N2}"));
                 plist.Add(new ReportParameter("GanhoPerdaResultadoLiquido", $"{risco.GanhoPerda.ResultadoLiquido / 1_000:N0}"));
-                // Only the size of the net change is shown. A fall of 5,000 and a rise of 5,000
-                // both read "R$5,000", and the sign is lost.
-                plist.Add(new ReportParameter("GanhoPerdaVariacaoResultadoLiquido", $"R${Math.Abs(risco.GanhoPerda.VariacaoResultadoLiquido):N0}"));
+                // The net change is shown with its sign, "+" for a rise and "-" for a fall.
+                plist.Add(new ReportParameter("GanhoPerdaVariacaoResultadoLiquido", (risco.GanhoPerda.VariacaoResultadoLiquido < 0 ? "-" : risco.GanhoPerda.VariacaoResultadoLiquido > 0 ? "+" : "") + $"R${Math.Abs(risco.GanhoPerda.VariacaoResultadoLiquido):N0}"));
                 plist.Add(new ReportParameter("GanhoPerdaPercentualSobrePatrimonio", $"{risco.GanhoPerda.PercentualSobrePatrimonio:F2}%"));
                 plist.Add(new ReportParameter("GanhoPerdaVariacaoPercentualSobrePatrimonio", (risco.GanhoPerda.VariacaoPercentualPatrimonio > 0 ? "+" : "") + $"{risco.GanhoPerda.VariacaoPercentualPatrimonio:N2}"));
 
@@ -315,7 +313,7 @@ namespace ALROREN.Portal.Controllers
             var list = new List<RiscoSubordinadaDto>
             {
                 new RiscoSubordinadaDto{Descricao = "Mezanino", Valor = riscoSubordinacao.SubordinacaoMezanino},
-                new RiscoSubordinadaDto{Descricao = $"Cotas Seniores ({percentSeniores:F1}%)", Valor = riscoSubordinacao.SubordinacaoMezanino},
+                new RiscoSubordinadaDto{Descricao = $"Cotas Seniores ({percentSeniores:F1}%)", Valor = percentSeniores},
                 new RiscoSubordinadaDto{Descricao = "Subordinada", Valor = riscoSubordinacao.SubordinacaoSubordinada}
             };
 
