@@ -428,9 +428,9 @@ namespace ALROREN.Portal.Controllers
 
                     va = (Convert.ToDouble(_valorPDD) / Convert.ToDouble(_valorLiquido)) - 1;
 
-                    // The rate is compounded only when PDD exceeds the present value. Otherwise
-                    // TaxaCessao is saved as 0.
-                    if (va > 0)
+                    // The rate is compounded only when PDD exceeds the present value and the
+                    // business-day count is not zero. Otherwise TaxaCessao is saved as 0.
+                    if (va > 0 && dias != 0)
                     {
                         // Worked example: PDD 105 over present value 100 gives va = 0.05. With
                         // dias = 20, vp = 1.05^(1/20) - 1 ≈ 0.00244 per day, and tmedia =
