@@ -109,6 +109,13 @@ namespace ALROREN.Portal.Controllers
 
         public FileResult ExportarConciliacao(int idCarteira, DateTime dataConsulta, string margemVl, string margemTx, string chave, int apenasDivergentes, bool simples)
         {
+            if (!UsuarioSat())
+            {
+                var carteirasLiberadas = new UsuarioCarteiraNegocio().ConsultaCarteirasUsuario(GetUsuario().Id);
+                if (!carteirasLiberadas.Contains(idCarteira))
+                    throw new HttpException(403, "Acesso negado.");
+            }
+
             string controleCliente = AppSettingsProvider.Get("ClienteControle");
             var listaTemp = new ConciliacaoNegocio().ListarDadosConciliacao(idCarteira, dataConsulta, controleCliente, margemVl, margemTx, chave, apenasDivergentes, simples);
 
