@@ -346,7 +346,7 @@ namespace ALROREN.Portal.Controllers
                 {
                     IEnumerable<string> enumerable = listaCarteiraPas.Select(x => x.CodigoPas.ToString());
                     var patrimonioLista = new DashBoardNegocio().ConsultaPatrimonioListaCarteiras(enumerable, dataConsulta);
-                    if (patrimonioLista.Valor > 0)
+                    if (patrimonioLista != null && patrimonioLista.Valor > 0)
                     {
                         patrimonio += patrimonioLista.Valor;
                     }
