@@ -325,7 +325,7 @@ namespace ALROREN.Portal.Controllers
 
 
             //Quando o PAS esta nutulo sera trazido zero
-            retorno = new DashBoardNegocio().ConsultaPatrimonioCarteira(portfolio, dataConsulta);
+            retorno = portfolio != "0" ? null : new DashBoardNegocio().ConsultaPatrimonioCarteira(portfolio, dataConsulta);
             if (retorno == null)
             {
                 retorno = new QuadroResumoModel();
