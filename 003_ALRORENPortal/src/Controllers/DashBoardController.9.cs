@@ -377,7 +377,7 @@ namespace ALROREN.Portal.Controllers
                     {
                         Titulo = item.Key,
                         Valor = item.Sum(x => x.Valor),
-                        Percentual = (item.Sum(x => x.Valor) / total) * 100
+                        Percentual = total == 0 ? 0 : (item.Sum(x => x.Valor) / total) * 100
                     });
                 }
 
@@ -402,7 +402,7 @@ namespace ALROREN.Portal.Controllers
                     .Select(g => new DadosGraficos
                     {
                         Descricao = g.Key,
-                        Valor = Math.Round(g.Sum(x => x.Valor) / total * 100, 2)
+                        Valor = total == 0 ? 0 : Math.Round(g.Sum(x => x.Valor) / total * 100, 2)
                     }).ToList();
 
                 var valoresAcimaLimite = lista.Where(g => g.Valor >= limite).ToList();
