@@ -67,6 +67,7 @@ namespace ALROREN.Portal.Controllers
         }
 
         [HttpPost]
+        [RecAuthorize(programaId: "DashBoardPortfolio", permission: PermissionType.CanRead)]
         public JsonResult ConsultarEvolucaoPatrimonial(string idCarteira, DateTime dataInicio, DateTime dataFim)
         {
             try
@@ -90,6 +91,7 @@ namespace ALROREN.Portal.Controllers
         }
 
         [HttpGet]
+        [RecAuthorize(programaId: "DashBoardPortfolio", permission: PermissionType.CanRead)]
         public ActionResult ExportarEvolucaoPatrimonialExcel(string idCarteira, string dataInicio, string dataFim)
         {
             try
@@ -117,6 +119,7 @@ namespace ALROREN.Portal.Controllers
         }
 
         [HttpPost]
+        [RecAuthorize(programaId: "DashBoardPortfolio", permission: PermissionType.CanRead)]
         public ActionResult ExportarEvolucaoPatrimonialPdf(string idCarteira, DateTime dataInicio, DateTime dataFim, string chartImage)
         {
             try
@@ -193,13 +196,17 @@ namespace ALROREN.Portal.Controllers
                 {
                     try
                     {
-                        string tempPath = System.IO.Path.GetTempFileName() + ".png";
+                        string tempBasePath = System.IO.Path.GetTempFileName();
+                        string tempPath = tempBasePath + ".png";
                         System.IO.File.WriteAllBytes(tempPath, logoEmpresa);
 
-                        var image = PdfSharp.Drawing.XImage.FromFile(tempPath);
-                        gfx.DrawImage(image, margemEsquerda, yPoint, 80, 50);
+                        using (var image = PdfSharp.Drawing.XImage.FromFile(tempPath))
+                        {
+                            gfx.DrawImage(image, margemEsquerda, yPoint, 80, 50);
+                        }
 
                         try { System.IO.File.Delete(tempPath); } catch { }
+                        try { System.IO.File.Delete(tempBasePath); } catch { }
                     }
                     catch { }
                 }
@@ -227,10 +234,12 @@ namespace ALROREN.Portal.Controllers
                     try
                     {
                         byte[] chartBytes = Convert.FromBase64String(chartImage.Replace("data:image/png;base64,", ""));
-                        string tempChartPath = System.IO.Path.GetTempFileName() + ".png";
+                        string tempChartBasePath = System.IO.Path.GetTempFileName();
+                        string tempChartPath = tempChartBasePath + ".png";
                         System.IO.File.WriteAllBytes(tempChartPath, chartBytes);
 
-                        var chartImageXfmt = PdfSharp.Drawing.XImage.FromFile(tempChartPath);
+                        using (var chartImageXfmt = PdfSharp.Drawing.XImage.FromFile(tempChartPath))
+                        {
 
                         // Dimensões do gráfico
                         double chartWidth = Math.Min(700, larguraUtil);
@@ -239,8 +248,10 @@ namespace ALROREN.Portal.Controllers
 
                         gfx.DrawImage(chartImageXfmt, chartX, yPoint, chartWidth, chartHeight);
                         yPoint += chartHeight + 20;
+                        }
 
                         try { System.IO.File.Delete(tempChartPath); } catch { }
+                        try { System.IO.File.Delete(tempChartBasePath); } catch { }
                     }
                     catch { }
                 }
