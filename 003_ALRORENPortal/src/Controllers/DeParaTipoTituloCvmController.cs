@@ -102,6 +102,7 @@ namespace ALROREN.Portal.Controllers
         }
 
         [HttpPost]
+        [RecAuthorize("DeParaTipoTituloCvm", PermissionType.Pesquisar)]
         public ActionResult BuscarTitulosPorCarteira(int idCarteira)
         {
             var titulos = ConsultaNumeroDocumentosPorCarteira(idCarteira).Select(x => new KeyValueModel<string, string>(x.Key, x.Value));
