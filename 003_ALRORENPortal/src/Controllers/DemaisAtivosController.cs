@@ -69,6 +69,7 @@ namespace ALROREN.Portal.Controllers
             SetCollections();
             return View("Visualizar", demaisAtivos);
         }
+        [RecAuthorize("DemaisAtivosPAS", PermissionType.Read)]
         [HttpPost]
         public ActionResult SalvarDemaisAtivo([Bind] DemaisAtivosModel model)
         {
@@ -107,6 +108,7 @@ namespace ALROREN.Portal.Controllers
             ViewBag.IdDemaisTitulo = idDemaisTitulo;
             return PartialView("_ModalGarantidor", new GarantidorDemaisAtivosModel { DemaisAtivoId = idDemaisTitulo, Percentual = 0 });
         }
+        [RecAuthorize("DemaisAtivosPAS", PermissionType.Read)]
         [HttpPost]
         [ValidateInput(false)]
         public ActionResult CriarGarantidor([Bind] GarantidorDemaisAtivosModel model)
@@ -142,6 +144,7 @@ namespace ALROREN.Portal.Controllers
             ViewBag.IdDemaisTitulo = item.DemaisAtivoId;
             return PartialView("_ModalGarantidor", item);
         }
+        [RecAuthorize("DemaisAtivosPAS", PermissionType.Read)]
         [HttpPost]
         [ValidateInput(false)]
         public ActionResult AtualizarGarantidor([Bind] GarantidorDemaisAtivosModel model)
@@ -170,6 +173,7 @@ namespace ALROREN.Portal.Controllers
                 return Json(new { sucesso = false, erro = "Erro ao atualizar o garantidor" });
             }
         }
+        [RecAuthorize("DemaisAtivosPAS", PermissionType.Read)]
         [HttpPost]
         public JsonResult ExcluirGarantidor(int id)
         {
@@ -204,6 +208,7 @@ namespace ALROREN.Portal.Controllers
             ViewBag.IdDemaisTitulo = idDemaisTitulo;
             return PartialView("_ModalGarantia", new GarantiasDemaisAtivosModel { DemaisAtivoId = idDemaisTitulo, Percentual = 0 });
         }
+        [RecAuthorize("DemaisAtivosPAS", PermissionType.Read)]
         [HttpPost]
         [ValidateInput(false)]
         public ActionResult CriarGarantia([Bind] GarantiasDemaisAtivosModel model)
@@ -242,6 +247,7 @@ namespace ALROREN.Portal.Controllers
             ViewBag.TitulosBacen = ConsultaTitulosBacen();
             return PartialView("_ModalGarantia", item);
         }
+        [RecAuthorize("DemaisAtivosPAS", PermissionType.Read)]
         [HttpPost]
         [ValidateInput(false)]
         public ActionResult AtualizarGarantia([Bind] GarantiasDemaisAtivosModel model)
@@ -272,6 +278,7 @@ namespace ALROREN.Portal.Controllers
                 return Json(new { sucesso = false, erro = "Erro ao atualizar a garantia" });
             }
         }
+        [RecAuthorize("DemaisAtivosPAS", PermissionType.Read)]
         [HttpPost]
         public JsonResult ExcluirGarantia(int id)
         {
@@ -321,6 +328,7 @@ namespace ALROREN.Portal.Controllers
             ViewBag.IdDemaisTitulo = idDemaisTitulo;
             return PartialView("_ModalOperacoes", new OperacoesDemaisAtivosModel { DemaisAtivoId = idDemaisTitulo, IdOperacaoPas = idOperacaoPas });
         }
+        [RecAuthorize("DemaisAtivosPAS", PermissionType.Read)]
         [HttpPost]
         [ValidateInput(false)]
         public ActionResult CriarOperacoes([Bind] OperacoesDemaisAtivosModel model)
@@ -349,6 +357,7 @@ namespace ALROREN.Portal.Controllers
             ViewBag.IdDemaisTitulo = item.DemaisAtivoId;
             return PartialView("_ModalOperacoes", item);
         }
+        [RecAuthorize("DemaisAtivosPAS", PermissionType.Read)]
         [HttpPost]
         [ValidateInput(false)]
         public ActionResult AtualizarOperacoes([Bind] OperacoesDemaisAtivosModel model)
@@ -370,6 +379,7 @@ namespace ALROREN.Portal.Controllers
                 return Json(new { sucesso = false, erro = "Erro ao atualizar a operação" });
             }
         }
+        [RecAuthorize("DemaisAtivosPAS", PermissionType.Read)]
         [HttpPost]
         public JsonResult ExcluirOperacoes(string id)
         {
