@@ -99,6 +99,11 @@ namespace ALROREN.Portal.Controllers
                 if (model.CotistasSelecionados == "0")
                 {
                     List<Cotista> listaCotistas = MontarListaCotistas(model.DataDe, model.DataAte, Convert.ToInt32(model.IdCarteira)).Where(c => c.IdCotista != 0).ToList();
+                    if (listaCotistas.Count == 0)
+                    {
+                        ViewData["MsgErro"] = "Nenhum cotista encontrado!";
+                        return View(model);
+                    }
                     string cotistasSelecionados = "";
                     listaCotistas.ForEach(c => cotistasSelecionados += string.Format(",{0}", c.IdCotista));
                     model.CotistasSelecionados = cotistasSelecionados.Remove(0, 1);
@@ -150,6 +155,10 @@ namespace ALROREN.Portal.Controllers
 
         public ActionResult RetornaCotistas(DateTime? DataDe, DateTime? DataAte, int idAgente=0)
         {
+            if (Session["nomeUsuarioLogado"] == null)
+            {
+                return new HttpUnauthorizedResult();
+            }
             List<Cotista> Cotistas = MontarListaCotistas(DataDe, DataAte, idAgente);
             return Json(Cotistas, JsonRequestBehavior.AllowGet);
         }
@@ -207,6 +216,10 @@ namespace ALROREN.Portal.Controllers
 
         public JsonResult AtualizaCotistas(int id)
         {
+            if (Session["nomeUsuarioLogado"] == null)
+            {
+                return Json(new List<Cotista>());
+            }
             CarregaDropDowns(id);
             dynamic jsonData = ViewBag.Cotistas;
             return Json(jsonData);
