@@ -30,7 +30,7 @@ namespace ALROREN.Portal.Controllers
 
         private readonly string _reportPath = "~/Reports";
 
-        private readonly string _dataHoje = DateTime.Now.ToString("yyyyMMddhhmmss");
+        private readonly string _dataHoje = DateTime.Now.ToString("yyyyMMddHHmmss") + "_" + Guid.NewGuid().ToString("N");
 
         private string _usuario = "";
 
@@ -188,7 +188,9 @@ namespace ALROREN.Portal.Controllers
 
         private void GerarExportacaoInformeXml(string guid)
         {
-            var model = _listExportacao.FirstOrDefault(x => x.Guid.ToString() == guid);
+            ExportarInformeCvm489Exportacao model;
+            lock (_listExportacao)
+                model = _listExportacao.FirstOrDefault(x => x.Guid.ToString() == guid);
             if (model == null) return;
             var controleExportacao = new ControleExportacaoInformeCvm()
             {
@@ -225,14 +227,18 @@ namespace ALROREN.Portal.Controllers
             {
                 controleExportacao.DataFinalizacao = DateTime.Now;
                 controleExportacaoNegocio.Atualizar(controleExportacao);
-                _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
+                lock (_listExportacao)
+                    _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
             }
         }
         [HttpPost]
         public JsonResult ChamarExportar(int idCarteira, DateTime dataBase)
         {
+            if (!ListCarteiras().Any(c => c.Id == idCarteira))
+                return Json(new { Retorno = false });
             var guid = Guid.NewGuid();
-            _listExportacao.Add(new ExportarInformeCvm489Exportacao() { Guid = guid, IdCarteira = idCarteira, DataBase = dataBase });
+            lock (_listExportacao)
+                _listExportacao.Add(new ExportarInformeCvm489Exportacao() { Guid = guid, IdCarteira = idCarteira, DataBase = dataBase });
             return Json(new { Guid = guid });
         }
         [HttpPost]
@@ -246,23 +252,21 @@ namespace ALROREN.Portal.Controllers
                     return Json(new { Retorno = false, Mensagem = "Nenhuma carteira selecionada." });
                 }   
                 
-                if (idCarteiras.Contains(0))
-                {
-                    var todasCarteiras = ListCarteiras();
-                    idCarteiras = todasCarteiras.Select(c => c.Id).ToArray();
-                }
+                var todasCarteiras = ListCarteiras().Select(c => c.Id).ToArray();
+                idCarteiras = idCarteiras.Contains(0) ? todasCarteiras : idCarteiras.Intersect(todasCarteiras).ToArray();
 
                 var guidsGerados = new List<Guid>();
 
                 foreach (int idCarteira in idCarteiras)
                 {
                     var guid = Guid.NewGuid();
-                    _listExportacao.Add(new ExportarInformeCvm489Exportacao()
-                    {
-                        Guid = guid,
-                        IdCarteira = idCarteira,
-                        DataBase = dataBase
-                    });
+                    lock (_listExportacao)
+                        _listExportacao.Add(new ExportarInformeCvm489Exportacao()
+                        {
+                            Guid = guid,
+                            IdCarteira = idCarteira,
+                            DataBase = dataBase
+                        });
 
                     guidsGerados.Add(guid);
                 }
@@ -288,26 +292,36 @@ namespace ALROREN.Portal.Controllers
         [HttpPost]
         public JsonResult GerarArquivo(string guid)
         {
-            var carteira = _listExportacao.FirstOrDefault(x => x.Guid.ToString() == guid);
+            ExportarInformeCvm489Exportacao carteira;
+            lock (_listExportacao)
+                carteira = _listExportacao.FirstOrDefault(x => x.Guid.ToString() == guid);
             try
             {
                 byte[] pdfBytes = ExportarInformeCvm489(guid);
-                _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
                 carteira.Bytes = pdfBytes;
-                _listExportacao.Add(carteira);
+                lock (_listExportacao)
+                {
+                    _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
+                    _listExportacao.Add(carteira);
+                }
                 return Json(new { Retorno = true, Guid = guid });
             }
             catch (Exception ex)
             {
-                _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
+                lock (_listExportacao)
+                    _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
                 return Json(new { Retorno = false, Message = ex.Message });
             }
         }
 
         public FileResult DownloadArquivo(string guid)
         {
-            var carteira = _listExportacao.FirstOrDefault(x => x.Guid.ToString() == guid);
-            _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
+            ExportarInformeCvm489Exportacao carteira;
+            lock (_listExportacao)
+            {
+                carteira = _listExportacao.FirstOrDefault(x => x.Guid.ToString() == guid);
+                _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
+            }
             return File(carteira.Bytes, "application/pdf");
         }
 
@@ -356,7 +370,9 @@ namespace ALROREN.Portal.Controllers
             string mensageErro = "";
             _rootReport = HostingEnvironment.MapPath(_reportPath);
             var fileReportPath = $"{_rootReport}\\{_dataHoje}.pdf";
-            var model = _listExportacao.FirstOrDefault(x => x.Guid.ToString() == guid);
+            ExportarInformeCvm489Exportacao model;
+            lock (_listExportacao)
+                model = _listExportacao.FirstOrDefault(x => x.Guid.ToString() == guid);
             var negocioExportacao = new ProcessamentoCvmNegocio();
             negocioExportacao.ProcessamentoBases(model.IdCarteira, model.DataBase);
             var xml = negocioExportacao.GerarXml(model.IdCarteira, model.DataBase, out mensageErro);
@@ -378,7 +394,8 @@ namespace ALROREN.Portal.Controllers
             if (System.IO.File.Exists(fileReportPath))
                 System.IO.File.Delete(fileReportPath);
 
-            _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
+            lock (_listExportacao)
+                _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
             return bytes;
         }
 
