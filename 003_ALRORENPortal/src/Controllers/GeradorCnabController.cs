@@ -33,6 +33,7 @@ namespace ALROREN.Portal.Controllers
 
 
         [HttpPost]
+        [RecAuthorize("GeradorCnab")]
         public ActionResult Buscar([Bind] GeradorCnabViewModel model)
         {
 
@@ -44,6 +45,7 @@ namespace ALROREN.Portal.Controllers
 
 
         [HttpPost]
+        [RecAuthorize("GeradorCnab")]
         [ValidateInput(false)]
         public ActionResult Upload(
            [Bind] GeradorCnabViewModel model)
@@ -67,12 +69,15 @@ namespace ALROREN.Portal.Controllers
 
                 var guid = Guid.NewGuid().ToString();
 
-                _dadosGeracao.Add(new GeradorCnabDados
+                lock (_dadosGeracao)
                 {
-                    Guid = guid,
-                    Bytes = dadosArquivo,
-                    NomeArquivo = nomeArquivo
-                });
+                    _dadosGeracao.Add(new GeradorCnabDados
+                    {
+                        Guid = guid,
+                        Bytes = dadosArquivo,
+                        NomeArquivo = nomeArquivo
+                    });
+                }
                 
                 return Json(new { Success = true, Guid = guid });
             }
@@ -84,15 +89,21 @@ namespace ALROREN.Portal.Controllers
 
 
         [HttpGet]
+        [RecAuthorize("GeradorCnab")]
         public FileResult DownloadArquivo(string guidExportacao)
         {
-            var dadosExportacao = _dadosGeracao.FirstOrDefault(x => x.Guid == guidExportacao);
+            GeradorCnabDados dadosExportacao;
+            lock (_dadosGeracao)
+            {
+                dadosExportacao = _dadosGeracao.FirstOrDefault(x => x.Guid == guidExportacao);
 
-            _dadosGeracao.RemoveAll(x => x.Guid == guidExportacao);
+                _dadosGeracao.RemoveAll(x => x.Guid == guidExportacao);
+            }
 
             return File(dadosExportacao.Bytes, "application/octet-stream", dadosExportacao.NomeArquivo);
         }
 
+        [RecAuthorize("GeradorCnab")]
         public JsonResult CarregarContas(int idOriginador)
         {   
             using (var negocio = new DemaisParticipantesNegocio())
