@@ -27,6 +27,7 @@ namespace ALROREN.Portal.Controllers
         }
 
         [HttpPost]
+        [Fitros.RecAuthorize("GrupoEconomicoCedente", Atlas.Rec.Utils.PermissionType.Create)]
         [ValidateInput(false)]
         public ActionResult CriarGrupo([Bind] GrupoEconomicoCedente model)
         {
@@ -60,6 +61,7 @@ namespace ALROREN.Portal.Controllers
         }
 
         [HttpPost]
+        [Fitros.RecAuthorize("GrupoEconomicoCedente", Atlas.Rec.Utils.PermissionType.Update)]
         [ValidateInput(false)]
         public ActionResult EditarGrupo([Bind] GrupoEconomicoCedente model)
         {
