@@ -123,7 +123,12 @@ namespace ALROREN.Portal.Controllers
                 string colunaAR = rowData.GetCell(43) == null ? "" : rowData.GetCell(43).ToString();
                 string colunaAS = rowData.GetCell(44) == null ? "" : rowData.GetCell(44).ToString();
 
-                var dataPos = Convert.ToDateTime(colunaA);
+                if (!DateTime.TryParse(colunaA, out var dataPos))
+                {
+                    error = true;
+                    AddModelError("Arquivo",
+                        $"Linha {i}, campo Data Posição está em branco ou é inválida a Data.");
+                }
                 DateTime? dateTimeEmissaoTitulo;
                 try
                 {
@@ -438,8 +443,14 @@ namespace ALROREN.Portal.Controllers
         }
 
         [HttpPost]
+        [RecAuthorize("Implantacao", PermissionType.View)]
         public JsonResult ExcluirImplantacao(DateTime dataExclusao, int idCarteira)
         {
+            if (!GetCarga().Carteiras.Any(c => c.Id == idCarteira))
+            {
+                return Json(new { success = false });
+            }
+
             try
             {
                 //Assíncrono para liberar requisição 
