@@ -188,9 +188,8 @@ namespace ALROREN.Portal.Controllers
                         // answer leaves the row pending.
                         if (retornoStatus.operacao?.consultoraAssinou != "SIM") continue;
 
-                        // The header is located by the identifier the registry returns, parsed as
-                        // an int. A non-numeric identifier throws a FormatException here.
-                        var header = _importacaoNegocio.GetHeaderRemessaCnab900ById(Int32.Parse(retornoStatus.operacao.identificador));
+                        // The header is located by the id of the pending row that was queried.
+                        var header = _importacaoNegocio.GetHeaderRemessaCnab900ById(pendente.Id);
                         header.StatusIntegracao = "Assinado";
 
                         _importacaoNegocio.AtualizarHeaderRemessaCnab900(header);
