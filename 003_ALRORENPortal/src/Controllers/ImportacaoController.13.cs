@@ -41,8 +41,9 @@ namespace ALROREN.Portal.Controllers
             List<ArquivoHeaderBaixaNorrevia> header = importacaoNegocio.GetHeaderBaixaNorreviaByIdCarteira(IdCarteira);
             if (header == null || !header.Any()) return lstHeader;
             // DataImportacao.Value throws InvalidOperationException if any header has no import
-            // date, so this filter assumes every Elnodor header carries one.
-            header = header.Where(x => x.DataImportacao.Value >= dataInicial && x.DataImportacao.Value <= dataFim).ToList();
+            // date, so this filter assumes every Elnodor header carries one. The end of the range
+            // covers the whole dataFim day.
+            header = header.Where(x => x.DataImportacao.Value >= dataInicial && x.DataImportacao.Value < dataFim.Date.AddDays(1)).ToList();
             // Each header is paired with its detail rows once, so the two sums below read the same
             // list. For example, rows with ValorEfetivoOperacao 100.50 and 49.50 give
             // ValorTotalPagoNumber 150.00, and ValorTotalPago is that same value in display
@@ -74,9 +75,7 @@ namespace ALROREN.Portal.Controllers
             // layouts.
             if (!lstHeaderArquivo.Any()) return lstHeader;
             // Only the date part of DataImportacao is compared, so an import late on the dataFim
-            // day still passes when dataFim is midnight. The Elnodor and Evrilin queries compare
-            // the full timestamp instead, so for them the same dataFim drops imports made after
-            // midnight of that day.
+            // day still passes when dataFim is midnight.
             lstHeaderArquivo = lstHeaderArquivo.Where(x => x.DataImportacao.Date >= dataInicial && x.DataImportacao.Date <= dataFim).ToList();
             foreach (var item in lstHeaderArquivo)
             {
@@ -182,9 +181,9 @@ namespace ALROREN.Portal.Controllers
             List<HeaderArquivo> lstHeader = new List<HeaderArquivo>();
             List<ArquivoHeaderBaixaEvrilin> header = importacaoNegocio.GetHeaderBaixaEvrilinByCarteira(IdCarteira);
             if (header == null || !header.Any()) return lstHeader;
-            // The full timestamp is compared here, not the date part, so a dataFim at midnight
-            // excludes files imported later that day.
-            header = header.Where(x => x.DataImportacao >= dataInicial && x.DataImportacao <= dataFim).ToList();
+            // The end of the range covers the whole dataFim day, so a dataFim at midnight still
+            // includes files imported later that day.
+            header = header.Where(x => x.DataImportacao >= dataInicial && x.DataImportacao < dataFim.Date.AddDays(1)).ToList();
 
             return header.Select(item => new { item, detalhe = importacaoNegocio.ListarDetalhesBaixaEvrilinPorHeader(item.Id) })
                 .Select(a => new HeaderArquivo
