@@ -44,7 +44,7 @@ namespace ALROREN.Portal.Controllers
 
 
             ViewBag.Excluir = true;
-            if (carteira.HabilitarWorkFlowAprovacao && !GetUsuarioConsultor())
+            if (!GetUsuarioAdmin() && carteira.HabilitarWorkFlowAprovacao && !GetUsuarioConsultor())
             {
                 ViewBag.Excluir = false;
             }
@@ -99,6 +99,15 @@ namespace ALROREN.Portal.Controllers
         [HttpPost]
         public ActionResult ExcluirUploadReembolso(int id)
         {
+            if (!GetUsuarioAdmin() && !GetUsuarioConsultor())
+            {
+                var documento = ListarDocumentosUploadReembolsoPorId(id);
+                var carteira = new CarteiraNegocio().GetCarteiraById(documento.IdCarteira);
+                if (carteira.HabilitarWorkFlowAprovacao)
+                {
+                    return new HttpStatusCodeResult(403);
+                }
+            }
             ExcluirDocumentosUploadReembolsoPorId(id);
             return Json(new Result<bool>(true));
         }
