@@ -224,6 +224,7 @@ namespace ALROREN.Portal.Controllers
                     return headerArquivos;
 
                 var idsHeadersAssinados = new List<int>();
+                ValidaAssinaturaCRDC(IdCarteira, headerArquivos, dadosPendenteAssinatura, idsHeadersAssinados);
 
                 // Any header whose Id is in idsHeadersAssinados is shown as "Assinado" without
                 // building the row again.
