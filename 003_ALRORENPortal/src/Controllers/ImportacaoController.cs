@@ -24,7 +24,8 @@ namespace ALROREN.Portal.Controllers
 
             if (tipoConsulta == "todos")
             {
-                cargaVM.HeaderArquivo = ConsultarExcluir(tipoConsulta, "tipoLayout", idCarteira, dataInicial.Value, dataFim.Value, idHeader, e);
+                if (dataInicial.HasValue && dataFim.HasValue)
+                    cargaVM.HeaderArquivo = ConsultarExcluir(tipoConsulta, "tipoLayout", idCarteira, dataInicial.Value, dataFim.Value, idHeader, e);
             }
             else
             {
