@@ -43,6 +43,7 @@ namespace ALROREN.Portal.Controllers
             return PartialView("_ModalUpload");
         }
 
+        [RecAuthorize("ImportacaoDespesas", PermissionType.Insert)]
         [HttpPost]
         public ActionResult Upload([Bind] CargaVM model)
         {
@@ -175,6 +176,7 @@ namespace ALROREN.Portal.Controllers
 
         }
 
+        [RecAuthorize("ImportacaoDespesas", PermissionType.Delete)]
         [HttpPost]
         public JsonResult ExcluirImportacaoLotes(string dados)
         {
@@ -189,6 +191,7 @@ namespace ALROREN.Portal.Controllers
             return Json(new { Success = true });
         }
 
+        [RecAuthorize("ImportacaoDespesas", PermissionType.Delete)]
         [HttpPost]
         public JsonResult ExcluirImportacaoIndividual(int id)
         {
