@@ -37,6 +37,7 @@ namespace ALROREN.Portal.Controllers
         }
 
         [HttpPost]
+        [RecAuthorize("ImportarXml4.01", Atlas.Rec.Utils.PermissionType.Create)]
         public ActionResult Upload([Bind] CargaVM model)
         {
             if (model.Arquivo == null)
@@ -66,8 +67,12 @@ namespace ALROREN.Portal.Controllers
         }
 
         [HttpPost]
+        [RecAuthorize("ImportarXml4.01", Atlas.Rec.Utils.PermissionType.Create)]
         public JsonResult ExcluirImplantacao(DateTime dataExclusao, int idCarteira)
         {
+            if (!UsuarioSat() && !new UsuarioCarteiraNegocio().ConsultaCarteirasUsuario(GetUsuario().Id).Contains(idCarteira))
+                return Json(new { sucesso = false });
+
             try
             {
                 var negocio = new PosicaoNegocio();
