@@ -24,11 +24,15 @@ namespace ALROREN.Portal.Controllers
         }
 
         [HttpPost]
+        [RecAuthorize(nameof(Common.Enums.EnumPaginas.InclusaoManual), PermissionType.Visit)]
         public ActionResult Consultar(int idCarteira, DateTime dataInicial, DateTime dataFinal)
         {
             ViewBag.Insert = Acesso.AcessoLiberado(nameof(Common.Enums.EnumPaginas.InclusaoManual), PermissionType.Insert);
             ViewBag.Update = Acesso.AcessoLiberado(nameof(Common.Enums.EnumPaginas.InclusaoManual), PermissionType.Update);
             ViewBag.Delete = Acesso.AcessoLiberado(nameof(Common.Enums.EnumPaginas.InclusaoManual), PermissionType.Delete);
+
+            if (!UsuarioSat() && !new UsuarioCarteiraNegocio().ConsultaCarteirasUsuario(GetUsuario().Id).Contains(idCarteira))
+                return new HttpStatusCodeResult(System.Net.HttpStatusCode.Forbidden);
 
             return PartialView("_Grid", ConsultarTodos(idCarteira, dataInicial, dataFinal));
         }
@@ -51,6 +55,7 @@ namespace ALROREN.Portal.Controllers
 
         [HttpPost]
         [ValidateInput(false)]
+        [RecAuthorize(nameof(Common.Enums.EnumPaginas.InclusaoManual), PermissionType.Insert)]
         public ActionResult CriarInclusao([Bind] InclusaoManual model)
         {
             try
@@ -102,6 +107,7 @@ namespace ALROREN.Portal.Controllers
 
         [HttpPost]
         [ValidateInput(false)]
+        [RecAuthorize(nameof(Common.Enums.EnumPaginas.InclusaoManual), PermissionType.Update)]
         public ActionResult EditarInclusao([Bind] InclusaoManual model)
         {
             try
@@ -315,6 +321,7 @@ namespace ALROREN.Portal.Controllers
         }
 
         [HttpPost]
+        [RecAuthorize(nameof(Common.Enums.EnumPaginas.InclusaoManual), PermissionType.Delete)]
         public JsonResult ExcluirDespesa(int id)
         {
             try
