@@ -35,6 +35,9 @@ namespace ALROREN.Portal.Controllers
         [HttpPost]
         public ActionResult ConsultaMonitoramentoPeriodo(DateTime dataInicial, DateTime dataFim, int idCarteira)
         {
+            if (!UsuarioSat() && !new UsuarioCarteiraNegocio().ConsultaCarteirasUsuario(GetUsuario().Id).Contains(idCarteira))
+                return new HttpStatusCodeResult(403);
+
             IEnumerable<MonitoramentoVM> result = new DashBoardNegocio().ConsultaMonitoramentoPeriodo(dataInicial, dataFim, idCarteira);
 
             return PartialView("_GridMonitoramento", result);
@@ -53,11 +56,14 @@ namespace ALROREN.Portal.Controllers
         [HttpPost]
         public ActionResult ChamarGeracaoRelatorio(DateTime dataInicial, DateTime dataFim, int idCarteira)
         {
+            if (!UsuarioSat() && !new UsuarioCarteiraNegocio().ConsultaCarteirasUsuario(GetUsuario().Id).Contains(idCarteira))
+                return new HttpStatusCodeResult(403);
+
             var guid = Guid.NewGuid();
 
             IEnumerable<MonitoramentoVM> result = new DashBoardNegocio().ConsultaMonitoramentoPeriodo(dataInicial, dataFim, idCarteira);
 
-            _dadosExportarMonitoramentos.Add(new DadosExportarMonitoramento
+            lock (_dadosExportarMonitoramentos) _dadosExportarMonitoramentos.Add(new DadosExportarMonitoramento
             {
                 Guid= guid,
                 DataInicio = dataInicial,
@@ -71,7 +77,8 @@ namespace ALROREN.Portal.Controllers
 
         public FileResult GerarRelatorio(string guid)
         {
-            var dados = _dadosExportarMonitoramentos.FirstOrDefault(x => x.Guid.ToString() == guid);
+            DadosExportarMonitoramento dados;
+            lock (_dadosExportarMonitoramentos) dados = _dadosExportarMonitoramentos.FirstOrDefault(x => x.Guid.ToString() == guid);
             var result = dados.Dados;
             var parameters = new List<ReportParameter>();
             var viewer = new ReportViewer();
@@ -284,7 +291,7 @@ namespace ALROREN.Portal.Controllers
             viewer.LocalReport.Dispose();
             viewer.LocalReport.ReportPath = "";
 
-            _dadosExportarMonitoramentos.RemoveAll(x => x.Guid.ToString() == guid);
+            lock (_dadosExportarMonitoramentos) _dadosExportarMonitoramentos.RemoveAll(x => x.Guid.ToString() == guid);
 
             var fileReturn = new FileStreamResult(stream, "application/pdf");
 
