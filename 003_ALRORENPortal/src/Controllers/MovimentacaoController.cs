@@ -94,6 +94,9 @@ namespace ALROREN.Portal.Controllers
                 ViewBag.Insert = Acesso.AcessoLiberado("ConsultaDadosCalculados", Atlas.Rec.Utils.PermissionType.A);
                 ViewBag.UsuarioExterno = IsUsuarioExterno();
 
+                if (!CarteiraLiberada(filtro.IdCarteira))
+                    return Json(new { Success = false, Message = "Acesso negado à carteira." });
+
                 return PartialView("GridPosicaoCalculadaBaixados", ConsultaInfoCalculadaBaixados(filtro, false));
 
 
@@ -271,7 +274,9 @@ namespace ALROREN.Portal.Controllers
 
         private void MontarArquivoCsv(string guid)
         {
-            var dadosExportar = _listaExportacaoCalculada.FirstOrDefault(x => x.Guid.ToString() == guid);
+            ExportarMovimentacao dadosExportar;
+            lock (_listaExportacaoCalculada)
+                dadosExportar = _listaExportacaoCalculada.FirstOrDefault(x => x.Guid.ToString() == guid);
 
             var exportacao = new ControleExportacaoPosicao()
             {
@@ -299,7 +304,10 @@ namespace ALROREN.Portal.Controllers
 
                     for (int i = 0; i < line.Length; i++)
                     {
-                        sb.Append(line[i] + ",");
+                        var valor = line[i] ?? "";
+                        if (valor.IndexOfAny(new[] { ',', '"', '\r', '\n' }) >= 0)
+                            valor = "\"" + valor.Replace("\"", "\"\"") + "\"";
+                        sb.Append(valor + ",");
                     }
 
                     sb.Append("\r\n");
@@ -322,7 +330,8 @@ namespace ALROREN.Portal.Controllers
                 exportacao.DataFinalizacao = DateTime.Now;
                 posicaoNegocio.Atualizar(exportacao);
 
-                _listaExportacaoCalculada.RemoveAll(x => x.Guid.ToString() == guid);
+                lock (_listaExportacaoCalculada)
+                    _listaExportacaoCalculada.RemoveAll(x => x.Guid.ToString() == guid);
             }
         }
 
@@ -337,9 +346,13 @@ namespace ALROREN.Portal.Controllers
         [HttpPost]
         public JsonResult ChamarExportacao(FiltroDadosCalculadosModel filtro)
         {
+            if (!CarteiraLiberada(filtro.IdCarteira))
+                return Json(new { Success = false });
+
             var guid = Guid.NewGuid();
 
-            _listaExportacaoCalculada.Add(new ExportarMovimentacao { Filtro = filtro, Guid = guid });
+            lock (_listaExportacaoCalculada)
+                _listaExportacaoCalculada.Add(new ExportarMovimentacao { Filtro = filtro, Guid = guid });
 
 
             return Json(new { Guid = guid });
@@ -363,6 +376,7 @@ namespace ALROREN.Portal.Controllers
 
         }
 
+        [RecAuthorize("ConsultaMovimentacao", PermissionType.A)]
         [HttpPost]
         public JsonResult AtualizarMotivo(int idRegistro, string motivoPerda, string justificativa)
         {
@@ -378,7 +392,9 @@ namespace ALROREN.Portal.Controllers
 
         public FileResult ExportMovimentacoes(string guid)
         {
-            var dadosExportar = _listaExportacaoCalculada.FirstOrDefault(x => x.Guid.ToString() == guid);
+            ExportarMovimentacao dadosExportar;
+            lock (_listaExportacaoCalculada)
+                dadosExportar = _listaExportacaoCalculada.FirstOrDefault(x => x.Guid.ToString() == guid);
 
             var info = ConsultaInfoCalculadaBaixados(dadosExportar.Filtro, true);
             string[] infoNomeCols = { "DataPos", "IdCarteira", "Cnpj", "CpfCnpjOriginador", "CNAE", "NomeOriginador", "CpfCnpjCedente", "NomeCedente", "CpfCnpjSacado", "NomeSacado", "SeuNumero", "NumeroDocumento", "TipoNF", "NFE", "NumeroBanco", "Endereco", "CEP", "TipoTitulo", "Coobrigacao", "DataEmissaoTitulo", "DataAquisicaoTitulo", "DataVencimento", "ValorNominal", "ValorAquisicao", "ValorPresente", "DiasUteis", "DiasCalculados", "ValorPresenteAtualizado", "TaxaAACessao", "TaxaAARecebivel", "TaxaPeriodo", "TaxaDia", "ValorDiaDcAtualizado", "StatusRecebivel", "FaixaPDD", "ValorPDD", "NumeroRemessa", "RecebivelImplantado", "Justificativa", "ValorPago", "TipoBaixa" };
@@ -391,13 +407,16 @@ namespace ALROREN.Portal.Controllers
             var bytesReport = Excel<DadosPosicaoCalculadaBaixadaVM>.Export(info, "Consultas", infoNomeCols, colunas);
             var bytesVector = bytesReport.ToArray();
 
-            _listaExportacaoCalculada.RemoveAll(x => x.Guid.ToString() == guid);
+            lock (_listaExportacaoCalculada)
+                _listaExportacaoCalculada.RemoveAll(x => x.Guid.ToString() == guid);
             return File(bytesVector, excelcontentType, nomeArquivo);
         }
 
         public FileResult ExportarRelatorioPosicaoCalculada(string guid)
         {
-            var dadosExportar = _listaExportacaoCalculada.FirstOrDefault(x => x.Guid.ToString() == guid);
+            ExportarMovimentacao dadosExportar;
+            lock (_listaExportacaoCalculada)
+                dadosExportar = _listaExportacaoCalculada.FirstOrDefault(x => x.Guid.ToString() == guid);
 
             List<ReportParameter> reportParameters = new List<ReportParameter>();
             ReportViewer viewerReport = new ReportViewer();
@@ -442,7 +461,8 @@ namespace ALROREN.Portal.Controllers
             viewerReport.LocalReport.Dispose();
             viewerReport.LocalReport.ReportPath = "";
 
-            _listaExportacaoCalculada.RemoveAll(x => x.Guid.ToString() == guid);
+            lock (_listaExportacaoCalculada)
+                _listaExportacaoCalculada.RemoveAll(x => x.Guid.ToString() == guid);
             return new FileStreamResult(stream, "application/pdf");
         }
 
@@ -450,9 +470,13 @@ namespace ALROREN.Portal.Controllers
         [HttpPost]
         public JsonResult ChamarExportacaoCalculadaBaixados(FiltroDadosCalculadosModel filtro)
         {
+            if (!CarteiraLiberada(filtro.IdCarteira))
+                return Json(new { Success = false });
+
             var guid = Guid.NewGuid();
 
-            _listaExportacaoCalculada.Add(new ExportarMovimentacao { Filtro = filtro, Guid = guid });
+            lock (_listaExportacaoCalculada)
+                _listaExportacaoCalculada.Add(new ExportarMovimentacao { Filtro = filtro, Guid = guid });
 
 
             return Json(new { Guid = guid });
@@ -461,7 +485,9 @@ namespace ALROREN.Portal.Controllers
 
         public FileResult ExportarRelatorioPosicaoCalculadaBaixados(string guid)
         {
-            var dadosExportar = _listaExportacaoCalculada.FirstOrDefault(x => x.Guid.ToString() == guid);
+            ExportarMovimentacao dadosExportar;
+            lock (_listaExportacaoCalculada)
+                dadosExportar = _listaExportacaoCalculada.FirstOrDefault(x => x.Guid.ToString() == guid);
 
             List<ReportParameter> reportParameters = new List<ReportParameter>();
             ReportViewer viewerReport = new ReportViewer();
@@ -511,7 +537,8 @@ namespace ALROREN.Portal.Controllers
             viewerReport.LocalReport.Dispose();
             viewerReport.LocalReport.ReportPath = "";
 
-            _listaExportacaoCalculada.RemoveAll(x => x.Guid.ToString() == guid);
+            lock (_listaExportacaoCalculada)
+                _listaExportacaoCalculada.RemoveAll(x => x.Guid.ToString() == guid);
             return new FileStreamResult(stream, "application/pdf");
         }
 
@@ -540,6 +567,15 @@ namespace ALROREN.Portal.Controllers
             var posicaoNegocio = new PosicaoNegocio();
 
             ViewBag.TipoBaixa = posicaoNegocio.ConsultaTodosTipoBaixa();
+        }
+
+        private bool CarteiraLiberada(int idCarteira)
+        {
+            if (UsuarioSat())
+                return true;
+
+            var carteirasLiberadas = new UsuarioCarteiraNegocio().ConsultaCarteirasUsuario(GetUsuario().Id);
+            return carteirasLiberadas.Contains(idCarteira);
         }
 
         private IEnumerable<CarteiraModel> ConsultaCarteiras()
