@@ -79,6 +79,7 @@ namespace ALROREN.Portal.Controllers
         }
 
         [HttpPost]
+        [RecAuthorize("NovosPrecos", PermissionType.Inserir)]
         public ActionResult Upload([Bind] CargaVM model)
         {
             if (model.Arquivo == null)
@@ -138,7 +139,7 @@ namespace ALROREN.Portal.Controllers
                 if (!decimal.TryParse(novoValorPresente, out decimal novoValorPresenteValidado)) { existeErroValidacao = true; AddModelError("Arquivo", $"Linha {linha}, campo Novo Valor Presente está em branco ou inválida."); }
 
                 decimal novoValorPDDValidado = 0;
-                if (tipoAtualizacaoValidada == (int)TipoAtualizacao.VpPDD || tipoAtualizacaoValidada == (int)TipoAtualizacao.ApenasPDD)
+                if (tipoAtualizacaoValidada == (int)TipoAtualizacao.VpPDD || tipoAtualizacaoValidada == (int)TipoAtualizacao.ApenasPDD || tipoAtualizacaoValidada == (int)TipoAtualizacao.Todos)
                 {
                     if (!decimal.TryParse(novoValorPDD, out novoValorPDDValidado)) { existeErroValidacao = true; AddModelError("Arquivo", $"Linha {linha}, campo Novo Valor PDD está em branco ou inválida."); }
                 }
@@ -474,6 +475,7 @@ namespace ALROREN.Portal.Controllers
         }
 
         [HttpPost]
+        [RecAuthorize("NovosPrecos", PermissionType.Deletar)]
         public JsonResult Excluir(string dataExclusao, int idCarteira)
         {
             try
