@@ -30,6 +30,12 @@ namespace ALROREN.Portal.Controllers
 
         public ActionResult ExecutarRobo(int PeriodicidadeMinutos, string Emails, bool acao)
         {
+            //testa sessao do usuario
+            if (Session["nomeUsuarioLogado"] == null)
+            {
+                return RedirectToAction("Login", "Login");
+            }
+
             ExecucaoRobo execucaoRobo = new ExecucaoRobo();
             execucaoRobo.DataHora = DateTime.Now;
             execucaoRobo.Executar = acao;
@@ -43,6 +49,12 @@ namespace ALROREN.Portal.Controllers
 
         public ActionResult AdicionarAgendamentoRobo(int PeriodicidadeMinutos, string Emails, bool acao)
         {
+            //testa sessao do usuario
+            if (Session["nomeUsuarioLogado"] == null)
+            {
+                return RedirectToAction("Login", "Login");
+            }
+
             ExecucaoRobo execucaoRobo = new ExecucaoRobo();
             execucaoRobo.DataHora = DateTime.Now;
             execucaoRobo.IdUsuario = 1;
