@@ -418,6 +418,26 @@ namespace ALROREN.Portal.Controllers
                         log.DataFimProcessamento = DateTime.Now;
                         log.Status = "Com erro " + sucessoNoProcessamento;
                         new LogProcessamentoNegocio().Criar(log);
+
+                        // encerrar as datas restantes da fila desta carteira
+                        foreach (var filaRestante in fila.Where(x => x.idCarteira == carteira && x.DataProcessamento > dataProc))
+                        {
+                            FilaProcessamentoModel filaPendente = new FilaProcessamentoNegocio().ListarId(filaRestante.Id);
+                            if (filaPendente != null)
+                            {
+                                filaPendente.Status = (int)EnumFilaProcessamento.FINALIZADO_ERRO;
+                                new FilaProcessamentoNegocio().Atualizar(filaPendente);
+                            }
+
+                            LogProcessamento logPendente = new LogProcessamentoNegocio().ListarPorId(filaRestante.idFilaProcessamento);
+                            if (logPendente != null)
+                            {
+                                logPendente.DataInicioProcessamento = DateTime.Now;
+                                logPendente.DataFimProcessamento = DateTime.Now;
+                                logPendente.Status = $"Falha|Processamento de {filaRestante.DataProcessamento:dd/MM/yy} não executado devido a erro em {dataProc:dd/MM/yy}";
+                                new LogProcessamentoNegocio().Criar(logPendente);
+                            }
+                        }
                         // logar o fim do processamento da carteira
                         new LogSistemaNegocio().Criar(new LogSistema
                         {
@@ -620,11 +640,11 @@ namespace ALROREN.Portal.Controllers
                 }
                 else
                 {
-                    if (ultimoLog.Status.Contains("Sucesso"))
+                    if ((ultimoLog.Status ?? "").Contains("Sucesso"))
                     {
                         carteiraPosicao.StatusUltimoProcessamento = "Concluído";
                     }
-                    else if (ultimoLog.Status.Contains("Erro"))
+                    else if ((ultimoLog.Status ?? "").Contains("Erro"))
                     {
                         carteiraPosicao.StatusUltimoProcessamento = "Erro ao processar as datas: " + ultimoLog.DataInicioString + " - " + ultimoLog.DataFimString;
                     }
