@@ -92,10 +92,10 @@ namespace ALROREN.Portal.Controllers
         {
             try
             {
+                ViewBag.Telas = Telas();
                 if (!ModelState.IsValid)
                     return View("_ConsultasForm", model);
 
-                ViewBag.Telas = Telas();
                 QueryRecNegocio negocio = new QueryRecNegocio();
                 string mensagem = negocio.Atualizar(model);
 
@@ -152,6 +152,8 @@ namespace ALROREN.Portal.Controllers
             try
             {
                 CarteiraModel carteira = new CarteiraNegocio().GetCarteiraByGuid(idCarteira);
+                if (!CarteiraLiberada(idCarteira, carteira))
+                    throw new UnauthorizedAccessException("Acesso à carteira não permitido.");
                 var queryRecNegocio = new QueryRecNegocio();
 
                 int id = idCarteira == "0" ? 0 : carteira.Id;
@@ -160,7 +162,7 @@ namespace ALROREN.Portal.Controllers
                 if (queryRecNegocio.IsLargeVolume(dataTable, LimiteLinhasConsulta))
                 {
                     var queryRec = queryRecNegocio.ListarPorId(idConsulta);
-                    var baseFileName = $"Consulta_{queryRec.Descricao.Replace(" ", "_").Replace(":", "")}_{DateTime.Now:yyyyMMdd_HHmmss}";
+                    var baseFileName = $"Consulta_{NomeArquivoSeguro(queryRec.Descricao.Replace(" ", "_").Replace(":", ""))}_{DateTime.Now:yyyyMMdd_HHmmss}";
 
                     var tempPath = Server.MapPath("~/App_Data/TempDownloads");
                     if (!Directory.Exists(tempPath))
@@ -254,6 +256,8 @@ namespace ALROREN.Portal.Controllers
             try
             {
                 CarteiraModel carteira = new CarteiraNegocio().GetCarteiraByGuid(idCarteira);
+                if (!CarteiraLiberada(idCarteira, carteira))
+                    throw new UnauthorizedAccessException("Acesso à carteira não permitido.");
 
                 int id = idCarteira == "0" ? 0 : carteira.Id;
                 var queryRecNegocio = new QueryRecNegocio();
@@ -285,6 +289,8 @@ namespace ALROREN.Portal.Controllers
             try
             {
                 CarteiraModel carteira = new CarteiraNegocio().GetCarteiraByGuid(idCarteira);
+                if (!CarteiraLiberada(idCarteira, carteira))
+                    throw new UnauthorizedAccessException("Acesso à carteira não permitido.");
 
                 int id = idCarteira == "0" ? 0 : carteira.Id;
                 var queryRecNegocio = new QueryRecNegocio();
@@ -369,6 +375,22 @@ namespace ALROREN.Portal.Controllers
             query.IsFavorito = query.Favoritos?.Any(f => f.GuidUsuario.ToString() == GetUsuario().Guid.ToString()) == true;
 
             return query;
+        }
+
+        private bool CarteiraLiberada(string idCarteira, CarteiraModel carteira)
+        {
+            if (UsuarioSat())
+                return true;
+            if (idCarteira == "0" || carteira == null)
+                return false;
+            return new UsuarioCarteiraNegocio().ConsultaCarteirasUsuario(GetUsuario().Id).Contains(carteira.Id);
+        }
+
+        private static string NomeArquivoSeguro(string nome)
+        {
+            var invalidos = Path.GetInvalidFileNameChars();
+            var limpo = new string(nome.Select(c => invalidos.Contains(c) ? '_' : c).ToArray());
+            return limpo.Replace("..", "_");
         }
 
         private void SetCollections(string tela)
