@@ -236,7 +236,7 @@ namespace ALROREN.Model.DemaisParticipantes
         public HttpPostedFileBase DocumentoPost { get; set; }
 
         [NotMapped]
-        public bool AssinaDocumentos { get { return (this.AssinaSozinho == null && this.AssinaPorEndosso == null && this.AssinaTermoCessao == null ? false : true); } }
+        public bool AssinaDocumentos { get { return this.AssinaSozinho == true || this.AssinaPorEndosso == true || this.AssinaTermoCessao == true; } }
 
         public List<String> ObterNomesColunas()
         {
