@@ -23,7 +23,7 @@ namespace ALROREN.Tests.Importacao
         public CarteiraModel Carteira { get; }
         public Usuario Usuario { get; }
 
-        public Carga(bool elegibilidade = false)
+        public Carga(bool elegibilidade = false, Action<CarteiraModel> configurar = null)
         {
             var sufixo = Guid.NewGuid().ToString("N").Substring(0, 10);
             Carteira = new CarteiraModel
@@ -32,6 +32,7 @@ namespace ALROREN.Tests.Importacao
                 DataInicio = DateTime.Today.AddYears(-1), DataTransferencia = DateTime.Today.AddYears(-1), DataPosicao = DateTime.Today,
                 HabilitarCriterioElegibilidade = elegibilidade
             };
+            configurar?.Invoke(Carteira);
             using (var repositorio = new Repositorio<CarteiraModel>())
             {
                 repositorio.Adicionar(Carteira);

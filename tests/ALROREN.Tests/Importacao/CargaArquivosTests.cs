@@ -68,6 +68,54 @@ namespace ALROREN.Tests.Importacao
             Assert.Contains("Data de emissão do título maior que a data de vencimento", rejeitado.Motivos);
         }
 
+        // Taxa de cessão mensal (base do período 3), de 0 a 15%: 10% em 60 dias corridos dá cerca de 5% ao mês,
+        // e o título que vence no dia da emissão fica com a taxa do período (5%); os dois são aceitos.
+        [Fact]
+        public void Remessa_CNAB444_com_taxa_de_cessao_mensal_aceita_os_titulos_dentro_da_faixa()
+        {
+            var carga = new Carga(elegibilidade: true, configurar: c =>
+            {
+                c.HabilitarElegibilidadeTaxaCessao = true;
+                c.BasePeriodo = 3;
+                c.ElegibilidadeTaxaCessaoMinima = 0;
+                c.ElegibilidadeTaxaCessaoMaxima = 15;
+            });
+            var arquivo = new ArquivoLayout(Cnab444, DataArquivo)
+                .Registro<ArquivoHeaderRemessaRalrotro>("HEADER", "0")
+                .Registro<ArquivoRemessaRalrotro>("DETAIL", "1", Titulo("DOC-60", ("ValorTitulo", ArquivoLayout.Valor(1100m)), ("DataVencimentoTitulo", ArquivoLayout.Data6(DataArquivo.AddDays(60)))))
+                .Registro<ArquivoRemessaRalrotro>("DETAIL", "1", Titulo("DOC-0", ("ValorTitulo", ArquivoLayout.Valor(1050m))))
+                .Linha("9");
+
+            Assert.Equal("", carga.Importar(Cnab444 + "|Remessa", "taxa-" + Guid.NewGuid().ToString("N") + ".txt", arquivo.Bytes));
+
+            var header = new EvraTix.ImportacaoNegocio().GetHeaderRemessaRalrotroByCarteira(carga.Carteira.Id).Single();
+            using (var conexao = new SqlConnection(ConnectionStringHelper.GetAtlasRecConnectionString()))
+                Assert.Equal(new[] { "Aceito", "Aceito" }, conexao.Query<string>("select StatusElegibilidade from ArquivoRemessaRalrotro where IdHeaderRemessa = @id", new { id = header.Id }));
+        }
+
+        // Uma exceção do cedente e outra do sacado do mesmo título: ele é avaliado e gravado uma vez só.
+        [Fact]
+        public void Remessa_CNAB444_com_excecoes_do_cedente_e_do_sacado_do_titulo_grava_o_titulo_uma_vez()
+        {
+            var carga = new Carga(elegibilidade: true);
+            using (var repositorio = new EvraTix.Repositorio.Repositorio<CarteiraExcecaoElegibilidade>())
+            {
+                foreach (var (cedente, documento) in new[] { (true, "11222333000181"), (false, "11444777000161") })
+                    repositorio.Adicionar(new CarteiraExcecaoElegibilidade { Guid = Guid.NewGuid(), IdCarteira = carga.Carteira.Id, Cedente = cedente, CpfCnpj = documento, Nome = documento });
+                repositorio.Commit();
+            }
+            var arquivo = new ArquivoLayout(Cnab444, DataArquivo)
+                .Registro<ArquivoHeaderRemessaRalrotro>("HEADER", "0")
+                .Registro<ArquivoRemessaRalrotro>("DETAIL", "1", Titulo("DOC-EXC"))
+                .Linha("9");
+
+            Assert.Equal("", carga.Importar(Cnab444 + "|Remessa", "excecoes-" + Guid.NewGuid().ToString("N") + ".txt", arquivo.Bytes));
+
+            var header = new EvraTix.ImportacaoNegocio().GetHeaderRemessaRalrotroByCarteira(carga.Carteira.Id).Single();
+            using (var conexao = new SqlConnection(ConnectionStringHelper.GetAtlasRecConnectionString()))
+                Assert.Equal(1, conexao.ExecuteScalar<int>("select count(*) from ArquivoRemessaRalrotro where IdHeaderRemessa = @id", new { id = header.Id }));
+        }
+
         // Título CNAB 444 com cedente (pessoa jurídica) e sacado de documentos válidos.
         private static Dictionary<string, string> Titulo(string documento, params (string campo, string valor)[] outros)
         {
