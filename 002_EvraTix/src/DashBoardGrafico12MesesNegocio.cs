@@ -172,11 +172,12 @@ namespace EvraTix
             }
 
             // Each row goes through Criar, which commits it on its own and turns any error into a
-            // returned message. That message is ignored here, so a failed insert does not stop the
-            // rows after it.
+            // returned message; a non-empty message is raised here.
             foreach (var item in retorno)
             {
-                Criar(item);
+                var erro = Criar(item);
+                if (!string.IsNullOrEmpty(erro))
+                    throw new InvalidOperationException(erro);
             }
         }
 
@@ -275,7 +276,9 @@ namespace EvraTix
 
             foreach (var item in retorno)
             {
-                Criar(item);
+                var erro = Criar(item);
+                if (!string.IsNullOrEmpty(erro))
+                    throw new InvalidOperationException(erro);
             }
         }
 
@@ -430,7 +433,9 @@ namespace EvraTix
 
                 foreach (var item in retorno)
                 {
-                    Criar(item);
+                    var erro = Criar(item);
+                    if (!string.IsNullOrEmpty(erro))
+                        throw new InvalidOperationException(erro);
                 }
             }
             catch (Exception)
@@ -551,7 +556,9 @@ namespace EvraTix
 
             foreach (var item in retorno)
             {
-                Criar(item);
+                var erro = Criar(item);
+                if (!string.IsNullOrEmpty(erro))
+                    throw new InvalidOperationException(erro);
             }
         }
     }
