@@ -205,5 +205,50 @@ namespace ALROREN.Tests.Dashboards
                 Assert.Equal(1, configuracao.ExibirGraficoMaximoPdd);
             }
         }
+
+        [Fact]
+        public void Quadros_da_carteira_consolidada_tomam_os_percentuais_sobre_a_soma_das_vinculadas()
+        {
+            var data = new DateTime(2026, 3, 16);
+            CarteiraModel NovaCarteira(int tipo)
+            {
+                var carteira = new CarteiraModel
+                {
+                    Guid = Guid.NewGuid(), Nome = "Consolidada " + Guid.NewGuid().ToString("N").Substring(0, 10), Cnpj = "11222333000181", Ativo = true,
+                    TipoCarteira = tipo, DataInicio = data.AddYears(-1), DataTransferencia = data.AddYears(-1)
+                };
+                using (var repositorio = new Repositorio<CarteiraModel>())
+                {
+                    repositorio.Adicionar(carteira);
+                    repositorio.Commit();
+                }
+                return carteira;
+            }
+            var consolidada = NovaCarteira(2);
+            // Cada vinculada: 800 de direitos creditórios, 80 vencidos (10%).
+            foreach (var filha in new[] { NovaCarteira(1), NovaCarteira(1) })
+            {
+                using (var repositorio = new Repositorio<CarteiraVinculadas>())
+                {
+                    repositorio.Adicionar(new CarteiraVinculadas { IdCarteiraOrigem = consolidada.Id, IdCarteiraDestino = filha.Id });
+                    repositorio.Commit();
+                }
+                using (var repositorio = new Repositorio<ALROREN.Model.Dashboards.DashBoardQuadrosInicias>())
+                {
+                    repositorio.Adicionar(new ALROREN.Model.Dashboards.DashBoardQuadrosInicias
+                    {
+                        Guid = Guid.NewGuid(), IdCarteira = filha.Id, Data = data, DireitosCreditorios = 800m, PercentualDireitosCreditorios = 80m,
+                        VencidosNaoPagos = 80m, PercentualVencidosNaoPagos = 10m, Pdd = 40m, PercentualPdd = 4m
+                    });
+                    repositorio.Commit();
+                }
+            }
+
+            var quadros = new EvraTix.DashBoardQuadrosIniciasNegocio().ListarPorIdCarteiraData(consolidada.Id, data);
+
+            Assert.Equal(1600m, quadros.DireitosCreditorios);
+            Assert.Equal(100m, quadros.PercentualDireitosCreditorios);
+            Assert.Equal(10m, quadros.PercentualVencidosNaoPagos);
+        }
     }
 }

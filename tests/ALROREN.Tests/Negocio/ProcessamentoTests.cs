@@ -161,6 +161,14 @@ namespace ALROREN.Tests.Negocio
             Assert.Equal(900.00m, Posicao(carteira, new DateTime(2026, 3, 5)).Single().ValorNominal);
         }
 
+        [Fact]
+        public void Maior_data_anterior_de_carteira_sem_posicao_calculada_e_o_dia_corrente()
+        {
+            var carteira = NovaCarteira();
+
+            Assert.Equal(DateTime.Today, new DadosRecCalculadoNegocio().PegarMaiorDataAnterior(carteira.Id, new DateTime(2026, 4, 20)).Date);
+        }
+
         private static CarteiraModel NovaCarteira()
         {
             var carteira = new CarteiraModel
