@@ -129,10 +129,8 @@ namespace EvraTix
             }
             catch (Exception ex)
             {
-                // On failure a brand new Guid is returned that was never saved. Looking it up by
-                // guid afterwards finds no header, so callers can't tell failure from success by
-                // the return type alone.
-                return Guid.NewGuid();
+                // On failure the exception is passed on to the caller.
+                throw;
             }
         }
 
@@ -259,9 +257,7 @@ namespace EvraTix
             }
             catch (Exception ex)
             {
-                // A new Guid that was never saved is returned when saving fails, so it matches no
-                // header row.
-                return Guid.NewGuid();
+                throw;
             }
         }
 
@@ -409,9 +405,7 @@ namespace EvraTix
             }
             catch (Exception ex)
             {
-                // On failure an empty header is returned with default values, Guid.Empty included,
-                // instead of null or an exception.
-                return new ArquivoHeaderBaixaGarretix();
+                throw;
             }
         }
 
@@ -540,9 +534,7 @@ namespace EvraTix
             }
             catch (Exception ex)
             {
-                // On failure an empty header with default values is returned, so callers must
-                // check its Guid or Id.
-                return new ArquivoHeaderRemessaGarretix();
+                throw;
             }
         }
 
