@@ -327,9 +327,9 @@ namespace EvraTix
             else
             {
                 var listaCarteiras = carteira.CarteirasVinculadas.Select(x => x.Id.ToString()).Distinct().ToList();
-                // Aggregate without a seed throws on an empty sequence, so a non-child portfolio
-                // with no linked portfolios fails here instead of yielding an empty list. For ids
+                // A non-child portfolio with no linked portfolios yields an empty list. For ids
                 // 4, 7 and 4 the argument is "4,7".
+                if (!listaCarteiras.Any()) return new List<DadosLiquidezFuturo>();
                 var carteirasVinculadasString = listaCarteiras.Aggregate((i, j) => (i + "," + j));
                 using (var SATDao = new SATDao(_connStr))
                 {
