@@ -5,10 +5,12 @@ using System.Linq;
 using System.Web.Mvc;
 using System.Web.Routing;
 using ALROREN.Model;
+using ALROREN.Model.Dashboards;
 using ALROREN.Model.ViewModel;
 using ALROREN.Portal.Controllers;
 using ALROREN.Tests.Portal;
 using ClosedXML.Excel;
+using EvraTix;
 using EvraTix.Repositorio;
 using PdfSharp.Pdf.IO;
 using Xunit;
@@ -133,6 +135,27 @@ namespace ALROREN.Tests.Dashboards
         }
 
         [Fact]
+        public void Concentracao_de_carteira_de_consolidacao_sem_carteiras_vinculadas_fica_vazia()
+        {
+            var data = new DateTime(2026, 7, 16);
+            var consolidacao = new CarteiraModel
+            {
+                Guid = Guid.NewGuid(), Nome = "Consolidação " + Guid.NewGuid().ToString("N").Substring(0, 10), Cnpj = "11222333000181", Ativo = true,
+                TipoCarteira = 2, DataInicio = data.AddYears(-1), DataTransferencia = data.AddYears(-1), DataPosicao = data
+            };
+            using (var repositorio = new Repositorio<CarteiraModel>())
+            {
+                repositorio.Adicionar(consolidacao);
+                repositorio.Commit();
+            }
+            var negocio = new RelatorioConcentracaoNegocio();
+
+            negocio.ProcessarTodos(consolidacao.Id, data);
+
+            Assert.Empty(negocio.ConsultaConcentracaoCedentes(consolidacao.Id, data));
+        }
+
+        [Fact]
         public void Risco_processado_aparece_na_consulta_e_no_relatorio()
         {
             var posicao = new CarteiraProcessada(new DateTime(2026, 8, 14));
@@ -147,6 +170,28 @@ namespace ALROREN.Tests.Dashboards
             Assert.Equal(new[] { "Sacado Y", "Sacado X", "Sacado Z" }, risco.DevedoresPrincipais.OrderByDescending(x => x.ValorExposicao).Select(x => x.NomeDevedor));
             Assert.Equal(posicao.Data.ToString("yyyy-MM-dd"), Dados(Controller().ConsultaUltimaDataRisco(guid))["dataBase"]);
             Assert.True(Paginas(Controller().MontarRiscoReport(guid, posicao.Data)) > 0);
+        }
+
+        [Fact]
+        public void Historico_de_risco_de_credito_de_carteira_sem_historico_nao_traz_o_de_outra_carteira()
+        {
+            var data = new DateTime(2026, 9, 15);
+            var comHistorico = new CarteiraProcessada(data);
+            var semHistorico = new CarteiraProcessada(data);
+            var risco = new RiscoCredito { Guid = Guid.NewGuid(), IdCarteira = comHistorico.Carteira.Id, DataBase = data, DataCriacao = DateTime.Now };
+            using (var repositorio = new Repositorio<RiscoCredito>())
+            {
+                repositorio.Adicionar(risco);
+                repositorio.Commit();
+            }
+            using (var repositorio = new Repositorio<RiscoCreditoHistorico>())
+            {
+                repositorio.Adicionar(new RiscoCreditoHistorico { IdRiscoCredito = risco.Guid, DataReferencia = data.AddMonths(-1), Periodo = "08/2026", TaxaInadimplencia = 5, ProbabilidadeDefault = 2, DataCriacao = DateTime.Now });
+                repositorio.Commit();
+            }
+
+            Assert.Single(new RiscoCreditoNegocio().ObterHistorico(comHistorico.Carteira.Id, data));
+            Assert.Empty(new RiscoCreditoNegocio().ObterHistorico(semHistorico.Carteira.Id, data));
         }
 
         [Fact]

@@ -69,5 +69,42 @@ namespace ALROREN.Tests.Exportacoes
             Assert.EndsWith("000002", linhas[1]);
             Assert.EndsWith("000003", linhas[2]);
         }
+
+        [Fact]
+        public void Cada_baixa_manual_do_CNAB_444_leva_o_codigo_da_sua_coobrigacao_e_o_CEP_sem_traco()
+        {
+            var data = new DateTime(2026, 7, 16);
+            var carteira = DadosExportacao.NovaCarteira();
+            var originador = NovoOriginador();
+            var comCoobrigacao = DadosExportacao.NovaPosicao(carteira.Id, data, DadosExportacao.NovoCnpj(), "Duplicata", 800m, data.AddDays(20));
+            var semCoobrigacao = DadosExportacao.NovaPosicao(carteira.Id, data, DadosExportacao.NovoCnpj(), "Duplicata", 900m, data.AddDays(25));
+            comCoobrigacao.Coobrigacao = "S";
+            using (var repositorio = new Repositorio<DadosRecCalculadoModel>())
+            {
+                repositorio.Atualizar(comCoobrigacao);
+                repositorio.Commit();
+            }
+            using (var repositorio = new Repositorio<BaixaManual>())
+            {
+                foreach (var titulo in new[] { comCoobrigacao, semCoobrigacao })
+                    repositorio.Adicionar(new BaixaManual { IdCarteira = carteira.Id, DataBaixa = data, Valor = 100m, Boleto = titulo.NumeroDocumento, SeuNumero = titulo.SeuNumero, Quitacao = false, Usuario = "admin" });
+                repositorio.Commit();
+            }
+            var tela = DadosExportacao.Tela(new GeradorCnabController(), "GeradorCnab/Index");
+            var filtro = new GeradorCnabViewModel { Originador = originador.Id, IdCarteira = carteira.Id, TipoCnab = Cnab444, DataOperacao = data };
+            var origens = Assert.IsAssignableFrom<IEnumerable<GeradorCnabGridViewModel>>(Assert.IsType<PartialViewResult>(tela.Buscar(filtro)).Model);
+            filtro.Dados = string.Join(",", origens.Select(x => $"{x.IdOrigem}${x.OrigemCadastro}${x.IdCarteira}"));
+
+            var gerado = Assert.IsType<JsonResult>(tela.Upload(filtro));
+            var arquivo = Assert.IsType<FileContentResult>(tela.DownloadArquivo((string)DadosExportacao.Campo(gerado, "Guid")));
+
+            var linhas = Encoding.UTF8.GetString(arquivo.FileContents).Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+            var linhaCom = linhas.Single(x => x.Contains(comCoobrigacao.SeuNumero));
+            var linhaSem = linhas.Single(x => x.Contains(semCoobrigacao.SeuNumero));
+            Assert.Equal("01", linhaCom.Substring(20, 2));
+            Assert.Equal("02", linhaSem.Substring(20, 2));
+            Assert.Contains("01310100", linhaSem);
+            Assert.Equal(444, linhaSem.Length);
+        }
     }
 }
