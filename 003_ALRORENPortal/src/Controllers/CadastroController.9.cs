@@ -79,6 +79,7 @@ namespace ALROREN.Portal.Controllers
                 ViewBag.Cedentes = ConsultaCedentes();
                 ViewBag.Sacados = ConsultaSacados();
                 AddModelError(ex.Message, ex, false);
+                return Json(new { success = false, Guid = model.Guid.ToString(), errors = GetModelErrors() });
             }
             return Json(new { success = true,  Guid = model.Guid.ToString(), errors = GetModelErrors() });
         }
