@@ -244,6 +244,8 @@ namespace ALROREN.Portal.Controllers
         public FileResult ExportPosicaoCalculada(string guid, string selecionados)
         {
             ExportarConsultaDiaria dadosExportar = _listaExportacaoCalculada.FirstOrDefault(x => x.Guid.ToString() == guid);
+            if (dadosExportar == null)
+                throw new System.Web.HttpException(404, "Not Found");
 
             FiltroDadosCalculadosModel data = ConsultaInfoCalculada(dadosExportar.Filtro);
 
@@ -261,6 +263,8 @@ namespace ALROREN.Portal.Controllers
         public FileResult ExportarRelatorioPosicaoCalculada(string guid)
         {
             ExportarConsultaDiaria dadosExportar = _listaExportacaoCalculada.FirstOrDefault(x => x.Guid.ToString() == guid);
+            if (dadosExportar == null)
+                throw new System.Web.HttpException(404, "Not Found");
 
             List<ReportParameter> reportParameters = new List<ReportParameter>();
 
