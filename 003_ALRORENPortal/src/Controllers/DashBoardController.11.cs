@@ -61,18 +61,16 @@ namespace ALROREN.Portal.Controllers
             var quadroTopo = DadosQuadrosIniciaisGeral();
             var parametros = new DadosParametrosNegocio().Listar().FirstOrDefault();
 
-            // The portal parameters must exist and hold a logo: FirstOrDefault returns null when
-            // none are stored, and a null Parameters object or Logo throws here before any report
-            // is built. The logo goes to the report as Base64 text, and the report is told it is a
-            // JPEG.
-            var imgcasper = Convert.ToBase64String(parametros.Logo, 0, parametros.Logo.Length);
+            // With no portal parameters, or none with a logo, the logo is empty. The logo goes to
+            // the report as Base64 text, and the report is told it is a JPEG.
+            var imgcasper = parametros?.Logo != null ? Convert.ToBase64String(parametros.Logo, 0, parametros.Logo.Length) : "";
 
             listaParametros.Add(new ReportParameter("LogoLamina", imgcasper));
             listaParametros.Add(new ReportParameter("LogoLaminaTipoArquivo", "image/jpeg"));
 
             // A missing disclaimer is sent as an empty string, so the report parameter always has
             // a value.
-            string Disclaimer = parametros.Disclaimer != null ? parametros.Disclaimer : "";
+            string Disclaimer = parametros?.Disclaimer != null ? parametros.Disclaimer : "";
 
             listaParametros.Add(new ReportParameter("Disclaimer", Disclaimer));
 

@@ -50,8 +50,8 @@ namespace ALROREN.Portal.Controllers
             var dadosParametros = new DadosParametrosNegocio().Listar().FirstOrDefault();
 
             // The logo is passed to the report as Base64 text and declared as image/jpeg just
-            // below. This needs a parameters row that has a logo.
-            var convertedFile = System.Convert.ToBase64String(dadosParametros.Logo, 0, dadosParametros.Logo.Length);
+            // below; with no parameters row, or one without a logo, it is empty.
+            var convertedFile = dadosParametros?.Logo != null ? System.Convert.ToBase64String(dadosParametros.Logo, 0, dadosParametros.Logo.Length) : "";
             listaParametros.Add(new ReportParameter("LogoLamina", convertedFile));
 
             var tipoArquivo = "image/jpeg";
@@ -59,7 +59,7 @@ namespace ALROREN.Portal.Controllers
 
             // A null disclaimer is sent as an empty string so that the parameter always has a
             // value.
-            var disclaimer = dadosParametros.Disclaimer != null ? dadosParametros.Disclaimer : "";
+            var disclaimer = dadosParametros?.Disclaimer != null ? dadosParametros.Disclaimer : "";
             listaParametros.Add(new ReportParameter("Disclaimer", disclaimer));
 
             // The amounts are always formatted in pt-BR whatever the server culture is, so 1234.5

@@ -47,10 +47,10 @@ namespace ALROREN.Portal.Controllers
             var carteira = new CarteiraNegocio().GetCarteiraById(idCarteira);
 
             List<ReportParameter> plist = new List<ReportParameter>();
-            // Takes the first parameter record. With no records, parametros is null and the Logo
-            // access throws. The logo is always labelled as JPEG.
+            // Takes the first parameter record; with no record or no logo the logo is empty. The
+            // logo is always labelled as JPEG.
             var parametros = new DadosParametrosNegocio().Listar().FirstOrDefault();
-            string base64 = Convert.ToBase64String(parametros.Logo, 0, parametros.Logo.Length);
+            string base64 = parametros?.Logo != null ? Convert.ToBase64String(parametros.Logo, 0, parametros.Logo.Length) : "";
             plist.Add(new ReportParameter("LogoLamina", base64));
             var imageType = "image/jpeg";
             plist.Add(new ReportParameter("LogoLaminaTipoArquivo", imageType));
