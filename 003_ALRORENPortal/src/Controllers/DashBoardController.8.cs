@@ -316,7 +316,7 @@ namespace ALROREN.Portal.Controllers
                 else
                 {
                     var codigoPassVinculadas = carteira.CarteirasVinculadas.Select(x => x.CodigoPas.ToString()).Distinct();
-                    decimal somaPL = new DashBoardNegocio().ConsultaPatrimonioListaCarteiras(codigoPassVinculadas, dataConsulta).Valor;
+                    decimal somaPL = new DashBoardNegocio().ConsultaPatrimonioListaCarteiras(codigoPassVinculadas, dataConsulta)?.Valor ?? 0;
 
                     return Json(new { Valor = somaPL.ToString("N2"), erros = GetModelErrors() }, JsonRequestBehavior.AllowGet);
                 }
