@@ -49,6 +49,7 @@ namespace ALROREN.Tests.Consultas
 
             var filtro = (ViewResult)controller.CarregarFiltroCedente(CarteiraConsultas.CnpjCedenteB);
             Assert.Contains(c.Vencido.NumeroDocumento, ((Dictionary<string, string>)filtro.ViewBag.Titulos).Keys);
+            Assert.Equal("Sacado Z", ((Dictionary<string, string>)filtro.ViewBag.Sacados)["55555555000191"]);
 
             var grade = (ViewResult)controller.ConsultaPosicaoPorFiltros("-1", CarteiraConsultas.CnpjCedenteB, "-1", "-1", c.Carteira.Id.ToString(), Data, Data);
             Assert.Equal("_Grid", grade.ViewName);
