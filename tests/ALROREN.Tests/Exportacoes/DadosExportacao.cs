@@ -118,6 +118,9 @@ namespace ALROREN.Tests.Exportacoes
                 repositorio.Adicionar(carteira);
                 repositorio.Commit();
             }
+            // Como CarteiraNegocio.Criar: a carteira nova fica liberada aos administradores.
+            using (var usuarioCarteira = new EvraTix.UsuarioCarteiraNegocio())
+                usuarioCarteira.CriarNovaCarteira(carteira.Id);
             return carteira;
         }
 
