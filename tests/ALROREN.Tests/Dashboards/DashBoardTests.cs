@@ -236,6 +236,17 @@ namespace ALROREN.Tests.Dashboards
         }
 
         [Fact]
+        public void Indicador_de_pdd_maximo_num_mes_ainda_sem_posicao_mostra_zero()
+        {
+            var posicao = new CarteiraProcessada(new DateTime(2026, 8, 14));
+
+            var indicador = Dados(Controller().ConsultaMaximoPDD(posicao.Carteira.Guid.ToString(), posicao.Data.AddMonths(1)));
+
+            Assert.Equal(0m, indicador["ValorAtual"]);
+            Assert.Equal(0m, indicador["ValorMinimoTotal"]);
+        }
+
+        [Fact]
         public void Configuracao_nova_dos_quadros_e_gravada_com_os_quadros_marcados()
         {
             var resposta = Dados(Controller().AtualizarConfiguracao(true, false, true, false, true, false, true, false, true, false,
