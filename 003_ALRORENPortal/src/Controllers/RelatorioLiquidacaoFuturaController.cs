@@ -28,7 +28,7 @@ namespace ALROREN.Portal.Controllers
     {
         private readonly string _reportPath = "~/Reports";
         private string _rootReport = null;
-        private readonly string _dataHoje = DateTime.Now.ToString("yyyyMMddhhmmss");
+        private readonly string _dataHoje = DateTime.Now.ToString("yyyyMMddHHmmss") + "_" + Guid.NewGuid().ToString("N");
 
         public static List<RelatorioLiquidacaoFuturaExportacao> _listExportacao = new List<RelatorioLiquidacaoFuturaExportacao>();
 
@@ -53,40 +53,51 @@ namespace ALROREN.Portal.Controllers
                 throw new HttpException(403, "Acesso negado à carteira.");
 
             var guid = Guid.NewGuid();
-            _listExportacao.Add(new RelatorioLiquidacaoFuturaExportacao()
+            lock (_listExportacao)
             {
-                Guid = guid,
-                IdCarteira = idCarteira,
-                NumeroDias = numeroDias,
-                Excel = (excel == 1)
-            });
+                _listExportacao.Add(new RelatorioLiquidacaoFuturaExportacao()
+                {
+                    Guid = guid,
+                    IdCarteira = idCarteira,
+                    NumeroDias = numeroDias,
+                    Excel = (excel == 1)
+                });
+            }
             return Json(new { resultado = guid });
         }
 
         [HttpPost]
         public JsonResult GerarArquivo(string guid)
         {
-            var exportar = _listExportacao.FirstOrDefault(x => x.Guid.ToString() == guid);
+            RelatorioLiquidacaoFuturaExportacao exportar;
+            lock (_listExportacao) exportar = _listExportacao.FirstOrDefault(x => x.Guid.ToString() == guid);
 
             try
             {
                 var bytes = ExportarInforme(guid);
-                _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
-                exportar.Bytes = bytes;
-                _listExportacao.Add(exportar);
+                lock (_listExportacao)
+                {
+                    _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
+                    exportar.Bytes = bytes;
+                    _listExportacao.Add(exportar);
+                }
                 return Json(new { Sucesso = true, guid = guid });
             }
             catch (Exception ex)
             {
-                _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
+                lock (_listExportacao) _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
                 return Json(new { Sucesso = false, Erro = ex.Message });
             }
         }
 
         public FileResult DownloadArquivo(string guid)
         {
-            var exportar = _listExportacao.FirstOrDefault(x => x.Guid.ToString() == guid);
-            _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
+            RelatorioLiquidacaoFuturaExportacao exportar;
+            lock (_listExportacao)
+            {
+                exportar = _listExportacao.FirstOrDefault(x => x.Guid.ToString() == guid);
+                _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
+            }
 
             if(exportar.Excel)
             {
@@ -152,7 +163,8 @@ namespace ALROREN.Portal.Controllers
 
         private byte[] ExportarInforme(string guid)
         {
-            var dadosExportar = _listExportacao.FirstOrDefault(x => x.Guid.ToString() == guid);
+            RelatorioLiquidacaoFuturaExportacao dadosExportar;
+            lock (_listExportacao) dadosExportar = _listExportacao.FirstOrDefault(x => x.Guid.ToString() == guid);
             _rootReport = HostingEnvironment.MapPath(_reportPath);
             string filePathPDF = dadosExportar.Excel ? _rootReport + "\\" + _dataHoje + ".xlsx" :_rootReport + "\\" + _dataHoje + ".pdf";
 
@@ -166,7 +178,7 @@ namespace ALROREN.Portal.Controllers
                 byte[] bytes = new byte[fs1.Length];
                 fs1.Read(bytes, 0, bytes.Length);
                 fs1.Close();
-                _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
+                lock (_listExportacao) _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
                 if (System.IO.File.Exists(pathReport)) System.IO.File.Delete(pathReport);
                 return bytes;
             }
@@ -186,7 +198,7 @@ namespace ALROREN.Portal.Controllers
             fs.Read(byteArray, 0, byteArray.Length);
             fs.Close();
             if (System.IO.File.Exists(filePathPDF)) System.IO.File.Delete(filePathPDF);
-            _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
+            lock (_listExportacao) _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
             return byteArray;
         }
 
