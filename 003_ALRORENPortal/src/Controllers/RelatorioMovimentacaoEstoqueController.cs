@@ -18,7 +18,7 @@ namespace ALROREN.Portal.Controllers
         public static List<RelatorioMovimentacaoEstoqueExportacao> _listExportacao = new List<RelatorioMovimentacaoEstoqueExportacao>();
 
         private readonly string _reportPath = "~/Reports";
-        private readonly string _dataHoje = DateTime.Now.ToString("yyyyMMddhhmmss");
+        private readonly string _dataHoje = DateTime.Now.ToString("yyyyMMddHHmmss") + "_" + Guid.NewGuid().ToString("N");
         private string _rootReport;
 
         [RecAuthorize("RelatorioMovimentacaoEstoque", Atlas.Rec.Utils.PermissionType.Read)]
@@ -33,13 +33,16 @@ namespace ALROREN.Portal.Controllers
         {
             var guid = Guid.NewGuid();
 
-            _listExportacao.Add(new RelatorioMovimentacaoEstoqueExportacao()
+            lock (_listExportacao)
             {
-                Guid = guid,
-                IdCarteira = idCarteira,
-                DataBase = dataBase,
-                Excel = excel == 1
-            });
+                _listExportacao.Add(new RelatorioMovimentacaoEstoqueExportacao()
+                {
+                    Guid = guid,
+                    IdCarteira = idCarteira,
+                    DataBase = dataBase,
+                    Excel = excel == 1
+                });
+            }
 
             return Json(new { guid = guid });
         }
@@ -56,22 +59,23 @@ namespace ALROREN.Portal.Controllers
         [HttpPost]
         public JsonResult GerarArquivo(string guid)
         {
-            RelatorioMovimentacaoEstoqueExportacao itemExportar = _listExportacao.FirstOrDefault(x => x.Guid.ToString() == guid);
+            RelatorioMovimentacaoEstoqueExportacao itemExportar;
+            lock (_listExportacao) itemExportar = _listExportacao.FirstOrDefault(x => x.Guid.ToString() == guid);
 
             try
             {
                 var loads = ExportarInforme(guid);
-                _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
+                lock (_listExportacao) _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
 
                 itemExportar.Bytes = loads;
-                _listExportacao.Add(itemExportar);
+                lock (_listExportacao) _listExportacao.Add(itemExportar);
 
                 return Json(new { sucesso = true, guid });
 
             }
             catch (Exception e)
             {
-                _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
+                lock (_listExportacao) _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
                 return Json(new { sucesso = false, message = e.Message });
             }
 
@@ -79,8 +83,12 @@ namespace ALROREN.Portal.Controllers
 
         public FileResult DownloadArquivo(string guid)
         {
-            RelatorioMovimentacaoEstoqueExportacao itemExportar = _listExportacao.FirstOrDefault(x => x.Guid.ToString() == guid);
-            _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
+            RelatorioMovimentacaoEstoqueExportacao itemExportar;
+            lock (_listExportacao)
+            {
+                itemExportar = _listExportacao.FirstOrDefault(x => x.Guid.ToString() == guid);
+                _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
+            }
 
             if (itemExportar == null)
                 throw new Exception("Arquivo não encontrado ou já baixado.");
@@ -168,7 +176,8 @@ namespace ALROREN.Portal.Controllers
 
         private byte[] ExportarInforme(string guid)
         {
-            RelatorioMovimentacaoEstoqueExportacao itemExportar = _listExportacao.FirstOrDefault(x => x.Guid.ToString() == guid);
+            RelatorioMovimentacaoEstoqueExportacao itemExportar;
+            lock (_listExportacao) itemExportar = _listExportacao.FirstOrDefault(x => x.Guid.ToString() == guid);
             _rootReport = System.Web.Hosting.HostingEnvironment.MapPath(_reportPath);
             var filePath = itemExportar.Excel ? _rootReport + "\\" + _dataHoje + ".xlsx" : _rootReport + "\\" + _dataHoje + ".pdf";
 
@@ -182,7 +191,7 @@ namespace ALROREN.Portal.Controllers
                 SourceStream1.Read(loads1, 0, loads1.Length);
                 SourceStream1.Close();
 
-                _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
+                lock (_listExportacao) _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
 
                 if (System.IO.File.Exists(arquivoOriginal)) { System.IO.File.Delete(arquivoOriginal); }
 
@@ -209,7 +218,7 @@ namespace ALROREN.Portal.Controllers
 
                 if (System.IO.File.Exists(filePath)) { System.IO.File.Delete(filePath); }
 
-                _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
+                lock (_listExportacao) _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
 
                 return loads;
             }
