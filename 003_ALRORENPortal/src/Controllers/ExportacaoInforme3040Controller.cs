@@ -48,7 +48,7 @@ namespace ALROREN.Portal.Controllers
         public JsonResult ChamarExportar(int idCarteira, DateTime dataBase, int tpEmissao, int tpEnvio = 1)
         {
             var exportacao = new ExportarInforme3040Exportacao { Guid = Guid.NewGuid(), IdCarteira = idCarteira, DataBase = dataBase, tpEmissao = tpEmissao, tpEnvio = tpEnvio };
-            _listExportacao.Add(exportacao);
+            lock (_listExportacao) _listExportacao.Add(exportacao);
 
             return Json(new { idExportacao = exportacao.Guid });
         }
@@ -82,7 +82,7 @@ namespace ALROREN.Portal.Controllers
                         tpEmissao = tpEmissao,
                         tpEnvio = tpEnvio
                     };
-                    _listExportacao.Add(exportacao);
+                    lock (_listExportacao) _listExportacao.Add(exportacao);
                     guids.Add(exportacao.Guid);
                 }
 
@@ -247,11 +247,12 @@ namespace ALROREN.Portal.Controllers
 
         public FileResult Exportar(string guid)
         {
-            var exportacao = _listExportacao.FirstOrDefault(x => x.Guid.ToString() == guid);
+            ExportarInforme3040Exportacao exportacao;
+            lock (_listExportacao) exportacao = _listExportacao.FirstOrDefault(x => x.Guid.ToString() == guid);
 
             byte[] fileBytes = exportacao.Bytes;
 
-            _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
+            lock (_listExportacao) _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
 
             if (exportacao.tpEmissao == 3)
             {
@@ -333,7 +334,8 @@ namespace ALROREN.Portal.Controllers
 
         private void GerarExportacaoInforme(string guid)
         {
-            var exportacao = _listExportacao.FirstOrDefault(x => x.Guid.ToString() == guid);
+            ExportarInforme3040Exportacao exportacao;
+            lock (_listExportacao) exportacao = _listExportacao.FirstOrDefault(x => x.Guid.ToString() == guid);
 
             // Determina a descrição baseado no tpEmissao
             string descricaoInforme = exportacao.tpEmissao == 3 ? "Informe 3044" : "Informe 3040";
@@ -386,7 +388,7 @@ namespace ALROREN.Portal.Controllers
                 negocio.Atualizar(controle);
 
                 // Remove o arquivo da lista temporária
-                _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
+                lock (_listExportacao) _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
             }
         }
 
