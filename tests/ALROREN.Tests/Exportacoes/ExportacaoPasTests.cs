@@ -39,6 +39,19 @@ namespace ALROREN.Tests.Exportacoes
         }
 
         [Fact]
+        public void Cadastro_de_cotistas_com_todos_de_um_agente_sem_cotistas_volta_a_tela_com_a_mensagem()
+        {
+            GravarConfiguracaoPas();
+            var controller = DadosExportacao.Tela(new ExportacaoCadastroCotistaController(), "ExportacaoCadastroCotista/Index");
+            controller.Session["nomeUsuarioLogado"] = "Administrador";
+            var agenteSemCotistas = new System.Random().Next(1000000, 2000000000);
+
+            var tela = Assert.IsType<ViewResult>(controller.Index(null, null, "0", agenteSemCotistas, "consulta", 0));
+
+            Assert.Equal("Nenhum cotista encontrado!", tela.ViewData["MsgErro"]);
+        }
+
+        [Fact]
         public void Exportacao_com_todos_os_fundos_e_cotistas_lista_a_posicao_e_a_movimentacao_de_cada_cotista()
         {
             var data = new System.DateTime(2031, 7, 15);

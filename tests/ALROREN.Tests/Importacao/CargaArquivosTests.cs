@@ -171,6 +171,16 @@ namespace ALROREN.Tests.Importacao
         private static void Registro(ArquivoLayout arquivo, Type tipo, string secao, string prefixo) =>
             typeof(ArquivoLayout).GetMethod("Registro").MakeGenericMethod(tipo).Invoke(arquivo, new object[] { secao, prefixo, null });
 
+        [Fact]
+        public void Carga_com_todos_e_sem_datas_abre_a_tela_sem_a_grade()
+        {
+            var carga = new Carga();
+
+            var tela = Assert.IsType<ViewResult>(carga.Controller(new ImportacaoController()).Carga("todos", carga.Carteira.Id));
+
+            Assert.Null(((CargaVM)tela.Model).HeaderArquivo);
+        }
+
         // Baixas em texto separado por ponto e vírgula, com a linha de títulos que os leitores pulam.
         [Theory]
         [InlineData("0e74c489-f194-4197-833e-d258cdf057de|Baixa", "ArquivoBaixaGarretix")]

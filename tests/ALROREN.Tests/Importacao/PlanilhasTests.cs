@@ -214,6 +214,20 @@ namespace ALROREN.Tests.Importacao
                 Assert.Empty(repositorio.Get(x => x.IdCarteira == carga.Carteira.Id));
         }
 
+        [Fact]
+        public void Implantacao_com_a_data_de_posicao_em_branco_volta_ao_modal_com_a_mensagem_da_linha()
+        {
+            var carga = new Carga();
+            var controller = carga.Controller(new ImplantacaoController());
+            var linha = Enumerable.Repeat("", 45).ToArray();
+            new[] { "", carga.Carteira.Id.ToString(), carga.Carteira.Cnpj, "11222333000181", "", "Originador", "11222333000181", "Cedente", "11444777000161", "Sacado",
+                "SN-IMP2", "DOC-IMP2", "", "", "", "", "", "DM", "N", Hoje, Hoje, Hoje, "1.000,00", "900,00", "950,00" }.CopyTo(linha, 0);
+
+            var envio = controller.Upload(new CargaVM { IdCarteira = carga.Carteira.Id, Layout = "excel", Arquivo = Planilha("implantacao.xlsx", new[] { "Data Posição" }, linha) });
+
+            Assert.Contains("Linha 1, campo Data Posição está em branco ou é inválida a Data.", Erros(envio));
+        }
+
         // O processo da carteira na lista de processos da tela, quando o segundo plano termina.
         private static ControleImportacaoEstoque AguardarProcesso(ImplantacaoController controller, Carga carga, string processo)
         {
