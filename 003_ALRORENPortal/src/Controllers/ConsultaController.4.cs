@@ -171,7 +171,10 @@ namespace ALROREN.Portal.Controllers
 
                         for (int i = 0; i < function.Length; i++)
                         {
-                            stringBuilder.Append(function[i] + ";");
+                            var valor = function[i] ?? "";
+                            if (valor.IndexOfAny(new[] { ';', '"', '\r', '\n' }) >= 0)
+                                valor = "\"" + valor.Replace("\"", "\"\"") + "\"";
+                            stringBuilder.Append(valor + ";");
                         }
                         stringBuilder.Append("\r\n");
                     }
