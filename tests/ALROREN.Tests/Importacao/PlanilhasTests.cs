@@ -134,6 +134,24 @@ namespace ALROREN.Tests.Importacao
         }
 
         [Fact]
+        public void Novo_preco_com_o_tipo_todos_grava_o_novo_valor_de_PDD_da_planilha()
+        {
+            var carga = new Carga();
+            var controller = carga.Controller(new NovosPrecosController());
+
+            var chave = (string)Carga.Campo((JsonResult)controller.Upload(new CargaVM
+            {
+                Arquivo = Planilha("precos.xlsx", new[] { "Id Carteira", "Data", "Documento", "Seu Número", "Emissão", "Vencimento", "VP", "PDD", "VN", "Tipo" },
+                    new[] { carga.Carteira.Id.ToString(), Hoje, "DOC-NP2", "SN2", Hoje, DateTime.Today.AddDays(60).ToString("dd/MM/yyyy"), "980,50", "12,30", "1.100,00", "5" })
+            }), "chave");
+            for (var i = 0; i < 120 && !(bool)Carga.Campo(controller.ConsultarProgresso(chave), "concluido"); i++)
+                Thread.Sleep(250);
+
+            var preco = Assert.Single((IEnumerable<NovoPrecoModel>)((PartialViewResult)controller.Visualizar(carga.Carteira.Id, DateTime.Today.ToString("yyyy-MM-dd"))).Model);
+            Assert.Equal(12.30m, preco.NovoValorPDD);
+        }
+
+        [Fact]
         public void Despesa_importada_da_planilha_liga_se_ao_titulo_baixado_e_titulo_desconhecido_e_recusado()
         {
             var carga = new Carga();
