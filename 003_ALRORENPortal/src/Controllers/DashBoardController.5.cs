@@ -102,7 +102,7 @@ namespace ALROREN.Portal.Controllers
             using (var reader = new StreamReader(model.Arquivo.InputStream))
             {
                 var textInput = new StringBuilder();
-                textInput.AppendFormat(reader.ReadToEnd());
+                textInput.Append(reader.ReadToEnd());
 
                 var rows = textInput.ToString();
 
