@@ -590,11 +590,11 @@ namespace ALROREN.Portal.Controllers
                 // Runs the six dashboard reprocessing steps in this order; if one throws, the
                 // later ones are skipped and the earlier ones keep whatever they already wrote.
                 new DashBoardGrafico12MesesNegocio().Processar(idCarteira, data);
-                new DashBoardGraficoEvolucaoNegocio().Processar(idCarteira, data);
-                new DashBoardLiquidezFuturoNegocio().Processar(idCarteira, data);
-                new DashBoardQuadroConcentracaoNegocio().Processar(idCarteira, data);
-                new DashBoardQuadrosIniciasNegocio().Processar(idCarteira, data);
-                new DashBoardQuadrosTaxasReceitaNegocio().Processar(idCarteira, data);
+                new DashBoardGraficoEvolucaoNegocio().Processar(idCarteira, data).GetAwaiter().GetResult();
+                new DashBoardLiquidezFuturoNegocio().Processar(idCarteira, data).GetAwaiter().GetResult();
+                new DashBoardQuadroConcentracaoNegocio().Processar(idCarteira, data).GetAwaiter().GetResult();
+                new DashBoardQuadrosIniciasNegocio().Processar(idCarteira, data).GetAwaiter().GetResult();
+                new DashBoardQuadrosTaxasReceitaNegocio().Processar(idCarteira, data).GetAwaiter().GetResult();
             }
             catch (Exception ex)
             {
