@@ -132,9 +132,9 @@ namespace EvraTix
 
         public QuadroResumoModel ConsultaPatrimonioListaCarteiras(IEnumerable<string> carteiras, DateTime dataConsulta)
         {
-            // Aggregate without a seed throws InvalidOperationException on an empty sequence. At
-            // least one portfolio code is required. The codes are sent as a single comma-separated
-            // argument, e.g. "12,34".
+            // With no portfolio codes the result is empty. The codes are sent as a single
+            // comma-separated argument, e.g. "12,34".
+            if (!carteiras.Any()) return new QuadroResumoModel();
             var carteirasConcat = carteiras.Aggregate((i, j) => i + "," + j);
             QuadroResumoModel result = new QuadroResumoModel();
 
@@ -166,6 +166,7 @@ namespace EvraTix
 
         public QuadroResumoModel ConsultaDireitosCreditoriosLista(IEnumerable<string> carteiras, DateTime dataConsulta)
         {
+            if (!carteiras.Any()) return new QuadroResumoModel();
             var carteirasConcat = carteiras.Aggregate((i, j) => i + "," + j);
             using (var dao = new SATDao(connStr))
             {
@@ -191,6 +192,7 @@ namespace EvraTix
 
         public QuadroResumoModel ConsultaVencidosNaoPagosLista(IEnumerable<string> carteiras, DateTime dataConsulta)
         {
+            if (!carteiras.Any()) return new QuadroResumoModel();
             var carteirasConcat = carteiras.Aggregate((i, j) => i + "," + j);
             using (var dao = new SATDao(connStr))
             {
@@ -216,6 +218,7 @@ namespace EvraTix
 
         public QuadroResumoModel ConsultaValoresPddLista(IEnumerable<string> carteiras, DateTime dataConsulta)
         {
+            if (!carteiras.Any()) return new QuadroResumoModel();
             var carteirasConcat = carteiras.Aggregate((i, j) => i + "," + j);
             using (var dao = new SATDao(connStr))
             {
@@ -323,8 +326,8 @@ namespace EvraTix
             }
 
             var porfolioidsenum = carteira.CarteirasVinculadas.Select(x => x.Id.ToString());
-            // Throws when a grouped portfolio has no linked portfolios, because Aggregate gets an
-            // empty sequence.
+            // A grouped portfolio with no linked portfolios gives an empty list.
+            if (!porfolioidsenum.Any()) return new List<QuadroCedentesDTO>();
             var porfolioids = porfolioidsenum.Aggregate((i, j) => i + "," + j);
             var result2 = new List<QuadroCedentesDTO>();
 
@@ -399,6 +402,7 @@ namespace EvraTix
             }
             var result2 = new List<QuadroCedentesDTO>();
             var porfolioidsenum = carteira.CarteirasVinculadas.Select(x => x.Id.ToString());
+            if (!porfolioidsenum.Any()) return new List<QuadroCedentesDTO>();
             var porfolioids = porfolioidsenum.Aggregate((i, j) => i + "," + j);
 
             using (var dao = new SATDao(connStr))
@@ -466,6 +470,7 @@ namespace EvraTix
 
             var result2 = new List<QuadroCedentesDTO>();
             var porfolioidsenum = carteira.CarteirasVinculadas.Select(x => x.Id.ToString());
+            if (!porfolioidsenum.Any()) return new List<QuadroCedentesDTO>();
             var porfolioids = porfolioidsenum.Aggregate((i, j) => i + "," + j);
 
             using (var dao = new SATDao(connStr))
@@ -533,6 +538,7 @@ namespace EvraTix
 
             var result2 = new List<QuadroCedentesDTO>();
             var porfolioidsenum = carteira.CarteirasVinculadas.Select(x => x.Id.ToString());
+            if (!porfolioidsenum.Any()) return new List<QuadroCedentesDTO>();
             var porfolioids = porfolioidsenum.Aggregate((i, j) => i + "," + j);
 
             using (var dao = new SATDao(connStr))
@@ -583,6 +589,7 @@ namespace EvraTix
             }
 
             var porfolioidsenum = carteira.CarteirasVinculadas.Select(x => x.Id.ToString());
+            if (!porfolioidsenum.Any()) return new List<GraficoLinhaDTO>();
             var porfolioids = porfolioidsenum.Aggregate((i, j) => i + "," + j);
 
             using (var dao = new SATDao(connStr))
@@ -619,6 +626,7 @@ namespace EvraTix
             }
 
             var porfolioidsenum = carteira.CarteirasVinculadas.Select(x => x.Id.ToString());
+            if (!porfolioidsenum.Any()) return new List<GraficoLinhaDTO>();
             var porfolioids = porfolioidsenum.Aggregate((i, j) => i + "," + j);
 
             using (var dao = new SATDao(connStr))
@@ -863,6 +871,7 @@ namespace EvraTix
                 {
                     // Linked ids are de-duplicated before joining, unlike the other list queries.
                     var portfoliosEnum = carteira.CarteirasVinculadas.Select(x => x.Id.ToString()).Distinct();
+                    if (!portfoliosEnum.Any()) return new List<DadosLiquidezFuturo>();
                     var portfolios = portfoliosEnum.Aggregate((i, j) => i + "," + j);
                     using (var dao = new SATDao(connStr))
                     {
