@@ -194,8 +194,7 @@ namespace EvraTix
                 else
                 {
                     // Business days from the first record's issue date to the contract's latest
-                    // maturity. A result of zero makes 1 / diasBasePeriodo a decimal division by
-                    // zero.
+                    // maturity. A result of zero keeps the whole-term rate.
                     var diasBasePeriodo = new DatasNegocio().QuantidadeDiasUteis(detalhes.FirstOrDefault().DataEmissaoTitulo, detalhes.Max(x => x.DataVencimentoTitulo));
                     // Worked numbers for a 10% discount: taxa = (0.10 + 1) * 100 = 110, then
                     // taxaMensal = 110 / 100 = 1.1.
@@ -205,8 +204,7 @@ namespace EvraTix
                     var divisor = basePeriodo == 3 ? 21 : 252;
 
                     decimal expoente = 1;
-                    expoente = expoente / diasBasePeriodo;
-                    expoente = divisor * expoente;
+                    expoente = diasBasePeriodo == 0 ? 1 : divisor * (expoente / diasBasePeriodo);
 
                     // Raised to divisor / diasBasePeriodo. With taxaMensal 1.1, divisor 21 and 21
                     // business days, the result is (1.1^1 - 1) * 100 = 10.

@@ -242,8 +242,8 @@ namespace EvraTix
                     var jurosAoDia = jurosAoMes / 100 + 1;
                     // The markup is compounded over the business-day count between issue and last
                     // due date. The exponent is 21/days for BasePeriodo 3 and 252/days otherwise.
-                    // A zero day count makes Convert.ToDecimal division throw.
-                    var exp = (periodoUsuario == 3) ? (21 / Convert.ToDecimal(diasCorridosMensal)) : (252 / Convert.ToDecimal(diasCorridosMensal));
+                    // A zero day count keeps the whole-term markup.
+                    var exp = diasCorridosMensal == 0 ? 1 : (periodoUsuario == 3) ? (21 / Convert.ToDecimal(diasCorridosMensal)) : (252 / Convert.ToDecimal(diasCorridosMensal));
                     var valorJurosAoAno = Math.Pow(Convert.ToDouble(jurosAoDia), Convert.ToDouble(exp));
                     valorTaxa = Convert.ToDecimal((valorJurosAoAno - 1)) * 100;
                 }

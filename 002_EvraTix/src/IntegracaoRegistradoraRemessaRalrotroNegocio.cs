@@ -227,10 +227,9 @@ namespace EvraTix
                     // faoTaxa is then 110/100 = 1.1, the growth factor.
                     double valorPercentualTaxa = (double)((percentualTaxa / 100) + 1) * 100;
                     double faoTaxa = (valorPercentualTaxa / 100);
-                    // When dias is 0, this decimal division throws DivideByZeroException. That
-                    // happens when the issue date and the latest due date have no business days
-                    // between them.
-                    decimal fatorPotencial = (basePeriodo == 3) ? 21 / dias : 252 / dias;
+                    // When the issue date and the latest due date have no business days between
+                    // them, the whole-term rate is kept.
+                    decimal fatorPotencial = dias == 0 ? 1 : (basePeriodo == 3) ? 21 / dias : 252 / dias;
                     double valorFinal = Math.Pow((double)faoTaxa, (double)(double)fatorPotencial);
                     taxaMensalJurosCompostos = (decimal)(valorFinal - 1) * 100;
                 }
