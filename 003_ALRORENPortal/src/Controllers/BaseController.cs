@@ -47,7 +47,7 @@ namespace ALROREN.Portal.Controllers
                 if (GetUsuario().IsUsuarioCedente && string.IsNullOrEmpty(ConfiguracoesRec.Base64Logo))
                 {
                     ALROREN.Model.DadosParametros dadosParametros = new DadosParametrosNegocio().ListarPrimeiro();
-                    ConfiguracoesRec.Base64Logo = Convert.ToBase64String(dadosParametros.Logo);
+                    ConfiguracoesRec.Base64Logo = dadosParametros?.Logo != null ? Convert.ToBase64String(dadosParametros.Logo) : "";
                 }
 
                 base.OnActionExecuting(filterContext);

@@ -288,7 +288,7 @@ namespace ALROREN.Portal.Controllers
             DadosParametrosNegocio dadosParametroNegocio = new DadosParametrosNegocio();
             DadosParametros dadosParametros = dadosParametroNegocio.Listar().FirstOrDefault();
 
-            string logoBase64 = (Convert.ToBase64String(dadosParametros.Logo, 0, dadosParametros.Logo.Length));
+            string logoBase64 = dadosParametros?.Logo != null ? Convert.ToBase64String(dadosParametros.Logo, 0, dadosParametros.Logo.Length) : "";
             reportParameters.Add(new ReportParameter("LogoLamina", logoBase64));
 
             string tipoLogo = "image/jpeg";

@@ -51,7 +51,7 @@ namespace ALROREN.Portal.Controllers
 
             // The report takes the logo as a base64 string parameter, with its MIME type passed
             // separately as image/jpeg.
-            var imageLogo = Convert.ToBase64String(parametro.Logo, 0, parametro.Logo.Length);
+            var imageLogo = parametro?.Logo != null ? Convert.ToBase64String(parametro.Logo, 0, parametro.Logo.Length) : "";
             reportParameterCollection.Add(new ReportParameter("LogoLamina", imageLogo));
 
             string typeFile = @"image/jpeg";

@@ -358,7 +358,7 @@ namespace ALROREN.Portal.Controllers
 
             var negocio = new DadosParametrosNegocio();
             var model = negocio.Listar().FirstOrDefault();
-            string logoBase64 = Convert.ToBase64String(model.Logo, 0, model.Logo.Length);
+            string logoBase64 = model?.Logo != null ? Convert.ToBase64String(model.Logo, 0, model.Logo.Length) : "";
             reportParameters.Add(new ReportParameter("LogoLamina", logoBase64));
             string logoTipo = "image/jpeg";
             reportParameters.Add(new ReportParameter("LogoLaminaTipoArquivo", logoTipo));

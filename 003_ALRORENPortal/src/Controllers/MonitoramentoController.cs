@@ -96,7 +96,7 @@ namespace ALROREN.Portal.Controllers
             viewer.LocalReport.ReportPath = rptPath + @"\" + rdlc + ".rdlc";
 
             var parametros = new DadosParametrosNegocio().Listar().FirstOrDefault();
-            var LogoLamina = Convert.ToBase64String(parametros.Logo, 0, parametros.Logo.Length);
+            var LogoLamina = parametros?.Logo != null ? Convert.ToBase64String(parametros.Logo, 0, parametros.Logo.Length) : "";
             parameters.Add(new ReportParameter("LogoLamina", LogoLamina));
             parameters.Add(new ReportParameter("Fonte", "Arial"));
             var LogoLaminaTipoArquivo = "image/jpeg";

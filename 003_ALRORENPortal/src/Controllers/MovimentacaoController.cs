@@ -436,7 +436,7 @@ namespace ALROREN.Portal.Controllers
             viewerReport.LocalReport.ReportPath = serverFullPath;
 
             var parametros = new DadosParametrosNegocio().Listar().FirstOrDefault();
-            var logoLamina = Convert.ToBase64String(parametros.Logo, 0, parametros.Logo.Length);
+            var logoLamina = parametros?.Logo != null ? Convert.ToBase64String(parametros.Logo, 0, parametros.Logo.Length) : "";
             reportParameters.Add(new ReportParameter("LogoLamina", logoLamina));
             var contentTypeLogoLamina = "image/jpeg";
             reportParameters.Add(new ReportParameter("LogoLaminaTipoArquivo", contentTypeLogoLamina));
@@ -507,7 +507,7 @@ namespace ALROREN.Portal.Controllers
             viewerReport.LocalReport.ReportPath = serverFullPath;
 
             var parametros = new DadosParametrosNegocio().Listar().FirstOrDefault();
-            var logoLamina = Convert.ToBase64String(parametros.Logo, 0, parametros.Logo.Length);
+            var logoLamina = parametros?.Logo != null ? Convert.ToBase64String(parametros.Logo, 0, parametros.Logo.Length) : "";
             reportParameters.Add(new ReportParameter("LogoLamina", logoLamina));
             var contentTypeLogoLamina = "image/jpeg";
             reportParameters.Add(new ReportParameter("LogoLaminaTipoArquivo", contentTypeLogoLamina));

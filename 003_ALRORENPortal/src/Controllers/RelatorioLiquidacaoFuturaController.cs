@@ -147,7 +147,7 @@ namespace ALROREN.Portal.Controllers
             List<ReportParameter> listReportParameter = new List<ReportParameter>();
             var dadosParametros = new DadosParametrosNegocio().Listar().FirstOrDefault();
 
-            string b64 = Convert.ToBase64String(dadosParametros.Logo, 0, dadosParametros.Logo.Length);
+            string b64 = dadosParametros?.Logo != null ? Convert.ToBase64String(dadosParametros.Logo, 0, dadosParametros.Logo.Length) : "";
             listReportParameter.Add(new ReportParameter("LogoLamina", b64));
             var tipoArquivoLogo = "image/jpeg";
             listReportParameter.Add(new ReportParameter("LogoLaminaTipoArquivo", tipoArquivoLogo));

@@ -142,7 +142,7 @@ namespace ALROREN.Portal.Controllers
             #region [ Logo ]
 
             var parametros_ = new DadosParametrosNegocio().Listar().FirstOrDefault();
-            var logoCcb = Convert.ToBase64String(parametros_.Logo, 0, parametros_.Logo.Length);
+            var logoCcb = parametros_?.Logo != null ? Convert.ToBase64String(parametros_.Logo, 0, parametros_.Logo.Length) : "";
             var tipoCcb = "image/jpeg";
 
             parametros.Add(new ReportParameter("LogoLamina", logoCcb));
