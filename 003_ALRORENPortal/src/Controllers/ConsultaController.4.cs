@@ -131,7 +131,8 @@ namespace ALROREN.Portal.Controllers
 
         private void MontarArquivoCsv(string guid, string selecionados)
         {
-            ExportarConsultaDiaria dadosExportar = _listaExportacaoCalculada.FirstOrDefault(x => x.Guid.ToString() == guid);
+            ExportarConsultaDiaria dadosExportar;
+            lock (_listaExportacaoCalculada) dadosExportar = _listaExportacaoCalculada.FirstOrDefault(x => x.Guid.ToString() == guid);
 
             int quantidadeDados = ObtemQuantidadeDadosPosicao(dadosExportar.Filtro);
 
@@ -195,7 +196,7 @@ namespace ALROREN.Portal.Controllers
                     exportacao.DataFinalizacao = DateTime.Now;
                     controleExportacaoBusiness.Atualizar(exportacao);
 
-                    _listaExportacaoCalculada.RemoveAll(x => x.Guid.ToString() == guid);
+                    lock (_listaExportacaoCalculada) _listaExportacaoCalculada.RemoveAll(x => x.Guid.ToString() == guid);
                 }
             }
         }
@@ -212,7 +213,7 @@ namespace ALROREN.Portal.Controllers
         public JsonResult ChamarExportacaoCalculada(FiltroDadosCalculadosModel filtro)
         {
             Guid guidConsulta = Guid.NewGuid();
-            _listaExportacaoCalculada.Add(new ExportarConsultaDiaria { Filtro = filtro, Guid = guidConsulta });
+            lock (_listaExportacaoCalculada) _listaExportacaoCalculada.Add(new ExportarConsultaDiaria { Filtro = filtro, Guid = guidConsulta });
             return Json(new { Model = guidConsulta });
         }
 
@@ -246,7 +247,8 @@ namespace ALROREN.Portal.Controllers
 
         public FileResult ExportPosicaoCalculada(string guid, string selecionados)
         {
-            ExportarConsultaDiaria dadosExportar = _listaExportacaoCalculada.FirstOrDefault(x => x.Guid.ToString() == guid);
+            ExportarConsultaDiaria dadosExportar;
+            lock (_listaExportacaoCalculada) dadosExportar = _listaExportacaoCalculada.FirstOrDefault(x => x.Guid.ToString() == guid);
             if (dadosExportar == null)
                 throw new System.Web.HttpException(404, "Not Found");
 
@@ -265,7 +267,8 @@ namespace ALROREN.Portal.Controllers
 
         public FileResult ExportarRelatorioPosicaoCalculada(string guid)
         {
-            ExportarConsultaDiaria dadosExportar = _listaExportacaoCalculada.FirstOrDefault(x => x.Guid.ToString() == guid);
+            ExportarConsultaDiaria dadosExportar;
+            lock (_listaExportacaoCalculada) dadosExportar = _listaExportacaoCalculada.FirstOrDefault(x => x.Guid.ToString() == guid);
             if (dadosExportar == null)
                 throw new System.Web.HttpException(404, "Not Found");
 
@@ -317,7 +320,7 @@ namespace ALROREN.Portal.Controllers
             viewer.LocalReport.Dispose();
             viewer.LocalReport.ReportPath = "";
 
-            _listaExportacaoCalculada.RemoveAll(x => x.Guid.ToString() == guid);
+            lock (_listaExportacaoCalculada) _listaExportacaoCalculada.RemoveAll(x => x.Guid.ToString() == guid);
 
             return new FileStreamResult(stream, "application/pdf");
         }
@@ -326,7 +329,7 @@ namespace ALROREN.Portal.Controllers
         public JsonResult ChamarExportacaoCalculadaBaixados(FiltroDadosCalculadosModel filtro)
         {
             Guid guidConsulta = Guid.NewGuid();
-            _listaExportacaoCalculada.Add(new ExportarConsultaDiaria { Filtro = filtro, Guid = guidConsulta });
+            lock (_listaExportacaoCalculada) _listaExportacaoCalculada.Add(new ExportarConsultaDiaria { Filtro = filtro, Guid = guidConsulta });
             return Json(new { Model = guidConsulta });
         }
     }

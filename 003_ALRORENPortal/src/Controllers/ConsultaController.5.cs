@@ -23,7 +23,8 @@ namespace ALROREN.Portal.Controllers
         {
             // Matching is on the string form of the Guid, so guid must be in the default
             // hyphenated format that Guid.ToString() produces.
-            var dadosExportar = _listaExportacaoCalculada.FirstOrDefault(x => x.Guid.ToString() == guid);
+            ExportarConsultaDiaria dadosExportar;
+            lock (_listaExportacaoCalculada) dadosExportar = _listaExportacaoCalculada.FirstOrDefault(x => x.Guid.ToString() == guid);
             if (dadosExportar == null)
                 throw new HttpException(404, "Not Found");
             var reportParameterCollection = new List<ReportParameter>();
@@ -93,7 +94,7 @@ namespace ALROREN.Portal.Controllers
 
             // Runs only after a successful render, so if rendering throws, the entry stays queued
             // and the same guid can be retried.
-            _listaExportacaoCalculada.RemoveAll(x => x.Guid.ToString() == guid);
+            lock (_listaExportacaoCalculada) _listaExportacaoCalculada.RemoveAll(x => x.Guid.ToString() == guid);
 
             return new FileStreamResult(stream, "application/pdf");
         }
