@@ -88,6 +88,7 @@ namespace ALROREN.Portal.Controllers
         }
 
         [HttpPost]
+        [RecAuthorize("Titulos", PermissionType.Consultar)]
         public JsonResult AtualizarTipoTitulo(int idTipoTitulo, int idBaixado)
         {
             try
@@ -101,7 +102,7 @@ namespace ALROREN.Portal.Controllers
             }
         }
 
-        [HttpGet]
+        [HttpPost]
         [RecAuthorize("Titulos", PermissionType.Excluir)]
         public JsonResult DeletarInclusaoManual(int id)
         {
@@ -176,6 +177,7 @@ namespace ALROREN.Portal.Controllers
         }
 
         [HttpPost]
+        [RecAuthorize("Titulos", PermissionType.Excluir)]
         public JsonResult ExcluirDespesa(int id)
         {
             try
@@ -266,6 +268,7 @@ namespace ALROREN.Portal.Controllers
         }
 
         [HttpPost]
+        [RecAuthorize("Titulos", PermissionType.Excluir)]
         public JsonResult ExcluirDocumento(int id)
         {
             try
@@ -601,7 +604,7 @@ namespace ALROREN.Portal.Controllers
                     Mora = model.Mora.GetValueOrDefault(),
                     ValorRenegociado = (((model.Juros == null ? Convert.ToDecimal(0) : model.Juros) +
                     (model.Mora == null ? Convert.ToDecimal(0) : model.Mora)) +
-                    model.Valor) ?? calculado.ValorNominal.GetValueOrDefault(),
+                    (model.Valor ?? calculado.ValorNominal.GetValueOrDefault())) ?? calculado.ValorNominal.GetValueOrDefault(),
 
                     ValorPago = 0,
                     ValorNominal = model.Valor ?? calculado.ValorNominal.GetValueOrDefault(),
