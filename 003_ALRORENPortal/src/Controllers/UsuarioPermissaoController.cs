@@ -41,6 +41,8 @@ namespace ALROREN.Portal.Controllers
             {
                 try
                 {
+                    SetCollections();
+
                     if (!ModelState.IsValid)
                         return PartialView(model);
 
@@ -78,6 +80,8 @@ namespace ALROREN.Portal.Controllers
             {
                 try
                 {
+                    SetCollections();
+
                     if (!ModelState.IsValid)
                         return PartialView(model);
 
