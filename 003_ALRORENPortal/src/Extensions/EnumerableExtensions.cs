@@ -32,7 +32,7 @@ namespace ALROREN.Portal.Extensions
                       dataValueField: "Value",
                       dataTextField: "Text",
                       selectedValue: selectedValue,
-                      dataGroupField: "Group"
+                      dataGroupField: "Group.Name"
        );
         }
 
