@@ -63,12 +63,15 @@ namespace ALROREN.Portal.Models
             this.UsuarioIntegracao = model.UsuarioIntegracao;
             this.PsIntegracao = model.PsIntegracao;
 
-            // Convert.ToBase64String throws ArgumentNullException on a null array, so this
-            // constructor requires model.Logo to be set.
-            var logo = Convert.ToBase64String(model.Logo);
-            // A data URI lets the view render the stored bytes directly in an img tag.
-            var imgSrc = String.Format("data:image/png;base64,{0}", logo);
-            this.LogoDisplay = imgSrc;
+            // Convert.ToBase64String throws ArgumentNullException on a null array, so the logo is
+            // only converted when one is stored. LogoDisplay stays null otherwise.
+            if(model.Logo != null)
+            {
+                var logo = Convert.ToBase64String(model.Logo);
+                // A data URI lets the view render the stored bytes directly in an img tag.
+                var imgSrc = String.Format("data:image/png;base64,{0}", logo);
+                this.LogoDisplay = imgSrc;
+            }
 
             // The background image is optional. ImagemFundoDisplay stays null when none is stored.
             if(model.ImagemFundo != null)
