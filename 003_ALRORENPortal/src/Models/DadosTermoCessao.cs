@@ -99,12 +99,15 @@ namespace ALROREN.Portal.Models
             this.Padrao = model.Padrao;
 
             // Convert.ToBase64String throws ArgumentNullException when the stored logo is null, so
-            // a term saved without a logo cannot be loaded through this constructor.
-            var stringBase64 = Convert.ToBase64String(model.Logo);
-            // The data URI always declares PNG regardless of the uploaded format, so the view can
-            // place LogoDisplay directly in an img src attribute.
-            var imageBase64 = string.Format("data:image/png;base64,{0}", stringBase64);
-            LogoDisplay = imageBase64;
+            // LogoDisplay is only built when a logo is stored.
+            if (model.Logo != null)
+            {
+                var stringBase64 = Convert.ToBase64String(model.Logo);
+                // The data URI always declares PNG regardless of the uploaded format, so the view can
+                // place LogoDisplay directly in an img src attribute.
+                var imageBase64 = string.Format("data:image/png;base64,{0}", stringBase64);
+                LogoDisplay = imageBase64;
+            }
         }
 
         public DadosTermoCessao ConverToModel()
