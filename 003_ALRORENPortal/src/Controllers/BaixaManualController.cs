@@ -81,6 +81,7 @@ namespace ALROREN.Portal.Controllers
         }
 
         [RecAuthorize("ConsultaBaixaManual", Atlas.Rec.Utils.PermissionType.ReadAndWrite)]
+        [HttpPost]
         public JsonResult DeletarTodos(string idCarteira, DateTime data)
         {
 
@@ -103,6 +104,7 @@ namespace ALROREN.Portal.Controllers
         }
 
         [RecAuthorize("ConsultaBaixaManual", Atlas.Rec.Utils.PermissionType.ReadAndWrite)]
+        [HttpPost]
         public JsonResult DeletarBaixaManual(int id)
         {
             try

@@ -103,7 +103,7 @@ namespace ALROREN.Portal.Controllers
             return Json(new { result = true, name = model.Nome, guid = model.Guid.ToString(), error = GetModelErrors() });
         }
 
-        [HttpGet, RecAuthorize("CadastroCarteira", ARU.PermissionType.Delete)]
+        [HttpPost, RecAuthorize("CadastroCarteira", ARU.PermissionType.Delete)]
         public JsonResult DeletarCarteira(string guid)
         {
             try
@@ -132,7 +132,7 @@ namespace ALROREN.Portal.Controllers
             var contentType = anexo.EndsWith(".pdf") ? "application/pdf" : "application/octet-stream";
             return File(carteira.ArquivoPoliticaInvestimento, contentType, carteira.NomeArquivoPoliticaInvestimento);
         }
-        [HttpPost]
+        [HttpPost, RecAuthorize("CadastroCarteira", ARU.PermissionType.Edit)]
         public JsonResult RemoverAnexoPolitica(string guid)
         {
             var carteira = new CarteiraNegocio().GetCarteiraByGuid(guid);
@@ -156,7 +156,7 @@ namespace ALROREN.Portal.Controllers
             var contentType = anexo.EndsWith(".pdf") ? "application/pdf" : "application/octet-stream";
             return File(carteira.ArquivoRegulamento, contentType, carteira.NomeArquivoRegulamento);
         }
-        [HttpPost]
+        [HttpPost, RecAuthorize("CadastroCarteira", ARU.PermissionType.Edit)]
         public JsonResult RemoverAnexoRegulamento(string guid)
         {
             var carteira = new CarteiraNegocio().GetCarteiraByGuid(guid);

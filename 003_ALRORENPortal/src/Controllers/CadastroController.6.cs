@@ -74,7 +74,8 @@ namespace ALROREN.Portal.Controllers
             return Json(new { Success = true });
         }
 
-        [HttpGet]
+        [HttpPost]
+        [RecAuthorize("CadastroCarteira", PermissionType.Delete)]
         public JsonResult DeletarMonitoramentoCarteira(int id)
         {
             try
@@ -245,7 +246,7 @@ namespace ALROREN.Portal.Controllers
             return Json(new { Success = true, Nome = model.Nome, Guid = model.Guid.ToString(), Errors = GetModelErrors() });
         }
 
-        [HttpGet]
+        [HttpPost]
         [RecAuthorize("CadastroCarteira", PermissionType.Delete)]
         public JsonResult DeletarDemaisCarteira(string guid)
         {

@@ -188,7 +188,7 @@ namespace ALROREN.Portal.Controllers
             });
         }
 
-        [HttpGet]
+        [HttpPost]
         [RecAuthorize("CadastroPDD", PermissionType.Delete)]
         public JsonResult DeletarFaixaPDD(string guid)
         {

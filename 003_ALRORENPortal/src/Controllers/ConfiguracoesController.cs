@@ -95,7 +95,7 @@ namespace ALROREN.Portal.Controllers
         }
 
         [RecAuthorize(RecurseNames.Configuracoes)]
-        [HttpGet]
+        [HttpPost]
         public JsonResult DeletarDadosParametros(string cnpj)
         {
             try

@@ -88,7 +88,7 @@ namespace ALROREN.Portal.Controllers
             return Json(new { success = !GetModelErrors().Any(), guid = model.Guid.ToString(), errors = GetModelErrors() });
         }
 
-        [HttpGet]
+        [HttpPost]
         [Fitros.RecAuthorize("GrupoEconomicoCedente", Atlas.Rec.Utils.PermissionType.Delete)]
         public JsonResult DeletarGrupo(int id)
         {

@@ -150,7 +150,7 @@ namespace ALROREN.Portal.Controllers
             );
         }
 
-        [HttpGet]
+        [HttpPost]
         [RecAuthorize(nameof(Common.Enums.EnumPaginas.InclusaoManual), PermissionType.Delete)]
         public JsonResult DeletarInclusaoManual(string guid)
         {
