@@ -407,6 +407,7 @@ namespace ALROREN.Portal.Controllers
         }
 
         [HttpPost]
+        [RecAuthorize("CargaArquivo", PermissionType.Delete)]
         public JsonResult ExcluirCargaGarretix(string tipoConsulta, int idCarteira, DateTime dataImportacao)
         {
             string tipoLayout = tipoConsulta.Split('|')[0];
@@ -442,6 +443,7 @@ namespace ALROREN.Portal.Controllers
         }
 
         [HttpPost]
+        [RecAuthorize("CargaArquivo", PermissionType.Delete)]
         public JsonResult ExcluirImportacao(string layout ,int idHeader, int idCarteira, string nomeArquivo)
         {
             EfetuarExclusao(idHeader, layout, idCarteira, nomeArquivo);
@@ -453,6 +455,7 @@ namespace ALROREN.Portal.Controllers
         }
 
         [HttpPost]
+        [RecAuthorize("CargaArquivo", PermissionType.Delete)]
         public JsonResult ExcluirImportacaoLotes(string dados)
         {
             var acaoLote = dados.Split(',').ToList();

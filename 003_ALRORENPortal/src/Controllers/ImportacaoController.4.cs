@@ -19,6 +19,7 @@ namespace ALROREN.Portal.Controllers
         #region métodos públicos
 
         [HttpPost]
+        [RecAuthorize("CargaArquivo", Atlas.Rec.Utils.PermissionType.Delete)]
         public JsonResult ExcluirRegistro(int id, string layout, string justificativa, bool reverter, int idHeader)
         {
             // A single business object handles every layout in this action. Only one load and one

@@ -230,6 +230,7 @@ namespace ALROREN.Portal.Controllers
         }
 
         [HttpPost]
+        [RecAuthorize("CargaArquivo", PermissionType.Delete)]
         public ActionResult ExcluirUploadRemessa(int id)
         {
             ExcluirDocumentosUploadRemessaPorId(id);

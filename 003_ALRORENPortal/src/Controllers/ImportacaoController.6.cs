@@ -97,6 +97,7 @@ namespace ALROREN.Portal.Controllers
         }
 
         [HttpPost]
+        [RecAuthorize("CargaArquivo", Atlas.Rec.Utils.PermissionType.Delete)]
         public ActionResult ExcluirUploadReembolso(int id)
         {
             if (!GetUsuarioAdmin() && !GetUsuarioConsultor())
