@@ -31,6 +31,9 @@ namespace ALROREN.Portal.Controllers
         [HttpPost]
         public JsonResult ChamarExportar(int idCarteira, DateTime dataBase, int excel = 0)
         {
+            if (!this.UsuarioSat() && !new UsuarioCarteiraNegocio().ConsultaCarteirasUsuario(GetUsuario().Id).Contains(idCarteira))
+                return Json(new { sucesso = false, message = "Carteira não autorizada." });
+
             var guid = Guid.NewGuid();
 
             lock (_listExportacao)
