@@ -33,6 +33,9 @@ namespace ALROREN.Portal.Controllers
         /// </summary>
         public FileResult ExportPosicao(int idCarteira, DateTime data, string tipo)
         {
+            if (!UsuarioSat() && !new UsuarioCarteiraNegocio().ConsultaCarteirasUsuario(GetUsuario().Id).Contains(idCarteira))
+                throw new HttpException(403, "Carteira não autorizada.");
+
             // mascara starts empty, so a tipo that is null, empty or has no '|' falls through to
             // the default branch and throws.
             var mascara = string.Empty;

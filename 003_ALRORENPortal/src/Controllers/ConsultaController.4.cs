@@ -212,6 +212,9 @@ namespace ALROREN.Portal.Controllers
         [HttpPost]
         public JsonResult ChamarExportacaoCalculada(FiltroDadosCalculadosModel filtro)
         {
+            if (!UsuarioSat() && !new UsuarioCarteiraNegocio().ConsultaCarteirasUsuario(GetUsuario().Id).Contains(filtro.IdCarteira))
+                return Json(new { Sucesso = false, Mensagem = "Carteira não autorizada." });
+
             Guid guidConsulta = Guid.NewGuid();
             lock (_listaExportacaoCalculada) _listaExportacaoCalculada.Add(new ExportarConsultaDiaria { Filtro = filtro, Guid = guidConsulta });
             return Json(new { Model = guidConsulta });
@@ -328,6 +331,9 @@ namespace ALROREN.Portal.Controllers
         [HttpPost]
         public JsonResult ChamarExportacaoCalculadaBaixados(FiltroDadosCalculadosModel filtro)
         {
+            if (!UsuarioSat() && !new UsuarioCarteiraNegocio().ConsultaCarteirasUsuario(GetUsuario().Id).Contains(filtro.IdCarteira))
+                return Json(new { Sucesso = false, Mensagem = "Carteira não autorizada." });
+
             Guid guidConsulta = Guid.NewGuid();
             lock (_listaExportacaoCalculada) _listaExportacaoCalculada.Add(new ExportarConsultaDiaria { Filtro = filtro, Guid = guidConsulta });
             return Json(new { Model = guidConsulta });

@@ -30,6 +30,8 @@ namespace ALROREN.Portal.Controllers
             // text, because every later call parses it with int.Parse. If the GUID matches no
             // portfolio, the lookup result has no Id and the method stops before any report work.
             portfolio = new CarteiraNegocio().ConsultaCarteiraPorGuidCompleto(portfolio).Id.ToString();
+            if (!UsuarioSat() && !new UsuarioCarteiraNegocio().ConsultaCarteirasUsuario(GetUsuario().Id).Contains(int.Parse(portfolio)))
+                throw new HttpException(403, "Carteira não autorizada.");
 
             var reportViewer = new ReportViewer();
             reportViewer.ProcessingMode = ProcessingMode.Local;
@@ -498,6 +500,9 @@ namespace ALROREN.Portal.Controllers
         #endregion
         public JsonResult ChamarExportacaoResumoConcentracao(DateTime data, int portfolio)
         {
+            if (!UsuarioSat() && !new UsuarioCarteiraNegocio().ConsultaCarteirasUsuario(GetUsuario().Id).Contains(portfolio))
+                return Json(new { sucesso = false, message = "Carteira não autorizada." });
+
             // This only enqueues the export request in the shared list. The new Guid is returned
             // so the caller can identify this particular request later.
             Guid guid = Guid.NewGuid();

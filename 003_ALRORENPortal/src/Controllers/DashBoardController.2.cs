@@ -426,6 +426,8 @@ namespace ALROREN.Portal.Controllers
                 
                 var carteiraId = new CarteiraNegocio().ConsultaCarteiraPorGuidCompleto(idCarteira).Id;
                 var nomeCarteira = new CarteiraNegocio().ConsultaCarteiraPorGuidCompleto(idCarteira).Nome;
+                if (!UsuarioSat() && !new UsuarioCarteiraNegocio().ConsultaCarteirasUsuario(GetUsuario().Id).Contains(carteiraId))
+                    return new HttpStatusCodeResult(403, "Carteira não autorizada.");
 
                 using (var riscoNegocio = new RiscoNegocio())
                 {

@@ -28,6 +28,8 @@ namespace ALROREN.Portal.Controllers
             // Throws if no portfolio matches the guid. The portfolio is then loaded a second time
             // by Id to get Nome.
             var idCarteira = new CarteiraNegocio().ConsultaCarteiraPorGuidCompleto(guidCarteira).Id;
+            if (!UsuarioSat() && !new UsuarioCarteiraNegocio().ConsultaCarteirasUsuario(GetUsuario().Id).Contains(idCarteira))
+                throw new HttpException(403, "Carteira não autorizada.");
             ReportViewer rv = new ReportViewer()
             {
                 ProcessingMode = ProcessingMode.Local,

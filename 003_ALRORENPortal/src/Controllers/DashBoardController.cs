@@ -101,6 +101,8 @@ namespace ALROREN.Portal.Controllers
                 {
                     return Content("Carteira não encontrada.");
                 }
+                if (!UsuarioSat() && !new UsuarioCarteiraNegocio().ConsultaCarteirasUsuario(GetUsuario().Id).Contains(carteiraModel.Id))
+                    return new HttpStatusCodeResult(403, "Carteira não autorizada.");
 
                 DateTime dtInicio = DateTime.Parse(dataInicio);
                 DateTime dtFim = DateTime.Parse(dataFim);
@@ -129,6 +131,8 @@ namespace ALROREN.Portal.Controllers
                 {
                     return Content("Carteira não encontrada.");
                 }
+                if (!UsuarioSat() && !new UsuarioCarteiraNegocio().ConsultaCarteirasUsuario(GetUsuario().Id).Contains(carteiraModel.Id))
+                    return new HttpStatusCodeResult(403, "Carteira não autorizada.");
 
                 // Buscar dados
                 DadosParametros dadosParametros = new DadosParametrosNegocio().Listar().FirstOrDefault();

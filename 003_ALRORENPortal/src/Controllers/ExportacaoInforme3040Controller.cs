@@ -47,6 +47,9 @@ namespace ALROREN.Portal.Controllers
         [HttpPost]
         public JsonResult ChamarExportar(int idCarteira, DateTime dataBase, int tpEmissao, int tpEnvio = 1)
         {
+            if (!UsuarioSat() && !new UsuarioCarteiraNegocio().ConsultaCarteirasUsuario(GetUsuario().Id).Contains(idCarteira))
+                return Json(new { success = false, message = "Carteira não autorizada." });
+
             var exportacao = new ExportarInforme3040Exportacao { Guid = Guid.NewGuid(), IdCarteira = idCarteira, DataBase = dataBase, tpEmissao = tpEmissao, tpEnvio = tpEnvio };
             lock (_listExportacao) _listExportacao.Add(exportacao);
 
@@ -69,6 +72,8 @@ namespace ALROREN.Portal.Controllers
                     var todasCarteiras = ListCarteiras();
                     idCarteiras = todasCarteiras.Select(c => c.Id).ToArray();
                 }
+                else
+                    idCarteiras = idCarteiras.Intersect(ListCarteiras().Select(c => c.Id)).ToArray();
 
                 var guids = new List<Guid>();
 

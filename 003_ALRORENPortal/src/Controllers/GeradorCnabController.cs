@@ -50,6 +50,9 @@ namespace ALROREN.Portal.Controllers
         public ActionResult Upload(
            [Bind] GeradorCnabViewModel model)
         {
+            if (!UsuarioSat() && !new UsuarioCarteiraNegocio().ConsultaCarteirasUsuario(GetUsuario().Id).Contains(model.IdCarteira))
+                return Json(new { Success = false, Mensagem = "Carteira não autorizada.", Erro = "" });
+
             try
             {
                 GeradorCnabNegocio negocio = new GeradorCnabNegocio();
