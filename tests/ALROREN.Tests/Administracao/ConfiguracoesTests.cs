@@ -61,6 +61,24 @@ namespace ALROREN.Tests.Administracao
         }
 
         [Fact]
+        public void Parametros_gravados_sem_logo_aparecem_na_lista_e_abrem_para_edicao()
+        {
+            var cnpj = DateTime.Now.Ticks.ToString().Substring(4, 14);
+            var admin = Admin.Administrador();
+
+            Admin.Controller(new ConfiguracoesController(), admin).CriarDadosParametros(new DadosParametrosVM { RazaoSocial = "Sem logo " + cnpj, Cnpj = cnpj, PercentualAlerta = 10m, PrazoVencimentoSenha = 1 });
+
+            var lista = (List<DadosParametrosVM>)Assert.IsType<ViewResult>(Admin.Controller(new ConfiguracoesController(), admin).DadosParametros()).Model;
+            Assert.Null(lista.Single(x => x.Cnpj == cnpj).LogoDisplay);
+            var edicao = (DadosParametrosVM)Assert.IsType<ViewResult>(Admin.Controller(new ConfiguracoesController(), admin).EditarDadosParametros(cnpj)).Model;
+            Assert.Null(edicao.LogoDisplay);
+
+            Admin.Controller(new ConfiguracoesController(), admin).DeletarDadosParametros(cnpj);
+            using (var negocio = new DadosParametrosNegocio())
+                Assert.Null(negocio.GetDadosParametrosByCnpj(cnpj));
+        }
+
+        [Fact]
         public void Configuracao_geral_do_cliente_e_criada_alterada_e_excluida()
         {
             var suporte = Admin.Administrador(sat: true);
