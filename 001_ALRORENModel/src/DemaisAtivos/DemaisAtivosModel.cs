@@ -171,7 +171,7 @@ namespace ALROREN.Model.DemaisAtivos
 
         public List<String> ObterNomesColunas()
         {
-            List<String> n = new List<String>();
+            List<String> nomesColunas = new List<String>();
 
             var results = typeof(GarantiasDemaisAtivosModel).GetProperties().Select(p => new { p, orderAtribute = (DisplayAttribute)p.GetCustomAttributes(typeof(DisplayAttribute), true).FirstOrDefault() }).Where(p => p.orderAtribute != null).OrderBy(p => p.orderAtribute.Order).Select(p => p.p);
 
@@ -180,10 +180,10 @@ namespace ALROREN.Model.DemaisAtivos
             foreach (var item in propertyInfo)
             {
                 var attr = (DisplayAttribute)Attribute.GetCustomAttribute(item, typeof(DisplayAttribute));
-                n.Add(attr.Name);
+                nomesColunas.Add(attr.Name);
             }
 
-            return n;
+            return nomesColunas;
         }
     }
 

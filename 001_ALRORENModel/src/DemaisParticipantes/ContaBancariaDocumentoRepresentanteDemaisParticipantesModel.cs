@@ -63,7 +63,7 @@ namespace ALROREN.Model.DemaisParticipantes
         /// </summary>
         public List<String> ObterNomesColunas()
         {
-            List<String> n = new List<String>();
+            List<String> nomesColunas = new List<String>();
 
             // Properties without a Display attribute are dropped here, so the cast on attr below
             // never receives null.
@@ -74,10 +74,10 @@ namespace ALROREN.Model.DemaisParticipantes
             foreach (var item in propertyInfo)
             {
                 var attr = (DisplayAttribute)Attribute.GetCustomAttribute(item, typeof(DisplayAttribute));
-                n.Add(attr.Name);
+                nomesColunas.Add(attr.Name);
             }
 
-            return n;
+            return nomesColunas;
         }
 
     }
@@ -124,7 +124,7 @@ namespace ALROREN.Model.DemaisParticipantes
 
         public List<String> ObterNomesColunas()
         {
-            List<String> n = new List<String>();
+            List<String> nomesColunas = new List<String>();
 
             var results = typeof(DocumentoDemaisParticipantesModel).GetProperties().Select(p => new { p, orderAtribute = (DisplayAttribute)p.GetCustomAttributes(typeof(DisplayAttribute), true).FirstOrDefault() }).Where(p => p.orderAtribute != null).OrderBy(p => p.orderAtribute.Order).Select(p => p.p);
 
@@ -133,10 +133,10 @@ namespace ALROREN.Model.DemaisParticipantes
             foreach (var item in propertyInfo)
             {
                 var attr = (DisplayAttribute)Attribute.GetCustomAttribute(item, typeof(DisplayAttribute));
-                n.Add(attr.Name);
+                nomesColunas.Add(attr.Name);
             }
 
-            return n;
+            return nomesColunas;
         }
     }
 
@@ -240,7 +240,7 @@ namespace ALROREN.Model.DemaisParticipantes
 
         public List<String> ObterNomesColunas()
         {
-            List<String> n = new List<String>();
+            List<String> nomesColunas = new List<String>();
 
             var results = typeof(RepresentanteDemaisParticipantesModel).GetProperties().Select(p => new { p, orderAtribute = (DisplayAttribute)p.GetCustomAttributes(typeof(DisplayAttribute), true).FirstOrDefault() }).Where(p => p.orderAtribute != null).OrderBy(p => p.orderAtribute.Order).Select(p => p.p);
 
@@ -249,10 +249,10 @@ namespace ALROREN.Model.DemaisParticipantes
             foreach (var item in propertyInfo)
             {
                 var attr = (DisplayAttribute)Attribute.GetCustomAttribute(item, typeof(DisplayAttribute));
-                n.Add(attr.Name);
+                nomesColunas.Add(attr.Name);
             }
 
-            return n;
+            return nomesColunas;
         }
 
         /// <summary>
