@@ -175,9 +175,7 @@ namespace ALROREN.Model.DemaisAtivos
 
             var results = typeof(GarantiasDemaisAtivosModel).GetProperties().Select(p => new { p, orderAtribute = (DisplayAttribute)p.GetCustomAttributes(typeof(DisplayAttribute), true).FirstOrDefault() }).Where(p => p.orderAtribute != null).OrderBy(p => p.orderAtribute.Order).Select(p => p.p);
 
-            var propertyInfo = results;
-
-            foreach (var item in propertyInfo)
+            foreach (var item in results)
             {
                 var attr = (DisplayAttribute)Attribute.GetCustomAttribute(item, typeof(DisplayAttribute));
                 nomesColunas.Add(attr.Name);

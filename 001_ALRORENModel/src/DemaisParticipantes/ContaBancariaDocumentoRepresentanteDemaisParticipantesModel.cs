@@ -69,9 +69,7 @@ namespace ALROREN.Model.DemaisParticipantes
             // never receives null.
             var results = typeof(ContaBancariaDemaisParticipantesModel).GetProperties().Select(p => new { p, orderAtribute = (DisplayAttribute)p.GetCustomAttributes(typeof(DisplayAttribute), true).FirstOrDefault() }).Where(p => p.orderAtribute != null).OrderBy(p => p.orderAtribute.Order).Select(p => p.p);
 
-            var propertyInfo = results;
-
-            foreach (var item in propertyInfo)
+            foreach (var item in results)
             {
                 var attr = (DisplayAttribute)Attribute.GetCustomAttribute(item, typeof(DisplayAttribute));
                 nomesColunas.Add(attr.Name);
@@ -128,9 +126,7 @@ namespace ALROREN.Model.DemaisParticipantes
 
             var results = typeof(DocumentoDemaisParticipantesModel).GetProperties().Select(p => new { p, orderAtribute = (DisplayAttribute)p.GetCustomAttributes(typeof(DisplayAttribute), true).FirstOrDefault() }).Where(p => p.orderAtribute != null).OrderBy(p => p.orderAtribute.Order).Select(p => p.p);
 
-            var propertyInfo = results;
-
-            foreach (var item in propertyInfo)
+            foreach (var item in results)
             {
                 var attr = (DisplayAttribute)Attribute.GetCustomAttribute(item, typeof(DisplayAttribute));
                 nomesColunas.Add(attr.Name);
@@ -244,9 +240,7 @@ namespace ALROREN.Model.DemaisParticipantes
 
             var results = typeof(RepresentanteDemaisParticipantesModel).GetProperties().Select(p => new { p, orderAtribute = (DisplayAttribute)p.GetCustomAttributes(typeof(DisplayAttribute), true).FirstOrDefault() }).Where(p => p.orderAtribute != null).OrderBy(p => p.orderAtribute.Order).Select(p => p.p);
 
-            var propertyInfo = results;
-
-            foreach (var item in propertyInfo)
+            foreach (var item in results)
             {
                 var attr = (DisplayAttribute)Attribute.GetCustomAttribute(item, typeof(DisplayAttribute));
                 nomesColunas.Add(attr.Name);
