@@ -122,14 +122,14 @@ namespace ALROREN.Model.Sacado
              .Select(p => new { p, orderAtribute = (DisplayAttribute)p.GetCustomAttributes(typeof(DisplayAttribute), true).FirstOrDefault() });
 
 
-            var result1 = properties.Where(p => p.orderAtribute != null).OrderBy(p => p.orderAtribute.Order).Select(p => p.p);
+            var sortedProperties = properties.Where(p => p.orderAtribute != null).OrderBy(p => p.orderAtribute.Order).Select(p => p.p);
 
-            foreach (var p in result1)
+            foreach (var p in sortedProperties)
             {
                 // Reads the attribute again rather than reusing orderAtribute; both come from the
                 // same property.
-                var retorno1 = (DisplayAttribute)p.GetCustomAttribute(typeof(DisplayAttribute));
-                result.Add(retorno1.Name);
+                var attr = (DisplayAttribute)p.GetCustomAttribute(typeof(DisplayAttribute));
+                result.Add(attr.Name);
             }
 
             return result;
