@@ -47,11 +47,7 @@ namespace ALROREN.Model.BaseConsultas
         /// </summary>
         public virtual List<string> ObterNomesPropriedades<T>(List<T> valores)
         {
-            var cabecalho = new List<string>();
-
-            var properties = typeof(T).GetProperties().Select(p => p.Name).ToList();
-
-            return properties;
+            return typeof(T).GetProperties().Select(p => p.Name).ToList();
         }
 
         public virtual List<List<string>> ObterValorLinhas<T>(List<T> valores)
