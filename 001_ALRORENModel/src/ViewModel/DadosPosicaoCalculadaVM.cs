@@ -127,8 +127,8 @@ namespace ALROREN.Model.ViewModel
             // cutoff. For example, with a position date of the 10th and a due date of the 11th,
             // rule 1 gives "A vencer" and any other value gives "Vencidos". A due date of the 10th
             // is "Vencidos" under both rules.
-            var tipoTituloVencido = carteira.TipoTituloVencido == 1 ? dataPosicao : dataPosicao.AddDays(1);
-            return dataVencimento > tipoTituloVencido ? "A vencer" : "Vencidos";
+            var diaPosVencido = carteira.TipoTituloVencido == 1 ? dataPosicao : dataPosicao.AddDays(1);
+            return dataVencimento > diaPosVencido ? "A vencer" : "Vencidos";
         }
     }
 }
