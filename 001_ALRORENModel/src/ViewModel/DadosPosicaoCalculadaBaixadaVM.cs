@@ -116,7 +116,7 @@ namespace ALROREN.Model.ViewModel
         /// </summary>
         public DadosPosicaoCalculadaBaixadaVM Factory(DadosRecCalculadoBaixados model, CarteiraModel carteira)
         {
-            var item = new DadosPosicaoCalculadaBaixadaVM
+            return new DadosPosicaoCalculadaBaixadaVM
             {
                 Id = model.Id,
                 DataPos = model.DataPos.ToShortDateString(),
@@ -167,8 +167,6 @@ namespace ALROREN.Model.ViewModel
                 LP_Operacao = model.LP_Operacao ?? ((model.ValorPago ?? 0) == 0 ? 0 : ((model.ValorPago ?? 0) - (model.ValorAquisicao ?? 0))),
                 MotivoPerdaBCFormatada = model.MotivoPerdaBCFormatada
             };
-
-            return item;
         }
 
         /// <summary>
