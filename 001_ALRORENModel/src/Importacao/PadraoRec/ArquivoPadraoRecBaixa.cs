@@ -50,13 +50,13 @@ namespace ALROREN.Model.Importacao.PadraoRec
         /// Maps a settlement code to its label. Null is treated as 1 ("Baixa Total"). Unknown codes
         /// such as 7 return an empty string.
         /// </summary>
-        private string TipoBaixaDePara(int? TipoBaixa)
+        private string TipoBaixaDePara(int? tipoBaixa)
         {
-            // This reassigns the parameter only, so the stored TipoBaixa stays null.
-            if (TipoBaixa == null)
-                TipoBaixa = 1;
+            // This reassigns the parameter only, so the stored TipoBaixa property stays null.
+            if (tipoBaixa == null)
+                tipoBaixa = 1;
 
-            switch (TipoBaixa)
+            switch (tipoBaixa)
             {
                 case 1:
                     return "Baixa Total";
