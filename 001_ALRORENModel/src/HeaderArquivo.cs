@@ -169,33 +169,33 @@ namespace ALROREN.Model
             {
                 switch (TipoArquivo)
                 {
-                    case "5e869a89-f161-4281-a161-36e485c70002":
-                    case "655d87ac-a9dc-48a3-b836-1ef526666d8b":
-                    case "3a82211f-31a3-4856-a714-8b1bd6963625":
-                    case "2d7ae16f-f635-4ffc-b4b6-9e3da9ceb7e6":
-                    case "773bc88c-8c84-48d9-8da5-575281fb186c":
-                    case "0e74c489-f194-4197-833e-d258cdf057de":
-                    case "5a656d76-d345-4ee3-960f-ad31b1b3218e":
-                    case "9d4928ff-a847-4613-8e40-d9fe3ea71cba":
-                    case "d5654c15-0b5d-4402-a44b-e30b0d9776ba":
+                    case EnumLayoutArquivo.LayoutBaixaBancoBrasil:
+                    case EnumLayoutArquivo.LayoutElnodorBaixa:
+                    case EnumLayoutArquivo.LayoutRalrotroBaixa:
+                    case EnumLayoutArquivo.LayoutBaixaItau:
+                    case EnumLayoutArquivo.LayoutRecPadraoBaixa:
+                    case EnumLayoutArquivo.LayoutGarretixBaixa:
+                    case EnumLayoutArquivo.LayoutRalrotroRETBaixa:
+                    case EnumLayoutArquivo.LayoutSelverenBaixa:
+                    case EnumLayoutArquivo.LayoutEvrilinBaixa:
                         return "Baixa";
-                    case "c1289278-8f7c-4b36-b16f-2f1db4e8bffc":
+                    case EnumLayoutArquivo.LayoutRecPadraoCessao:
                         return "Cessão";
-                    case "2152abe2-11fe-4678-bf5f-dfac102f9a90":
-                    case "0acc9999-bfa2-461c-9beb-9869a10bdb20":
-                    case "a5b5bdb4-c614-443e-a736-3f483615e8a8":
-                    case "f861f06f-82a9-416b-9757-50c4fea5d7b3":
-                    case "71f94251-425f-4dce-b631-c695224001a4":
-                    case "b9d0f69f-0dce-4189-97b2-e0832b8a9770":
-                    case "5f608b89-abb2-4b31-93ce-e860ad003e25":
-                    case "f3dcaef6-5dd4-42e0-8c7d-9c38aa0858a1":
+                    case EnumLayoutArquivo.LayoutCnab500RemessaRalrotro:
+                    case EnumLayoutArquivo.LayoutCnab900Remessa:
+                    case EnumLayoutArquivo.LayoutElnodorRemessa:
+                    case EnumLayoutArquivo.LayoutElnodorRemessaL:
+                    case EnumLayoutArquivo.LayoutRalrotroRemessa:
+                    case EnumLayoutArquivo.LayoutGarretixRemessa:
+                    case EnumLayoutArquivo.LayoutSelverenRemessa:
+                    case EnumLayoutArquivo.LayoutEvrilinRemessa:
                         return "Remessa";
-                    case "7838602b-ca50-413e-ad37-5b5016f00b9e":
-                    case "01692a43-b65e-417b-be75-ee1fa2a9a3b3":
-                    case "db4ac65d-7dd8-442e-9eae-eb3b439571b0":
-                    case "e80e1e7a-94ec-4106-9731-315e6c87f2d3":
-                    case "522dda44-3010-42f2-9bae-deae3e43cd0a":
-                    case "424f07eb-29cd-4a67-84b8-151f34aefb78":
+                    case EnumLayoutArquivo.LayoutElnodorRetorno:
+                    case EnumLayoutArquivo.LayoutRalrotroRetorno:
+                    case EnumLayoutArquivo.LayoutRetornoItau:
+                    case EnumLayoutArquivo.LayoutRetornoItauTipoU:
+                    case EnumLayoutArquivo.LayoutRetornoSantander:
+                    case EnumLayoutArquivo.LayoutRetornoSantanderTipoU:
                         return "Retorno";
                     default:
                         return "";                 
