@@ -351,12 +351,12 @@ namespace ALROREN.Model
         {
             // The default of 9 makes a null value fall into the empty-text case. Without it, null
             // would become 0 and end up in the same empty result by another path.
-            switch (MotivoPerdaBC.GetValueOrDefault(9))
+            switch (MotivoPerdaBC.GetValueOrDefault((int)MotivoPerdaBancoCentral.SemMotivo))
             {
-                case 1: return "Perda por abatimento, incluindo deságio em recuperação judicial";
-                case 2: return "Perda por remensuração de Juros";
-                case 3: return "Perda por abatimento na liquidação total ou cessão";
-                case 9: return "";
+                case (int)MotivoPerdaBancoCentral.A: return "Perda por abatimento, incluindo deságio em recuperação judicial";
+                case (int)MotivoPerdaBancoCentral.B: return "Perda por remensuração de Juros";
+                case (int)MotivoPerdaBancoCentral.C: return "Perda por abatimento na liquidação total ou cessão";
+                case (int)MotivoPerdaBancoCentral.SemMotivo: return "";
             }
             return string.Empty;
         }
