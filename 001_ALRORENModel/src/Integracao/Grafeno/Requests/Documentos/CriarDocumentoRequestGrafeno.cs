@@ -43,7 +43,7 @@ namespace ALROREN.Model.Integracao.Grafeno.Requests.Documentos
             }
 
             // Exactly one file is sent, always typed as PDF.
-            var criarDocumentoRequestGrafeno = new CriarDocumentoRequestGrafeno()
+            return new CriarDocumentoRequestGrafeno()
             {
                 Files = new List<FileItem>()
                 {
@@ -58,8 +58,6 @@ namespace ALROREN.Model.Integracao.Grafeno.Requests.Documentos
                 },
                 FlowActions = assinantes
             };
-
-            return criarDocumentoRequestGrafeno;
         }
 
 
