@@ -268,9 +268,9 @@ namespace EvraTix
                             var elegibilidadeLimiteCreditoVN = dadosCarteira.HabilitarElegibilidadeLimiteCreditoVN;
                             var titulos = elegibilidadeLimiteCreditoVN ? item.ValorTitulo : item.ValorPresenteParcela;
 
-                            var bdc35Cedente = BuscarEstoque(idCarteira, cedente, elegibilidadeLimiteCreditoVN);
+                            var estoqueCedente = BuscarEstoque(idCarteira, cedente, elegibilidadeLimiteCreditoVN);
 
-                            motivosRejeicao += ((titulos + bdc35Cedente) > cedenteCadastro?.LimiteCredito) ? (elegibilidadeLimiteCreditoVN ? "Limite Crédito VN;" : "Limite Crédito VPA;") : "";
+                            motivosRejeicao += ((titulos + estoqueCedente) > cedenteCadastro?.LimiteCredito) ? (elegibilidadeLimiteCreditoVN ? "Limite Crédito VN;" : "Limite Crédito VPA;") : "";
                         }
                     }
                 }

@@ -162,14 +162,14 @@ namespace EvraTix
                     }
                     else
                     {
-                        // The count comes from the business-day routine despite the variable name.
+                        // The count comes from the business-day routine.
                         // A result of 0 keeps the whole-term rate.
-                        decimal diasCorridos = new DatasNegocio().QuantidadeDiasUteis(item.DataAquisicaoTitulo, item.DataVencimento);
+                        decimal diasUteis = new DatasNegocio().QuantidadeDiasUteis(item.DataAquisicaoTitulo, item.DataVencimento);
                         var juros = (double)taxaCessao;
                         var baseJuros = (juros / 100) + 1;
                         // Base 3 scales the rate over 21 business days and any other base of 2 or
                         // more over 252.
-                        var expoente = diasCorridos == 0 ? 1 : ((excecao.BasePeriodo ?? 0) == 3 ? 21 / diasCorridos : 252 / diasCorridos);
+                        var expoente = diasUteis == 0 ? 1 : ((excecao.BasePeriodo ?? 0) == 3 ? 21 / diasUteis : 252 / diasUteis);
                         var tx1 = Math.Pow(baseJuros, (double)expoente);
                         taxaCessaoMensal = (decimal)(tx1 - 1) * 100;
                     }
@@ -402,14 +402,14 @@ namespace EvraTix
                 return concentracaoCedente;
             }
         }
-        private decimal BuscarEstoque(int idCarteira, string cpfcnpjCedente, bool valorAnual)
+        private decimal BuscarEstoque(int idCarteira, string cpfcnpjCedente, bool valorNominal)
         {
             using (var satDAO = new Dados.SATDao(_connectionStringRec))
             {
 
                 // The third argument is "0" for nominal-value stock and "1" for acquisition-value
                 // stock.
-                var estoqueTotalCedente = satDAO.Consulta<TotalizadorCedenteDTO>("ConsultaTotalValorCedente", new[] { idCarteira.ToString(), cpfcnpjCedente, valorAnual ? "0" : "1"})
+                var estoqueTotalCedente = satDAO.Consulta<TotalizadorCedenteDTO>("ConsultaTotalValorCedente", new[] { idCarteira.ToString(), cpfcnpjCedente, valorNominal ? "0" : "1"})
                     .FirstOrDefault();
                             
                 return estoqueTotalCedente?.Valor ?? 0;

@@ -239,18 +239,18 @@ namespace EvraTix
                         taxaCessao = taxaCessaoCalculada;
                     else
                     {
-                        // Despite the name, this value comes from QuantidadeDiasUteis (business
+                        // This value comes from QuantidadeDiasUteis (business
                         // days). If it returns 0, the flat rate is used instead.
-                        var quantidadeDiasCorridos = new DatasNegocio().QuantidadeDiasUteis(item.DataEmissaoTitulo, item.DataVencimentoTitulo);
+                        var quantidadeDiasUteis = new DatasNegocio().QuantidadeDiasUteis(item.DataEmissaoTitulo, item.DataVencimentoTitulo);
                         double taxaNominal = (double)taxaCessaoCalculada;
                         double taxaNaoNominal = (taxaNominal / 100) + 1;
 
                         // Monthly uses 21 business days and any other base uses 252. Example: 42
                         // days, monthly → exponent 0.5.
-                        var periodo = quantidadeDiasCorridos == 0 ? 0 : (excecao.BasePeriodo.GetValueOrDefault() == (int)EFatorDeCalculo.Mensal ? (decimal)21 / quantidadeDiasCorridos : (decimal)252 / quantidadeDiasCorridos);
+                        var periodo = quantidadeDiasUteis == 0 ? 0 : (excecao.BasePeriodo.GetValueOrDefault() == (int)EFatorDeCalculo.Mensal ? (decimal)21 / quantidadeDiasUteis : (decimal)252 / quantidadeDiasUteis);
 
                         var potencia = Math.Pow(taxaNaoNominal, (double)periodo);
-                        taxaCessao = quantidadeDiasCorridos == 0 ? taxaCessaoCalculada : ((decimal)potencia - 1) * 100;
+                        taxaCessao = quantidadeDiasUteis == 0 ? taxaCessaoCalculada : ((decimal)potencia - 1) * 100;
                     }
 
                     var taxaCessaoMaxima = excecao.ElegibilidadeTaxaCessaoMaxima ?? 0;

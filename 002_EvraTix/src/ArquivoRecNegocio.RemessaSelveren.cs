@@ -222,18 +222,18 @@ namespace EvraTix
                     {
                         // When emission and maturity leave zero days between them, the simple rate
                         // is used without annualising it.
-                        var diasCorridos = new DatasNegocio().QuantidadeDiasUteis(dado.DataEmissao, dado.DataVencimento);
+                        var diasUteis = new DatasNegocio().QuantidadeDiasUteis(dado.DataEmissao, dado.DataVencimento);
                         var parcial1 = (double)((tCessao / 100m) + 1m) * 100;
                         var parcial2 = parcial1 / 100;
                         // BasePeriodo 3 scales by 21 periods. Any other value of 2 or more scales
                         // by 252.
-                        if (diasCorridos == 0)
+                        if (diasUteis == 0)
                         {
                             taxaCessao = tCessao;
                         }
                         else
                         {
-                            var parcial3 = basePeriodo == 3 ? 21m / diasCorridos : 252m / diasCorridos;
+                            var parcial3 = basePeriodo == 3 ? 21m / diasUteis : 252m / diasUteis;
                             var parcial4 = Math.Pow((double)parcial2, (double)parcial3);
                             taxaCessao = (decimal)(parcial4 - 1) * 100;
                         }
