@@ -217,13 +217,13 @@ namespace EvraTix
                         {
                             decimal valorfixo21 = 21;
                             decimal num = uteis == 0 ? 1 : valorfixo21 / uteis;
-                            taxaCessaoMensal = Math.Pow((double)valor2, (double)(decimal)num);
+                            taxaCessaoMensal = Math.Pow(valor2, (double)num);
                         }
                         else
                         {
                             decimal valorfixo252 = 252;
                             decimal num = uteis == 0 ? 1 : valorfixo252 / uteis;
-                            taxaCessaoMensal = Math.Pow((double)valor2, (double)(decimal)num);
+                            taxaCessaoMensal = Math.Pow(valor2, (double)num);
                         }
                         taxaCessao = (decimal)(taxaCessaoMensal - 1) * 100;
                     }

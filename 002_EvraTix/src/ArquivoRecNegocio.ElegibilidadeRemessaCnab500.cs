@@ -196,13 +196,13 @@ namespace EvraTix
                     {
                         var quantidadeDiasUteis = new DatasNegocio().QuantidadeDiasUteis(item.DataEmissaoTitulo, item.DataVencimentoTitulo);
                         var parteFracionadaTaxaCessao = (double)taxaCessao;
-                        var potenciaBase = ((double)parteFracionadaTaxaCessao /
+                        var potenciaBase = (parteFracionadaTaxaCessao /
                                             100) + 1;
                         // The exponent divides by quantidadeDiasUteis; with zero working days the
                         // rate is kept unconverted. For example, 252 / 21 working days gives an
                         // exponent of 12.
                         var valorPotencia = quantidadeDiasUteis == 0 ? 1 : baseDias == 3 ? (decimal)21 / quantidadeDiasUteis : (decimal)252 / quantidadeDiasUteis;
-                        var resultPow = Math.Pow((double)potenciaBase, (double)valorPotencia);
+                        var resultPow = Math.Pow(potenciaBase, (double)valorPotencia);
                         taxaCessaoCalculada = (decimal)(resultPow - 1) * 100;
                     }
 

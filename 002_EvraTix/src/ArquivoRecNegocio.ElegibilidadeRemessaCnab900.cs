@@ -208,9 +208,9 @@ namespace EvraTix
                     {
                         var nrDias = new DatasNegocio().QuantidadeDiasUteis(item.DataEmissaoTitulo, item.DataVencimentoTitulo);
                         var taxa = (double)((taxaCessao / 100) + 1) * 100;
-                        var taxaAux = (double)(taxa / 100);
+                        var taxaAux = taxa / 100;
                         var exponenciador = nrDias == 0 ? 1 : basePeriodo == 3 ? (decimal)21 / nrDias : (decimal)252 / nrDias;
-                        var extensionMethodsDecimal = Math.Pow((double)taxaAux, (double)exponenciador);
+                        var extensionMethodsDecimal = Math.Pow(taxaAux, (double)exponenciador);
                         taxaCessaoAnualizada = (decimal)(extensionMethodsDecimal - 1) * 100;
                     }
 

@@ -156,7 +156,7 @@ namespace EvraTix
 
                         decimal baseperiodo = dias == 0 ? 0M : (basePeriodo == 3 ? (21M / dias) : (252M / dias));
 
-                        double result = Math.Pow((double)days, (double)baseperiodo);
+                        double result = Math.Pow(days, (double)baseperiodo);
 
                         taxaCessaoOperacaoInformada = dias == 0 ? taxaCessaoTitulo : (decimal)(result - 1) * 100M;
                     }

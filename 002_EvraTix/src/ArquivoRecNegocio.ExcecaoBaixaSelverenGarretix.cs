@@ -180,7 +180,7 @@ namespace EvraTix
                         // each divided by the business days from emission to due date; with no
                         // business days between them the rate is kept unconverted.
                         var periodoPesquisa = diasUteisEntreDataAquisicaoeVencimento == 0 ? 1 : basePeriodoTaxaCessao == taxaCessaoMesComercial ? 21.0 / diasUteisEntreDataAquisicaoeVencimento : 252.0 / diasUteisEntreDataAquisicaoeVencimento;
-                        var taxaCalculada = Math.Pow((double)taxaMensalEfetiva, (double)periodoPesquisa);
+                        var taxaCalculada = Math.Pow(taxaMensalEfetiva, periodoPesquisa);
 
                         taxaCessaoConvertida = (decimal)(taxaCalculada - 1) * 100;
                     }

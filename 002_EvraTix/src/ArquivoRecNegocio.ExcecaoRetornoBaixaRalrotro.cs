@@ -164,7 +164,7 @@ namespace EvraTix
                         // The division is decimal; with zero business days between issue and due
                         // date the rate is kept unconverted.
                         var prazolooping = diasUteis == 0 ? 1 : baseDias == 3 ? (decimal)21 / diasUteis : (decimal)252 / diasUteis;
-                        var valLoopTaxa = Math.Pow((double)resultCalculoTaxa, (double)prazolooping);
+                        var valLoopTaxa = Math.Pow(resultCalculoTaxa, (double)prazolooping);
                         taxaCessaoTitulo = (decimal)(valLoopTaxa - 1) * 100;
                     }
 

@@ -289,7 +289,7 @@ namespace EvraTix
                         double q = (double)(tx / 100 + 1);
 
                         decimal e = DU == 0 ? 1 : base_ == 3 ? 21m / DU : 252m / DU;
-                        var h = Math.Pow((double)q, (double)e);
+                        var h = Math.Pow(q, (double)e);
                         taxaMensal = (decimal)(h - 1) * 100;
                     }
 

@@ -234,7 +234,7 @@ namespace EvraTix
                         else
                         {
                             var parcial3 = basePeriodo == 3 ? 21m / diasUteis : 252m / diasUteis;
-                            var parcial4 = Math.Pow((double)parcial2, (double)parcial3);
+                            var parcial4 = Math.Pow(parcial2, (double)parcial3);
                             taxaCessao = (decimal)(parcial4 - 1) * 100;
                         }
                     }
