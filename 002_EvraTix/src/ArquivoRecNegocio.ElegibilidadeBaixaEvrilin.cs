@@ -143,14 +143,14 @@ namespace EvraTix
 
                     var basePeriodo = dadosCarteira.BasePeriodo.GetValueOrDefault(0);
 
-                    if (basePeriodo < 2)
+                    if (basePeriodo < (int)EFatorDeCalculo.Indefinido)
                     {
                         taxaOperacaoAplicada = taxaOperacao;
                     }
                     else
                     {
                         var qtdDias = new DatasNegocio().QuantidadeDiasUteis(registro.DataBase, registro.DataVencimento);
-                        var percentualComposto = qtdDias == 0 ? (double)(taxaOperacao / 100 + 1) : Math.Pow((double)(taxaOperacao / 100 + 1), (double)((basePeriodo == 3 ? 21m : 252m) / qtdDias));
+                        var percentualComposto = qtdDias == 0 ? (double)(taxaOperacao / 100 + 1) : Math.Pow((double)(taxaOperacao / 100 + 1), (double)((basePeriodo == (int)EFatorDeCalculo.Mensal ? 21m : 252m) / qtdDias));
 
                         taxaOperacaoAplicada = (decimal)(percentualComposto - 1) * 100;
                     }
@@ -427,14 +427,14 @@ namespace EvraTix
 
                     var basePeriodo = excecao.BasePeriodo.GetValueOrDefault(0);
 
-                    if (basePeriodo < 2)
+                    if (basePeriodo < (int)EFatorDeCalculo.Indefinido)
                     {
                         taxaOperacaoAplicada = taxaOperacao;
                     }
                     else
                     {
                         var qtdDias = new DatasNegocio().QuantidadeDiasUteis(registro.DataBase, registro.DataVencimento);
-                        var percentualComposto = qtdDias == 0 ? (double)(taxaOperacao / 100 + 1) : Math.Pow((double)(taxaOperacao / 100 + 1), (double)((basePeriodo == 3 ? 21m : 252m) / qtdDias));
+                        var percentualComposto = qtdDias == 0 ? (double)(taxaOperacao / 100 + 1) : Math.Pow((double)(taxaOperacao / 100 + 1), (double)((basePeriodo == (int)EFatorDeCalculo.Mensal ? 21m : 252m) / qtdDias));
 
                         taxaOperacaoAplicada = (decimal)(percentualComposto - 1) * 100;
                     }

@@ -203,7 +203,7 @@ namespace EvraTix
                     var taxaTitulo = item.ValorAquisicao == 0 ? 0 : (item.ValorNominal / item.ValorAquisicao - 1) * 100;
                     decimal taxaCessao = 0;
                     int elegibilidadeMensurarBasePara = dadosCarteira.BasePeriodo.GetValueOrDefault(0);
-                    if (elegibilidadeMensurarBasePara < 2)
+                    if (elegibilidadeMensurarBasePara < (int)EFatorDeCalculo.Indefinido)
                     {
                         taxaCessao = taxaTitulo;
                     }
@@ -213,7 +213,7 @@ namespace EvraTix
                         double taxaCessaoMensal = 0;
                         double valor1 = Convert.ToDouble((taxaTitulo / 100) + 1) * 100;
                         double valor2 = (valor1 / 100);
-                        if (elegibilidadeMensurarBasePara == 3)
+                        if (elegibilidadeMensurarBasePara == (int)EFatorDeCalculo.Mensal)
                         {
                             decimal valorfixo21 = 21;
                             decimal num = uteis == 0 ? 1 : valorfixo21 / uteis;

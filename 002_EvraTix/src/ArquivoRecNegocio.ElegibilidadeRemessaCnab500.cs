@@ -188,7 +188,7 @@ namespace EvraTix
                     // A BasePeriodo of null, 0 or 1 uses the raw rate. A value of 2 or more
                     // annualises the rate over working days between issue and due date, using 21
                     // as the period base when it is 3 and 252 otherwise.
-                    if (baseDias < 2)
+                    if (baseDias < (int)EFatorDeCalculo.Indefinido)
                     {
                         taxaCessaoCalculada = taxaCessao;
                     }
@@ -201,7 +201,7 @@ namespace EvraTix
                         // The exponent divides by quantidadeDiasUteis; with zero working days the
                         // rate is kept unconverted. For example, 252 / 21 working days gives an
                         // exponent of 12.
-                        var valorPotencia = quantidadeDiasUteis == 0 ? 1 : baseDias == 3 ? (decimal)21 / quantidadeDiasUteis : (decimal)252 / quantidadeDiasUteis;
+                        var valorPotencia = quantidadeDiasUteis == 0 ? 1 : baseDias == (int)EFatorDeCalculo.Mensal ? (decimal)21 / quantidadeDiasUteis : (decimal)252 / quantidadeDiasUteis;
                         var resultPow = Math.Pow(potenciaBase, (double)valorPotencia);
                         taxaCessaoCalculada = (decimal)(resultPow - 1) * 100;
                     }

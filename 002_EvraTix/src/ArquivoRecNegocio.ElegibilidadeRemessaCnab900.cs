@@ -200,7 +200,7 @@ namespace EvraTix
                     var taxaCessao = item.ValorPresenteParcela == 0 ? 0 : ((item.ValorTitulo / item.ValorPresenteParcela) - 1) * 100;
                     var taxaCessaoAnualizada = (decimal)0;
                     var basePeriodo = dadosCarteira.BasePeriodo ?? 0;
-                    if (basePeriodo < 2)
+                    if (basePeriodo < (int)EFatorDeCalculo.Indefinido)
                     {
                         taxaCessaoAnualizada = taxaCessao;
                     }
@@ -209,7 +209,7 @@ namespace EvraTix
                         var nrDias = new DatasNegocio().QuantidadeDiasUteis(item.DataEmissaoTitulo, item.DataVencimentoTitulo);
                         var taxa = (double)((taxaCessao / 100) + 1) * 100;
                         var taxaAux = taxa / 100;
-                        var exponenciador = nrDias == 0 ? 1 : basePeriodo == 3 ? (decimal)21 / nrDias : (decimal)252 / nrDias;
+                        var exponenciador = nrDias == 0 ? 1 : basePeriodo == (int)EFatorDeCalculo.Mensal ? (decimal)21 / nrDias : (decimal)252 / nrDias;
                         var extensionMethodsDecimal = Math.Pow(taxaAux, (double)exponenciador);
                         taxaCessaoAnualizada = (decimal)(extensionMethodsDecimal - 1) * 100;
                     }

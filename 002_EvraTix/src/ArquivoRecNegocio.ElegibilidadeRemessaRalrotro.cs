@@ -145,7 +145,7 @@ namespace EvraTix
                     var taxaCessaoOperacaoInformada = 0M;
                     var basePeriodo = dadosCarteira.BasePeriodo.GetValueOrDefault();
 
-                    if (basePeriodo < 2)
+                    if (basePeriodo < (int)EFatorDeCalculo.Indefinido)
                     {
                         taxaCessaoOperacaoInformada = taxaCessaoTitulo;
                     }
@@ -154,7 +154,7 @@ namespace EvraTix
                         var dias = new DatasNegocio().QuantidadeDiasUteis(item.DataEmissaoTitulo, item.DataVencimentoTitulo);
                         double days = ((double)((taxaCessaoTitulo / 100M) + 1) * 100 / 100);
 
-                        decimal baseperiodo = dias == 0 ? 0M : (basePeriodo == 3 ? (21M / dias) : (252M / dias));
+                        decimal baseperiodo = dias == 0 ? 0M : (basePeriodo == (int)EFatorDeCalculo.Mensal ? (21M / dias) : (252M / dias));
 
                         double result = Math.Pow(days, (double)baseperiodo);
 

@@ -156,7 +156,7 @@ namespace EvraTix
                     var taxaCessao = item.ValorAquisicao == 0 ? 0 : ((item.ValorNominal / item.ValorAquisicao) - 1) * 100;
                     decimal taxaCessaoMensal = 0;
                     // A base period below 2, or none, compares the whole-term rate directly.
-                    if ((excecao.BasePeriodo ?? 0) < 2)
+                    if ((excecao.BasePeriodo ?? 0) < (int)EFatorDeCalculo.Indefinido)
                     {
                         taxaCessaoMensal = taxaCessao;
                     }
@@ -169,7 +169,7 @@ namespace EvraTix
                         var baseJuros = (juros / 100) + 1;
                         // Base 3 scales the rate over 21 business days and any other base of 2 or
                         // more over 252.
-                        var expoente = diasUteis == 0 ? 1 : ((excecao.BasePeriodo ?? 0) == 3 ? 21 / diasUteis : 252 / diasUteis);
+                        var expoente = diasUteis == 0 ? 1 : ((excecao.BasePeriodo ?? 0) == (int)EFatorDeCalculo.Mensal ? 21 / diasUteis : 252 / diasUteis);
                         var tx1 = Math.Pow(baseJuros, (double)expoente);
                         taxaCessaoMensal = (decimal)(tx1 - 1) * 100;
                     }

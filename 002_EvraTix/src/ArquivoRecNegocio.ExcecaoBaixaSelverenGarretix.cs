@@ -166,7 +166,7 @@ namespace EvraTix
 
                     // An unset base (0) or base 1 keeps the rate as calculated; only base 2 and
                     // above go through the business-day conversion.
-                    if (basePeriodoTaxaCessao < 2)
+                    if (basePeriodoTaxaCessao < (int)EFatorDeCalculo.Indefinido)
                     {
                         taxaCessaoConvertida = taxaCessao;
                     }

@@ -133,7 +133,7 @@ namespace EvraTix
                     var basePeriodo = excecao.BasePeriodo.GetValueOrDefault(0);
                     // A base of 0, 1 or null uses the rate as computed above, with no compounding
                     // by period.
-                    if (basePeriodo < 2)
+                    if (basePeriodo < (int)EFatorDeCalculo.Indefinido)
                     {
                         taxaCessaoMensal = taxaCessao;
                     }
@@ -148,7 +148,7 @@ namespace EvraTix
                         var fatorTaxa = taxaPercentual / 100;
                         // Base 3 compounds over 21 days and any other base of 2 or more over 252.
                         // For example, 42 business days with base 3 gives an exponent of 0.5.
-                        var numeroDias = quantidadeDias == 0 ? 1 : basePeriodo == 3 ? (21m / quantidadeDias) : (252m / quantidadeDias);
+                        var numeroDias = quantidadeDias == 0 ? 1 : basePeriodo == (int)EFatorDeCalculo.Mensal ? (21m / quantidadeDias) : (252m / quantidadeDias);
                         // The pow runs in double and is converted back to decimal, so the result
                         // carries floating-point rounding.
                         var fatorPeriodo = Math.Pow(fatorTaxa, (double)numeroDias);

@@ -152,7 +152,7 @@ namespace EvraTix
 
                     // A base period below 2, or missing, uses the simple rate as it stands.
                     // Otherwise the rate is compounded over business days.
-                    if (periodo < 2)
+                    if (periodo < (int)EFatorDeCalculo.Indefinido)
                     {
                         taxaCalculada = taxaPrimer;
                     }
@@ -165,7 +165,7 @@ namespace EvraTix
                         var taxaDiariaDb = taxaMensal / 100 + 1;
                         // Exponent is 21 / business days when the base period is 3, and 252 /
                         // business days otherwise. Zero business days keep the rate unconverted.
-                        var dias = qntDias == 0 ? 1 : periodo == 3 ? 21m / qntDias : 252m / qntDias;
+                        var dias = qntDias == 0 ? 1 : periodo == (int)EFatorDeCalculo.Mensal ? 21m / qntDias : 252m / qntDias;
                         var potencia = Math.Pow(taxaDiariaDb, (double)dias);
                         var resultado = (potencia - 1) * 100;
 

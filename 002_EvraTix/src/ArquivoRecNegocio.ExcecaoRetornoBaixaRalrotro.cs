@@ -149,7 +149,7 @@ namespace EvraTix
 
                     // A BasePeriodo below 2, including an unset one, uses the rate from face over
                     // present value directly.
-                    if (baseDias < 2)
+                    if (baseDias < (int)EFatorDeCalculo.Indefinido)
                     {
                         taxaCessaoTitulo = taxaMensal;
                     }
@@ -163,7 +163,7 @@ namespace EvraTix
                         var resultCalculoTaxa = resultTaxa / 100;
                         // The division is decimal; with zero business days between issue and due
                         // date the rate is kept unconverted.
-                        var prazolooping = diasUteis == 0 ? 1 : baseDias == 3 ? (decimal)21 / diasUteis : (decimal)252 / diasUteis;
+                        var prazolooping = diasUteis == 0 ? 1 : baseDias == (int)EFatorDeCalculo.Mensal ? (decimal)21 / diasUteis : (decimal)252 / diasUteis;
                         var valLoopTaxa = Math.Pow(resultCalculoTaxa, (double)prazolooping);
                         taxaCessaoTitulo = (decimal)(valLoopTaxa - 1) * 100;
                     }

@@ -278,7 +278,7 @@ namespace EvraTix
 
                     decimal taxaMensal = 0;
                     var base_ = dadosCarteira.BasePeriodo.GetValueOrDefault(0);
-                    if (base_ < 2)
+                    if (base_ < (int)EFatorDeCalculo.Indefinido)
                     {
                         taxaMensal = tx;
                     }
@@ -288,7 +288,7 @@ namespace EvraTix
                         
                         double q = (double)(tx / 100 + 1);
 
-                        decimal e = DU == 0 ? 1 : base_ == 3 ? 21m / DU : 252m / DU;
+                        decimal e = DU == 0 ? 1 : base_ == (int)EFatorDeCalculo.Mensal ? 21m / DU : 252m / DU;
                         var h = Math.Pow(q, (double)e);
                         taxaMensal = (decimal)(h - 1) * 100;
                     }

@@ -214,7 +214,7 @@ namespace EvraTix
                     var basePeriodo = dadosCarteira.BasePeriodo ?? 0;
                     // A BasePeriodo that is null, 0 or 1 uses the simple rate without annualising
                     // it.
-                    if (basePeriodo < 2)
+                    if (basePeriodo < (int)EFatorDeCalculo.Indefinido)
                     {
                         taxaCessao = tCessao;
                     }
@@ -233,7 +233,7 @@ namespace EvraTix
                         }
                         else
                         {
-                            var parcial3 = basePeriodo == 3 ? 21m / diasUteis : 252m / diasUteis;
+                            var parcial3 = basePeriodo == (int)EFatorDeCalculo.Mensal ? 21m / diasUteis : 252m / diasUteis;
                             var parcial4 = Math.Pow(parcial2, (double)parcial3);
                             taxaCessao = (decimal)(parcial4 - 1) * 100;
                         }
