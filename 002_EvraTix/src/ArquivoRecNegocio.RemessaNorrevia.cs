@@ -277,8 +277,8 @@ namespace EvraTix
                     var tx = item.ValorPresenteTitulo == 0 ? 0 : (item.ValorNominalSacado / item.ValorPresenteTitulo - 1) * 100;
 
                     decimal taxaMensal = 0;
-                    var base_ = dadosCarteira.BasePeriodo.GetValueOrDefault(0);
-                    if (base_ < (int)EFatorDeCalculo.Indefinido)
+                    var basePeriodo = dadosCarteira.BasePeriodo.GetValueOrDefault(0);
+                    if (basePeriodo < (int)EFatorDeCalculo.Indefinido)
                     {
                         taxaMensal = tx;
                     }
@@ -288,7 +288,7 @@ namespace EvraTix
                         
                         double q = (double)(tx / 100 + 1);
 
-                        decimal e = DU == 0 ? 1 : base_ == (int)EFatorDeCalculo.Mensal ? 21m / DU : 252m / DU;
+                        decimal e = DU == 0 ? 1 : basePeriodo == (int)EFatorDeCalculo.Mensal ? 21m / DU : 252m / DU;
                         var h = Math.Pow(q, (double)e);
                         taxaMensal = (decimal)(h - 1) * 100;
                     }
