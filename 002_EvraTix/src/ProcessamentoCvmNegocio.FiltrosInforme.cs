@@ -5,7 +5,7 @@ namespace EvraTix
 {
     public partial class ProcessamentoCvmNegocio : IDisposable
     {
-        private sealed partial class nt
+        private sealed partial class FiltrosInforme
         {
             // Methods
             internal bool dbu(InformeCVM x)
@@ -813,7 +813,7 @@ namespace EvraTix
         /// set before the methods are used as predicates, and a field still null at that point
         /// changes what matches.
         /// </summary>
-        private sealed class nx
+        private sealed class FiltrosOutrasInformacoes
         {
 
             // FIELDS
