@@ -556,9 +556,9 @@ namespace EvraTix
                         decimal.TryParse(totBaix.Replace(".", ","), NumberStyles.Number, culturaVirgula, out decimal totBaixConv);
                         decimal.TryParse(valAquisEstoq.Replace(".", ","), NumberStyles.Number, culturaVirgula, out decimal valAquisEstoqConv);
 
-                        DateTime? date1 = ConverterDatas(dataVenc);
-                        DateTime? date2 = ConverterDatas(dataRepor);
-                        DateTime? date3 = ConverterDatas(dataAquis);
+                        DateTime? dataVencConv = ConverterDatas(dataVenc);
+                        DateTime? dataReporConv = ConverterDatas(dataRepor);
+                        DateTime? dataAquisConv = ConverterDatas(dataAquis);
 
                         ArquivoBaixaEvrilin model = new ArquivoBaixaEvrilin
                         {
@@ -566,17 +566,17 @@ namespace EvraTix
                             IdCarteira = idCarteira,
                             DataImportacao = DateTime.Now.Date,
                             NumeroDocumento = numDoc,
-                            DataVencimento = (DateTime)date1,
+                            DataVencimento = (DateTime)dataVencConv,
                             ValorParcela = valParcelaConv,
                             QuantiaPaga = quantiPagaConv,
                             CancelamentoParcial = cancParcial,
-                            DataReportado = date2,
+                            DataReportado = dataReporConv,
                             PagamentoReembolso = pagReemb,
                             SCDFee = scdFee,
                             Iof = null,
                             TotalBaixado = totBaixConv,
                             ValorAquisicaoEstoque = valAquisEstoqConv,
-                            DataAquisicao = (DateTime)date3,
+                            DataAquisicao = (DateTime)dataAquisConv,
                         };
 
                         retorno.Add(model);

@@ -210,8 +210,8 @@ namespace EvraTix
                         var taxa = (double)((taxaCessao / 100) + 1) * 100;
                         var taxaAux = taxa / 100;
                         var exponenciador = nrDias == 0 ? 1 : basePeriodo == (int)EFatorDeCalculo.Mensal ? (decimal)21 / nrDias : (decimal)252 / nrDias;
-                        var extensionMethodsDecimal = Math.Pow(taxaAux, (double)exponenciador);
-                        taxaCessaoAnualizada = (decimal)(extensionMethodsDecimal - 1) * 100;
+                        var potencia = Math.Pow(taxaAux, (double)exponenciador);
+                        taxaCessaoAnualizada = (decimal)(potencia - 1) * 100;
                     }
 
                     var taxaMaxima = dadosCarteira.ElegibilidadeTaxaCessaoMaxima ?? 0;
@@ -400,11 +400,11 @@ namespace EvraTix
 
 
 
-                            var aux = satDao.ConsultaWithQueryParam<AlgoritmoElegibilidadeDTO>(queryTratadaAux).FirstOrDefault();
-                            if (aux?.Retorno == 1)
+                            var resultadoRegra = satDao.ConsultaWithQueryParam<AlgoritmoElegibilidadeDTO>(queryTratadaAux).FirstOrDefault();
+                            if (resultadoRegra?.Retorno == 1)
                                 motivosRejeicao += elegibilidade.Query.TituloResumido + ";";
 
-                            else if (aux?.Retorno == 2)
+                            else if (resultadoRegra?.Retorno == 2)
                                 motivosRejeicao += "ERRO ao aplicar regra: " + elegibilidade.Query.TituloResumido + ". Acionar o suporte!;";
                         }
                     }

@@ -152,11 +152,11 @@ namespace EvraTix
                     else
                     {
                         var dias = new DatasNegocio().QuantidadeDiasUteis(item.DataEmissaoTitulo, item.DataVencimentoTitulo);
-                        double days = ((double)((taxaCessaoTitulo / 100M) + 1) * 100 / 100);
+                        double fatorTaxa = ((double)((taxaCessaoTitulo / 100M) + 1) * 100 / 100);
 
                         decimal baseperiodo = dias == 0 ? 0M : (basePeriodo == (int)EFatorDeCalculo.Mensal ? (21M / dias) : (252M / dias));
 
-                        double result = Math.Pow(days, (double)baseperiodo);
+                        double result = Math.Pow(fatorTaxa, (double)baseperiodo);
 
                         taxaCessaoOperacaoInformada = dias == 0 ? taxaCessaoTitulo : (decimal)(result - 1) * 100M;
                     }
@@ -367,13 +367,13 @@ namespace EvraTix
 
                             var consulta = string.Format(algoritmo.Query.Consulta, substituicoesParametros);
                             
-                            var retorno2 = dao.ConsultaWithQueryParam<AlgoritmoElegibilidadeDTO>(consulta).FirstOrDefault();
+                            var resultadoRegra = dao.ConsultaWithQueryParam<AlgoritmoElegibilidadeDTO>(consulta).FirstOrDefault();
 
-                            if (retorno2?.Retorno == 1)
+                            if (resultadoRegra?.Retorno == 1)
                                 mensagemErroElegibilidade += algoritmo.Query.TituloResumido + ";";
-                            else if(retorno2?.Retorno == 2)
+                            else if(resultadoRegra?.Retorno == 2)
                                 mensagemErroElegibilidade += $"ERRO ao aplicar regra: {algoritmo.Query.TituloResumido}. Acionar o suporte!;";
-                            else if (retorno2?.Retorno == 5)
+                            else if (resultadoRegra?.Retorno == 5)
                                 listaParaDeletar.Add(item);
                         }
                     }

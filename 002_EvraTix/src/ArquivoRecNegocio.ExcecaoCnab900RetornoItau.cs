@@ -444,15 +444,15 @@ namespace EvraTix
 
             var guidLayout = lstLayoutDetalhe.FirstOrDefault()?.GuidConfigLayout.ToString();
 
-            var header2 = new ArquivoHeaderRetornoItau();
+            var headerArquivo = new ArquivoHeaderRetornoItau();
 
             switch (tipoLayout)
             {
                 case "db4ac65d-7dd8-442e-9eae-eb3b439571b0":
-                    new LayoutsRecNegocio(guidLayout).RetornoItauHeader(header, header2, lstLayoutDetalhe);
+                    new LayoutsRecNegocio(guidLayout).RetornoItauHeader(header, headerArquivo, lstLayoutDetalhe);
                     break;
             }
-            return header2;
+            return headerArquivo;
         }
 
         /// <summary>
