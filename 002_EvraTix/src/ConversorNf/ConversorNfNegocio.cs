@@ -175,7 +175,7 @@ namespace EvraTix.ConversorNf
                     var valorRecebivel = item.NFe.InfNFe?.Ide?.NatOp == "REC81" ? duplicata.ValorDuplicata.ConvertToDecimalLimpo().PadLeft(13, '0') : CalcularValorPresenteV2(model.DataOperacao, dataVecimento, model.TaxaCessao, duplicata.ValorDuplicata, tipoBase, tipoCorrecao);
                     var tipoSacado = isPessoaFisicaSacado ? "02" : "01";
                     var sacadoCnpjCpfFormatado = (isPessoaFisicaSacado ? cnpjSacado : cpfSacado).PadLeft(14, '0');
-                    var sequecni = sequencial.ToString().PadLeft(6, '0');
+                    var sequencialLinha = sequencial.ToString().PadLeft(6, '0');
                     var especieTitulo = model.EspecieTitulo.PadLeft(2, '0').Substring(0, 2);
 
                     var linha = tipoRegistro + numeroDoRegistroFormatado + Zeros(8) + Brancos(12);
@@ -183,7 +183,7 @@ namespace EvraTix.ConversorNf
                     linha += valorTitulo.PadLeft(13, '0') + Zeros(8) + especieTitulo + Brancos(1) + dataEmissaoTitulo + Zeros(3) + tipoSacadoChecagem;
                     linha += Zeros(12) + numeroTermoCessao + valorRecebivel + Zeros(13) + tipoSacado;
                     linha += sacadoCnpjCpfFormatado + sacado + endereco + numeroTitulo.PadLeft(9, '0') + numeroSerieNotaFiscal + cep.PadLeft(8, ' ');
-                    linha += cedente + chaveAcesso.PadLeft(44, ' ') + sequecni;
+                    linha += cedente + chaveAcesso.PadLeft(44, ' ') + sequencialLinha;
 
                     sequencial++;
                     detalhes.Add(linha);
@@ -630,12 +630,12 @@ namespace EvraTix.ConversorNf
                         var numeroDocumento2 = (numeroNotaFiscal + model.SeparadorParcela + duplicata.NumeroDuplicata.PadRight(3, ' ')).PadRight(10, ' ').Substring(0, 10).ToUpper();
                         var valorTotalLinha =  duplicata.ValorDuplicata.ConvertToDecimalLimpo().PadLeft(13, '0');
                         var tipoSacadoChecagem = isPessoaFisicaSacado ? "02" : "01";
-                        var sequecni = sqn.ToString().PadLeft(6, '0');
+                        var sequencialLinha = sqn.ToString().PadLeft(6, '0');
                         var dataVecimentoFormatado = dataVecimento.ToString("ddMMyy");
 
                         var linha = linha1 + seuNumero + Zeros(10) + "2" + Brancos(15) + "01" + numeroDocumento2 + dataVecimentoFormatado + valorTotalLinha;
                         linha += Zeros(8) + "01N" + dataGeracaoAquivo + Zeros(4) + MultaValor + Zeros(6) + Zeros(13) + Zeros(13) + Zeros(13);
-                        linha += tipoSacadoChecagem + cnpjCpfSacado + nomeSacado + endereco + Brancos(12) + cep + cepComplemento + codigoCNAB + sequecni;
+                        linha += tipoSacadoChecagem + cnpjCpfSacado + nomeSacado + endereco + Brancos(12) + cep + cepComplemento + codigoCNAB + sequencialLinha;
 
                         sqn++;
                         detalhes.Add(linha);
@@ -761,9 +761,9 @@ namespace EvraTix.ConversorNf
         private string CalcularValorPresente(DateTime dataInicial, DateTime dataFinal, double taxaAnual, double valorNominal)
         {
             var totalDiasUteis = CalcularDiasUteis(dataInicial, dataFinal);
-            var matematica = (taxaAnual / 100) + 1;
-            var matematica2 = Math.Pow(matematica, (totalDiasUteis / 252.00));
-            return (valorNominal / matematica2).ConvertToDecimalLimpo().PadLeft(13, '0');
+            var fatorTaxa = (taxaAnual / 100) + 1;
+            var fatorPeriodo = Math.Pow(fatorTaxa, (totalDiasUteis / 252.00));
+            return (valorNominal / fatorPeriodo).ConvertToDecimalLimpo().PadLeft(13, '0');
         }
 
         /// <summary>
