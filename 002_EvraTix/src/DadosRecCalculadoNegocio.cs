@@ -111,8 +111,7 @@ namespace EvraTix
 
             using (SATDao dao = new SATDao(connStr))
             {
-                var obj = dao.ConsultaWithQueryParam<PosicaoAProcessarModel>(sql).ToList();
-                return obj;
+                return dao.ConsultaWithQueryParam<PosicaoAProcessarModel>(sql).ToList();
             }
         }
 
@@ -134,8 +133,7 @@ namespace EvraTix
 
             using (SATDao dao = new SATDao(connStr))
             {
-                var obj = dao.ConsultaWithQueryParam<PosicaoAProcessarModel>(sql).ToList();
-                return obj;
+                return dao.ConsultaWithQueryParam<PosicaoAProcessarModel>(sql).ToList();
             }
         }
 
@@ -145,8 +143,7 @@ namespace EvraTix
             string sql = string.Format(SqlQuery.GetQuery("BuscarEntradaSaidaSubstituicaoPendente"), idCarteira, dataBase.ToString("yyyyMMdd"), status?.Replace("'", "''"));
             using (SATDao dao = new SATDao(connStr))
             {
-                var obj = dao.ConsultaWithQueryParam<Model.Importacao.ArquivoCnab900Remessa>(sql).ToList();
-                return obj;
+                return dao.ConsultaWithQueryParam<Model.Importacao.ArquivoCnab900Remessa>(sql).ToList();
             }
         }
 
@@ -155,7 +152,7 @@ namespace EvraTix
             string sql = string.Format(SqlQuery.GetQuery("AtualizarStatusElegibilidade"), id);
             using (SATDao dao = new SATDao(connStr))
             {
-                int retorno = dao.Executar(sql, connStr);
+                dao.Executar(sql, connStr);
             }
         }
 
@@ -167,8 +164,7 @@ namespace EvraTix
             
             using (SATDao dao = new SATDao(connStr))
             {
-                var obj = dao.ConsultaWithQueryParam<PosicaoAProcessarModel>(sql).ToList();
-                return obj;
+                return dao.ConsultaWithQueryParam<PosicaoAProcessarModel>(sql).ToList();
             }
         }
 
