@@ -103,8 +103,7 @@ namespace EvraTix
             // The comparison runs in memory because LimparCpfCnpj cannot be translated to SQL.
             // Because the company's own Guid is excluded, an update does not conflict with its own
             // stored row.
-            var result = _repositorioCedente.GetTodos().ToList().Any(x => (x.Guid != model.Guid) && (x.IdCarteira.GetValueOrDefault() == carteira) && ((x.CpfCnpj ?? string.Empty).LimparCpfCnpj() == documentoLimpo));
-            return result;
+            return _repositorioCedente.GetTodos().ToList().Any(x => (x.Guid != model.Guid) && (x.IdCarteira.GetValueOrDefault() == carteira) && ((x.CpfCnpj ?? string.Empty).LimparCpfCnpj() == documentoLimpo));
         }
 
         public IEnumerable<CedenteModel> ConsultaCedentesAprovados()
@@ -161,8 +160,7 @@ namespace EvraTix
         {
             var CNPJ = cpfCNPJ.FormatCnpj();
             var CPF = cpfCNPJ.FormatCpf();
-            var Lista = _repositorioCedente.GetTodos().Where(z => (z.CpfCnpj == CNPJ || z.CpfCnpj == CPF) && z.Status == EStatusCedente.Aprovado).FirstOrDefault();
-            return Lista;
+            return _repositorioCedente.GetTodos().Where(z => (z.CpfCnpj == CNPJ || z.CpfCnpj == CPF) && z.Status == EStatusCedente.Aprovado).FirstOrDefault();
         }
 
         /// <summary>
@@ -191,8 +189,7 @@ namespace EvraTix
         {
             var CNPJ = cpfCNPJ.FormatCnpj();
             var CPF = cpfCNPJ.FormatCpf();
-            var Lista = _repositorioCedente.GetTodos().Where(z => (z.CpfCnpj == CNPJ || z.CpfCnpj == CPF)).FirstOrDefault();
-            return Lista;
+            return _repositorioCedente.GetTodos().Where(z => (z.CpfCnpj == CNPJ || z.CpfCnpj == CPF)).FirstOrDefault();
         }
 
         /// <summary>
