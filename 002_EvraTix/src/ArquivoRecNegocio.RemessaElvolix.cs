@@ -215,9 +215,7 @@ namespace EvraTix
                 // parameter.
                 string parametros = string.Format(SqlQuery.GetQuery("ConsultaConcentracaoSacadoTodos"), idCarteira.ToString());
 
-                var retorno = sat.ConsultaWithQueryParam<DadosRecCalculadoModel>(parametros).ToList();
-
-                return retorno;
+                return sat.ConsultaWithQueryParam<DadosRecCalculadoModel>(parametros).ToList();
             };
         }
         #endregion
