@@ -83,7 +83,7 @@ namespace EvraTix
             // result carries only the cleaned CPF/CNPJ and credit limit; Distinct on these new
             // objects compares references unless the model overrides Equals, so repeated documents
             // may remain.
-            return lista.Where(x => x.Status == 2).Select(x => new DemaisParticipantesModel
+            return lista.Where(x => x.Status == (int)StatusEnum.Aprovado).Select(x => new DemaisParticipantesModel
             {
                 CpfCnpj = x.CpfCnpj.LimparCnpj(),
                 LimiteCredito = x.LimiteCredito
@@ -206,7 +206,7 @@ namespace EvraTix
         #region Consultor
         public IEnumerable<DemaisParticipantesModel> ConsultaConsultor()
         {
-            var lista = _repositorioDemaisParticipantes.Get(x => x.Status == 2 && x.TipoParticipante == (int)TipoParticipanteEnum.Consultor).ToList();
+            var lista = _repositorioDemaisParticipantes.Get(x => x.Status == (int)StatusEnum.Aprovado && x.TipoParticipante == (int)TipoParticipanteEnum.Consultor).ToList();
             // Only document, Id and Name are copied; other fields of the returned objects keep
             // their defaults.
             return lista.Select(x => new DemaisParticipantesModel
