@@ -211,19 +211,19 @@ namespace EvraTix
                     {
                         decimal uteis = new DatasNegocio().QuantidadeDiasUteis(item.DataAquisicaoTitulo, item.DataVencimento);
                         double taxaCessaoMensal = 0;
-                        double valor1 = Convert.ToDouble((taxaTitulo / 100) + 1) * 100;
-                        double valor2 = (valor1 / 100);
+                        double taxaPercentual = Convert.ToDouble((taxaTitulo / 100) + 1) * 100;
+                        double fatorTaxa = (taxaPercentual / 100);
                         if (elegibilidadeMensurarBasePara == (int)EFatorDeCalculo.Mensal)
                         {
                             decimal valorfixo21 = 21;
                             decimal num = uteis == 0 ? 1 : valorfixo21 / uteis;
-                            taxaCessaoMensal = Math.Pow(valor2, (double)num);
+                            taxaCessaoMensal = Math.Pow(fatorTaxa, (double)num);
                         }
                         else
                         {
                             decimal valorfixo252 = 252;
                             decimal num = uteis == 0 ? 1 : valorfixo252 / uteis;
-                            taxaCessaoMensal = Math.Pow(valor2, (double)num);
+                            taxaCessaoMensal = Math.Pow(fatorTaxa, (double)num);
                         }
                         taxaCessao = (decimal)(taxaCessaoMensal - 1) * 100;
                     }

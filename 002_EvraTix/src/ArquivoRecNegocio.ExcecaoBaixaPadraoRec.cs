@@ -170,8 +170,8 @@ namespace EvraTix
                         // Base 3 scales the rate over 21 business days and any other base of 2 or
                         // more over 252.
                         var expoente = diasUteis == 0 ? 1 : ((excecao.BasePeriodo ?? 0) == (int)EFatorDeCalculo.Mensal ? 21 / diasUteis : 252 / diasUteis);
-                        var tx1 = Math.Pow(baseJuros, (double)expoente);
-                        taxaCessaoMensal = (decimal)(tx1 - 1) * 100;
+                        var potencia = Math.Pow(baseJuros, (double)expoente);
+                        taxaCessaoMensal = (decimal)(potencia - 1) * 100;
                     }
 
                     var taxaCessaoMinima = excecao.ElegibilidadeTaxaCessaoMinima ?? 0;

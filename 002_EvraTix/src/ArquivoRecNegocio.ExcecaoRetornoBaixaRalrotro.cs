@@ -163,9 +163,9 @@ namespace EvraTix
                         var resultCalculoTaxa = resultTaxa / 100;
                         // The division is decimal; with zero business days between issue and due
                         // date the rate is kept unconverted.
-                        var prazolooping = diasUteis == 0 ? 1 : baseDias == (int)EFatorDeCalculo.Mensal ? (decimal)21 / diasUteis : (decimal)252 / diasUteis;
-                        var valLoopTaxa = Math.Pow(resultCalculoTaxa, (double)prazolooping);
-                        taxaCessaoTitulo = (decimal)(valLoopTaxa - 1) * 100;
+                        var expoente = diasUteis == 0 ? 1 : baseDias == (int)EFatorDeCalculo.Mensal ? (decimal)21 / diasUteis : (decimal)252 / diasUteis;
+                        var potencia = Math.Pow(resultCalculoTaxa, (double)expoente);
+                        taxaCessaoTitulo = (decimal)(potencia - 1) * 100;
                     }
 
                     var taxaMaxima = excecao.ElegibilidadeTaxaCessaoMaxima ?? 0;

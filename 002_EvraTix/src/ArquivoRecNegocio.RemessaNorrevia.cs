@@ -286,11 +286,11 @@ namespace EvraTix
                     {
                         var DU = new DatasNegocio().QuantidadeDiasUteis(item.DataEmissaoNF, item.DataVencimento);
                         
-                        double q = (double)(tx / 100 + 1);
+                        double fatorTaxa = (double)(tx / 100 + 1);
 
-                        decimal e = DU == 0 ? 1 : basePeriodo == (int)EFatorDeCalculo.Mensal ? 21m / DU : 252m / DU;
-                        var h = Math.Pow(q, (double)e);
-                        taxaMensal = (decimal)(h - 1) * 100;
+                        decimal expoente = DU == 0 ? 1 : basePeriodo == (int)EFatorDeCalculo.Mensal ? 21m / DU : 252m / DU;
+                        var potencia = Math.Pow(fatorTaxa, (double)expoente);
+                        taxaMensal = (decimal)(potencia - 1) * 100;
                     }
 
                     id += !((dadosCarteira.ElegibilidadeTaxaCessaoMinima.GetValueOrDefault(0) <= taxaMensal) &&

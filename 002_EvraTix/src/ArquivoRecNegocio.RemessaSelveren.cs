@@ -223,8 +223,8 @@ namespace EvraTix
                         // When emission and maturity leave zero days between them, the simple rate
                         // is used without annualising it.
                         var diasUteis = new DatasNegocio().QuantidadeDiasUteis(dado.DataEmissao, dado.DataVencimento);
-                        var parcial1 = (double)((tCessao / 100m) + 1m) * 100;
-                        var parcial2 = parcial1 / 100;
+                        var taxaPercentual = (double)((tCessao / 100m) + 1m) * 100;
+                        var fatorTaxa = taxaPercentual / 100;
                         // BasePeriodo 3 scales by 21 periods. Any other value of 2 or more scales
                         // by 252.
                         if (diasUteis == 0)
@@ -233,9 +233,9 @@ namespace EvraTix
                         }
                         else
                         {
-                            var parcial3 = basePeriodo == (int)EFatorDeCalculo.Mensal ? 21m / diasUteis : 252m / diasUteis;
-                            var parcial4 = Math.Pow(parcial2, (double)parcial3);
-                            taxaCessao = (decimal)(parcial4 - 1) * 100;
+                            var expoente = basePeriodo == (int)EFatorDeCalculo.Mensal ? 21m / diasUteis : 252m / diasUteis;
+                            var potencia = Math.Pow(fatorTaxa, (double)expoente);
+                            taxaCessao = (decimal)(potencia - 1) * 100;
                         }
                     }
                     var minTaxaCessao = dadosCarteira.ElegibilidadeTaxaCessaoMinima ?? decimal.Zero;
