@@ -281,20 +281,20 @@ namespace EvraTix
                     // The nominal and acquisition values are parsed again here with Convert; they
                     // must match the TryParse results above. A zero acquisition value throws
                     // DivideByZeroException, which is not caught.
-                    var vp = Convert.ToDecimal(campos[12]);
+                    var nominal = Convert.ToDecimal(campos[12]);
                     var aq = Convert.ToDecimal(campos[14]);
                     // Period rate is nominal over acquisition minus one. For example, 1000 / 950 -
                     // 1 = 0.052632.
-                    var tx1 = vp / aq - 1;
+                    var taxaPeriodo = nominal / aq - 1;
                     // PDD (field 15) and the rates in fields 25 and 26 are not validated, so a
                     // blank or invalid value throws here and aborts the import instead of adding a
                     // message.
                     var pdd = Convert.ToDecimal(campos[15]);
-                    var tx2 = Convert.ToDouble(campos[26]);
+                    var taxaAnual = Convert.ToDouble(campos[26]);
                     // Converts the annual rate into a daily rate over the portfolio's day base.
                     // For example, (1 + 0.12)^(1/252) - 1 ≈ 0.00044980. The calculation is done in
                     // double and then converted to decimal.
-                    var tx3 = Convert.ToDecimal(Math.Pow(tx2 + 1, 1 / Convert.ToDouble(carteira.DiasBase))) - 1;
+                    var taxaDia = Convert.ToDecimal(Math.Pow(taxaAnual + 1, 1 / Convert.ToDouble(carteira.DiasBase))) - 1;
                     string signal = campos[16];
                     // Only the exact code "WOP" is marked as written off; every other value leaves
                     // the status empty.
@@ -336,9 +336,9 @@ namespace EvraTix
                         DiasCalculados = 0,
                         ValorPresenteAtualizado = valorPresenteAtualizado,
                         TaxaAACessao = Convert.ToDecimal(campos[25]),
-                        TaxaAARecebivel = Convert.ToDecimal(tx2),
-                        TaxaPeriodo = Convert.ToDecimal(tx1),
-                        TaxaDia = Convert.ToDecimal(tx3),
+                        TaxaAARecebivel = Convert.ToDecimal(taxaAnual),
+                        TaxaPeriodo = Convert.ToDecimal(taxaPeriodo),
+                        TaxaDia = Convert.ToDecimal(taxaDia),
                         ValorDiaDcAtualizado = 0,
                         PDD2682 = 0,
                         PDD489 = 0,
@@ -424,18 +424,18 @@ namespace EvraTix
 
                     // If field 23 does not parse, it falls back to the maturity date, so the
                     // comparison below leaves the maturity unchanged.
-                    DateTime? dtNVXNC = null;
-                    try { dtNVXNC = Convert.ToDateTime(campos[23]); } catch (Exception) { dtNVXNC = dataVencimento; }
-                    if (dtNVXNC != null && dataVencimento != null)
+                    DateTime? dataVencimentoAlternativo = null;
+                    try { dataVencimentoAlternativo = Convert.ToDateTime(campos[23]); } catch (Exception) { dataVencimentoAlternativo = dataVencimento; }
+                    if (dataVencimentoAlternativo != null && dataVencimento != null)
                     {
                         // If the maturity falls no later than four days after the field 23 date
                         // (and this includes any maturity earlier than that date), the field 23
                         // date replaces the maturity. For example, a maturity of the 10th and a
                         // field 23 date of the 8th gives the 8th; a maturity of the 15th keeps the
                         // 15th.
-                        if (dataVencimento <= dtNVXNC.Value.AddDays(4))
+                        if (dataVencimento <= dataVencimentoAlternativo.Value.AddDays(4))
                         {
-                            dataVencimento = dtNVXNC;
+                            dataVencimento = dataVencimentoAlternativo;
                         }
                     }
 
@@ -574,14 +574,14 @@ namespace EvraTix
                     catch (Exception) { pcIndice = 0; }
 
 
-                    var vp = Convert.ToDecimal(campos[9]);
+                    var nominal = Convert.ToDecimal(campos[9]);
                     var aq = Convert.ToDecimal(campos[11]);
-                    var tx1 = vp / aq - 1;
-                    var tx2 = Convert.ToDouble(campos[18]);
+                    var taxaPeriodo = nominal / aq - 1;
+                    var taxaAnual = Convert.ToDouble(campos[18]);
                     // Same annual-to-daily conversion as in the first layout. The PDD in field 12
                     // and the rates in fields 18 and 24 are not validated, so bad values there
                     // throw rather than add a message.
-                    var tx3 = (double)Math.Pow(tx2 + 1, 1 / Convert.ToDouble(carteira.DiasBase)) - 1;
+                    var taxaDia = (double)Math.Pow(taxaAnual + 1, 1 / Convert.ToDouble(carteira.DiasBase)) - 1;
 
                     dataEstoque = dataPos;
 
@@ -616,9 +616,9 @@ namespace EvraTix
                         DiasCalculados = 0,
                         ValorPresenteAtualizado = valorPresenteAtualizado,
                         TaxaAACessao = Convert.ToDecimal(campos[24]),
-                        TaxaAARecebivel = Convert.ToDecimal(tx2),
-                        TaxaPeriodo = Convert.ToDecimal(tx1),
-                        TaxaDia = Convert.ToDecimal(tx3),
+                        TaxaAARecebivel = Convert.ToDecimal(taxaAnual),
+                        TaxaPeriodo = Convert.ToDecimal(taxaPeriodo),
+                        TaxaDia = Convert.ToDecimal(taxaDia),
                         ValorDiaDcAtualizado = 0,
                         PDD2682 = 0,
                         PDD489 = 0,
@@ -807,18 +807,18 @@ namespace EvraTix
                     var DU = DC - (carteira.DiasBase == 360 ? 0 : diasNaoUteis);
 
 
-                    var vp = Convert.ToDecimal(campos[23]);
+                    var nominal = Convert.ToDecimal(campos[23]);
                     var aq = Convert.ToDecimal(campos[24]);
 
-                    var tx1 = vp / aq - 1;
-                    // Annualises the period rate over DU days: (1 + tx1)^(DiasBase / DU) - 1. For
-                    // example, with tx1 = 0.02, base 252 and DU = 22, (1.02)^(252/22) - 1 ≈
+                    var taxaPeriodo = nominal / aq - 1;
+                    // Annualises the period rate over DU days: (1 + taxaPeriodo)^(DiasBase / DU) - 1. For
+                    // example, with taxaPeriodo = 0.02, base 252 and DU = 22, (1.02)^(252/22) - 1 ≈
                     // 0.2546. A DU of zero or less yields a value that decimal conversion rejects,
                     // and that throws.
-                    var tx2 = (Math.Pow(Convert.ToDouble(tx1) + 1, Convert.ToDouble(carteira.DiasBase) / DU) - 1);
+                    var taxaAnual = (Math.Pow(Convert.ToDouble(taxaPeriodo) + 1, Convert.ToDouble(carteira.DiasBase) / DU) - 1);
                     // Turns the annual rate back into a daily rate over the portfolio's day base,
-                    // so the result here is (1 + tx1)^(1 / DU) - 1.
-                    var tx3 = (double)Math.Pow(tx2 + 1, 1d / Convert.ToDouble(carteira.DiasBase)) - 1;
+                    // so the result here is (1 + taxaPeriodo)^(1 / DU) - 1.
+                    var taxaDia = (double)Math.Pow(taxaAnual + 1, 1d / Convert.ToDouble(carteira.DiasBase)) - 1;
 
                     dataEstoque = dataPos;
 
@@ -852,10 +852,10 @@ namespace EvraTix
                         DiasUteis = DU,
                         DiasCalculados = 0,
                         ValorPresenteAtualizado = valorPresenteAtualizado,
-                        TaxaAACessao = Convert.ToDecimal(tx2),
-                        TaxaAARecebivel = Convert.ToDecimal(tx2),
-                        TaxaPeriodo = Convert.ToDecimal(tx1),
-                        TaxaDia = Convert.ToDecimal(tx3),
+                        TaxaAACessao = Convert.ToDecimal(taxaAnual),
+                        TaxaAARecebivel = Convert.ToDecimal(taxaAnual),
+                        TaxaPeriodo = Convert.ToDecimal(taxaPeriodo),
+                        TaxaDia = Convert.ToDecimal(taxaDia),
                         ValorDiaDcAtualizado = 0,
                         FaixaPDD = 0,
                         ValorPDD = valorPDD,
