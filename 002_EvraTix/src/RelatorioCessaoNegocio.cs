@@ -311,16 +311,16 @@ namespace EvraTix
                     var ListaRalrotroCnab500 = _importacaoNegocio.ListarDetalhesRemessaRalrotroCnab500PorHeader(idHeader);
                     // Same name-plus-document layout as the CNAB 900 branch, with the same
                     // match and suffix lengths.
-                    var clifet500 = ListaRalrotroCnab500.FirstOrDefault(x => MesmoCedente(x.Cedente, cedente))
+                    var clienteRalrotroCnab500 = ListaRalrotroCnab500.FirstOrDefault(x => MesmoCedente(x.Cedente, cedente))
                         ?? ListaRalrotroCnab500.FirstOrDefault(x => x.Cedente.Contains(cedente));
-                    var cnpjRalrotrocnab500 = clifet500.TipoPessoaCedente.ToUpper() == "PESSOA JURÍDICA" || clifet500.TipoPessoaCedente.ToUpper() == "02"
-                    ? clifet500.Cedente.Substring(0, clifet500.Cedente.Length - 14)
-                    : clifet500.Cedente.Substring(0, clifet500.Cedente.Length - 11);
-                    var clearCnpjnabRalrotroCnab500 = clifet500.TipoPessoaCedente.ToUpper() == "PESSOA JURÍDICA" || clifet500.TipoPessoaCedente.ToUpper() == "02"
-                        ? clifet500.Cedente.Substring(clifet500.Cedente.Length - 14, 14)
-                        : clifet500.Cedente.Substring(clifet500.Cedente.Length - 11, 11);
+                    var cnpjRalrotrocnab500 = clienteRalrotroCnab500.TipoPessoaCedente.ToUpper() == "PESSOA JURÍDICA" || clienteRalrotroCnab500.TipoPessoaCedente.ToUpper() == "02"
+                    ? clienteRalrotroCnab500.Cedente.Substring(0, clienteRalrotroCnab500.Cedente.Length - 14)
+                    : clienteRalrotroCnab500.Cedente.Substring(0, clienteRalrotroCnab500.Cedente.Length - 11);
+                    var clearCnpjnabRalrotroCnab500 = clienteRalrotroCnab500.TipoPessoaCedente.ToUpper() == "PESSOA JURÍDICA" || clienteRalrotroCnab500.TipoPessoaCedente.ToUpper() == "02"
+                        ? clienteRalrotroCnab500.Cedente.Substring(clienteRalrotroCnab500.Cedente.Length - 14, 14)
+                        : clienteRalrotroCnab500.Cedente.Substring(clienteRalrotroCnab500.Cedente.Length - 11, 11);
                     var cedenteqRalrotrocnab500 = new CedenteNegocio().ConsultaPorCpfCnpj(clearCnpjnabRalrotroCnab500);
-                    var sacadorRalrotrocnab500 = RemoverDocumentoSacado(clifet500.NomeSacado);
+                    var sacadorRalrotrocnab500 = RemoverDocumentoSacado(clienteRalrotroCnab500.NomeSacado);
                     var cnpjSacadorRalrotroCnab500 = "";
 
 
@@ -364,7 +364,7 @@ namespace EvraTix
                     participantes.GestorCNPJ = cnpjGestorRalrotrocnab500;
                     participantes.Consultor = nomeConsultorRalrotrocnab500;
                     participantes.ConsultorCNPJ = cnpjConsultorRalrotrocnab500;
-                    participantes.DataLiquidacao = clifet500.DataLiquidacao;
+                    participantes.DataLiquidacao = clienteRalrotroCnab500.DataLiquidacao;
                     participantes.NomeSacado = sacadorRalrotrocnab500;
                     participantes.NomeCedente = cnpjRalrotrocnab500;
                     // The CPF/CNPJ choice follows the same 14-character rule as the CNAB 900
@@ -453,16 +453,16 @@ namespace EvraTix
                 case "71f94251-425f-4dce-b631-c695224001a4":
                     var ListaRalrotro = _importacaoNegocio.ListarDetalhesRemessaRalrotroPorHeader(idHeader);
                     // Same name-plus-document split and match as the CNAB branches.
-                    var clifet = ListaRalrotro.FirstOrDefault(x => MesmoCedente(x.Cedente, cedente))
+                    var clienteRalrotro = ListaRalrotro.FirstOrDefault(x => MesmoCedente(x.Cedente, cedente))
                         ?? ListaRalrotro.FirstOrDefault(x => x.Cedente.Contains(cedente));
-                    var cnpjRalrotro = clifet.TipoPessoaCedente.ToUpper() == "PESSOA JURÍDICA" || clifet.TipoPessoaCedente.ToUpper() == "02"
-                    ? clifet.Cedente.Substring(0, clifet.Cedente.Length - 14)
-                    : clifet.Cedente.Substring(0, clifet.Cedente.Length - 11);
-                    var clearCnpjnab = clifet.TipoPessoaCedente.ToUpper() == "PESSOA JURÍDICA" || clifet.TipoPessoaCedente.ToUpper() == "02"
-                        ? clifet.Cedente.Substring(clifet.Cedente.Length - 14, 14)
-                        : clifet.Cedente.Substring(clifet.Cedente.Length - 11, 11);
+                    var cnpjRalrotro = clienteRalrotro.TipoPessoaCedente.ToUpper() == "PESSOA JURÍDICA" || clienteRalrotro.TipoPessoaCedente.ToUpper() == "02"
+                    ? clienteRalrotro.Cedente.Substring(0, clienteRalrotro.Cedente.Length - 14)
+                    : clienteRalrotro.Cedente.Substring(0, clienteRalrotro.Cedente.Length - 11);
+                    var clearCnpjnab = clienteRalrotro.TipoPessoaCedente.ToUpper() == "PESSOA JURÍDICA" || clienteRalrotro.TipoPessoaCedente.ToUpper() == "02"
+                        ? clienteRalrotro.Cedente.Substring(clienteRalrotro.Cedente.Length - 14, 14)
+                        : clienteRalrotro.Cedente.Substring(clienteRalrotro.Cedente.Length - 11, 11);
                     var cedenteqRalrotro = new CedenteNegocio().ConsultaPorCpfCnpj(clearCnpjnab);
-                    var sacadorRalrotro = RemoverDocumentoSacado(clifet.NomeSacado);
+                    var sacadorRalrotro = RemoverDocumentoSacado(clienteRalrotro.NomeSacado);
                     var cnpjSacadorRalrotro = "";
                     // The trim happens after the assignor lookup, which therefore used the
                     // untrimmed suffix. Only the length checks and formatting below see the
@@ -509,7 +509,7 @@ namespace EvraTix
                     participantes.GestorCNPJ = cnpjGestorRalrotro;
                     participantes.Consultor = nomeConsultorRalrotro;
                     participantes.ConsultorCNPJ = cnpjConsultorRalrotro;
-                    participantes.DataLiquidacao = clifet.DataLiquidacao;
+                    participantes.DataLiquidacao = clienteRalrotro.DataLiquidacao;
                     participantes.NomeSacado = sacadorRalrotro;
                     participantes.NomeCedente = cnpjRalrotro;
                     // With padding removed, a short CPF is detected by length and formatted as
