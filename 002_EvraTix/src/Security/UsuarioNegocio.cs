@@ -56,11 +56,11 @@ namespace EvraTix.Security
                 if (user == null) throw new Exception("Não foi achado o usuário cadastrado para o Login: " + username);
 
                 //computa o Hash da senha atual e verifica se o hash confere com a senha do usuario no banco
-                bool login_ok2 = (GetPasswordHash(user.Login, password, user.Salt) == user.Senha);
+                bool senhaConfere = (GetPasswordHash(user.Login, password, user.Salt) == user.Senha);
 
                 // Verifica se a senha passa
 
-                if (!login_ok2) throw new Exception("A autenticação falhou para o usuário " + username);
+                if (!senhaConfere) throw new Exception("A autenticação falhou para o usuário " + username);
 
                 #region Prazo Vencimento Senha
 
@@ -132,11 +132,11 @@ namespace EvraTix.Security
                 if (user == null) throw new Exception("Não foi achado o usuário cadastrado para o Login: " + username);
 
                 //computa o Hash da senha atual e verifica se o hash confere com a senha do usuario no banco
-                bool login_ok2 = (GetPasswordHash(user.Login, password, user.Salt) == user.Senha);
+                bool senhaConfere = (GetPasswordHash(user.Login, password, user.Salt) == user.Senha);
 
                 // Verifica se a senha passa
 
-                if (!login_ok2) throw new Exception("A autenticação falhou para o usuário " + username);
+                if (!senhaConfere) throw new Exception("A autenticação falhou para o usuário " + username);
 
                 #region Prazo Vencimento Senha
 
@@ -244,10 +244,10 @@ namespace EvraTix.Security
                 else
                 {
                     
-                    var email3 = usuarioPas.Email == null ? email : usuarioPas.Email == "" ? email : usuarioPas.Email;
-                    var senha2 = GetPasswordHash(username, senha, tipo);
+                    var emailUsuario = usuarioPas.Email == null ? email : usuarioPas.Email == "" ? email : usuarioPas.Email;
+                    var senhaHash = GetPasswordHash(username, senha, tipo);
                     var ativo = usuarioPas.StatusAtivo == "S";
-                    if (usuario.Email != email3 || usuario.Senha != senha2 || usuario.Ativo != ativo)
+                    if (usuario.Email != emailUsuario || usuario.Senha != senhaHash || usuario.Ativo != ativo)
                     {
                         usuario.Email = usuarioPas.Email == null ? email : usuarioPas.Email == "" ? email : usuarioPas.Email;
                         usuario.Senha = GetPasswordHash(username, senha, tipo);
