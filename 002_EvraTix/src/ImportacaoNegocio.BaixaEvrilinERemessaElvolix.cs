@@ -160,9 +160,9 @@ namespace EvraTix
 
                 // The row is read into ArquivoBaixaRalrotro, not ArquivoBaixaEvrilin. Only whether
                 // a row came back is used, so the mapped type affects nothing but the null check.
-                var object_ = sat.ConsultaFirstWithQueryParam<ArquivoBaixaRalrotro>(sql);
+                var registro = sat.ConsultaFirstWithQueryParam<ArquivoBaixaRalrotro>(sql);
 
-                return object_ != null;
+                return registro != null;
             }
         }
 

@@ -160,12 +160,12 @@ namespace EvraTix
                 // ToList forces the Select to run, so every item has a Guid before the insert
                 // starts. The Guid is written onto the caller's own objects, so the caller sees
                 // the new values even when the insert later fails.
-                var list2 = list.Select(model =>
+                var listComGuid = list.Select(model =>
                 {
                     model.Guid = Guid.NewGuid();
                     return model;
                 }).ToList();
-                InserirEmLoteComSqlBulkCopy(list2, "ArquivoPadraoRecCessao");
+                InserirEmLoteComSqlBulkCopy(listComGuid, "ArquivoPadraoRecCessao");
                 return true;
             }
             catch (Exception ex)
@@ -438,12 +438,12 @@ namespace EvraTix
             // swallowed and reported as false.
             try
             {
-                var list2 = list.Select(model =>
+                var listComGuid = list.Select(model =>
                 {
                     model.Guid = Guid.NewGuid();
                     return model;
                 }).ToList();
-                InserirRecBaixaEmLoteComSqlBulkCopy(list2);
+                InserirRecBaixaEmLoteComSqlBulkCopy(listComGuid);
                 return true;
             }
             catch (Exception ex)
