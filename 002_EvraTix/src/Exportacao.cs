@@ -371,27 +371,27 @@ namespace EvraTix
                 workbook.AddWorksheet("COTISTA");
                 workbook.AddWorksheet("COTISTA CO-TITULAR");
                 workbook.AddWorksheet("ENDERECO");
-                var aba1 = workbook.Worksheet("CLIENTE");
-                var aba2 = workbook.Worksheet("CLIENTE COMPLEMENTO");
-                var aba3 = workbook.Worksheet("CONTA EXTERNA");
-                var aba4 = workbook.Worksheet("COTISTA");
-                var aba5 = workbook.Worksheet("COTISTA CO-TITULAR");
-                var aba6 = workbook.Worksheet("ENDERECO");
+                var abaCliente = workbook.Worksheet("CLIENTE");
+                var abaClienteComplemento = workbook.Worksheet("CLIENTE COMPLEMENTO");
+                var abaContaExterna = workbook.Worksheet("CONTA EXTERNA");
+                var abaCotista = workbook.Worksheet("COTISTA");
+                var abaCotistaCoTitular = workbook.Worksheet("COTISTA CO-TITULAR");
+                var abaEndereco = workbook.Worksheet("ENDERECO");
 
                 //Adicionando Dados nas abas
-                aba1.Clear();
-                aba2.Clear();
-                aba3.Clear();
-                aba4.Clear();
-                aba5.Clear();
-                aba6.Clear();
+                abaCliente.Clear();
+                abaClienteComplemento.Clear();
+                abaContaExterna.Clear();
+                abaCotista.Clear();
+                abaCotistaCoTitular.Clear();
+                abaEndereco.Clear();
 
-                aba1.Cell(1, 1).InsertTable(clienteTable);
-                aba2.Cell(1, 1).InsertTable(clienteComplemento);
-                aba3.Cell(1, 1).InsertTable(resultadoContaExterna);
-                aba4.Cell(1, 1).InsertTable(retornoCotistaTitular);
-                aba5.Cell(1, 1).InsertTable(retornoCotistaCoTitular);
-                aba6.Cell(1, 1).InsertTable(retornoEndereco);
+                abaCliente.Cell(1, 1).InsertTable(clienteTable);
+                abaClienteComplemento.Cell(1, 1).InsertTable(clienteComplemento);
+                abaContaExterna.Cell(1, 1).InsertTable(resultadoContaExterna);
+                abaCotista.Cell(1, 1).InsertTable(retornoCotistaTitular);
+                abaCotistaCoTitular.Cell(1, 1).InsertTable(retornoCotistaCoTitular);
+                abaEndereco.Cell(1, 1).InsertTable(retornoEndereco);
 
                 workbook.SaveAs(ms);
                 ms.Position = 0;
