@@ -259,7 +259,7 @@ namespace EvraTix
 
             // Clients whose status is exactly "EX-CLIENTE" are dropped before the join. The
             // comparison is case-sensitive and exact, so any other spelling passes through.
-            var pessoas2 = from ws in dadosInfoBank.cliente
+            var pessoasSemExCliente = from ws in dadosInfoBank.cliente
                            where ws.cliente.status != "EX-CLIENTE"
                            select ws;
 
@@ -267,7 +267,7 @@ namespace EvraTix
             // client missing from ECD_VW_DISTRIBUTOR, ECD_VW_CLIENT and ECD_VW_MANAGER is skipped
             // silently. If BuscarDadosViewECD failed and returned an empty list, nobody is
             // processed.
-            var pessoas = (from cl in pessoas2
+            var pessoas = (from cl in pessoasSemExCliente
                           join vw in dadosECD
                           on cl.cliente.cnpjCpf equals vw.CnpjCPF
                           select new { ws = cl }).ToList();
