@@ -581,7 +581,7 @@ namespace EvraTix
                     // Same annual-to-daily conversion as in the first layout. The PDD in field 12
                     // and the rates in fields 18 and 24 are not validated, so bad values there
                     // throw rather than add a message.
-                    var taxaDia = (double)Math.Pow(taxaAnual + 1, 1 / Convert.ToDouble(carteira.DiasBase)) - 1;
+                    var taxaDia = Math.Pow(taxaAnual + 1, 1 / Convert.ToDouble(carteira.DiasBase)) - 1;
 
                     dataEstoque = dataPos;
 
@@ -818,7 +818,7 @@ namespace EvraTix
                     var taxaAnual = (Math.Pow(Convert.ToDouble(taxaPeriodo) + 1, Convert.ToDouble(carteira.DiasBase) / DU) - 1);
                     // Turns the annual rate back into a daily rate over the portfolio's day base,
                     // so the result here is (1 + taxaPeriodo)^(1 / DU) - 1.
-                    var taxaDia = (double)Math.Pow(taxaAnual + 1, 1d / Convert.ToDouble(carteira.DiasBase)) - 1;
+                    var taxaDia = Math.Pow(taxaAnual + 1, 1d / Convert.ToDouble(carteira.DiasBase)) - 1;
 
                     dataEstoque = dataPos;
 
