@@ -198,7 +198,7 @@ namespace EvraTix
                     var diasBasePeriodo = new DatasNegocio().QuantidadeDiasUteis(detalhes.FirstOrDefault().DataEmissaoTitulo, detalhes.Max(x => x.DataVencimentoTitulo));
                     // Worked numbers for a 10% discount: taxa = (0.10 + 1) * 100 = 110, then
                     // taxaMensal = 110 / 100 = 1.1.
-                    var taxa = (double)(((double)taxaDescontoPeriodo / 100) + 1) * 100;
+                    var taxa = (((double)taxaDescontoPeriodo / 100) + 1) * 100;
                     double taxaMensal = taxa / 100;
                     // BasePeriodo 3 uses 21 days; any other value of 2 or more uses 252.
                     var divisor = basePeriodo == 3 ? 21 : 252;
@@ -208,7 +208,7 @@ namespace EvraTix
 
                     // Raised to divisor / diasBasePeriodo. With taxaMensal 1.1, divisor 21 and 21
                     // business days, the result is (1.1^1 - 1) * 100 = 10.
-                    var baseCalc = Math.Pow((double)taxaMensal, (double)expoente);
+                    var baseCalc = Math.Pow(taxaMensal, (double)expoente);
                     taxaJurosPeriodo = (decimal)(baseCalc - 1) * 100;
                 }
 

@@ -230,7 +230,7 @@ namespace EvraTix
                     // When the issue date and the latest due date have no business days between
                     // them, the whole-term rate is kept.
                     decimal fatorPotencial = dias == 0 ? 1 : (basePeriodo == 3) ? 21 / dias : 252 / dias;
-                    double valorFinal = Math.Pow((double)faoTaxa, (double)(double)fatorPotencial);
+                    double valorFinal = Math.Pow(faoTaxa, (double)fatorPotencial);
                     taxaMensalJurosCompostos = (decimal)(valorFinal - 1) * 100;
                 }
 
