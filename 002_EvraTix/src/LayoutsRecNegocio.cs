@@ -578,7 +578,7 @@ namespace EvraTix
 
                     var valorConvertido = Convert.ToInt32(valorSetar);
 
-                    linhaString += ((int)valorConvertido).ToString().PadRight(item.Tamanho, ' ');
+                    linhaString += valorConvertido.ToString().PadRight(item.Tamanho, ' ');
                 }
                 if (propriedadesDecimal.Contains(nomeCampo))
                 {
