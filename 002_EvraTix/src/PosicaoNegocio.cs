@@ -414,7 +414,7 @@ namespace EvraTix
                 {
                     // A missing due date falls back to DataPos, which makes the title count as
                     // overdue under either rule.
-                    item.StatusRecebivel = GetStatusRecebivel(item.StatusRecebivel, carteiraModel, (DateTime)item.DataVencimento.GetValueOrDefault(item.DataPos), item.DataPos);
+                    item.StatusRecebivel = GetStatusRecebivel(item.StatusRecebivel, carteiraModel, item.DataVencimento.GetValueOrDefault(item.DataPos), item.DataPos);
                 }
 
                 return posicaoTmp.Select(x => new string[] {
@@ -501,7 +501,7 @@ namespace EvraTix
 
                 foreach (var item in posicaoTmp)
                 {
-                    item.StatusRecebivel = GetStatusRecebivel(item.StatusRecebivel, carteiraModel, (DateTime)item.DataVencimento.GetValueOrDefault(item.DataPos), item.DataPos);
+                    item.StatusRecebivel = GetStatusRecebivel(item.StatusRecebivel, carteiraModel, item.DataVencimento.GetValueOrDefault(item.DataPos), item.DataPos);
                 }
 
                 // LastOrDefault relies on the procedure returning rows in Id order, so the last
