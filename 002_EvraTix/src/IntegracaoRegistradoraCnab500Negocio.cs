@@ -322,8 +322,7 @@ namespace EvraTix
         private RetornoWS EnviarIntegracaoCerc(RegistroRequestCercDto dadosEnviar)
         {
             var dadosJson = JsonConvert.SerializeObject(dadosEnviar, Formatting.Indented);
-            var retornoCerc = new IntegracaoCercService().EnviarRegistros(dadosJson);
-            return retornoCerc;
+            return new IntegracaoCercService().EnviarRegistros(dadosJson);
         }
 
         /// <summary>
@@ -473,8 +472,7 @@ namespace EvraTix
         private RetornoWS EnviarIntegracaoCercDuplicatas(RegistroEmLoteRequestCercDto dadosEnviar)
         {
             var dadosJson = JsonConvert.SerializeObject(dadosEnviar, Formatting.Indented);
-            var retornoCerc = new IntegracaoCercDuplicatasService().EnviarRegistrosEmLote(dadosJson);
-            return retornoCerc;
+            return new IntegracaoCercDuplicatasService().EnviarRegistrosEmLote(dadosJson);
         }
 
         #region Atualização de registros
