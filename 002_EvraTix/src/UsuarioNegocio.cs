@@ -348,8 +348,7 @@ namespace EvraTix
             var dataToken = $"{usuario.Id}|{ usuario.Email}|{numRandom}";
 
             var protegido = MachineKey.Protect(Encoding.UTF8.GetBytes(dataToken), "RecuperacaoSenha");
-            var encrypt = HttpServerUtility.UrlTokenEncode(protegido);
-            return encrypt;
+            return HttpServerUtility.UrlTokenEncode(protegido);
         }
 
         public Usuario ValidarTokenRecuperacao(string token)
