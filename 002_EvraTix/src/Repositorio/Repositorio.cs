@@ -372,8 +372,7 @@ namespace EvraTix.Repositorio
             {
                 var type = Type.GetType(Context.GetType().FullName);
                 var context = (DbContext)Activator.CreateInstance(type);
-                var obj = context.Set<T>().Find(model.Id);
-                return obj;
+                return context.Set<T>().Find(model.Id);
             }          
         }
 
