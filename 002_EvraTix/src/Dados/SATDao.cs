@@ -168,8 +168,7 @@ namespace EvraTix.Dados
                 try
                 {
                     string sqlQuery = string.Format(SqlQuery.GetQuery(nomeQuery), param);
-                    var results = _apiClient.ExecuteQueryAsync<T>(sqlQuery, null, this.stringConnection).GetAwaiter().GetResult();
-                    return results;
+                    return _apiClient.ExecuteQueryAsync<T>(sqlQuery, null, this.stringConnection).GetAwaiter().GetResult();
                 }
                 catch (Exception)
                 {
@@ -205,8 +204,7 @@ namespace EvraTix.Dados
             {
                 try
                 {
-                    var results = _apiClient.ExecuteQueryAsync<T>(query, null, this.stringConnection).GetAwaiter().GetResult();
-                    return results;
+                    return _apiClient.ExecuteQueryAsync<T>(query, null, this.stringConnection).GetAwaiter().GetResult();
                 }
                 catch (Exception)
                 {
@@ -312,8 +310,7 @@ namespace EvraTix.Dados
             {
                 try
                 {
-                    var results = _apiClient.ExecuteQueryAsync<T>(nomeQuery, null, this.stringConnection).GetAwaiter().GetResult();
-                    return results;
+                    return _apiClient.ExecuteQueryAsync<T>(nomeQuery, null, this.stringConnection).GetAwaiter().GetResult();
                 }
                 catch (Exception)
                 {
