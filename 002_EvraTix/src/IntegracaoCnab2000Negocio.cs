@@ -63,7 +63,7 @@ namespace EvraTix
             var cnpjFundo = new CarteiraNegocio().GetCarteiraById(dadosHeader.IdCarteira);
 
             var demaisNegocio = new DemaisParticipantesNegocio();
-            var dadosDemaisConsulter = demaisNegocio.ListarPrimeiroPor(a => a.IdCarteira == dadosHeader.IdCarteira && a.TipoParticipante == 2); 
+            var dadosDemaisConsulter = demaisNegocio.ListarPrimeiroPor(a => a.IdCarteira == dadosHeader.IdCarteira && a.TipoParticipante == (int)DemaisParticipantesDto.DemaisParticipantes.Consultor); 
             
             // The field NumeroTermoCessao of the first detail line is passed on as the assignment
             // term for the whole batch. Trim throws if that field is null.
@@ -282,8 +282,8 @@ namespace EvraTix
             // Both lookups use idConsultor. The administrator is therefore found only if a type-3
             // participant shares the consultant's id. If either lookup is null, the Guid access
             // that follows throws.
-            var demaisConsulter = demaisParticipantes.FirstOrDefault(a => a.TipoParticipante == 2 && a.Id == idConsultor);
-            var demaisAdm = demaisParticipantes.FirstOrDefault(a => a.TipoParticipante == 3 && a.Id == idConsultor);
+            var demaisConsulter = demaisParticipantes.FirstOrDefault(a => a.TipoParticipante == (int)DemaisParticipantesDto.DemaisParticipantes.Consultor && a.Id == idConsultor);
+            var demaisAdm = demaisParticipantes.FirstOrDefault(a => a.TipoParticipante == (int)DemaisParticipantesDto.DemaisParticipantes.Administrador && a.Id == idConsultor);
             var demaisConsulterRepre = new DemaisParticipantesNegocio().ConsultaRepresentantesPorIdDemaisParticipantes(demaisConsulter.Guid.ToString());
             var demaisAdmRepre = new DemaisParticipantesNegocio().ConsultaRepresentantesPorIdDemaisParticipantes(demaisAdm.Guid.ToString());
 
@@ -383,9 +383,9 @@ namespace EvraTix
         private static CRDCModel MontarDadosCRDC(ArquivoHeaderCnab900Remessa dadosHeader, List<ArquivoCnab900Remessa> dadosOperacoes, CarteiraModel carteira, string termoCessao, string cedenteCnpj)
         {
             // Each participant lookup reloads the full participant list from storage.
-            var demaisConsulter = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess().Where(a => a.TipoParticipante == 2 && a.Id == carteira.IdConsultor).FirstOrDefault();
-            var demaisAdm = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess().Where(a => a.TipoParticipante == 3 && a.Id == carteira.IdAdministrador).FirstOrDefault();
-            var demaisCustodiante = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess().Where(a => a.TipoParticipante == 5 && a.Id == carteira.IdCustodiante).FirstOrDefault();
+            var demaisConsulter = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess().Where(a => a.TipoParticipante == (int)DemaisParticipantesDto.DemaisParticipantes.Consultor && a.Id == carteira.IdConsultor).FirstOrDefault();
+            var demaisAdm = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess().Where(a => a.TipoParticipante == (int)DemaisParticipantesDto.DemaisParticipantes.Administrador && a.Id == carteira.IdAdministrador).FirstOrDefault();
+            var demaisCustodiante = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess().Where(a => a.TipoParticipante == (int)DemaisParticipantesDto.DemaisParticipantes.Custodiante && a.Id == carteira.IdCustodiante).FirstOrDefault();
 
             // Only a missing consultant is tolerated at this step. A missing administrator or
             // custodian throws when its Guid or name is read, and a null consultant still throws
@@ -514,8 +514,8 @@ namespace EvraTix
         private CRDCModel.RequisicaoCertificado MontarDadosFinanBlue(ArquivoHeaderCnab900Remessa dadosHeader, List<ArquivoCnab900Remessa> dadosOperacoes, CarteiraModel carteira, string termoCessao, string cedenteCnpj)
         {
             var demaisParticipantes = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess();
-            var demaisConsulter = demaisParticipantes.FirstOrDefault(a => a.TipoParticipante == 2 && a.Id == carteira.IdConsultor);
-            var demaisCustodiante = demaisParticipantes.FirstOrDefault(a => a.TipoParticipante == 5 && a.Id == carteira.IdCustodiante);
+            var demaisConsulter = demaisParticipantes.FirstOrDefault(a => a.TipoParticipante == (int)DemaisParticipantesDto.DemaisParticipantes.Consultor && a.Id == carteira.IdConsultor);
+            var demaisCustodiante = demaisParticipantes.FirstOrDefault(a => a.TipoParticipante == (int)DemaisParticipantesDto.DemaisParticipantes.Custodiante && a.Id == carteira.IdCustodiante);
             var cedente = new CedenteNegocio().ConsultaCpfCnpjCedentesAprovados().Where(a => a.CpfCnpj == cedenteCnpj).FirstOrDefault();
             var cedenteRepre = new List<RepresentanteCedenteModel>();
             if (cedenteCnpj != null && cedente != null)
