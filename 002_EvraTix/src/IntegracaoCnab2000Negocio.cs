@@ -410,7 +410,7 @@ namespace EvraTix
                 crdcParte.email = item.Email;
                 // Type codes map 1 to Sócio, 2 to Representante and 3 to Avalista; any other code
                 // becomes an empty role. AssinaSozinho.Value throws when it is null.
-                crdcParte.papel = item.Tipo == 1 ? "Sócio" : item.Tipo == 2 ? "Representante" : item.Tipo == 3 ? "Avalista" : "";
+                crdcParte.papel = item.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Socio ? "Sócio" : item.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Representante ? "Representante" : item.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Avalista ? "Avalista" : "";
                 crdcParte.tipo = item.AssinaSozinho.Value ? "INDIVIDUAL" : "CONJUNTO";
                 partesConsulter.Add(crdcParte);
             }
@@ -421,7 +421,7 @@ namespace EvraTix
                 crdcParte.nome = item.Nome;
                 crdcParte.cpf = item.Cpf.LimparCnpj();
                 crdcParte.email = item.Email;
-                crdcParte.papel = item.Tipo == 1 ? "Sócio" : item.Tipo == 2 ? "Representante" : item.Tipo == 3 ? "Avalista" : "";
+                crdcParte.papel = item.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Socio ? "Sócio" : item.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Representante ? "Representante" : item.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Avalista ? "Avalista" : "";
                 crdcParte.tipo = item.AssinaSozinho.Value ? "INDIVIDUAL" : "CONJUNTO";
                 partesAdm.Add(crdcParte);
             }
@@ -432,7 +432,7 @@ namespace EvraTix
                 crdcParte.nome = item.Nome;
                 crdcParte.cpf = item.Cpf.LimparCnpj();
                 crdcParte.email = item.Email;
-                crdcParte.papel = item.Tipo == 1 ? "Sócio" : item.Tipo == 2 ? "Representante" : item.Tipo == 3 ? "Avalista" : "";
+                crdcParte.papel = item.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Socio ? "Sócio" : item.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Representante ? "Representante" : item.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Avalista ? "Avalista" : "";
                 crdcParte.assinaIsoladamente = item.AssinaSozinho.Value;
                 // Assignor representatives are always declared able to issue duplicatas, sign by
                 // endorsement and sign the assignment term, whatever is registered.
