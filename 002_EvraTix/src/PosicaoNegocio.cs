@@ -1154,7 +1154,7 @@ namespace EvraTix
         public void AtualizarPosicaoNovosPrecos(NovoPrecoModel novoPreco)
         {
             string valorPDD = " ValorPDD = ValorPDD, ";
-            if (novoPreco.TipoAtualizacao == 2 || novoPreco.TipoAtualizacao == 3 || novoPreco.TipoAtualizacao == 5)
+            if (novoPreco.TipoAtualizacao == (int)TipoAtualizacao.VpPDD || novoPreco.TipoAtualizacao == (int)TipoAtualizacao.ApenasPDD || novoPreco.TipoAtualizacao == (int)TipoAtualizacao.Todos)
             {
                 // The decimal is written with the current culture, so a comma decimal separator is
                 // turned into a point for SQL.
@@ -1162,13 +1162,13 @@ namespace EvraTix
             }
 
             string valorPresente = " ValorPresenteAtualizado = ValorPresenteAtualizado, ";
-            if (novoPreco.TipoAtualizacao == 1 || novoPreco.TipoAtualizacao == 2 || novoPreco.TipoAtualizacao == 5)
+            if (novoPreco.TipoAtualizacao == (int)TipoAtualizacao.ApenasValorPresente || novoPreco.TipoAtualizacao == (int)TipoAtualizacao.VpPDD || novoPreco.TipoAtualizacao == (int)TipoAtualizacao.Todos)
             {
                 valorPresente = "    ValorPresenteAtualizado = " + novoPreco.NovoValorPresente.ToString().Replace(',', '.') + ", ";
             }
 
             string valorNominal = " ValorNominal = ValorNominal, ";
-            if (novoPreco.TipoAtualizacao == 5 || novoPreco.TipoAtualizacao == 4)
+            if (novoPreco.TipoAtualizacao == (int)TipoAtualizacao.Todos || novoPreco.TipoAtualizacao == (int)TipoAtualizacao.VpValorFace)
             {
                 valorNominal = "    ValorNominal = " + novoPreco.NovoValorNominal.ToString().Replace(',', '.') + ", ";
             }
@@ -1176,11 +1176,11 @@ namespace EvraTix
             // Only types 1 and 2 get their own label; every other type, including 4 and 5, is
             // labelled 'Valor PDD Remarcado'.
             string infoComplementar = "";
-            if (novoPreco.TipoAtualizacao == 1)
+            if (novoPreco.TipoAtualizacao == (int)TipoAtualizacao.ApenasValorPresente)
             {
                 infoComplementar = "infoComplementar = 'Valor Presente Remarcado'";
             }
-            else if (novoPreco.TipoAtualizacao == 2)
+            else if (novoPreco.TipoAtualizacao == (int)TipoAtualizacao.VpPDD)
             {
                 infoComplementar = "infoComplementar = 'Valor Presente e PDD Remarcados'";
             }
