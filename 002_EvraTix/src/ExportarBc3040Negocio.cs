@@ -506,7 +506,7 @@ namespace EvraTix
                         xml.WriteEndElement();
 
                         //Montando a provisão da operação
-                        foreach (var resOpPerda in opSaida.Where(x => x.LP_Operacao < 0m && x.MotivoPerdaBC != 9))
+                        foreach (var resOpPerda in opSaida.Where(x => x.LP_Operacao < 0m && x.MotivoPerdaBC != (int)MotivoPerdaBancoCentral.SemMotivo))
                         {
                             xml.WriteStartElement("Perda");
                             xml.WriteAttributeString("MotPerda", resOpPerda.MotivoPerdaBC.ToString());
