@@ -107,14 +107,14 @@ namespace EvraTix
         /// co-obligation. A line with fewer fields throws ArgumentOutOfRangeException, which is not
         /// caught and aborts the import.
         /// </summary>
-        private List<DataTable> MontarDadosCsv(string stream2, CarteiraModel carteira, out List<string> retorno, out DateTime? dataEstoque)
+        private List<DataTable> MontarDadosCsv(string caminhoArquivo, CarteiraModel carteira, out List<string> retorno, out DateTime? dataEstoque)
         {
             var dtDataTables = new List<DataTable>();
             retorno = new List<string>();
 
             dataEstoque = null;
 
-            using (Stream stream = new FileStream(stream2, FileMode.Open))
+            using (Stream stream = new FileStream(caminhoArquivo, FileMode.Open))
             using (var sr = new StreamReader(stream))
             {
                 var dtInsert = new DataTable(); MontarColunas(dtInsert);
@@ -378,14 +378,14 @@ namespace EvraTix
         /// 33 index id. Header, blank-line, chunking and line-number rules are the same as in the
         /// first layout.
         /// </summary>
-        private List<DataTable> MontarDadosCsv_V2(string stream2, CarteiraModel carteira, out List<string> retorno, out DateTime? dataEstoque)
+        private List<DataTable> MontarDadosCsv_V2(string caminhoArquivo, CarteiraModel carteira, out List<string> retorno, out DateTime? dataEstoque)
         {
             var dtDataTables = new List<DataTable>();
             retorno = new List<string>();
 
             dataEstoque = null;
 
-            using (Stream stream = new FileStream(stream2, FileMode.Open))
+            using (Stream stream = new FileStream(caminhoArquivo, FileMode.Open))
             using (var sr = new StreamReader(stream))
             {
                 var dtInsert = new DataTable(); MontarColunas(dtInsert);
@@ -653,14 +653,14 @@ namespace EvraTix
         /// 23/24/25 nominal/acquisition/present, 27 PDD, 47/48 originator. There is no term field; business
         /// days are derived from the calendar instead, and there are no originator checks.
         /// </summary>
-        private List<DataTable> MontarDadosCsv_V3(string stream2, CarteiraModel carteira, out List<string> retorno, out DateTime? dataEstoque)
+        private List<DataTable> MontarDadosCsv_V3(string caminhoArquivo, CarteiraModel carteira, out List<string> retorno, out DateTime? dataEstoque)
         {
             var dtDataTables = new List<DataTable>();
             retorno = new List<string>();
 
             dataEstoque = null;
 
-            using (Stream stream = new FileStream(stream2, FileMode.Open))
+            using (Stream stream = new FileStream(caminhoArquivo, FileMode.Open))
             using (var sr = new StreamReader(stream))
             {
                 var dtInsert = new DataTable(); MontarColunas(dtInsert);
