@@ -125,12 +125,12 @@ namespace EvraTix
             return _repositorioArquivoBaixaEvrilin.Get(predicate).FirstOrDefault();
         }
 
-        public void AtualizarDetalhesBaixaEvrilin(ArquivoBaixaEvrilin arquivoBaixaNorrevia)
+        public void AtualizarDetalhesBaixaEvrilin(ArquivoBaixaEvrilin arquivoBaixaEvrilin)
         {
             // The try/catch rethrows unchanged, so exceptions reach the caller as they are.
             try
             {
-                _repositorioArquivoBaixaEvrilin.Atualizar(arquivoBaixaNorrevia);
+                _repositorioArquivoBaixaEvrilin.Atualizar(arquivoBaixaEvrilin);
                 _repositorioArquivoBaixaEvrilin.Commit();
             }
             catch (Exception)
@@ -386,11 +386,11 @@ namespace EvraTix
             return _repositorioArquivoElvolix.Get(predicate).FirstOrDefault();
         }
 
-        public void AtualizarDetalhesRemessaElvolix(ArquivoRemessaElvolix arquivoRemessaNorrevia)
+        public void AtualizarDetalhesRemessaElvolix(ArquivoRemessaElvolix arquivoRemessaElvolix)
         {
             try
             {
-                _repositorioArquivoElvolix.Atualizar(arquivoRemessaNorrevia);
+                _repositorioArquivoElvolix.Atualizar(arquivoRemessaElvolix);
                 _repositorioArquivoElvolix.Commit();
             }
             catch (Exception)
@@ -454,11 +454,11 @@ namespace EvraTix
             return _repositorioArquivoElvolixTipoQ.Get(predicate).FirstOrDefault();
         }
 
-        public void AtualizarDetalhesRemessaElvolixTipoQ(ArquivoRemessaElvolixTipoQ arquivoRemessaNorrevia)
+        public void AtualizarDetalhesRemessaElvolixTipoQ(ArquivoRemessaElvolixTipoQ arquivoRemessaElvolixTipoQ)
         {
             try
             {
-                _repositorioArquivoElvolixTipoQ.Atualizar(arquivoRemessaNorrevia);
+                _repositorioArquivoElvolixTipoQ.Atualizar(arquivoRemessaElvolixTipoQ);
                 _repositorioArquivoElvolixTipoQ.Commit();
             }
             catch (Exception)
@@ -525,11 +525,11 @@ namespace EvraTix
             return _repositorioArquivoElvolixTipoR.Get(predicate).FirstOrDefault();
         }
 
-        public void AtualizarDetalhesRemessaElvolixTipoR(ArquivoRemessaElvolixTipoR arquivoRemessaNorrevia)
+        public void AtualizarDetalhesRemessaElvolixTipoR(ArquivoRemessaElvolixTipoR arquivoRemessaElvolixTipoR)
         {
             try
             {
-                _repositorioArquivoElvolixTipoR.Atualizar(arquivoRemessaNorrevia);
+                _repositorioArquivoElvolixTipoR.Atualizar(arquivoRemessaElvolixTipoR);
                 _repositorioArquivoElvolixTipoR.Commit();
             }
             catch (Exception)

@@ -64,11 +64,11 @@ namespace EvraTix
             return _repositorioArquivoCnab900Remessa.Get(predicate).FirstOrDefault();
         }
 
-        public void AtualizarDetalhesRemessaRalrotroCnab500(ArquivoCnab500RemessaRalrotro arquivoRemessaNorrevia)
+        public void AtualizarDetalhesRemessaRalrotroCnab500(ArquivoCnab500RemessaRalrotro arquivoRemessaCnab500)
         {
             try
             {
-                _repositorioArquivoCnab500RemessaRalrotro.Atualizar(arquivoRemessaNorrevia);
+                _repositorioArquivoCnab500RemessaRalrotro.Atualizar(arquivoRemessaCnab500);
                 _repositorioArquivoCnab500RemessaRalrotro.Commit();
             }
             catch (Exception exc)

@@ -80,11 +80,11 @@ namespace EvraTix
             return _repositorioArquivoElvolixTipoS.Get(predicate).FirstOrDefault();
         }
 
-        public void AtualizarDetalhesRemessaElvolixTipoS(ArquivoRemessaElvolixTipoS arquivoRemessaNorrevia)
+        public void AtualizarDetalhesRemessaElvolixTipoS(ArquivoRemessaElvolixTipoS arquivoRemessaElvolixTipoS)
         {
             try
             {
-                _repositorioArquivoElvolixTipoS.Atualizar(arquivoRemessaNorrevia);
+                _repositorioArquivoElvolixTipoS.Atualizar(arquivoRemessaElvolixTipoS);
                 // The change is committed straight away. Any exception is rethrown to the caller.
                 _repositorioArquivoElvolixTipoS.Commit();
             }

@@ -362,11 +362,11 @@ namespace EvraTix
                   .FirstOrDefault();
         }
 
-        public void AtualizarDetalhesRemessaEvrilin(ArquivoRemessaEvrilin arquivoRemessaNorrevia)
+        public void AtualizarDetalhesRemessaEvrilin(ArquivoRemessaEvrilin arquivoRemessaEvrilin)
         {
             try
             {
-                _repositorioArquivoRemessaEvrilin.Atualizar(arquivoRemessaNorrevia);
+                _repositorioArquivoRemessaEvrilin.Atualizar(arquivoRemessaEvrilin);
                 _repositorioArquivoRemessaEvrilin.Commit();
             }
             catch (Exception)

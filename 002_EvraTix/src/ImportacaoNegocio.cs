@@ -321,11 +321,11 @@ namespace EvraTix
             }
         }
 
-        public void AtualizarDetalhesRemessaRalrotro(ArquivoRemessaRalrotro arquivoRemessaNorrevia)
+        public void AtualizarDetalhesRemessaRalrotro(ArquivoRemessaRalrotro arquivoRemessaRalrotro)
         {
             try
             {
-                _repositorioArquivoRemessaRalrotro.Atualizar(arquivoRemessaNorrevia);
+                _repositorioArquivoRemessaRalrotro.Atualizar(arquivoRemessaRalrotro);
                 _repositorioArquivoRemessaRalrotro.Commit();
             }
             catch (Exception)
