@@ -64,7 +64,7 @@ namespace ALROREN.Portal.Controllers
                     // workbook is then produced with whatever Export writes for zero rows, rather
                     // than an error.
                     var listaDetBaixaBancoBrasil = new ImportacaoNegocio().ListarDetalhesBaixaBancoBrasilFiltro(idCarteira, data);
-                    ConsultaHeader<BaixaBancoBrasilConsulta> consultaHeader1 = new ConsultaHeader<BaixaBancoBrasilConsulta>
+                    ConsultaHeader<BaixaBancoBrasilConsulta> consultaHeaderBaixaBB = new ConsultaHeader<BaixaBancoBrasilConsulta>
                     {
                         Operacoes = mapper.Map<List<BaixaBancoBrasilConsulta>>(listaDetBaixaBancoBrasil)
                     };
@@ -72,181 +72,181 @@ namespace ALROREN.Portal.Controllers
                     // Operacoes list. Export receives them as two parallel arrays, so position i
                     // in fields must describe the same column as position i in headers. Changing
                     // how either list is built must keep them aligned.
-                    var fieldsBaixaBB = consultaHeader1.ObterNomesPropriedades(consultaHeader1.Operacoes).ToArray();
-                    var headersBaixaBB = consultaHeader1.ObterNomesColunas(consultaHeader1.Operacoes).ToArray();
+                    var fieldsBaixaBB = consultaHeaderBaixaBB.ObterNomesPropriedades(consultaHeaderBaixaBB.Operacoes).ToArray();
+                    var headersBaixaBB = consultaHeaderBaixaBB.ObterNomesColunas(consultaHeaderBaixaBB.Operacoes).ToArray();
                     // The string argument is the sheet title for this single-sheet workbook. The
                     // byte array returned by ToArray is sent as the response body.
-                    var dataBaixaBB = Atlas.Rec.Utils.Utils.Excel<BaixaBancoBrasilConsulta>.Export(consultaHeader1.Operacoes, "Baixa Banco do Brasil", fieldsBaixaBB, headersBaixaBB).ToArray();
+                    var dataBaixaBB = Atlas.Rec.Utils.Utils.Excel<BaixaBancoBrasilConsulta>.Export(consultaHeaderBaixaBB.Operacoes, "Baixa Banco do Brasil", fieldsBaixaBB, headersBaixaBB).ToArray();
                     return File(dataBaixaBB, excelContentType);
                 case "2d7ae16f-f635-4ffc-b4b6-9e3da9ceb7e6":
                     // Same single-sheet pattern: query by portfolio and date, map to the
                     // consultation type, derive columns, export.
                     var listaDetBaixaItau = new ImportacaoNegocio().ListarDetalhesBaixaItauFiltro(idCarteira, data);
-                    ConsultaHeader<BaixaItauConsulta> consultaHeader2 = new ConsultaHeader<BaixaItauConsulta>
+                    ConsultaHeader<BaixaItauConsulta> consultaHeaderBaixaItau = new ConsultaHeader<BaixaItauConsulta>
                     {
                         Operacoes = mapper.Map<List<BaixaItauConsulta>>(listaDetBaixaItau)
                     };
-                    var fieldsBaixaItau = consultaHeader2.ObterNomesPropriedades(consultaHeader2.Operacoes).ToArray();
-                    var headersBaixaItau = consultaHeader2.ObterNomesColunas(consultaHeader2.Operacoes).ToArray();
-                    var dataBaixaItau = Atlas.Rec.Utils.Utils.Excel<BaixaItauConsulta>.Export(consultaHeader2.Operacoes, "Baixa Itaú", fieldsBaixaItau, headersBaixaItau).ToArray();
+                    var fieldsBaixaItau = consultaHeaderBaixaItau.ObterNomesPropriedades(consultaHeaderBaixaItau.Operacoes).ToArray();
+                    var headersBaixaItau = consultaHeaderBaixaItau.ObterNomesColunas(consultaHeaderBaixaItau.Operacoes).ToArray();
+                    var dataBaixaItau = Atlas.Rec.Utils.Utils.Excel<BaixaItauConsulta>.Export(consultaHeaderBaixaItau.Operacoes, "Baixa Itaú", fieldsBaixaItau, headersBaixaItau).ToArray();
                     return File(dataBaixaItau, excelContentType);
 
                 case "a5b5bdb4-c614-443e-a736-3f483615e8a8":
                     // Same single-sheet pattern for this remittance layout.
                     var listaDetRemessaNorrevia = new ImportacaoNegocio().ListarDetalhesRemessaNorreviaFiltro(idCarteira, data);
-                    ConsultaHeader<RemessaNorreviaConsulta> consultaHeader3 = new ConsultaHeader<RemessaNorreviaConsulta>
+                    ConsultaHeader<RemessaNorreviaConsulta> consultaHeaderRemessaNorrevia = new ConsultaHeader<RemessaNorreviaConsulta>
                     {
                         Operacoes = mapper.Map<List<RemessaNorreviaConsulta>>(listaDetRemessaNorrevia)
                     };
-                    var fieldsRemessaNorrevia = consultaHeader3.ObterNomesPropriedades(consultaHeader3.Operacoes).ToArray();
-                    var headersRemessaNorrevia = consultaHeader3.ObterNomesColunas(consultaHeader3.Operacoes).ToArray();
-                    var dataRemessaNorrevia = Atlas.Rec.Utils.Utils.Excel<RemessaNorreviaConsulta>.Export(consultaHeader3.Operacoes, "Remessa Elnodor", fieldsRemessaNorrevia, headersRemessaNorrevia).ToArray();
+                    var fieldsRemessaNorrevia = consultaHeaderRemessaNorrevia.ObterNomesPropriedades(consultaHeaderRemessaNorrevia.Operacoes).ToArray();
+                    var headersRemessaNorrevia = consultaHeaderRemessaNorrevia.ObterNomesColunas(consultaHeaderRemessaNorrevia.Operacoes).ToArray();
+                    var dataRemessaNorrevia = Atlas.Rec.Utils.Utils.Excel<RemessaNorreviaConsulta>.Export(consultaHeaderRemessaNorrevia.Operacoes, "Remessa Elnodor", fieldsRemessaNorrevia, headersRemessaNorrevia).ToArray();
                     return File(dataRemessaNorrevia, excelContentType);
 
                 case "0acc9999-bfa2-461c-9beb-9869a10bdb20":
                     // Same single-sheet pattern. The records come from
                     // ListarDetalhesRemessa900Filtro and are mapped to RemessaCnab900Consulta.
                     var listaDetRemessa900 = new ImportacaoNegocio().ListarDetalhesRemessa900Filtro(idCarteira, data);
-                    ConsultaHeader<RemessaCnab900Consulta> consultaHeader4 = new ConsultaHeader<RemessaCnab900Consulta>
+                    ConsultaHeader<RemessaCnab900Consulta> consultaHeaderRemessa900 = new ConsultaHeader<RemessaCnab900Consulta>
                     {
                         Operacoes = mapper.Map<List<RemessaCnab900Consulta>>(listaDetRemessa900)
                     };
-                    var fieldsRemessa900 = consultaHeader4.ObterNomesPropriedades(consultaHeader4.Operacoes).ToArray();
-                    var headersRemessa900 = consultaHeader4.ObterNomesColunas(consultaHeader4.Operacoes).ToArray();
-                    var dataRemessa900 = Atlas.Rec.Utils.Utils.Excel<RemessaCnab900Consulta>.Export(consultaHeader4.Operacoes, "Remessa CNAB 2000", fieldsRemessa900, headersRemessa900).ToArray();
+                    var fieldsRemessa900 = consultaHeaderRemessa900.ObterNomesPropriedades(consultaHeaderRemessa900.Operacoes).ToArray();
+                    var headersRemessa900 = consultaHeaderRemessa900.ObterNomesColunas(consultaHeaderRemessa900.Operacoes).ToArray();
+                    var dataRemessa900 = Atlas.Rec.Utils.Utils.Excel<RemessaCnab900Consulta>.Export(consultaHeaderRemessa900.Operacoes, "Remessa CNAB 2000", fieldsRemessa900, headersRemessa900).ToArray();
                     return File(dataRemessa900, excelContentType);
 
                 case "f861f06f-82a9-416b-9757-50c4fea5d7b3":
                     // Same single-sheet pattern, using the "L" remittance variant with its own
                     // record type.
                     var listaDetRemessaL = new ImportacaoNegocio().ListarDetalhesRemessaNorreviaLFiltro(idCarteira, data);
-                    ConsultaHeader<RemessaNorreviaLConsulta> consultaHeader5 = new ConsultaHeader<RemessaNorreviaLConsulta>
+                    ConsultaHeader<RemessaNorreviaLConsulta> consultaHeaderRemessaL = new ConsultaHeader<RemessaNorreviaLConsulta>
                     {
                         Operacoes = mapper.Map<List<RemessaNorreviaLConsulta>>(listaDetRemessaL)
                     };
-                    var fieldsRemessaL = consultaHeader5.ObterNomesPropriedades(consultaHeader5.Operacoes).ToArray();
-                    var headersRemessaL = consultaHeader5.ObterNomesColunas(consultaHeader5.Operacoes).ToArray();
-                    var dataRemessaL = Atlas.Rec.Utils.Utils.Excel<RemessaNorreviaLConsulta>.Export(consultaHeader5.Operacoes, "Remessa Elnodor", fieldsRemessaL, headersRemessaL).ToArray();
+                    var fieldsRemessaL = consultaHeaderRemessaL.ObterNomesPropriedades(consultaHeaderRemessaL.Operacoes).ToArray();
+                    var headersRemessaL = consultaHeaderRemessaL.ObterNomesColunas(consultaHeaderRemessaL.Operacoes).ToArray();
+                    var dataRemessaL = Atlas.Rec.Utils.Utils.Excel<RemessaNorreviaLConsulta>.Export(consultaHeaderRemessaL.Operacoes, "Remessa Elnodor", fieldsRemessaL, headersRemessaL).ToArray();
                     return File(dataRemessaL, excelContentType);
 
                 case "7838602b-ca50-413e-ad37-5b5016f00b9e":
                     // Same single-sheet pattern for this return layout.
                     var listaDetRetornoNorrevia = new ImportacaoNegocio().ListarDetalhesRetornoNorreviaFiltro(idCarteira, data);
-                    ConsultaHeader<RetornoNorreviaConsulta> consultaHeader6 = new ConsultaHeader<RetornoNorreviaConsulta>
+                    ConsultaHeader<RetornoNorreviaConsulta> consultaHeaderRetornoNorrevia = new ConsultaHeader<RetornoNorreviaConsulta>
                     {
                         Operacoes = mapper.Map<List<RetornoNorreviaConsulta>>(listaDetRetornoNorrevia)
                     };
-                    var fieldsRetornoNorrevia = consultaHeader6.ObterNomesPropriedades(consultaHeader6.Operacoes).ToArray();
-                    var headersRetornoNorrevia = consultaHeader6.ObterNomesColunas(consultaHeader6.Operacoes).ToArray();
-                    var dataRetornoNorrevia = Atlas.Rec.Utils.Utils.Excel<RetornoNorreviaConsulta>.Export(consultaHeader6.Operacoes, "Retorno Elnodor", fieldsRetornoNorrevia, headersRetornoNorrevia).ToArray();
+                    var fieldsRetornoNorrevia = consultaHeaderRetornoNorrevia.ObterNomesPropriedades(consultaHeaderRetornoNorrevia.Operacoes).ToArray();
+                    var headersRetornoNorrevia = consultaHeaderRetornoNorrevia.ObterNomesColunas(consultaHeaderRetornoNorrevia.Operacoes).ToArray();
+                    var dataRetornoNorrevia = Atlas.Rec.Utils.Utils.Excel<RetornoNorreviaConsulta>.Export(consultaHeaderRetornoNorrevia.Operacoes, "Retorno Elnodor", fieldsRetornoNorrevia, headersRetornoNorrevia).ToArray();
                     return File(dataRetornoNorrevia, excelContentType);
 
                 case "3a82211f-31a3-4856-a714-8b1bd6963625":
                     // Same single-sheet pattern for Ralrotro settlement records.
                     var listaBaixaRalrotro = new ImportacaoNegocio().ListarBaixaRalrotroFiltro(idCarteira, data);
-                    ConsultaHeader<BaixaRalrotroConsulta> consultaHeader7 = new ConsultaHeader<BaixaRalrotroConsulta>
+                    ConsultaHeader<BaixaRalrotroConsulta> consultaHeaderBaixaRalrotro = new ConsultaHeader<BaixaRalrotroConsulta>
                     {
                         Operacoes = mapper.Map<List<BaixaRalrotroConsulta>>(listaBaixaRalrotro)
                     };
-                    var fieldsBaixaRalrotro = consultaHeader7.ObterNomesPropriedades(consultaHeader7.Operacoes).ToArray();
-                    var headersBaixaRalrotro = consultaHeader7.ObterNomesColunas(consultaHeader7.Operacoes).ToArray();
-                    var dataBaixaRalrotro = Atlas.Rec.Utils.Utils.Excel<BaixaRalrotroConsulta>.Export(consultaHeader7.Operacoes, "Baixa Ralrotro", fieldsBaixaRalrotro, headersBaixaRalrotro).ToArray();
+                    var fieldsBaixaRalrotro = consultaHeaderBaixaRalrotro.ObterNomesPropriedades(consultaHeaderBaixaRalrotro.Operacoes).ToArray();
+                    var headersBaixaRalrotro = consultaHeaderBaixaRalrotro.ObterNomesColunas(consultaHeaderBaixaRalrotro.Operacoes).ToArray();
+                    var dataBaixaRalrotro = Atlas.Rec.Utils.Utils.Excel<BaixaRalrotroConsulta>.Export(consultaHeaderBaixaRalrotro.Operacoes, "Baixa Ralrotro", fieldsBaixaRalrotro, headersBaixaRalrotro).ToArray();
                     return File(dataBaixaRalrotro, excelContentType);
 
                 case "01692a43-b65e-417b-be75-ee1fa2a9a3b3":
                     // Same single-sheet pattern for Ralrotro return records.
                     var listRetornoRalrotro = new ImportacaoNegocio().ListarDetalhesRetornoRalrotroFiltro(idCarteira, data);
-                    ConsultaHeader<RetornoRalrotroConsulta> consultaHeader8 = new ConsultaHeader<RetornoRalrotroConsulta>
+                    ConsultaHeader<RetornoRalrotroConsulta> consultaHeaderRetornoRalrotro = new ConsultaHeader<RetornoRalrotroConsulta>
                     {
                         Operacoes = mapper.Map<List<RetornoRalrotroConsulta>>(listRetornoRalrotro)
                     };
-                    var fieldsRetornoRalrotro = consultaHeader8.ObterNomesPropriedades(consultaHeader8.Operacoes).ToArray();
-                    var headersRetornoRalrotro = consultaHeader8.ObterNomesColunas(consultaHeader8.Operacoes).ToArray();
-                    var dataRetornoRalrotro = Atlas.Rec.Utils.Utils.Excel<RetornoRalrotroConsulta>.Export(consultaHeader8.Operacoes, "Retorno Ralrotro", fieldsRetornoRalrotro, headersRetornoRalrotro).ToArray();
+                    var fieldsRetornoRalrotro = consultaHeaderRetornoRalrotro.ObterNomesPropriedades(consultaHeaderRetornoRalrotro.Operacoes).ToArray();
+                    var headersRetornoRalrotro = consultaHeaderRetornoRalrotro.ObterNomesColunas(consultaHeaderRetornoRalrotro.Operacoes).ToArray();
+                    var dataRetornoRalrotro = Atlas.Rec.Utils.Utils.Excel<RetornoRalrotroConsulta>.Export(consultaHeaderRetornoRalrotro.Operacoes, "Retorno Ralrotro", fieldsRetornoRalrotro, headersRetornoRalrotro).ToArray();
                     return File(dataRetornoRalrotro, excelContentType);
 
                 case "71f94251-425f-4dce-b631-c695224001a4":
                     // Same single-sheet pattern for Ralrotro remittance records.
                     var listaRemessaRalrotro = new ImportacaoNegocio().ListarDetalhesRemessaRalrotroFiltro(idCarteira, data);
-                    ConsultaHeader<RemessaRalrotroConsulta> consultaHeader9 = new ConsultaHeader<RemessaRalrotroConsulta>
+                    ConsultaHeader<RemessaRalrotroConsulta> consultaHeaderRemessaRalrotro = new ConsultaHeader<RemessaRalrotroConsulta>
                     {
                         Operacoes = mapper.Map<List<RemessaRalrotroConsulta>>(listaRemessaRalrotro)
                     };
-                    var fieldsRemessaRalrotro = consultaHeader9.ObterNomesPropriedades(consultaHeader9.Operacoes).ToArray();
-                    var headersRemessaRalrotro = consultaHeader9.ObterNomesColunas(consultaHeader9.Operacoes).ToArray();
-                    var dataRemessaRalrotro = Atlas.Rec.Utils.Utils.Excel<RemessaRalrotroConsulta>.Export(consultaHeader9.Operacoes, "Remessa Ralrotro", fieldsRemessaRalrotro, headersRemessaRalrotro).ToArray();
+                    var fieldsRemessaRalrotro = consultaHeaderRemessaRalrotro.ObterNomesPropriedades(consultaHeaderRemessaRalrotro.Operacoes).ToArray();
+                    var headersRemessaRalrotro = consultaHeaderRemessaRalrotro.ObterNomesColunas(consultaHeaderRemessaRalrotro.Operacoes).ToArray();
+                    var dataRemessaRalrotro = Atlas.Rec.Utils.Utils.Excel<RemessaRalrotroConsulta>.Export(consultaHeaderRemessaRalrotro.Operacoes, "Remessa Ralrotro", fieldsRemessaRalrotro, headersRemessaRalrotro).ToArray();
                     return File(dataRemessaRalrotro, excelContentType);
 
                 case "655d87ac-a9dc-48a3-b836-1ef526666d8b":
                     // Same single-sheet pattern for this settlement layout.
                     var listaBaixaFinXis = new ImportacaoNegocio().ListarDetalhesBaixaNorreviaFiltro(idCarteira, data);
-                    ConsultaHeader<BaixaNorreviaConsulta> consultaHeader10 = new ConsultaHeader<BaixaNorreviaConsulta>
+                    ConsultaHeader<BaixaNorreviaConsulta> consultaHeaderBaixaNorrevia = new ConsultaHeader<BaixaNorreviaConsulta>
                     {
                         Operacoes = mapper.Map<List<BaixaNorreviaConsulta>>(listaBaixaFinXis)
                     };
-                    var fieldsBaixaFinXis = consultaHeader10.ObterNomesPropriedades(consultaHeader10.Operacoes).ToArray();
-                    var headersBaixaFinXis = consultaHeader10.ObterNomesColunas(consultaHeader10.Operacoes).ToArray();
-                    var dataBaixaFinXis = Atlas.Rec.Utils.Utils.Excel<BaixaNorreviaConsulta>.Export(consultaHeader10.Operacoes, "Baixa Elnodor", fieldsBaixaFinXis, headersBaixaFinXis).ToArray();
+                    var fieldsBaixaFinXis = consultaHeaderBaixaNorrevia.ObterNomesPropriedades(consultaHeaderBaixaNorrevia.Operacoes).ToArray();
+                    var headersBaixaFinXis = consultaHeaderBaixaNorrevia.ObterNomesColunas(consultaHeaderBaixaNorrevia.Operacoes).ToArray();
+                    var dataBaixaFinXis = Atlas.Rec.Utils.Utils.Excel<BaixaNorreviaConsulta>.Export(consultaHeaderBaixaNorrevia.Operacoes, "Baixa Elnodor", fieldsBaixaFinXis, headersBaixaFinXis).ToArray();
                     return File(dataBaixaFinXis, excelContentType);
 
                 case "0e74c489-f194-4197-833e-d258cdf057de":
                     // Same single-sheet pattern for Garretix settlement records.
                     var listaDetBaixaGarretix = new ImportacaoNegocio().ListarDetalhesBaixaGarretixFiltro(idCarteira, data);
-                    ConsultaHeader<BaixaGarretixConsulta> consultaHeader11 = new ConsultaHeader<BaixaGarretixConsulta>
+                    ConsultaHeader<BaixaGarretixConsulta> consultaHeaderBaixaGarretix = new ConsultaHeader<BaixaGarretixConsulta>
                     {
                         Operacoes = mapper.Map<List<BaixaGarretixConsulta>>(listaDetBaixaGarretix)
                     };
-                    var fieldsBaixaGarretix = consultaHeader11.ObterNomesPropriedades(consultaHeader11.Operacoes).ToArray();
-                    var headersBaixaGarretix = consultaHeader11.ObterNomesColunas(consultaHeader11.Operacoes).ToArray();
-                    var dataBaixaGarretix = Atlas.Rec.Utils.Utils.Excel<BaixaGarretixConsulta>.Export(consultaHeader11.Operacoes, "Baixa Garretix", fieldsBaixaGarretix, headersBaixaGarretix).ToArray();
+                    var fieldsBaixaGarretix = consultaHeaderBaixaGarretix.ObterNomesPropriedades(consultaHeaderBaixaGarretix.Operacoes).ToArray();
+                    var headersBaixaGarretix = consultaHeaderBaixaGarretix.ObterNomesColunas(consultaHeaderBaixaGarretix.Operacoes).ToArray();
+                    var dataBaixaGarretix = Atlas.Rec.Utils.Utils.Excel<BaixaGarretixConsulta>.Export(consultaHeaderBaixaGarretix.Operacoes, "Baixa Garretix", fieldsBaixaGarretix, headersBaixaGarretix).ToArray();
                     return File(dataBaixaGarretix, excelContentType);
 
                 case "b9d0f69f-0dce-4189-97b2-e0832b8a9770":
                     // Same single-sheet pattern for Garretix remittance records.
                     var listaDetRemessaGarretix = new ImportacaoNegocio().ListarDetalhesRemessaGarretixFiltro(idCarteira, data);
-                    ConsultaHeader<RemessaGarretixConsulta> consultaHeader12 = new ConsultaHeader<RemessaGarretixConsulta>
+                    ConsultaHeader<RemessaGarretixConsulta> consultaHeaderRemessaGarretix = new ConsultaHeader<RemessaGarretixConsulta>
                     {
                         Operacoes = mapper.Map<List<RemessaGarretixConsulta>>(listaDetRemessaGarretix)
                     };
-                    var fieldsRemessaGarretix = consultaHeader12.ObterNomesPropriedades(consultaHeader12.Operacoes).ToArray();
-                    var headersRemessaGarretix = consultaHeader12.ObterNomesColunas(consultaHeader12.Operacoes).ToArray();
-                    var dataRemessaGarretix = Atlas.Rec.Utils.Utils.Excel<RemessaGarretixConsulta>.Export(consultaHeader12.Operacoes, "Remessa Garretix", fieldsRemessaGarretix, headersRemessaGarretix).ToArray();
+                    var fieldsRemessaGarretix = consultaHeaderRemessaGarretix.ObterNomesPropriedades(consultaHeaderRemessaGarretix.Operacoes).ToArray();
+                    var headersRemessaGarretix = consultaHeaderRemessaGarretix.ObterNomesColunas(consultaHeaderRemessaGarretix.Operacoes).ToArray();
+                    var dataRemessaGarretix = Atlas.Rec.Utils.Utils.Excel<RemessaGarretixConsulta>.Export(consultaHeaderRemessaGarretix.Operacoes, "Remessa Garretix", fieldsRemessaGarretix, headersRemessaGarretix).ToArray();
                     return File(dataRemessaGarretix, excelContentType);
 
                 case "773bc88c-8c84-48d9-8da5-575281fb186c":
                     // Same single-sheet pattern for the REC standard settlement layout.
                     var listaDetBaixaRecPadrao = new ImportacaoNegocio().ListarDetalhesBaixaRecPadraoFiltro(idCarteira, data);
-                    ConsultaHeader<BaixaRecPadraoConsulta> consultaHeader13 = new ConsultaHeader<BaixaRecPadraoConsulta>
+                    ConsultaHeader<BaixaRecPadraoConsulta> consultaHeaderBaixaRecPadrao = new ConsultaHeader<BaixaRecPadraoConsulta>
                     {
                         Operacoes = mapper.Map<List<BaixaRecPadraoConsulta>>(listaDetBaixaRecPadrao)
                     };
-                    var fieldsBaixaRecPadrao = consultaHeader13.ObterNomesPropriedades(consultaHeader13.Operacoes).ToArray();
-                    var headersBaixaRecPadrao = consultaHeader13.ObterNomesColunas(consultaHeader13.Operacoes).ToArray();
-                    var dataBaixaRecPadrao = Atlas.Rec.Utils.Utils.Excel<BaixaRecPadraoConsulta>.Export(consultaHeader13.Operacoes, "Baixa REC Padrão", fieldsBaixaRecPadrao, headersBaixaRecPadrao).ToArray();
+                    var fieldsBaixaRecPadrao = consultaHeaderBaixaRecPadrao.ObterNomesPropriedades(consultaHeaderBaixaRecPadrao.Operacoes).ToArray();
+                    var headersBaixaRecPadrao = consultaHeaderBaixaRecPadrao.ObterNomesColunas(consultaHeaderBaixaRecPadrao.Operacoes).ToArray();
+                    var dataBaixaRecPadrao = Atlas.Rec.Utils.Utils.Excel<BaixaRecPadraoConsulta>.Export(consultaHeaderBaixaRecPadrao.Operacoes, "Baixa REC Padrão", fieldsBaixaRecPadrao, headersBaixaRecPadrao).ToArray();
                     return File(dataBaixaRecPadrao, excelContentType);
 
                 case "c1289278-8f7c-4b36-b16f-2f1db4e8bffc":
                     // Same single-sheet pattern for the REC standard assignment layout.
                     var listaDetCessaoRecPadrao = new ImportacaoNegocio().ListarDetalhesCessaoRecPadraoFiltro(idCarteira, data);
-                    ConsultaHeader<CessaoRecPadraoConsulta> consultaHeader14 = new ConsultaHeader<CessaoRecPadraoConsulta>
+                    ConsultaHeader<CessaoRecPadraoConsulta> consultaHeaderCessaoRecPadrao = new ConsultaHeader<CessaoRecPadraoConsulta>
                     {
                         Operacoes = mapper.Map<List<CessaoRecPadraoConsulta>>(listaDetCessaoRecPadrao)
                     };
-                    var fieldsCessaoRecPadrao = consultaHeader14.ObterNomesPropriedades(consultaHeader14.Operacoes).ToArray();
-                    var headersCessaoRecPadrao = consultaHeader14.ObterNomesColunas(consultaHeader14.Operacoes).ToArray();
-                    var dataCessaoRecPadrao = Atlas.Rec.Utils.Utils.Excel<CessaoRecPadraoConsulta>.Export(consultaHeader14.Operacoes, "Cessão REC Padrão", fieldsCessaoRecPadrao, headersCessaoRecPadrao).ToArray();
+                    var fieldsCessaoRecPadrao = consultaHeaderCessaoRecPadrao.ObterNomesPropriedades(consultaHeaderCessaoRecPadrao.Operacoes).ToArray();
+                    var headersCessaoRecPadrao = consultaHeaderCessaoRecPadrao.ObterNomesColunas(consultaHeaderCessaoRecPadrao.Operacoes).ToArray();
+                    var dataCessaoRecPadrao = Atlas.Rec.Utils.Utils.Excel<CessaoRecPadraoConsulta>.Export(consultaHeaderCessaoRecPadrao.Operacoes, "Cessão REC Padrão", fieldsCessaoRecPadrao, headersCessaoRecPadrao).ToArray();
                     return File(dataCessaoRecPadrao, excelContentType);
 
                 case "2152abe2-11fe-4678-bf5f-dfac102f9a90":
                     // Same single-sheet pattern for the Ralrotro CNAB 500 remittance layout.
                     var listaDetRemessaRalrotroCnab500 = new ImportacaoNegocio().ListarDetalhesRemessaRalrotroCnab500Filtro(idCarteira, data);
-                    ConsultaHeader<RemessaRalrotroCnab500Consulta> consultaHeader15 = new ConsultaHeader<RemessaRalrotroCnab500Consulta>
+                    ConsultaHeader<RemessaRalrotroCnab500Consulta> consultaHeaderRemessaRalrotroCnab500 = new ConsultaHeader<RemessaRalrotroCnab500Consulta>
                     {
                         Operacoes = mapper.Map<List<RemessaRalrotroCnab500Consulta>>(listaDetRemessaRalrotroCnab500)
                     };
-                    var fieldsRemessaRalrotroCnab500 = consultaHeader15.ObterNomesPropriedades(consultaHeader15.Operacoes).ToArray();
-                    var headersRemessaRalrotroCnab500 = consultaHeader15.ObterNomesColunas(consultaHeader15.Operacoes).ToArray();
-                    var dataRemessaRalrotroCnab500 = Atlas.Rec.Utils.Utils.Excel<RemessaRalrotroCnab500Consulta>.Export(consultaHeader15.Operacoes, "CNAB 500 - Remessa Ralrotro", fieldsRemessaRalrotroCnab500, headersRemessaRalrotroCnab500).ToArray();
+                    var fieldsRemessaRalrotroCnab500 = consultaHeaderRemessaRalrotroCnab500.ObterNomesPropriedades(consultaHeaderRemessaRalrotroCnab500.Operacoes).ToArray();
+                    var headersRemessaRalrotroCnab500 = consultaHeaderRemessaRalrotroCnab500.ObterNomesColunas(consultaHeaderRemessaRalrotroCnab500.Operacoes).ToArray();
+                    var dataRemessaRalrotroCnab500 = Atlas.Rec.Utils.Utils.Excel<RemessaRalrotroCnab500Consulta>.Export(consultaHeaderRemessaRalrotroCnab500.Operacoes, "CNAB 500 - Remessa Ralrotro", fieldsRemessaRalrotroCnab500, headersRemessaRalrotroCnab500).ToArray();
                     return File(dataRemessaRalrotroCnab500, excelContentType);
 
                 case "db4ac65d-7dd8-442e-9eae-eb3b439571b0":
@@ -274,7 +274,7 @@ namespace ALROREN.Portal.Controllers
                     // The sheet name "Tipo T" is set here, and the T data goes with its own field
                     // and header arrays. Every DTO must carry Columns and Headers from the same
                     // ConsultaHeader as its Data.
-                    var exportDataTusuario = new ExportacaoMultiplasDTO<RetornoItauConsulta>()
+                    var exportItauT = new ExportacaoMultiplasDTO<RetornoItauConsulta>()
                     {
                         Data = consultaHeaderItauT.Operacoes,
                         Columns = fieldsItauT,
@@ -282,7 +282,7 @@ namespace ALROREN.Portal.Controllers
                         SheetName = "Tipo T"
                     };
 
-                    var exportDataUTitulo = new ExportacaoMultiplasDTO<RetornoItauTipoUConsulta>()
+                    var exportItauU = new ExportacaoMultiplasDTO<RetornoItauTipoUConsulta>()
                     {
                         Data = consultaHeaderItauU.Operacoes,
                         Columns = fieldsItauU,
@@ -292,7 +292,7 @@ namespace ALROREN.Portal.Controllers
 
                     // T is passed before U, so their positions in the call decide which DTO each
                     // parameter receives.
-                    return ExportarMultiplos(exportDataTusuario, exportDataUTitulo);
+                    return ExportarMultiplos(exportItauT, exportItauU);
                 case "522dda44-3010-42f2-9bae-deae3e43cd0a":
                     var listaRetornoSantander = new ImportacaoNegocio().ListarDetalhesRetornoSantanderFiltro(idCarteira, data);
                     // The Santander return layout follows the same T/U split as Itaú. It is handed
