@@ -143,7 +143,7 @@ namespace ALROREN.Portal.Controllers
             var qtdArquivos = quantidadeDados / qtdPorArquivo;
             var restoArquivos = quantidadeDados % qtdPorArquivo;
             if (restoArquivos > 0) qtdArquivos++;
-            var datawhileStarts = 0;
+            var ultimoId = 0;
             for (int x = 1; x <= qtdArquivos; x++)
             {
                 ControleExportacaoPosicao exportacao = new ControleExportacaoPosicao
@@ -159,20 +159,20 @@ namespace ALROREN.Portal.Controllers
                 exportacao = controleExportacaoBusiness.Criar(exportacao);
                 try
                 {
-                    List<object> lista = ConsultaInfoCalculadaCsv(dadosExportar.Filtro, selecionados,ref datawhileStarts);
+                    List<object> lista = ConsultaInfoCalculadaCsv(dadosExportar.Filtro, selecionados,ref ultimoId);
 
-                    var contas = new[] {"Id", "DataPos", "IdCarteira", "Cnpj", "CpfCnpjOriginador", "NomeOriginador", "CNAE", "CpfCnpjCedente", "NomeCedente", "CpfCnpjSacado", "NomeSacado", "SeuNumero", "NumeroDocumento", "TipoNF", "NFE", "NumeroBanco", "Endereco", "CEP", "TipoTitulo", "Coobrigacao", "DataEmissaoTitulo", "DataAquisicaoTitulo", "DataVencimento", "ValorNominal", "ValorAquisicao", "ValorPresente", "DiasUteis", "DiasCalculados", "ValorPresenteAtualizado", "TaxaAACessao", "TaxaAARecebivel", "TaxaPeriodo", "TaxaDia", "ValorDiaDcAtualizado", "StatusRecebivel", "FaixaPDD", "ValorPDD", "NumeroRemessa", "Justificativa", "IPOC", "ModalidadeOperacao"};
-                    lista.Insert(0, contas);
+                    var colunas = new[] {"Id", "DataPos", "IdCarteira", "Cnpj", "CpfCnpjOriginador", "NomeOriginador", "CNAE", "CpfCnpjCedente", "NomeCedente", "CpfCnpjSacado", "NomeSacado", "SeuNumero", "NumeroDocumento", "TipoNF", "NFE", "NumeroBanco", "Endereco", "CEP", "TipoTitulo", "Coobrigacao", "DataEmissaoTitulo", "DataAquisicaoTitulo", "DataVencimento", "ValorNominal", "ValorAquisicao", "ValorPresente", "DiasUteis", "DiasCalculados", "ValorPresenteAtualizado", "TaxaAACessao", "TaxaAARecebivel", "TaxaPeriodo", "TaxaDia", "ValorDiaDcAtualizado", "StatusRecebivel", "FaixaPDD", "ValorPDD", "NumeroRemessa", "Justificativa", "IPOC", "ModalidadeOperacao"};
+                    lista.Insert(0, colunas);
 
                     StringBuilder stringBuilder = new StringBuilder();
 
                     for (int linha = 0; linha < lista.Count; linha++)
                     {
-                        string[] function = (string[])lista[linha];
+                        string[] campos = (string[])lista[linha];
 
-                        for (int i = 0; i < function.Length; i++)
+                        for (int i = 0; i < campos.Length; i++)
                         {
-                            var valor = function[i] ?? "";
+                            var valor = campos[i] ?? "";
                             if (valor.IndexOfAny(new[] { ';', '"', '\r', '\n' }) >= 0)
                                 valor = "\"" + valor.Replace("\"", "\"\"") + "\"";
                             stringBuilder.Append(valor + ";");
@@ -180,9 +180,9 @@ namespace ALROREN.Portal.Controllers
                         stringBuilder.Append("\r\n");
                     }
 
-                    byte[] by = Encoding.UTF8.GetBytes(stringBuilder.ToString());
+                    byte[] bytes = Encoding.UTF8.GetBytes(stringBuilder.ToString());
 
-                    byte[] arqComByteOrder = Encoding.UTF8.GetPreamble().Concat(by).ToArray();
+                    byte[] arqComByteOrder = Encoding.UTF8.GetPreamble().Concat(bytes).ToArray();
                     exportacao.FileBytes = arqComByteOrder;
                     exportacao.Status = "Finalizado";
                 }
@@ -204,9 +204,9 @@ namespace ALROREN.Portal.Controllers
         public FileResult DownloadCsv(string guid)
         {
             ControleExportacaoPosicaoNegocio controleExportacaoBusiness = new ControleExportacaoPosicaoNegocio();
-            ControleExportacaoPosicao _favarq = controleExportacaoBusiness.ConsultaPorGuid(guid);
+            ControleExportacaoPosicao exportacao = controleExportacaoBusiness.ConsultaPorGuid(guid);
 
-            return File(_favarq.FileBytes, "text/csv", "Posicoes.csv");
+            return File(exportacao.FileBytes, "text/csv", "Posicoes.csv");
         }
 
         [HttpPost]
