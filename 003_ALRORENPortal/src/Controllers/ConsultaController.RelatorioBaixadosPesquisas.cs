@@ -64,10 +64,10 @@ namespace ALROREN.Portal.Controllers
             reportParameterCollection.Add(new ReportParameter("Fonte", "Arial"));
             // The date range prints as "start - end" in the server's short date format, for
             // example "01/03/2024 - 31/03/2024" under a day-first culture.
-            var s1 = dadosExportar.Filtro.Data.ToShortDateString().ToString();
-            var s2 = dadosExportar.Filtro.DataFim.ToShortDateString().ToString();
+            var dataInicio = dadosExportar.Filtro.Data.ToShortDateString().ToString();
+            var dataFim = dadosExportar.Filtro.DataFim.ToShortDateString().ToString();
 
-            reportParameterCollection.Add(new ReportParameter("DataDia", s1 + " - " + s2));
+            reportParameterCollection.Add(new ReportParameter("DataDia", dataInicio + " - " + dataFim));
 
             // The portfolio must still appear in ConsultaCarteiras(); otherwise carteira is null
             // and building NomeCarteira throws.
