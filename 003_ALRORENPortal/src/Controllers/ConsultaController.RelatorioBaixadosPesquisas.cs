@@ -64,8 +64,8 @@ namespace ALROREN.Portal.Controllers
             reportParameterCollection.Add(new ReportParameter("Fonte", "Arial"));
             // The date range prints as "start - end" in the server's short date format, for
             // example "01/03/2024 - 31/03/2024" under a day-first culture.
-            var dataInicio = dadosExportar.Filtro.Data.ToShortDateString().ToString();
-            var dataFim = dadosExportar.Filtro.DataFim.ToShortDateString().ToString();
+            var dataInicio = dadosExportar.Filtro.Data.ToShortDateString();
+            var dataFim = dadosExportar.Filtro.DataFim.ToShortDateString();
 
             reportParameterCollection.Add(new ReportParameter("DataDia", dataInicio + " - " + dataFim));
 
