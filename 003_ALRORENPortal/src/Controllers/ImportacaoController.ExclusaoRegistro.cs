@@ -363,43 +363,43 @@ namespace ALROREN.Portal.Controllers
                     break;
                 
                 case "db4ac65d-7dd8-442e-9eae-eb3b439571b0":
-                    ArquivoRetornoItau itauEncoMs = n.ListarDetalhesRetornoItauPorId(id);
+                    ArquivoRetornoItau retornoItau = n.ListarDetalhesRetornoItauPorId(id);
                     
                     if (reverter)
                     {
-                        itauEncoMs.UsuarioExclusao = "";
-                        itauEncoMs.DataExclusao = null;
-                        itauEncoMs.JustificativaExclusao = "";
-                        itauEncoMs.StatusExclusao = "";
+                        retornoItau.UsuarioExclusao = "";
+                        retornoItau.DataExclusao = null;
+                        retornoItau.JustificativaExclusao = "";
+                        retornoItau.StatusExclusao = "";
                     }
                     else
                     {
-                        itauEncoMs.UsuarioExclusao = GetUsuarioLogin();
-                        itauEncoMs.DataExclusao = DateTime.Now;
-                        itauEncoMs.JustificativaExclusao = justificativa;
-                        itauEncoMs.StatusExclusao = "Excluído";
+                        retornoItau.UsuarioExclusao = GetUsuarioLogin();
+                        retornoItau.DataExclusao = DateTime.Now;
+                        retornoItau.JustificativaExclusao = justificativa;
+                        retornoItau.StatusExclusao = "Excluído";
                     }
-                    n.AtualizarRetornoItau(itauEncoMs);
+                    n.AtualizarRetornoItau(retornoItau);
                     break;
                 
                 case "522dda44-3010-42f2-9bae-deae3e43cd0a":
-                    ArquivoRetornoSantander santanderEncoMs = n.ListarDetalhesRetornoSantanderPorId(id);
+                    ArquivoRetornoSantander retornoSantander = n.ListarDetalhesRetornoSantanderPorId(id);
                     
                     if (reverter)
                     {
-                        santanderEncoMs.UsuarioExclusao = "";
-                        santanderEncoMs.DataExclusao = null;
-                        santanderEncoMs.JustificativaExclusao = "";
-                        santanderEncoMs.StatusExclusao = "";
+                        retornoSantander.UsuarioExclusao = "";
+                        retornoSantander.DataExclusao = null;
+                        retornoSantander.JustificativaExclusao = "";
+                        retornoSantander.StatusExclusao = "";
                     }
                     else
                     {
-                        santanderEncoMs.UsuarioExclusao = GetUsuarioLogin();
-                        santanderEncoMs.DataExclusao = DateTime.Now;
-                        santanderEncoMs.JustificativaExclusao = justificativa;
-                        santanderEncoMs.StatusExclusao = "Excluído";
+                        retornoSantander.UsuarioExclusao = GetUsuarioLogin();
+                        retornoSantander.DataExclusao = DateTime.Now;
+                        retornoSantander.JustificativaExclusao = justificativa;
+                        retornoSantander.StatusExclusao = "Excluído";
                     }
-                    n.AtualizarRetornoSantander(santanderEncoMs);
+                    n.AtualizarRetornoSantander(retornoSantander);
                     break;
                 
                 case "266ec09f-bf92-4155-89a0-676ad8c2e674":
