@@ -24,7 +24,7 @@ namespace ALROREN.Portal.Controllers
         {
             // A single business object handles every layout in this action. Only one load and one
             // save run per request.
-            var n = new ImportacaoNegocio();
+            var negocio = new ImportacaoNegocio();
 
             // Each case must load and save through the pair of methods for the same record type.
             // Passing an entity to another layout's Atualizar method would not compile, but
@@ -33,7 +33,7 @@ namespace ALROREN.Portal.Controllers
             switch (layout)
             {
                 case "5e869a89-f161-4281-a161-36e485c70002":
-                    ArquivoBaixaBancoBrasil arq = n.ListarDetalhesBancoBrasilPorId(id);
+                    ArquivoBaixaBancoBrasil arq = negocio.ListarDetalhesBancoBrasilPorId(id);
                     
                     // Reverting writes empty strings to the user, reason and status fields, and
                     // null only to the date. Code that checks for an undeleted row should accept
@@ -61,10 +61,10 @@ namespace ALROREN.Portal.Controllers
                         // spelling, including the accent.
                         arq.StatusExclusao = "Excluído";
                     }
-                    n.AtualizarDetalhesBancoBrasil(arq);
+                    negocio.AtualizarDetalhesBancoBrasil(arq);
                     break;
                 case "2d7ae16f-f635-4ffc-b4b6-9e3da9ceb7e6":
-                    ArquivoBaixaItau itau = n.ListarDetalhesBaixaItauPorId(id);
+                    ArquivoBaixaItau itau = negocio.ListarDetalhesBaixaItauPorId(id);
                     
                     if (reverter)
                     {
@@ -80,10 +80,10 @@ namespace ALROREN.Portal.Controllers
                         itau.JustificativaExclusao = justificativa;
                         itau.StatusExclusao = "Excluído";
                     }
-                    n.AtualizarDetalhesItau(itau);
+                    negocio.AtualizarDetalhesItau(itau);
                     break;
                 case "3a82211f-31a3-4856-a714-8b1bd6963625":
-                    ArquivoBaixaRalrotro baixaRalrotro = n.ListarDetalhesBaixaRalrotroPorId(id);
+                    ArquivoBaixaRalrotro baixaRalrotro = negocio.ListarDetalhesBaixaRalrotroPorId(id);
                     
                     if (reverter)
                     {
@@ -99,11 +99,11 @@ namespace ALROREN.Portal.Controllers
                         baixaRalrotro.JustificativaExclusao = justificativa;
                         baixaRalrotro.StatusExclusao = "Excluído";
                     }
-                    n.AtualizarDetalhesBaixaRalrotro(baixaRalrotro);
+                    negocio.AtualizarDetalhesBaixaRalrotro(baixaRalrotro);
                     break;
                 
                 case "5a656d76-d345-4ee3-960f-ad31b1b3218e":
-                    ArquivoBaixaRetRalrotro baixaretRalrotro = n.ListarDetalhesBaixaRetRalrotroPorId(id);
+                    ArquivoBaixaRetRalrotro baixaretRalrotro = negocio.ListarDetalhesBaixaRetRalrotroPorId(id);
                     
                     if (reverter)
                     {
@@ -119,11 +119,11 @@ namespace ALROREN.Portal.Controllers
                         baixaretRalrotro.JustificativaExclusao = justificativa;
                         baixaretRalrotro.StatusExclusao = "Excluído";
                     }
-                    n.AtualizarDetalhesBaixaRetRalrotro(baixaretRalrotro);
+                    negocio.AtualizarDetalhesBaixaRetRalrotro(baixaretRalrotro);
                     break;
                 
                 case "655d87ac-a9dc-48a3-b836-1ef526666d8b":
-                    ArquivoBaixaNorrevia baixaNorrevia = n.ListarDetalhesBaixaNorreviaPorId(id);
+                    ArquivoBaixaNorrevia baixaNorrevia = negocio.ListarDetalhesBaixaNorreviaPorId(id);
                     
                     if (reverter)
                     {
@@ -139,11 +139,11 @@ namespace ALROREN.Portal.Controllers
                         baixaNorrevia.JustificativaExclusao = justificativa;
                         baixaNorrevia.StatusExclusao = "Excluído";
                     }
-                    n.AtualizarDetalhesBaixaNorrevia(baixaNorrevia);
+                    negocio.AtualizarDetalhesBaixaNorrevia(baixaNorrevia);
                     break;
                 
                 case "0e74c489-f194-4197-833e-d258cdf057de":
-                    ArquivoBaixaGarretix garretix = n.ListarDetalhesBaixaGarretixPorId(id);
+                    ArquivoBaixaGarretix garretix = negocio.ListarDetalhesBaixaGarretixPorId(id);
                     
                     if (reverter)
                     {
@@ -159,11 +159,11 @@ namespace ALROREN.Portal.Controllers
                         garretix.JustificativaExclusao = justificativa;
                         garretix.StatusExclusao = "Excluído";
                     }
-                    n.AtualizarDetalhesBaixaGarretix(garretix);
+                    negocio.AtualizarDetalhesBaixaGarretix(garretix);
                     break;
                 
                 case "773bc88c-8c84-48d9-8da5-575281fb186c":
-                    ArquivoPadraoRecBaixa padraoRec = n.ListarDetalhesBaixaPadraoPorId(id);
+                    ArquivoPadraoRecBaixa padraoRec = negocio.ListarDetalhesBaixaPadraoPorId(id);
                     
                     if (reverter)
                     {
@@ -179,11 +179,11 @@ namespace ALROREN.Portal.Controllers
                         padraoRec.JustificativaExclusao = justificativa;
                         padraoRec.StatusExclusao = "Excluído";
                     }
-                    n.AtualizarDetalhesBaixaPadrao(padraoRec);
+                    negocio.AtualizarDetalhesBaixaPadrao(padraoRec);
                     break;
                 
                 case "d5654c15-0b5d-4402-a44b-e30b0d9776ba":
-                    ArquivoBaixaEvrilin evrilin = n.ListarDetalhesBaixaEvrilinPorId(id);
+                    ArquivoBaixaEvrilin evrilin = negocio.ListarDetalhesBaixaEvrilinPorId(id);
                     
                     if (reverter)
                     {
@@ -199,11 +199,11 @@ namespace ALROREN.Portal.Controllers
                         evrilin.JustificativaExclusao = justificativa;
                         evrilin.StatusExclusao = "Excluído";
                     }
-                    n.AtualizarDetalhesBaixaEvrilin(evrilin);
+                    negocio.AtualizarDetalhesBaixaEvrilin(evrilin);
                     break;
                 
                 case "a5b5bdb4-c614-443e-a736-3f483615e8a8":
-                    ArquivoRemessaNorrevia removerRemessaNorrevia = n.ListarDetalhesRemessaNorreviaPorId(id);
+                    ArquivoRemessaNorrevia removerRemessaNorrevia = negocio.ListarDetalhesRemessaNorreviaPorId(id);
                     
                     if (reverter)
                     {
@@ -219,11 +219,11 @@ namespace ALROREN.Portal.Controllers
                         removerRemessaNorrevia.JustificativaExclusao = justificativa;
                         removerRemessaNorrevia.StatusExclusao = "Excluído";
                     }
-                    n.AtualizarDetalhesRemessaNorrevia(removerRemessaNorrevia);
+                    negocio.AtualizarDetalhesRemessaNorrevia(removerRemessaNorrevia);
                     break;
 
                 case "f861f06f-82a9-416b-9757-50c4fea5d7b3":
-                    ArquivoRemessaNorreviaL removerRemessaNorreviaL = n.ListarDetalhesRemessaNorreviaLPorId(id);
+                    ArquivoRemessaNorreviaL removerRemessaNorreviaL = negocio.ListarDetalhesRemessaNorreviaLPorId(id);
                     
                     if (reverter)
                     {
@@ -239,11 +239,11 @@ namespace ALROREN.Portal.Controllers
                         removerRemessaNorreviaL.JustificativaExclusao = justificativa;
                         removerRemessaNorreviaL.StatusExclusao = "Excluído";
                     }
-                    n.AtualizarDetalhesRemessaNorreviaL(removerRemessaNorreviaL);
+                    negocio.AtualizarDetalhesRemessaNorreviaL(removerRemessaNorreviaL);
                     break;
                 
                 case "71f94251-425f-4dce-b631-c695224001a4":
-                    ArquivoRemessaRalrotro removerRemessaRalrotro = n.ListarDetalhesRemessaRalrotroPorId(id);
+                    ArquivoRemessaRalrotro removerRemessaRalrotro = negocio.ListarDetalhesRemessaRalrotroPorId(id);
 
                     if (reverter)
                     {
@@ -259,11 +259,11 @@ namespace ALROREN.Portal.Controllers
                         removerRemessaRalrotro.JustificativaExclusao = justificativa;
                         removerRemessaRalrotro.StatusExclusao = "Excluído";
                     }
-                    n.AtualizarDetalhesRemessaRalrotro(removerRemessaRalrotro);
+                    negocio.AtualizarDetalhesRemessaRalrotro(removerRemessaRalrotro);
                     break;
                 
                 case "b9d0f69f-0dce-4189-97b2-e0832b8a9770":
-                    ArquivoRemessaGarretix removerRemessaGarretix = n.ListarDetalhesRemessaGarretixPorId(id);
+                    ArquivoRemessaGarretix removerRemessaGarretix = negocio.ListarDetalhesRemessaGarretixPorId(id);
 
                     if (reverter)
                     {
@@ -279,11 +279,11 @@ namespace ALROREN.Portal.Controllers
                         removerRemessaGarretix.JustificativaExclusao = justificativa;
                         removerRemessaGarretix.StatusExclusao = "Excluído";
                     }
-                    n.AtualizarDetalhesRemessaGarretix(removerRemessaGarretix);
+                    negocio.AtualizarDetalhesRemessaGarretix(removerRemessaGarretix);
                     break;
                 
                 case "5f608b89-abb2-4b31-93ce-e860ad003e25":
-                    ArquivoRemessaSelveren remessaSelveren = n.ListarDetalhesRemessaSelverenPorId(id);
+                    ArquivoRemessaSelveren remessaSelveren = negocio.ListarDetalhesRemessaSelverenPorId(id);
 
                     if (reverter)
                     {
@@ -299,11 +299,11 @@ namespace ALROREN.Portal.Controllers
                         remessaSelveren.JustificativaExclusao = justificativa;
                         remessaSelveren.StatusExclusao = "Excluído";
                     }
-                    n.AtualizarDetalhesRemessaSelveren(remessaSelveren);
+                    negocio.AtualizarDetalhesRemessaSelveren(remessaSelveren);
                     break;
                 
                 case "2152abe2-11fe-4678-bf5f-dfac102f9a90":
-                    ArquivoCnab500RemessaRalrotro removerRemessaRalrotroCnab500 = n.ListarDetalhesRemessaRalrotroCnab500PorId(id);
+                    ArquivoCnab500RemessaRalrotro removerRemessaRalrotroCnab500 = negocio.ListarDetalhesRemessaRalrotroCnab500PorId(id);
 
                     if (reverter)
                     {
@@ -319,11 +319,11 @@ namespace ALROREN.Portal.Controllers
                         removerRemessaRalrotroCnab500.JustificativaExclusao = justificativa;
                         removerRemessaRalrotroCnab500.StatusExclusao = "Excluído";
                     }
-                    n.AtualizarDetalhesRemessaRalrotroCnab500(removerRemessaRalrotroCnab500);
+                    negocio.AtualizarDetalhesRemessaRalrotroCnab500(removerRemessaRalrotroCnab500);
                     break;
                 
                 case "f3dcaef6-5dd4-42e0-8c7d-9c38aa0858a1":
-                    ArquivoRemessaEvrilin removerRemessaEvrilin = n.ListarDetalhesRemessaEvrilinPorId(id);
+                    ArquivoRemessaEvrilin removerRemessaEvrilin = negocio.ListarDetalhesRemessaEvrilinPorId(id);
 
                     if (reverter)
                     {
@@ -339,11 +339,11 @@ namespace ALROREN.Portal.Controllers
                         removerRemessaEvrilin.JustificativaExclusao = justificativa;
                         removerRemessaEvrilin.StatusExclusao = "Excluído";
                     }
-                    n.AtualizarDetalhesRemessaEvrilin(removerRemessaEvrilin);
+                    negocio.AtualizarDetalhesRemessaEvrilin(removerRemessaEvrilin);
                     break;
                 
                 case "0acc9999-bfa2-461c-9beb-9869a10bdb20":
-                    ArquivoCnab900Remessa removeCnab900Remesa = n.ListarDetalhesRemessaCnab900PorId(id);
+                    ArquivoCnab900Remessa removeCnab900Remesa = negocio.ListarDetalhesRemessaCnab900PorId(id);
 
                     if (reverter)
                     {
@@ -359,11 +359,11 @@ namespace ALROREN.Portal.Controllers
                         removeCnab900Remesa.JustificativaExclusao = justificativa;
                         removeCnab900Remesa.StatusExclusao = "Excluído";
                     }
-                    n.AtualizarDetalhesRemessaCnab900(removeCnab900Remesa);
+                    negocio.AtualizarDetalhesRemessaCnab900(removeCnab900Remesa);
                     break;
                 
                 case "db4ac65d-7dd8-442e-9eae-eb3b439571b0":
-                    ArquivoRetornoItau retornoItau = n.ListarDetalhesRetornoItauPorId(id);
+                    ArquivoRetornoItau retornoItau = negocio.ListarDetalhesRetornoItauPorId(id);
                     
                     if (reverter)
                     {
@@ -379,11 +379,11 @@ namespace ALROREN.Portal.Controllers
                         retornoItau.JustificativaExclusao = justificativa;
                         retornoItau.StatusExclusao = "Excluído";
                     }
-                    n.AtualizarRetornoItau(retornoItau);
+                    negocio.AtualizarRetornoItau(retornoItau);
                     break;
                 
                 case "522dda44-3010-42f2-9bae-deae3e43cd0a":
-                    ArquivoRetornoSantander retornoSantander = n.ListarDetalhesRetornoSantanderPorId(id);
+                    ArquivoRetornoSantander retornoSantander = negocio.ListarDetalhesRetornoSantanderPorId(id);
                     
                     if (reverter)
                     {
@@ -399,11 +399,11 @@ namespace ALROREN.Portal.Controllers
                         retornoSantander.JustificativaExclusao = justificativa;
                         retornoSantander.StatusExclusao = "Excluído";
                     }
-                    n.AtualizarRetornoSantander(retornoSantander);
+                    negocio.AtualizarRetornoSantander(retornoSantander);
                     break;
                 
                 case "266ec09f-bf92-4155-89a0-676ad8c2e674":
-                    ArquivoRemessaElvolix elvolixRemessa = n.ListarDetalhesRemessaElvolixPorId(id);
+                    ArquivoRemessaElvolix elvolixRemessa = negocio.ListarDetalhesRemessaElvolixPorId(id);
 
                     if (reverter)
                     {
@@ -419,7 +419,7 @@ namespace ALROREN.Portal.Controllers
                         elvolixRemessa.JustificativaExclusao = justificativa;
                         elvolixRemessa.StatusExclusao = "Excluído";
                     }
-                    n.AtualizarDetalhesRemessaElvolix(elvolixRemessa);
+                    negocio.AtualizarDetalhesRemessaElvolix(elvolixRemessa);
                     break;
             }
 
