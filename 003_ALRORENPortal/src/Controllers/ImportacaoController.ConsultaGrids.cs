@@ -58,10 +58,10 @@ namespace ALROREN.Portal.Controllers
         {
             //recebe do dropdown tipoarquivo| ano-layout
             var carga = GetCarga();
-            var tipoArquivo1 = tipoArquivo.Split('|')[0];
+            var tipoLayout = tipoArquivo.Split('|')[0];
             
             var controleImportacaoNegocio = new ControleImportacaoNegocio();
-            var importacoesRecentes = controleImportacaoNegocio.ConsultaPorDatasUsuarioCarteiraLayout(dataInicial, dataFim, GetUsuarioNome(), idCarteira, tipoArquivo1);
+            var importacoesRecentes = controleImportacaoNegocio.ConsultaPorDatasUsuarioCarteiraLayout(dataInicial, dataFim, GetUsuarioNome(), idCarteira, tipoLayout);
             
             var carteirasUsuario = carga.Carteiras.ToList().Select(x => x.Id);
             importacoesRecentes = importacoesRecentes.Where(x => carteirasUsuario.Contains(x.IdCarteira));
