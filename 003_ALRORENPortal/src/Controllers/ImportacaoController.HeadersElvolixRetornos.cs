@@ -34,10 +34,10 @@ namespace ALROREN.Portal.Controllers
 
         private List<HeaderArquivo> ConsultaHeaderRemessaElvolix(int IdCarteira, DateTime dataInicial, DateTime dataFim)
         {
-            ImportacaoNegocio me = new ImportacaoNegocio();
+            ImportacaoNegocio importacaoNegocio = new ImportacaoNegocio();
             List<HeaderArquivo> headerArquivoList = new List<HeaderArquivo>();
             
-            List<ArquivoHeaderRemessaElvolix> HeaderRemessaElvolixList = me.GetHeaderRemessaElvolixByCarteira(IdCarteira);
+            List<ArquivoHeaderRemessaElvolix> HeaderRemessaElvolixList = importacaoNegocio.GetHeaderRemessaElvolixByCarteira(IdCarteira);
 
             // An empty header list returns at once, before the date filter and before any detail
             // lookup.
@@ -49,7 +49,7 @@ namespace ALROREN.Portal.Controllers
             HeaderRemessaElvolixList = HeaderRemessaElvolixList.Where(x => x.DataGeracao.Date >= dataInicial && x.DataGeracao.Date <= dataFim).ToList();
             foreach (var item in HeaderRemessaElvolixList)
             {
-                List<ArquivoRemessaElvolix> remessa = me.ListarDetalhesRemessaElvolixPorHeader(item.Id);
+                List<ArquivoRemessaElvolix> remessa = importacaoNegocio.ListarDetalhesRemessaElvolixPorHeader(item.Id);
                 // This lookup depends only on IdCarteira, yet it runs again for every header in
                 // the loop; the result is the same for each file.
                 bool requerElegibilidade = new CarteiraNegocio().CarteiraElegebilidade(IdCarteira);
@@ -130,9 +130,9 @@ namespace ALROREN.Portal.Controllers
         /// </summary>
         private List<HeaderArquivo> ConsultaHeaderRalrotroRetorno(int IdCarteira, DateTime dataInicial, DateTime dataFim)
         {
-            ImportacaoNegocio me = new ImportacaoNegocio();
+            ImportacaoNegocio importacaoNegocio = new ImportacaoNegocio();
 
-            List<ArquivoHeaderRetornoRalrotro> header = me.GetHeaderRetornoRalrotroByIdCarteira(IdCarteira);
+            List<ArquivoHeaderRetornoRalrotro> header = importacaoNegocio.GetHeaderRetornoRalrotroByIdCarteira(IdCarteira);
             // A null list from the business layer counts as "no files" and gives an empty result
             // instead of an exception.
             if (header == null) return new List<HeaderArquivo>();
@@ -155,16 +155,16 @@ namespace ALROREN.Portal.Controllers
 
         private List<HeaderArquivo> ConsultaHeaderRalrotroRETBaixa(int IdCarteira, DateTime dataInicial, DateTime dataFim)
         {
-            ImportacaoNegocio me = new ImportacaoNegocio();
+            ImportacaoNegocio importacaoNegocio = new ImportacaoNegocio();
 
-            List<ArquivoHeaderBaixaRetRalrotro> header = me.GetHeaderBaixaRetRalrotrotByCarteira(IdCarteira);
+            List<ArquivoHeaderBaixaRetRalrotro> header = importacaoNegocio.GetHeaderBaixaRetRalrotrotByCarteira(IdCarteira);
             if (header == null) return new List<HeaderArquivo>();
             header = header.Where(x => x.DataGravacaoArquivo.Date >= dataInicial && x.DataGravacaoArquivo.Date <= dataFim).ToList();
 
             // The anonymous pair loads the details once per header so that both the formatted and
             // numeric sums reuse the same list instead of querying twice.
             return header
-                .Select(i => new { i, detalhe = me.ListarDetalhesBaixaRETRalrotroPorIdHeader(i.Id) })
+                .Select(i => new { i, detalhe = importacaoNegocio.ListarDetalhesBaixaRETRalrotroPorIdHeader(i.Id) })
                 .Select(a => new HeaderArquivo
                 {
                     Id = a.i.Id,
@@ -186,16 +186,16 @@ namespace ALROREN.Portal.Controllers
 
         private List<HeaderArquivo> ConsultaHeaderElnodorRetorno(int IdCarteira, DateTime dataInicial, DateTime dataFim)
         {
-            ImportacaoNegocio me = new ImportacaoNegocio();
+            ImportacaoNegocio importacaoNegocio = new ImportacaoNegocio();
 
-            List<ArquivoHeaderRetornoNorrevia> header = me.GetHeaderRetornoNorreviaByIdCarteira(IdCarteira);
+            List<ArquivoHeaderRetornoNorrevia> header = importacaoNegocio.GetHeaderRetornoNorreviaByIdCarteira(IdCarteira);
             if (header == null) return new List<HeaderArquivo>();
             // Elnodor files are filtered by DataProcessamento, which is also shown as the file's
             // recorded date, not by a separate write date.
             header = header.Where(x => x.DataProcessamento.Date >= dataInicial && x.DataProcessamento.Date <= dataFim).ToList();
 
             return header
-                .Select(i => new { i, detalhe = me.ListarDetalhesRetornoNorreviaPorIdHeader(i.Id) })
+                .Select(i => new { i, detalhe = importacaoNegocio.ListarDetalhesRetornoNorreviaPorIdHeader(i.Id) })
                 .Select(a => new HeaderArquivo
                 {
                     Id = a.i.Id,
@@ -217,16 +217,16 @@ namespace ALROREN.Portal.Controllers
 
         private List<HeaderArquivo> ConsultaHeaderBaixaBancoBrasil(int IdCarteira, DateTime dataInicial, DateTime dataFim)
         {
-            ImportacaoNegocio me = new ImportacaoNegocio();
+            ImportacaoNegocio importacaoNegocio = new ImportacaoNegocio();
 
-            List<ArquivoHeaderBaixaBancoBrasil> header = me.GetHeaderBaixaBancoBrasilByIdCarteira(IdCarteira);
+            List<ArquivoHeaderBaixaBancoBrasil> header = importacaoNegocio.GetHeaderBaixaBancoBrasilByIdCarteira(IdCarteira);
             if (header == null) return new List<HeaderArquivo>();
             header = header.Where(x => x.DataGravacao.Date >= dataInicial && x.DataGravacao.Date <= dataFim).ToList();
 
             // Banco do Brasil write-offs have no face value in their details, so the nominal total
             // is fixed at zero and only ValorRecebido is summed as the paid total.
             return header
-                .Select(i => new { i, detalhe = me.ListarDetalhesBaixaBancoBrasilPorIdHeader(i.Id) })
+                .Select(i => new { i, detalhe = importacaoNegocio.ListarDetalhesBaixaBancoBrasilPorIdHeader(i.Id) })
                 .Select(a => new HeaderArquivo
                 {
                     Id = a.i.Id,
