@@ -130,9 +130,7 @@ namespace ALROREN.Portal.Controllers
                 ContractResolver = new CamelCasePropertyNamesContractResolver()
             };
 
-            var json = JsonConvert.SerializeObject(obj, settings);
-
-            return json;
+            return JsonConvert.SerializeObject(obj, settings);
         }
 
         protected void AddModelError(string key, Exception ex, bool logError = false)
@@ -206,8 +204,7 @@ namespace ALROREN.Portal.Controllers
                 shortcuts.ForEach(x => x.Path = ambienteRec + '/' + x.Path);
             }
 
-            var result = Json(new { Check = true, Conteudo = shortcuts }, JsonRequestBehavior.AllowGet);
-            return result;
+            return Json(new { Check = true, Conteudo = shortcuts }, JsonRequestBehavior.AllowGet);
         }
 
         public JsonResult PinnedMenu()
