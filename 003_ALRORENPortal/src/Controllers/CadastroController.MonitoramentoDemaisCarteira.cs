@@ -291,9 +291,7 @@ namespace ALROREN.Portal.Controllers
 
             model.RemoveAll(x => x.IsGlobal != true);
 
-            ActionResult result = View(model);
-
-            return result;
+            return View(model);
         }
 
         [RecAuthorize("CadastroPDD", PermissionType.Read)]
