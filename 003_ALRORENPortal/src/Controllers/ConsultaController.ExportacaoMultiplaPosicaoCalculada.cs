@@ -447,8 +447,7 @@ namespace ALROREN.Portal.Controllers
             var posicaoQtdTotal = posicaoNegocio.ConsultarPosicaoQtdTotal(filtro);
             if (!posicaoQtdTotal.Any())
                 return 0;
-            var total = posicaoQtdTotal.FirstOrDefault().TotalRegistros;
-            return total;
+            return posicaoQtdTotal.FirstOrDefault().TotalRegistros;
         }
 
         private List<object> ConsultaInfoCalculadaCsv(FiltroDadosCalculadosModel filtro, string selecionados, ref int ultimoId)
