@@ -35,8 +35,7 @@ namespace ALROREN.Portal.Controllers
                                               ? "Sim" : "Não";
             }
 
-            var result = PartialView("_GridDadosDemaisAtivos", listaDemaisAtivos);
-            return result;
+            return PartialView("_GridDadosDemaisAtivos", listaDemaisAtivos);
         }
         public ActionResult Visualizar(int idPapel, int idCarteira, int idTitulo, DateTime data)
         {
