@@ -123,9 +123,7 @@ namespace ALROREN.Portal.Controllers
         {
             var liquidacaoArquivoNegocio = new LiquidacaoArquivoNegocio();
 
-            var listaTemp = liquidacaoArquivoNegocio.ListarPorIdHeaderTemp(idHeader, origem, hashTemporario, idCarteira);
-
-            return listaTemp;
+            return liquidacaoArquivoNegocio.ListarPorIdHeaderTemp(idHeader, origem, hashTemporario, idCarteira);
         }
 
         LiquidacaoArquivoTemp GetLiquidacaoArquivoPorId(int idLiquidacao)
