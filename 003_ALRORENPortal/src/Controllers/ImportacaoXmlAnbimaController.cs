@@ -126,9 +126,7 @@ namespace ALROREN.Portal.Controllers
         IEnumerable<ControleImportacaoXmlAnbimaVM> ConsultarTodos(DateTime dataInicial, DateTime dataFim)
         {
             var negocio = new ControleImportacaoXmlAnbimaNegocio();
-            var retorno = negocio.ConsultaPorDatas(dataInicial, dataFim);
-
-            return retorno;
+            return negocio.ConsultaPorDatas(dataInicial, dataFim);
         }
 
         #endregion
