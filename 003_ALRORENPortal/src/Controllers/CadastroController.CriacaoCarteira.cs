@@ -31,10 +31,10 @@ namespace ALROREN.Portal.Controllers
                 ViewBag.Carteiras = GetCarteirasVincular();
                 // Participant types are split by TipoParticipante: 2, 3, 4 and 5 feed four
                 // separate dropdowns, each reloading the full list.
-                ViewBag.Consultor = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess().Where(a => a.TipoParticipante == 2).ToList();
-                ViewBag.Administrador = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess().Where(a => a.TipoParticipante == 3).ToList();
-                ViewBag.Gestor = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess().Where(a => a.TipoParticipante == 4).ToList();
-                ViewBag.Custodiante = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess().Where(a => a.TipoParticipante == 5).ToList();
+                ViewBag.Consultor = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess().Where(a => a.TipoParticipante == (int)TipoParticipanteCarteira.Consultor).ToList();
+                ViewBag.Administrador = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess().Where(a => a.TipoParticipante == (int)TipoParticipanteCarteira.Administrador).ToList();
+                ViewBag.Gestor = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess().Where(a => a.TipoParticipante == (int)TipoParticipanteCarteira.Gestor).ToList();
+                ViewBag.Custodiante = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess().Where(a => a.TipoParticipante == (int)TipoParticipanteCarteira.Custodiante).ToList();
                 ViewBag.TermoCessao = new DadosTermoCessaoNegocio().ListarView().ToList();
 
                 if (model.TipoCalculoPdd == null)
@@ -106,10 +106,10 @@ namespace ALROREN.Portal.Controllers
             ViewBag.BasePeriodo = GetBasePeriodo();
             ViewBag.Carteiras = GetCarteirasVincular();
             ViewBag.Tab = selectTab;
-            ViewBag.Consultor = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess().Where(a => a.TipoParticipante == 2).ToList();
-            ViewBag.Administrador = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess().Where(a => a.TipoParticipante == 3).ToList();
-            ViewBag.Gestor = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess().Where(a => a.TipoParticipante == 4).ToList();
-            ViewBag.Custodiante = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess().Where(a => a.TipoParticipante == 5).ToList();
+            ViewBag.Consultor = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess().Where(a => a.TipoParticipante == (int)TipoParticipanteCarteira.Consultor).ToList();
+            ViewBag.Administrador = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess().Where(a => a.TipoParticipante == (int)TipoParticipanteCarteira.Administrador).ToList();
+            ViewBag.Gestor = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess().Where(a => a.TipoParticipante == (int)TipoParticipanteCarteira.Gestor).ToList();
+            ViewBag.Custodiante = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess().Where(a => a.TipoParticipante == (int)TipoParticipanteCarteira.Custodiante).ToList();
             ViewBag.TermoCessao = new DadosTermoCessaoNegocio().ListarView().ToList();
             ViewBag.TipoCarteiraBc = TipoCarteiraBC();
             ViewBag.MetodologiaApuracaoPerdas = MetodologiaApuracaoPerdas();

@@ -51,10 +51,10 @@ namespace ALROREN.Portal.Controllers
             ViewBag.Carteiras = GetCarteirasVincular();
             // Each dropdown reruns the full participant query and keeps one TipoParticipante code,
             // so four loads.
-            ViewBag.Consultor = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess().Where(a => a.TipoParticipante == 2).ToList();
-            ViewBag.Administrador = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess().Where(a => a.TipoParticipante == 3).ToList();
-            ViewBag.Gestor = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess().Where(a => a.TipoParticipante == 4).ToList();
-            ViewBag.Custodiante = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess().Where(a => a.TipoParticipante == 5).ToList();
+            ViewBag.Consultor = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess().Where(a => a.TipoParticipante == (int)TipoParticipanteCarteira.Consultor).ToList();
+            ViewBag.Administrador = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess().Where(a => a.TipoParticipante == (int)TipoParticipanteCarteira.Administrador).ToList();
+            ViewBag.Gestor = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess().Where(a => a.TipoParticipante == (int)TipoParticipanteCarteira.Gestor).ToList();
+            ViewBag.Custodiante = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess().Where(a => a.TipoParticipante == (int)TipoParticipanteCarteira.Custodiante).ToList();
             ViewBag.TermoCessao = new DadosTermoCessaoNegocio().ListarView().ToList();
             ViewBag.TipoCarteiraBc = TipoCarteiraBC();
             ViewBag.MetodologiaApuracaoPerdas = MetodologiaApuracaoPerdas();
