@@ -94,22 +94,22 @@ namespace ALROREN.Portal.Controllers
                         var dadoBaixaRemessaSelveren = importarNegocio.ListarHeaderRemessaSelverenPorId(idHeader);
                         switch (tipoPerfil)
                         {
-                            case 1:
+                            case (int)TipoUsuarioEnum.GESTOR:
                                 dadoBaixaRemessaSelveren.StatusAprovacaoGestor = isAprovado ? "Aprovado" : "Reprovado";
                                 dadoBaixaRemessaSelveren.DataGestor = DateTime.Now;
                                 dadoBaixaRemessaSelveren.UsuarioGestor = GetUsuarioNome();
                                 break;
-                            case 2:
+                            case (int)TipoUsuarioEnum.ADMINISTRADOR:
                                 dadoBaixaRemessaSelveren.StatusAprovacaoAdministrador = isAprovado ? "Aprovado" : "Reprovado";
                                 dadoBaixaRemessaSelveren.DataAdministrador = DateTime.Now;
                                 dadoBaixaRemessaSelveren.UsuarioAdministrador = GetUsuarioNome();
                                 break;
-                            case 3:
+                            case (int)TipoUsuarioEnum.CONSULTOR:
                                 dadoBaixaRemessaSelveren.StatusAprovacaoConsultor = isAprovado ? "Aprovado" : "Reprovado";
                                 dadoBaixaRemessaSelveren.DataConsultor = DateTime.Now;
                                 dadoBaixaRemessaSelveren.UsuarioConsultor = GetUsuarioNome();
                                 break;
-                            case 4:
+                            case (int)TipoUsuarioEnum.CUSTODIANTE:
                                 dadoBaixaRemessaSelveren.StatusAprovacaoCustodiante = isAprovado ? "Aprovado" : "Reprovado";
                                 dadoBaixaRemessaSelveren.DataCustodiante = DateTime.Now;
                                 dadoBaixaRemessaSelveren.UsuarioCustodiante = GetUsuarioNome();
@@ -123,22 +123,22 @@ namespace ALROREN.Portal.Controllers
                         var registroEditarRHRemessaRalrotro = importarNegocio.GetHeaderRemessaRalrotroById(idHeader);
                         switch (tipoPerfil)
                         {
-                            case 1:
+                            case (int)TipoUsuarioEnum.GESTOR:
                                 registroEditarRHRemessaRalrotro.StatusAprovacaoGestor = isAprovado ? "Aprovado" : "Reprovado";
                                 registroEditarRHRemessaRalrotro.DataGestor = DateTime.Now;
                                 registroEditarRHRemessaRalrotro.UsuarioGestor = GetUsuarioNome();
                                 break;
-                            case 2:
+                            case (int)TipoUsuarioEnum.ADMINISTRADOR:
                                 registroEditarRHRemessaRalrotro.StatusAprovacaoAdministrador = isAprovado ? "Aprovado" : "Reprovado";
                                 registroEditarRHRemessaRalrotro.DataAdministrador = DateTime.Now;
                                 registroEditarRHRemessaRalrotro.UsuarioAdministrador = GetUsuarioNome();
                                 break;
-                            case 3:
+                            case (int)TipoUsuarioEnum.CONSULTOR:
                                 registroEditarRHRemessaRalrotro.StatusAprovacaoConsultor = isAprovado ? "Aprovado" : "Reprovado";
                                 registroEditarRHRemessaRalrotro.DataConsultor = DateTime.Now;
                                 registroEditarRHRemessaRalrotro.UsuarioConsultor = GetUsuarioNome();
                                 break;
-                            case 4:
+                            case (int)TipoUsuarioEnum.CUSTODIANTE:
                                 registroEditarRHRemessaRalrotro.StatusAprovacaoCustodiante = isAprovado ? "Aprovado" : "Reprovado";
                                 registroEditarRHRemessaRalrotro.DataCustodiante = DateTime.Now;
                                 registroEditarRHRemessaRalrotro.UsuarioCustodiante = GetUsuarioNome();
@@ -165,22 +165,22 @@ namespace ALROREN.Portal.Controllers
                         var registroEditarRHRemessaNorreVia = importarNegocio.GetHeaderRemessaNorreviaById(idHeader);
                         switch (tipoPerfil)
                         {
-                            case 1:
+                            case (int)TipoUsuarioEnum.GESTOR:
                                 registroEditarRHRemessaNorreVia.StatusAprovacaoGestor = isAprovado ? "Aprovado" : "Reprovado";
                                 registroEditarRHRemessaNorreVia.DataGestor = DateTime.Now;
                                 registroEditarRHRemessaNorreVia.UsuarioGestor = GetUsuarioNome();
                                 break;
-                            case 2:
+                            case (int)TipoUsuarioEnum.ADMINISTRADOR:
                                 registroEditarRHRemessaNorreVia.StatusAprovacaoAdministrador = isAprovado ? "Aprovado" : "Reprovado";
                                 registroEditarRHRemessaNorreVia.DataAdministrador = DateTime.Now;
                                 registroEditarRHRemessaNorreVia.UsuarioAdministrador = GetUsuarioNome();
                                 break;
-                            case 3:
+                            case (int)TipoUsuarioEnum.CONSULTOR:
                                 registroEditarRHRemessaNorreVia.StatusAprovacaoConsultor = isAprovado ? "Aprovado" : "Reprovado";
                                 registroEditarRHRemessaNorreVia.DataConsultor = DateTime.Now;
                                 registroEditarRHRemessaNorreVia.UsuarioConsultor = GetUsuarioNome();
                                 break;
-                            case 4:
+                            case (int)TipoUsuarioEnum.CUSTODIANTE:
                                 registroEditarRHRemessaNorreVia.StatusAprovacaoCustodiante = isAprovado ? "Aprovado" : "Reprovado";
                                 registroEditarRHRemessaNorreVia.DataCustodiante = DateTime.Now;
                                 registroEditarRHRemessaNorreVia.UsuarioCustodiante = GetUsuarioNome();
@@ -194,22 +194,22 @@ namespace ALROREN.Portal.Controllers
                         var baixaFttPadraoRecRegistroEditar = importarNegocio.ListarHeaderBaixaRecPadraoPorId(idHeader);
                         switch (tipoPerfil)
                         {
-                            case 1:
+                            case (int)TipoUsuarioEnum.GESTOR:
                                 baixaFttPadraoRecRegistroEditar.StatusAprovacaoGestor = isAprovado ? "Aprovado" : "Reprovado";
                                 baixaFttPadraoRecRegistroEditar.DataGestor = DateTime.Now;
                                 baixaFttPadraoRecRegistroEditar.UsuarioGestor = GetUsuarioNome();
                                 break;
-                            case 2:
+                            case (int)TipoUsuarioEnum.ADMINISTRADOR:
                                 baixaFttPadraoRecRegistroEditar.StatusAprovacaoAdministrador = isAprovado ? "Aprovado" : "Reprovado";
                                 baixaFttPadraoRecRegistroEditar.DataAdministrador = DateTime.Now;
                                 baixaFttPadraoRecRegistroEditar.UsuarioAdministrador = GetUsuarioNome();
                                 break;
-                            case 3:
+                            case (int)TipoUsuarioEnum.CONSULTOR:
                                 baixaFttPadraoRecRegistroEditar.StatusAprovacaoConsultor = isAprovado ? "Aprovado" : "Reprovado";
                                 baixaFttPadraoRecRegistroEditar.DataConsultor = DateTime.Now;
                                 baixaFttPadraoRecRegistroEditar.UsuarioConsultor = GetUsuarioNome();
                                 break;
-                            case 4:
+                            case (int)TipoUsuarioEnum.CUSTODIANTE:
                                 baixaFttPadraoRecRegistroEditar.StatusAprovacaoCustodiante = isAprovado ? "Aprovado" : "Reprovado";
                                 baixaFttPadraoRecRegistroEditar.DataCustodiante = DateTime.Now;
                                 baixaFttPadraoRecRegistroEditar.UsuarioCustodiante = GetUsuarioNome();
@@ -223,22 +223,22 @@ namespace ALROREN.Portal.Controllers
                         var cessaoFttPadraoRecRegistroEditar = importarNegocio.ListarHeaderCessaoRecPadraoPorId(idHeader);
                         switch (tipoPerfil)
                         {
-                            case 1:
+                            case (int)TipoUsuarioEnum.GESTOR:
                                 cessaoFttPadraoRecRegistroEditar.StatusAprovacaoGestor = isAprovado ? "Aprovado" : "Reprovado";
                                 cessaoFttPadraoRecRegistroEditar.DataGestor = DateTime.Now;
                                 cessaoFttPadraoRecRegistroEditar.UsuarioGestor = GetUsuarioNome();
                                 break;
-                            case 2:
+                            case (int)TipoUsuarioEnum.ADMINISTRADOR:
                                 cessaoFttPadraoRecRegistroEditar.StatusAprovacaoAdministrador = isAprovado ? "Aprovado" : "Reprovado";
                                 cessaoFttPadraoRecRegistroEditar.DataAdministrador = DateTime.Now;
                                 cessaoFttPadraoRecRegistroEditar.UsuarioAdministrador = GetUsuarioNome();
                                 break;
-                            case 3:
+                            case (int)TipoUsuarioEnum.CONSULTOR:
                                 cessaoFttPadraoRecRegistroEditar.StatusAprovacaoConsultor = isAprovado ? "Aprovado" : "Reprovado";
                                 cessaoFttPadraoRecRegistroEditar.DataConsultor = DateTime.Now;
                                 cessaoFttPadraoRecRegistroEditar.UsuarioConsultor = GetUsuarioNome();
                                 break;
-                            case 4:
+                            case (int)TipoUsuarioEnum.CUSTODIANTE:
                                 cessaoFttPadraoRecRegistroEditar.StatusAprovacaoCustodiante = isAprovado ? "Aprovado" : "Reprovado";
                                 cessaoFttPadraoRecRegistroEditar.DataCustodiante = DateTime.Now;
                                 cessaoFttPadraoRecRegistroEditar.UsuarioCustodiante = GetUsuarioNome();
@@ -252,22 +252,22 @@ namespace ALROREN.Portal.Controllers
                         var registroEditarCnab500RalrotroCessaoRH = importarNegocio.GetHeaderRemessaRalrotroCnab500ById(idHeader);
                         switch (tipoPerfil)
                         {
-                            case 1:
+                            case (int)TipoUsuarioEnum.GESTOR:
                                 registroEditarCnab500RalrotroCessaoRH.StatusAprovacaoGestor = isAprovado ? "Aprovado" : "Reprovado";
                                 registroEditarCnab500RalrotroCessaoRH.DataGestor = DateTime.Now;
                                 registroEditarCnab500RalrotroCessaoRH.UsuarioGestor = GetUsuarioNome();
                                 break;
-                            case 2:
+                            case (int)TipoUsuarioEnum.ADMINISTRADOR:
                                 registroEditarCnab500RalrotroCessaoRH.StatusAprovacaoAdministrador = isAprovado ? "Aprovado" : "Reprovado";
                                 registroEditarCnab500RalrotroCessaoRH.DataAdministrador = DateTime.Now;
                                 registroEditarCnab500RalrotroCessaoRH.UsuarioAdministrador = GetUsuarioNome();
                                 break;
-                            case 3:
+                            case (int)TipoUsuarioEnum.CONSULTOR:
                                 registroEditarCnab500RalrotroCessaoRH.StatusAprovacaoConsultor = isAprovado ? "Aprovado" : "Reprovado";
                                 registroEditarCnab500RalrotroCessaoRH.DataConsultor = DateTime.Now;
                                 registroEditarCnab500RalrotroCessaoRH.UsuarioConsultor = GetUsuarioNome();
                                 break;
-                            case 4:
+                            case (int)TipoUsuarioEnum.CUSTODIANTE:
                                 registroEditarCnab500RalrotroCessaoRH.StatusAprovacaoCustodiante = isAprovado ? "Aprovado" : "Reprovado";
                                 registroEditarCnab500RalrotroCessaoRH.DataCustodiante = DateTime.Now;
                                 registroEditarCnab500RalrotroCessaoRH.UsuarioCustodiante = GetUsuarioNome();
@@ -294,22 +294,22 @@ namespace ALROREN.Portal.Controllers
                         var registroEditarRHRemessaCnab900 = importarNegocio.GetHeaderRemessaCnab900ById(idHeader);
                         switch (tipoPerfil)
                         {
-                            case 1:
+                            case (int)TipoUsuarioEnum.GESTOR:
                                 registroEditarRHRemessaCnab900.StatusAprovacaoGestor = isAprovado ? "Aprovado" : "Reprovado";
                                 registroEditarRHRemessaCnab900.DataGestor = DateTime.Now;
                                 registroEditarRHRemessaCnab900.UsuarioGestor = GetUsuarioNome();
                                 break;
-                            case 2:
+                            case (int)TipoUsuarioEnum.ADMINISTRADOR:
                                 registroEditarRHRemessaCnab900.StatusAprovacaoAdministrador = isAprovado ? "Aprovado" : "Reprovado";
                                 registroEditarRHRemessaCnab900.DataAdministrador = DateTime.Now;
                                 registroEditarRHRemessaCnab900.UsuarioAdministrador = GetUsuarioNome();
                                 break;
-                            case 3:
+                            case (int)TipoUsuarioEnum.CONSULTOR:
                                 registroEditarRHRemessaCnab900.StatusAprovacaoConsultor = isAprovado ? "Aprovado" : "Reprovado";
                                 registroEditarRHRemessaCnab900.DataConsultor = DateTime.Now;
                                 registroEditarRHRemessaCnab900.UsuarioConsultor = GetUsuarioNome();
                                 break;
-                            case 4:
+                            case (int)TipoUsuarioEnum.CUSTODIANTE:
                                 registroEditarRHRemessaCnab900.StatusAprovacaoCustodiante = isAprovado ? "Aprovado" : "Reprovado";
                                 registroEditarRHRemessaCnab900.DataCustodiante = DateTime.Now;
                                 registroEditarRHRemessaCnab900.UsuarioCustodiante = GetUsuarioNome();
@@ -336,22 +336,22 @@ namespace ALROREN.Portal.Controllers
                         var registroEditarHeaderRemessaEvrilin = importarNegocio.GetHeaderRemessaEvrilinById(idHeader);
                         switch (tipoPerfil)
                         {
-                            case 1:
+                            case (int)TipoUsuarioEnum.GESTOR:
                                 registroEditarHeaderRemessaEvrilin.StatusAprovacaoGestor = isAprovado ? "Aprovado" : "Reprovado";
                                 registroEditarHeaderRemessaEvrilin.DataGestor = DateTime.Now;
                                 registroEditarHeaderRemessaEvrilin.UsuarioGestor = GetUsuarioNome();
                                 break;
-                            case 2:
+                            case (int)TipoUsuarioEnum.ADMINISTRADOR:
                                 registroEditarHeaderRemessaEvrilin.StatusAprovacaoAdministrador = isAprovado ? "Aprovado" : "Reprovado";
                                 registroEditarHeaderRemessaEvrilin.DataAdministrador = DateTime.Now;
                                 registroEditarHeaderRemessaEvrilin.UsuarioAdministrador = GetUsuarioNome();
                                 break;
-                            case 3:
+                            case (int)TipoUsuarioEnum.CONSULTOR:
                                 registroEditarHeaderRemessaEvrilin.StatusAprovacaoConsultor = isAprovado ? "Aprovado" : "Reprovado";
                                 registroEditarHeaderRemessaEvrilin.DataConsultor = DateTime.Now;
                                 registroEditarHeaderRemessaEvrilin.UsuarioConsultor = GetUsuarioNome();
                                 break;
-                            case 4:
+                            case (int)TipoUsuarioEnum.CUSTODIANTE:
                                 registroEditarHeaderRemessaEvrilin.StatusAprovacaoCustodiante = isAprovado ? "Aprovado" : "Reprovado";
                                 registroEditarHeaderRemessaEvrilin.DataCustodiante = DateTime.Now;
                                 registroEditarHeaderRemessaEvrilin.UsuarioCustodiante = GetUsuarioNome();
@@ -365,22 +365,22 @@ namespace ALROREN.Portal.Controllers
                         var registroEditarRHRemessaELVOLIX = importarNegocio.GetHeaderRemessaElvolixById(idHeader);
                         switch (tipoPerfil)
                         {
-                            case 1:
+                            case (int)TipoUsuarioEnum.GESTOR:
                                 registroEditarRHRemessaELVOLIX.StatusAprovacaoGestor = isAprovado ? "Aprovado" : "Reprovado";
                                 registroEditarRHRemessaELVOLIX.DataGestor = DateTime.Now;
                                 registroEditarRHRemessaELVOLIX.UsuarioGestor = GetUsuarioNome();
                                 break;
-                            case 2:
+                            case (int)TipoUsuarioEnum.ADMINISTRADOR:
                                 registroEditarRHRemessaELVOLIX.StatusAprovacaoAdministrador = isAprovado ? "Aprovado" : "Reprovado";
                                 registroEditarRHRemessaELVOLIX.DataAdministrador = DateTime.Now;
                                 registroEditarRHRemessaELVOLIX.UsuarioAdministrador = GetUsuarioNome();
                                 break;
-                            case 3:
+                            case (int)TipoUsuarioEnum.CONSULTOR:
                                 registroEditarRHRemessaELVOLIX.StatusAprovacaoConsultor = isAprovado ? "Aprovado" : "Reprovado";
                                 registroEditarRHRemessaELVOLIX.DataConsultor = DateTime.Now;
                                 registroEditarRHRemessaELVOLIX.UsuarioConsultor = GetUsuarioNome();
                                 break;
-                            case 4:
+                            case (int)TipoUsuarioEnum.CUSTODIANTE:
                                 registroEditarRHRemessaELVOLIX.StatusAprovacaoCustodiante = isAprovado ? "Aprovado" : "Reprovado";
                                 registroEditarRHRemessaELVOLIX.DataCustodiante = DateTime.Now;
                                 registroEditarRHRemessaELVOLIX.UsuarioCustodiante = GetUsuarioNome();
