@@ -342,8 +342,8 @@ namespace ALROREN.Portal.Controllers
             }
 
             var fileName = Path.GetFileName(model.Arquivo.FileName);
-            var custom = $"{Guid.NewGuid()}_{fileName}";
-            var savePath = Path.Combine(Server.MapPath("~/Uploads"), custom);
+            var nomeArquivoUnico = $"{Guid.NewGuid()}_{fileName}";
+            var savePath = Path.Combine(Server.MapPath("~/Uploads"), nomeArquivoUnico);
             model.Arquivo.SaveAs(savePath);
 
             //Assíncrono para liberar requisição 
