@@ -36,16 +36,16 @@ namespace ALROREN.Portal.Controllers
             if (!UsuarioSat() && !new UsuarioCarteiraNegocio().ConsultaCarteirasUsuario(GetUsuario().Id).Contains(idCarteira))
                 throw new HttpException(403, "Carteira não autorizada.");
 
-            // mascara starts empty, so a tipo that is null, empty or has no '|' falls through to
+            // idLayout starts empty, so a tipo that is null, empty or has no '|' falls through to
             // the default branch and throws.
-            var mascara = string.Empty;
+            var idLayout = string.Empty;
             if (!string.IsNullOrEmpty(tipo) && tipo.Contains("|"))
             {
                 // Only the segment before the first '|' is used as the layout key. For example,
                 // "0acc9999-bfa2-461c-9beb-9869a10bdb20|CNAB" gives
                 // "0acc9999-bfa2-461c-9beb-9869a10bdb20". Any text after the first '|' is ignored,
                 // including further '|' segments.
-                mascara = tipo.Split('|')[0];
+                idLayout = tipo.Split('|')[0];
             }
 
             // This MIME type marks the bytes as an .xlsx (Open XML) workbook. File() is called
@@ -57,7 +57,7 @@ namespace ALROREN.Portal.Controllers
             // A C# string switch compares ordinally and is case-sensitive. The key must match a
             // case label character for character, so an upper-case or brace-wrapped form of the
             // same identifier reaches the default branch.
-            switch (mascara)
+            switch (idLayout)
             {
                 case "5e869a89-f161-4281-a161-36e485c70002":
                     // When the query finds nothing, the list maps to an empty collection. The
