@@ -235,7 +235,7 @@ namespace ALROREN.Portal.Controllers
                 foreach (var item in itens)
                 {
                     //Determinar se arquivo é elegível ou não
-                    var _arquivosDetalhes = importacaoNegocio.ListarDetalhesRemessaEvrilinPorHeader(((BaseModel)item).Id);
+                    var _arquivosDetalhes = importacaoNegocio.ListarDetalhesRemessaEvrilinPorHeader(item.Id);
                     var carteiraElegebilidade = new CarteiraNegocio().CarteiraElegebilidade(IdCarteira);
                     var statusElegbilidade = string.Empty;
                     if (carteiraElegebilidade)
@@ -260,13 +260,13 @@ namespace ALROREN.Portal.Controllers
                         }
                     }
 
-                    var totalReembolso = ListarDocumentosUploadReembolso(((BaseModel)item).Id, "f3dcaef6-5dd4-42e0-8c7d-9c38aa0858a1").Sum(x => x.Valor);
+                    var totalReembolso = ListarDocumentosUploadReembolso(item.Id, "f3dcaef6-5dd4-42e0-8c7d-9c38aa0858a1").Sum(x => x.Valor);
 
                     // Nominal sums ValorParcela and paid sums ValorAquisicao over every detail,
                     // with no occurrence codes excluded. Repurchases are always zero.
                     retorno.Add(new HeaderArquivo
                     {
-                        Id = ((BaseModel)item).Id,
+                        Id = item.Id,
                         IdCarteira = IdCarteira.ToString(),
                         ValorTotalNominal = _arquivosDetalhes.Sum(x => x.ValorParcela).ConvertToNumberFormat(),
                         ValorTotalNominalNumber = _arquivosDetalhes.Sum(x => x.ValorParcela),
@@ -297,7 +297,7 @@ namespace ALROREN.Portal.Controllers
                         NomeArquivo = item.NomeArquivo,
                         LayoutArquivo = "Remessa Evrilin",
                         HasDataLiquidacao = true,
-                        LiquidacoesFuturas = GerarListaDatasLiquidacoes(((BaseModel)item).Id, "f3dcaef6-5dd4-42e0-8c7d-9c38aa0858a1", IdCarteira),
+                        LiquidacoesFuturas = GerarListaDatasLiquidacoes(item.Id, "f3dcaef6-5dd4-42e0-8c7d-9c38aa0858a1", IdCarteira),
                         DataLiquidacao = null,
                         TipoArquivo = "f3dcaef6-5dd4-42e0-8c7d-9c38aa0858a1",
                         LiberarUpload = true,
