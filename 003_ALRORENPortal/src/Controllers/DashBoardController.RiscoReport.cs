@@ -106,8 +106,8 @@ namespace ALROREN.Portal.Controllers
                 // When DevedoresPrincipais is null, an empty list is supplied instead.
                 rv.LocalReport.DataSources.Add(new ReportDataSource("DevedoresPrincipais", (risco.DevedoresPrincipais?.ToList() ?? new List<RiscoDevedoresPrincipais>())));
 
-                var riscoCredEnum = new RiscoCreditoNegocio();
-                var riscoHist = riscoCredEnum.ObterHistorico(idCarteira, risco.DataBase).ToList();
+                var riscoCreditoNeg = new RiscoCreditoNegocio();
+                var riscoHist = riscoCreditoNeg.ObterHistorico(idCarteira, risco.DataBase).ToList();
                 rv.LocalReport.DataSources.Add(new ReportDataSource("RiscoCredito", riscoHist));
             }
             else
@@ -199,10 +199,10 @@ namespace ALROREN.Portal.Controllers
                 plist.Add(new ReportParameter("PrazoMedioDurationFinanceira", $"{risco.PrazoMedio.DurationFinanceira:F2}"));
                 plist.Add(new ReportParameter("PrazoMedioVariacaoDuration", (risco.PrazoMedio.VariacaoDuration > 0 ? "+" : "") + $"{risco.PrazoMedio.VariacaoDuration:F2}"));
 
-                var duration = new RiscoPrazoMedioNegocio();
+                var riscoPrazoMedioNeg = new RiscoPrazoMedioNegocio();
                 // This history is looked up by the duration record's Guid, while the other
                 // histories use idCarteira, so it depends on risco.PrazoMedio being set.
-                var durationHist = duration.ObterHistorico(risco.PrazoMedio.Guid, risco.DataBase).ToList();
+                var durationHist = riscoPrazoMedioNeg.ObterHistorico(risco.PrazoMedio.Guid, risco.DataBase).ToList();
                 rv.LocalReport.DataSources.Add(new ReportDataSource("PrazoMedio", durationHist));
 
                 // This source is added under "ConcentracaoVencimentos2", the same name that is
