@@ -156,8 +156,8 @@ namespace ALROREN.Portal.Controllers
                 return PartialView("CarteiraConsolidada", ativos_pas);
 
             List<AtivosCarteira> ativos_anbima = ObtemAtivosCarteiraAnbima(Convert.ToInt32(carteira), data);
-            var enumerableUnionStudents = ativos_pas.Union(ativos_anbima);
-            return PartialView("CarteiraConsolidada", enumerableUnionStudents);
+            var ativosPasEAnbima = ativos_pas.Union(ativos_anbima);
+            return PartialView("CarteiraConsolidada", ativosPasEAnbima);
         }
 
         private List<AtivosCarteira> ObtemDadosConsultaAtivosCarteira(string carteira = "0", DateTime data = default(DateTime))
