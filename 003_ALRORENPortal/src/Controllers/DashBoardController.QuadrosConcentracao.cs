@@ -162,15 +162,15 @@ namespace ALROREN.Portal.Controllers
 
         public ActionResult ConsultaQuadroPortfolioTodasCarteiras()
         {
-            List<QuadroPortfoliosDTO> lstT = new List<QuadroPortfoliosDTO>();
+            List<QuadroPortfoliosDTO> quadroPortfolios = new List<QuadroPortfoliosDTO>();
             if (!UsuarioSat())
             {
                 var carteirasLiberadas = new UsuarioCarteiraNegocio().ConsultaCarteirasUsuario(GetUsuario().Id);
-                lstT = new DashBoardNegocio().ConsultaQuadroPortfoliosGeral().ToList().Where(a => carteirasLiberadas.Contains(a.IdCarteira)).ToList();
+                quadroPortfolios = new DashBoardNegocio().ConsultaQuadroPortfoliosGeral().ToList().Where(a => carteirasLiberadas.Contains(a.IdCarteira)).ToList();
             }
             else
-                lstT = new DashBoardNegocio().ConsultaQuadroPortfoliosGeral().ToList();
-            return PartialView("QuadroPortfolio", lstT.Where(x => x.TotalCarteira != 0));
+                quadroPortfolios = new DashBoardNegocio().ConsultaQuadroPortfoliosGeral().ToList();
+            return PartialView("QuadroPortfolio", quadroPortfolios.Where(x => x.TotalCarteira != 0));
         }
 
         public ActionResult ConsultaQuadroPortfolio(DateTime data = new DateTime())
@@ -182,36 +182,36 @@ namespace ALROREN.Portal.Controllers
         {
             using (DashBoardNegocio dashBoardNegocio = new DashBoardNegocio())
             {
-                var lR = dashBoardNegocio.ConsultaQuadroPortfolios(data).ToList();
+                var quadroPortfolios = dashBoardNegocio.ConsultaQuadroPortfolios(data).ToList();
                 int count = 1;
-                var totalValorCarteira = lR.Sum(x => x.TotalCarteira);
+                var totalValorCarteira = quadroPortfolios.Sum(x => x.TotalCarteira);
                 if (totalValorCarteira != 0)
                 {
-                    foreach (var obj in lR)
+                    foreach (var obj in quadroPortfolios)
                     {
                         obj.PcTotal = (obj.TotalCarteira / totalValorCarteira) * 100;
                     }
                 }
 
-                lR = lR.OrderByDescending(x => x.PcTotal).ToList();
+                quadroPortfolios = quadroPortfolios.OrderByDescending(x => x.PcTotal).ToList();
 
-                lR.ForEach(x =>
+                quadroPortfolios.ForEach(x =>
                 {
                     x.Id = count;
                     count++;
 
                 }
                   );
-                if (lR.Count() > 10)
+                if (quadroPortfolios.Count() > 10)
                 {
                     var listOrder = new List<QuadroPortfoliosDTO>();
 
-                    listOrder.AddRange((lR.Take(9)).OrderByDescending(x => x.PcTotal));
+                    listOrder.AddRange((quadroPortfolios.Take(9)).OrderByDescending(x => x.PcTotal));
                     var objOutros = new QuadroPortfoliosDTO()
                     {
                         Nome = "Outros",
-                        PcTotal = lR.Skip(9).Sum(x => x.PcTotal),
-                        TotalCarteira = lR.Skip(9).Sum(x => x.TotalCarteira),
+                        PcTotal = quadroPortfolios.Skip(9).Sum(x => x.PcTotal),
+                        TotalCarteira = quadroPortfolios.Skip(9).Sum(x => x.TotalCarteira),
                         Id = (count)
                     };
                     listOrder.Add(objOutros);
@@ -219,15 +219,15 @@ namespace ALROREN.Portal.Controllers
                 }
                 else
                 {
-                    return lR;
+                    return quadroPortfolios;
                 }
             }
         }
 
         public IEnumerable<Concentracao> MountQuadroConcentracaoPortfolios(DateTime data = new DateTime())
         {
-            var lR = GetDadosQuadroPortfolio(data);
-            return lR.Select(d => new Concentracao
+            var quadroPortfolios = GetDadosQuadroPortfolio(data);
+            return quadroPortfolios.Select(d => new Concentracao
             {
                 Id = d.Id,
                 Descricao = d.Nome,
@@ -254,8 +254,8 @@ namespace ALROREN.Portal.Controllers
             }
             else
             {
-                var lR = portfolio == 0 ? new DashBoardQuadroConcentracaoNegocio().ListarPorData(data, 1).ToList() : new DashBoardQuadroConcentracaoNegocio().ListarPorIdCarteiraData(portfolio, data, 1).ToList();
-                return lR.Select(d => new QuadroCedentesDTO
+                var concentracaoCedentes = portfolio == 0 ? new DashBoardQuadroConcentracaoNegocio().ListarPorData(data, 1).ToList() : new DashBoardQuadroConcentracaoNegocio().ListarPorIdCarteiraData(portfolio, data, 1).ToList();
+                return concentracaoCedentes.Select(d => new QuadroCedentesDTO
                 {
                     Nome = d.Descricao,
                     Percentual = d.Percentual,
@@ -268,8 +268,8 @@ namespace ALROREN.Portal.Controllers
 
         private IEnumerable<Concentracao> MountQuadroConcentracaoCedente(int portfolio = 0, DateTime data = new DateTime())
         {
-            var lR = GetDadosQuadroCedente(portfolio, data);
-            return lR.Select(d => new Concentracao
+            var quadroCedentes = GetDadosQuadroCedente(portfolio, data);
+            return quadroCedentes.Select(d => new Concentracao
             {
                 Id = d.Id,
                 Descricao = d.Nome,
@@ -296,8 +296,8 @@ namespace ALROREN.Portal.Controllers
             }
             else
             {
-                var lR = portfolio == 0 ? new DashBoardQuadroConcentracaoNegocio().ListarPorData(data, 2).ToList() : new DashBoardQuadroConcentracaoNegocio().ListarPorIdCarteiraData(portfolio, data, 2).ToList();
-                return lR.Select(d => new QuadroCedentesDTO
+                var concentracaoSacados = portfolio == 0 ? new DashBoardQuadroConcentracaoNegocio().ListarPorData(data, 2).ToList() : new DashBoardQuadroConcentracaoNegocio().ListarPorIdCarteiraData(portfolio, data, 2).ToList();
+                return concentracaoSacados.Select(d => new QuadroCedentesDTO
                 {
                     Nome = d.Descricao,
                     Percentual = d.Percentual,
@@ -310,8 +310,8 @@ namespace ALROREN.Portal.Controllers
 
         private IEnumerable<Concentracao> MountQuadroConcentracaoSacado(int portfolio = 0, DateTime data = new DateTime())
         {
-            var lR = GetDadosQuadroSacado(portfolio, data);
-            return lR.Select(d => new Concentracao
+            var quadroSacados = GetDadosQuadroSacado(portfolio, data);
+            return quadroSacados.Select(d => new Concentracao
             {
                 Id = d.Id,
                 Descricao = d.Nome,
