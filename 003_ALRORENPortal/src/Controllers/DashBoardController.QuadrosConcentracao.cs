@@ -48,7 +48,7 @@ namespace ALROREN.Portal.Controllers
                 var receitaFinanceira = !(portfolio == "0" || portfolio == "") ? boardReceita.ListarPorIdCarteiraData(int.Parse(portfolio), data) : boardReceita.ListarPorData(data);
 
 
-                return tipo == 1 ? Math.Round(receitaFinanceira.TaxaRetorno12Meses, 2).ToString("N2") + "%" : Math.Round(receitaFinanceira.TaxaRetornoDesdeInicio, 2).ToString("N2") + "%";
+                return tipo == (int)PainelGraficosEnum.MediaPrazo ? Math.Round(receitaFinanceira.TaxaRetorno12Meses, 2).ToString("N2") + "%" : Math.Round(receitaFinanceira.TaxaRetornoDesdeInicio, 2).ToString("N2") + "%";
 
 
             };
