@@ -344,8 +344,8 @@ namespace ALROREN.Portal.Controllers
               
                 if (listaCarteiraPas.Any())
                 {
-                    IEnumerable<string> enumerable = listaCarteiraPas.Select(x => x.CodigoPas.ToString());
-                    var patrimonioLista = new DashBoardNegocio().ConsultaPatrimonioListaCarteiras(enumerable, dataConsulta);
+                    IEnumerable<string> codigosPas = listaCarteiraPas.Select(x => x.CodigoPas.ToString());
+                    var patrimonioLista = new DashBoardNegocio().ConsultaPatrimonioListaCarteiras(codigosPas, dataConsulta);
                     if (patrimonioLista != null && patrimonioLista.Valor > 0)
                     {
                         patrimonio += patrimonioLista.Valor;
@@ -369,11 +369,11 @@ namespace ALROREN.Portal.Controllers
                 var lista = carteira.CarteirasVinculadas.Select(x => x.CodigoPas.ToString()).Distinct().ToList();
                 if (codigos.Any()) lista.AddRange(codigos);
 
-                var patrimonio2 = new DashBoardNegocio().ConsultaPatrimonioListaCarteiras(lista, dataConsulta);
-                if (patrimonio2 == null) return patrimonio;
-                if (patrimonio2.Valor > 0)
+                var patrimonioVinculadas = new DashBoardNegocio().ConsultaPatrimonioListaCarteiras(lista, dataConsulta);
+                if (patrimonioVinculadas == null) return patrimonio;
+                if (patrimonioVinculadas.Valor > 0)
                 {
-                    patrimonio = patrimonio2.Valor;
+                    patrimonio = patrimonioVinculadas.Valor;
                 }
 
             }
