@@ -168,7 +168,7 @@ namespace ALROREN.Portal.Controllers
         private QuadroResumoModel DadosQuadroVencidosNaoPagos(string portfolio = "0", DateTime dataConsulta = new DateTime())
         {
             QuadroResumoModel retorno;
-            QuadroResumoModel retorno2;
+            QuadroResumoModel direitosCreditorios;
 
             if (portfolio != "0")
             {
@@ -199,11 +199,11 @@ namespace ALROREN.Portal.Controllers
             }
 
             retorno = new DashBoardNegocio().ConsultaVencidosNaoPagos(portfolio, dataConsulta);
-            retorno2 = new DashBoardNegocio().ConsultaDireitosCreditorios(portfolio, dataConsulta);
+            direitosCreditorios = new DashBoardNegocio().ConsultaDireitosCreditorios(portfolio, dataConsulta);
 
-            if (retorno2.Valor != 0)
+            if (direitosCreditorios.Valor != 0)
             {
-                retorno.Perc = retorno.Valor / retorno2.Valor * 100;
+                retorno.Perc = retorno.Valor / direitosCreditorios.Valor * 100;
                 if (retorno.Perc > 100) retorno.Perc = 100;
             }
             else retorno.Perc = 100;
@@ -266,12 +266,12 @@ namespace ALROREN.Portal.Controllers
 
             var retorno = new DashBoardNegocio().ConsultaValoresPdd(portfolio, dataConsulta);
             retorno.Perc = 100;
-            var retorno2 = new DashBoardNegocio().ConsultaDireitosCreditorios(portfolio, dataConsulta);
+            var direitosCreditorios = new DashBoardNegocio().ConsultaDireitosCreditorios(portfolio, dataConsulta);
             retorno = new DashBoardNegocio().ConsultaValoresPdd(portfolio, dataConsulta);
 
-            if (retorno2.Valor != 0)
+            if (direitosCreditorios.Valor != 0)
             {
-                retorno.Perc = retorno.Valor / retorno2.Valor * 100;
+                retorno.Perc = retorno.Valor / direitosCreditorios.Valor * 100;
                 if (retorno.Perc > 100) retorno.Perc = 100;
             }
 
