@@ -472,12 +472,12 @@ namespace ALROREN.Portal.Controllers
 
         private IEnumerable<Grafico12MesesVM> ConsultaGrafico12Meses(string portfolio = "0", DateTime dataConsulta = new DateTime())
         {
-            DateTime _daodataConsulta = new DatasNegocio().RetornaUltimoDiaUtilMes(dataConsulta);
+            DateTime ultimoDiaUtilMes = new DatasNegocio().RetornaUltimoDiaUtilMes(dataConsulta);
 
             //Consulta dados no arquivo grafico 
             var consulta = portfolio != "0" ?
-                new DashBoardGrafico12MesesNegocio().ListarPorIdCarteiraData(int.Parse(portfolio), _daodataConsulta):
-                new DashBoardGrafico12MesesNegocio().ListarPorData(_daodataConsulta);
+                new DashBoardGrafico12MesesNegocio().ListarPorIdCarteiraData(int.Parse(portfolio), ultimoDiaUtilMes):
+                new DashBoardGrafico12MesesNegocio().ListarPorData(ultimoDiaUtilMes);
 
 
             if (portfolio != "0")
