@@ -135,7 +135,7 @@ namespace ALROREN.Portal.Controllers
                 FilaProcessamentoModel fila = new FilaProcessamentoNegocio().ListarId(id);
 
                 //altero o status da fila. 
-                fila.Status = fila.Status == 1 ? (int)EnumFilaProcessamento.INTERROMPIDO : (int)EnumFilaProcessamento.INTERROMPIDO_AGENDADO;
+                fila.Status = fila.Status == (int)EnumFilaProcessamento.INICIADO_AGENDADO ? (int)EnumFilaProcessamento.INTERROMPIDO : (int)EnumFilaProcessamento.INTERROMPIDO_AGENDADO;
                 new FilaProcessamentoNegocio().Atualizar(fila);
 
             }
