@@ -256,7 +256,7 @@ namespace ALROREN.Portal.Controllers
                     decimal somaPL = 0;
                     foreach (var item in carteira.CarteirasVinculadas)
                     {
-                        somaPL += ConsultaPatrimonio(Convert.ToInt32(item.Id), dataConsulta);
+                        somaPL += ConsultaPatrimonio(item.Id, dataConsulta);
                     }
                     dados.Perc = somaPL == 0 ? 0 : (valorPdd * 100) / somaPL;
 
