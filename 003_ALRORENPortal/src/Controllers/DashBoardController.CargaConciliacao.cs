@@ -424,8 +424,6 @@ namespace ALROREN.Portal.Controllers
 
                 if (_valorLiquido != "")
                 {
-                    var _taxa = Convert.ToDouble(tmedia);
-
                     va = (Convert.ToDouble(_valorPDD) / Convert.ToDouble(_valorLiquido)) - 1;
 
                     // The rate is compounded only when PDD exceeds the present value and the
@@ -436,7 +434,7 @@ namespace ALROREN.Portal.Controllers
                         // dias = 20, vp = 1.05^(1/20) - 1 ≈ 0.00244 per day, and tmedia =
                         // 1.00244^252 - 1 ≈ 0.849, an annual rate on a 252-day year.
                         vp = (Math.Pow((va + 1), (1 / Convert.ToDouble(dias)))) - 1;
-                        tmedia = (Math.Pow((vp + 1), Convert.ToDouble(252))) - 1;
+                        tmedia = (Math.Pow((vp + 1), 252)) - 1;
                     }
                 }
 
