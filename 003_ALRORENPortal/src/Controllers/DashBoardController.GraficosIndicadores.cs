@@ -50,17 +50,17 @@ namespace ALROREN.Portal.Controllers
                     };
                 }
 
-                var maisdeOito = new List<QuadroCedentesDTO>();
-                maisdeOito.AddRange(retorno.Take(9));
+                var noveMaiores = new List<QuadroCedentesDTO>();
+                noveMaiores.AddRange(retorno.Take(9));
                 // "Outros" is whatever the top nine leave out of 100%, so the two slices always
                 // add up to 100. Example: if the top nine hold 85.4%, Outros is 14.6%.
-                var outros = new QuadroCedentesDTO { Nome = "Outros", Percentual = 100 - maisdeOito.Sum(x => x.Percentual), Valor = retorno.Skip(9).Sum(x => x.Valor) };
+                var outros = new QuadroCedentesDTO { Nome = "Outros", Percentual = 100 - noveMaiores.Sum(x => x.Percentual), Valor = retorno.Skip(9).Sum(x => x.Valor) };
                 return new List<DadosGraficos>
                 {
                     new DadosGraficos
                     {
                         Descricao = "1",
-                        Valor = Math.Round(maisdeOito.Sum(x => Math.Round(x.Percentual,2)), 2)
+                        Valor = Math.Round(noveMaiores.Sum(x => Math.Round(x.Percentual,2)), 2)
                     },
                     new DadosGraficos
                     {
@@ -107,15 +107,15 @@ namespace ALROREN.Portal.Controllers
                     };
                 }
 
-                var maisdeOito = new List<QuadroCedentesDTO>();
-                maisdeOito.AddRange(retorno.Take(9));
-                var outros = new QuadroCedentesDTO { Nome = "Outros", Percentual = 100 - maisdeOito.Sum(x => x.Percentual), Valor = retorno.Skip(9).Sum(x => x.Valor) };
+                var noveMaiores = new List<QuadroCedentesDTO>();
+                noveMaiores.AddRange(retorno.Take(9));
+                var outros = new QuadroCedentesDTO { Nome = "Outros", Percentual = 100 - noveMaiores.Sum(x => x.Percentual), Valor = retorno.Skip(9).Sum(x => x.Valor) };
                 return new List<DadosGraficos>
                 {
                     new DadosGraficos
                     {
                         Descricao = "1",
-                        Valor = Math.Round(maisdeOito.Sum(x => x.Percentual), 2)
+                        Valor = Math.Round(noveMaiores.Sum(x => x.Percentual), 2)
                     },
                     new DadosGraficos
                     {
@@ -162,18 +162,18 @@ namespace ALROREN.Portal.Controllers
                     };
                 }
 
-                var maisdeOito = new List<QuadroPortfoliosDTO>();
+                var noveMaiores = new List<QuadroPortfoliosDTO>();
                 // Take(9) keeps the first nine rows in the order the query returned them. It does
                 // not sort, so they count as the largest only if the query returns rows in
                 // descending order.
-                maisdeOito.AddRange(retorno.Take(9));
-                var outros = new QuadroCedentesDTO { Nome = "Outros", Percentual = 100 - maisdeOito.Sum(x => x.PcTotal), Valor = retorno.Skip(9).Sum(x => x.TotalCarteira) };
+                noveMaiores.AddRange(retorno.Take(9));
+                var outros = new QuadroCedentesDTO { Nome = "Outros", Percentual = 100 - noveMaiores.Sum(x => x.PcTotal), Valor = retorno.Skip(9).Sum(x => x.TotalCarteira) };
                 return new List<DadosGraficos>
                 {
                     new DadosGraficos
                     {
                         Descricao = "1",
-                        Valor = Math.Round(maisdeOito.Sum(x => x.PcTotal), 2)
+                        Valor = Math.Round(noveMaiores.Sum(x => x.PcTotal), 2)
                     },
                     new DadosGraficos
                     {
@@ -211,10 +211,10 @@ namespace ALROREN.Portal.Controllers
                     return resultado.ToString() + "%";
                 }
 
-                var maisdeDez = new List<QuadroPortfoliosDTO>();
-                maisdeDez.AddRange(retorno.Take(10));
-                var resultado2 = Math.Round(maisdeDez.Sum(x => x.PcTotal), 2);
-                return resultado2.ToString() + "%";
+                var dezMaiores = new List<QuadroPortfoliosDTO>();
+                dezMaiores.AddRange(retorno.Take(10));
+                var percentualMaiores = Math.Round(dezMaiores.Sum(x => x.PcTotal), 2);
+                return percentualMaiores.ToString() + "%";
             }
         }
 
@@ -239,11 +239,11 @@ namespace ALROREN.Portal.Controllers
                     return resultado.ToString() + "%";
                 }
 
-                var maisdeOito = new List<QuadroCedentesDTO>();
-                maisdeOito.AddRange(retorno.Take(9));
+                var noveMaiores = new List<QuadroCedentesDTO>();
+                noveMaiores.AddRange(retorno.Take(9));
                 // Rounded the same way as the assignor chart, so the headline matches slice "1".
-                var resultado2 = Math.Round(maisdeOito.Sum(x => Math.Round(x.Percentual,2)), 2);
-                return resultado2.ToString() + "%";                
+                var percentualMaiores = Math.Round(noveMaiores.Sum(x => Math.Round(x.Percentual,2)), 2);
+                return percentualMaiores.ToString() + "%";                
             }
         }
 
@@ -269,10 +269,10 @@ namespace ALROREN.Portal.Controllers
                     return resultado.ToString() + "%";
                 }
 
-                var maisdeOito = new List<QuadroCedentesDTO>();
-                maisdeOito.AddRange(retorno.Take(9));
-                var resultado2 = Math.Round(maisdeOito.Sum(x => Math.Round(x.Percentual,2)), 2);
-                return resultado2.ToString() + "%";
+                var noveMaiores = new List<QuadroCedentesDTO>();
+                noveMaiores.AddRange(retorno.Take(9));
+                var percentualMaiores = Math.Round(noveMaiores.Sum(x => Math.Round(x.Percentual,2)), 2);
+                return percentualMaiores.ToString() + "%";
             }
         }
 
