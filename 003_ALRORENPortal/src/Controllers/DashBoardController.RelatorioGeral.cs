@@ -63,9 +63,9 @@ namespace ALROREN.Portal.Controllers
 
             // With no portal parameters, or none with a logo, the logo is empty. The logo goes to
             // the report as Base64 text, and the report is told it is a JPEG.
-            var imgcasper = parametros?.Logo != null ? Convert.ToBase64String(parametros.Logo, 0, parametros.Logo.Length) : "";
+            var logoBase64 = parametros?.Logo != null ? Convert.ToBase64String(parametros.Logo, 0, parametros.Logo.Length) : "";
 
-            listaParametros.Add(new ReportParameter("LogoLamina", imgcasper));
+            listaParametros.Add(new ReportParameter("LogoLamina", logoBase64));
             listaParametros.Add(new ReportParameter("LogoLaminaTipoArquivo", "image/jpeg"));
 
             // A missing disclaimer is sent as an empty string, so the report parameter always has
