@@ -135,17 +135,17 @@ namespace ALROREN.Portal.Controllers
             listaParametros.Add(new ReportParameter("ExibirGraficoMaximoPdd", configuracao.ExibirGraficoMaximoPdd == 1 ? "SIM" : "NÃO"));
 
 
-            var teste = MountDadosGrafico12MesesReport(portfolio, data).ToList();
+            var dadosGrafico12Meses = MountDadosGrafico12MesesReport(portfolio, data).ToList();
             // Each Teste instance supplies typed DataTables. Each table is emptied, filled, then
             // bound by a data source name that must match a dataset name in the .rdlc.
             Teste t = new Teste();
 
-            var apto = t.GraficosEvolucao;
-            apto.Clear();
+            var graficosEvolucao = t.GraficosEvolucao;
+            graficosEvolucao.Clear();
 
-            foreach (var reg in teste)
+            foreach (var reg in dadosGrafico12Meses)
             {
-                DataRow dr = apto.NewRow();
+                DataRow dr = graficosEvolucao.NewRow();
                 dr["DescricaoDireitos"] = reg.DescricaoDireitos;
                 dr["DescricaoVencidos"] = reg.DescricaoVencidos;
                 dr["DescricaoPDD"] = reg.DescricaoPDD;
@@ -153,12 +153,12 @@ namespace ALROREN.Portal.Controllers
                 dr["ValorVencidos"] = reg.ValorVencidos;
                 dr["ValorPDD"] = reg.ValorPDD;
                 dr["Patrimonio"] = reg.Patrimonio;
-                apto.Rows.Add(dr);
+                graficosEvolucao.Rows.Add(dr);
             }
             // The table is picked by its position in the Teste DataSet, so it must stay at index 4
             // for this to be the GraficosEvolucao table. Reordering the DataSet silently binds the
             // wrong table.
-            reportViewer.LocalReport.DataSources.Add(new ReportDataSource("GraficoEvolucao", apto.DataSet.Tables[4]));
+            reportViewer.LocalReport.DataSources.Add(new ReportDataSource("GraficoEvolucao", graficosEvolucao.DataSet.Tables[4]));
 
             var vencidos = ConsultaVencidos();
             Teste v = new Teste();
@@ -365,13 +365,13 @@ namespace ALROREN.Portal.Controllers
             // through a Teste table.
             reportViewer.LocalReport.DataSources.Add(new ReportDataSource("Titulos", dadosTitulo));
 
-            var teste30 = ConsultaDadosLiquidezFuturo(data, portfolio);
+            var dadosLiquidezFuturo = ConsultaDadosLiquidezFuturo(data, portfolio);
             Teste lf = new Teste();
 
             var res = lf.LiquidezFuturo;
             res.Clear();
 
-            foreach (var re in teste30)
+            foreach (var re in dadosLiquidezFuturo)
             {
                 DataRow dr = res.NewRow();
                 dr["Descricao"] = re.Descricao;
