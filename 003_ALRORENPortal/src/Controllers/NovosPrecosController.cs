@@ -480,8 +480,8 @@ namespace ALROREN.Portal.Controllers
         {
             try
             {
-                var dataExclusao2 = DateTime.ParseExact(dataExclusao, "dd/MM/yyyy", CultureInfo.InvariantCulture);
-                new NovosPrecosNegocio().Deletar(idCarteira, dataExclusao2);
+                var dataExclusaoConvertida = DateTime.ParseExact(dataExclusao, "dd/MM/yyyy", CultureInfo.InvariantCulture);
+                new NovosPrecosNegocio().Deletar(idCarteira, dataExclusaoConvertida);
                 return Json(new { success = true });
             }
             catch (Exception)
