@@ -314,8 +314,8 @@ namespace ALROREN.Portal.Controllers
                 }
 
 
-                var byte1 = Encoding.UTF8.GetBytes(sb.ToString());
-                var arquivo = Encoding.UTF8.GetPreamble().Concat(byte1).ToArray();
+                var bytesCsv = Encoding.UTF8.GetBytes(sb.ToString());
+                var arquivo = Encoding.UTF8.GetPreamble().Concat(bytesCsv).ToArray();
 
                 exportacao.FileBytes = arquivo;
                 exportacao.Status = "Finalizado";
