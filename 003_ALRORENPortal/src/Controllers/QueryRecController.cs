@@ -365,8 +365,7 @@ namespace ALROREN.Portal.Controllers
                 q.IsFavorito = q.Favoritos?.Any(f => f.GuidUsuario.ToString() == userId) == true;
             }
 
-            IEnumerable<QueryRecModel> garis =  result.OrderByDescending(a => a.IsFavorito).ThenBy(a => a.Descricao).ToList();
-            return garis;
+            return result.OrderByDescending(a => a.IsFavorito).ThenBy(a => a.Descricao).ToList();
         }
 
         private QueryRecModel ListarPorId(int id)
