@@ -679,27 +679,23 @@ namespace ALROREN.Portal.Controllers
         // Consultar Modelos de Operação (Tipo de Título)
         private IEnumerable<ModOperacao> ConsultaModOperacao()
         {
-            var mod = new ModOperacaoNegocio().Listar();
-            return mod;
+            return new ModOperacaoNegocio().Listar();
         }
 
         // Consultar Modelos de Operação (Tipo de Título)
         private ModOperacao ConsultaModOperacaoPorId(int id)
         {
-            var mod = new ModOperacaoNegocio().ListarPorId(id);
-            return mod;
+            return new ModOperacaoNegocio().ListarPorId(id);
         }
 
         private CaracteristicasDocumentosBaixadosVM BuscarCaracteristica(int idBaixado)
         {
-            var resultado = new DadosRecCalculadoBaixadosNegocio().ConsultaCaracteristicasDocumentosBaixados(idBaixado);
-            return resultado;
+            return new DadosRecCalculadoBaixadosNegocio().ConsultaCaracteristicasDocumentosBaixados(idBaixado);
         }
 
         private DadosRecCalculadoBaixados BuscarCalculadosPorId(int idBaixado)
         {
-            var calculado = new DadosRecCalculadoBaixadosNegocio().ListarPorId(idBaixado);
-            return calculado;
+            return new DadosRecCalculadoBaixadosNegocio().ListarPorId(idBaixado);
         }
         #endregion
     }
