@@ -116,9 +116,7 @@ namespace ALROREN.Portal.Controllers
             var posicaoNegocio = new PosicaoNegocio();
             var resultado = posicaoNegocio.ConsultarPosicaoCalculadaBaixados(filtro, quantidade > 5000 ? 5000 : 0);
 
-            var itens = resultado.Select(info => new DadosPosicaoCalculadaBaixadaVM().Factory(info, dadosCarteira)).ToList();
-
-            return itens;
+            return resultado.Select(info => new DadosPosicaoCalculadaBaixadaVM().Factory(info, dadosCarteira)).ToList();
         }
 
         [HttpPost]
@@ -141,9 +139,7 @@ namespace ALROREN.Portal.Controllers
         private List<dynamic> ConsultaInfoCalculadaCsv(FiltroDadosCalculadosModel filtro)
         {
             var posicaoNegocio = new PosicaoNegocio();
-            var resultado = posicaoNegocio.ConsultarPosicaoCalculadaCsv(filtro, 1000000);
-
-            return resultado;
+            return posicaoNegocio.ConsultarPosicaoCalculadaCsv(filtro, 1000000);
         }
 
         private FiltroDadosCalculadosModel ConsultaInfoCalculada(FiltroDadosCalculadosModel filtro)
@@ -259,9 +255,7 @@ namespace ALROREN.Portal.Controllers
 
         private IEnumerable<ControleExportacaoPosicaoVM> ConsultaExportacoes()
         {
-            var itensExportacao = new ControleExportacaoPosicaoNegocio().ConsultaTodos();
-
-            return itensExportacao;
+            return new ControleExportacaoPosicaoNegocio().ConsultaTodos();
         }
 
         [HttpPost]
