@@ -293,9 +293,7 @@ namespace ALROREN.Portal.Controllers
 
             lock (_dadosExportarMonitoramentos) _dadosExportarMonitoramentos.RemoveAll(x => x.Guid.ToString() == guid);
 
-            var fileReturn = new FileStreamResult(stream, "application/pdf");
-
-            return fileReturn;
+            return new FileStreamResult(stream, "application/pdf");
         }
 
         private MemoryStream Export(LocalReport rpt)
