@@ -122,9 +122,7 @@ namespace ALROREN.Portal.Controllers
         private RelatorioMovimentacaoVM ConsultaDadosInforme(RelatorioMovimentacaoEstoqueExportacao dadosExportar)
         {
             var dadosNegocio = new RelatorioMovimentacaoNegocio();
-            var dadosReport = dadosNegocio.MontarRelatorio(dadosExportar.DataBase, dadosExportar.IdCarteira);
-
-            return dadosReport;
+            return dadosNegocio.MontarRelatorio(dadosExportar.DataBase, dadosExportar.IdCarteira);
         }
 
         private string GerarLaminaGenerica(string nomeLamina, RelatorioMovimentacaoVM model, RelatorioMovimentacaoEstoqueExportacao dadosExportar)
