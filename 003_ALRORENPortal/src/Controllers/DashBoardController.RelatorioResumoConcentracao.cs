@@ -419,8 +419,7 @@ namespace ALROREN.Portal.Controllers
 
             // The bytes are copied out so the FileResult does not depend on the closed stream.
             var buffer = memoryStream.ToArray();
-            FileResult fsr = File(buffer, "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet");
-            return fsr;
+            return File(buffer, "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet");
         }
         /// <summary>
         /// Renders a partial view with the given model into a string. It overwrites ViewData.Model
