@@ -67,13 +67,13 @@ namespace ALROREN.Portal.Controllers
                 if (!String.IsNullOrEmpty(mensagem))
                 {
                     AddModelError("", mensagem);
-                    return View("_ConsultasForm", (QueryRecModel)model);
+                    return View("_ConsultasForm", model);
                 }
             }
             catch (Exception e)
             {
                 AddModelError(e.Message, e, false);
-                return View("_ConsultasForm", (QueryRecModel)model);
+                return View("_ConsultasForm", model);
             }
             return Json(new { sucesso = true }); // Retorna um boolean para confirmar o envio dos dados ao Controller para inserir no banco de dados
         }
@@ -102,13 +102,13 @@ namespace ALROREN.Portal.Controllers
                 if (!String.IsNullOrEmpty(mensagem))
                 {
                     AddModelError("", mensagem);
-                    return View("_ConsultasForm", (QueryRecModel)model);
+                    return View("_ConsultasForm", model);
                 }
             }
             catch (Exception e)
             {
                 AddModelError(e.Message, e, false);
-                return View("_ConsultasForm", (QueryRecModel)model);
+                return View("_ConsultasForm", model);
             }
                 return Json(new { sucesso = true }); // Retorna um boolean para confirmar o envio dos dados ao Controller apos serem atualizados
         }
