@@ -182,9 +182,9 @@ namespace ALROREN.Portal.Controllers
                     {
                         extension = ".xlsx";
                         fileName = baseFileName + extension;
-                        var csvData = queryRecNegocio.ExportToExcel(dataTable, baseFileName);
+                        var excelData = queryRecNegocio.ExportToExcel(dataTable, baseFileName);
                         var tempFilePath = Path.Combine(tempPath, fileName);
-                        System.IO.File.WriteAllBytes(tempFilePath, csvData);
+                        System.IO.File.WriteAllBytes(tempFilePath, excelData);
                     }
 
                     return Json(new
