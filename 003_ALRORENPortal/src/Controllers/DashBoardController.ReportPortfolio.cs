@@ -390,7 +390,7 @@ namespace ALROREN.Portal.Controllers
             reportViewer.LocalReport.DataSources.Add(new ReportDataSource("GraficoPDD", dadosPDD));
 
 
-            ((Microsoft.Reporting.WebForms.Report)reportViewer.LocalReport).SetParameters(listaParametros);
+            reportViewer.LocalReport.SetParameters(listaParametros);
 
             // The report is rendered into the stream before the LocalReport is disposed. Disposing
             // it first would leave nothing to export.
