@@ -54,9 +54,9 @@ namespace ALROREN.Portal.Controllers
         public JsonResult ConsultaUltimoDiaPosicao(int idCarteira)
         {
             var negocio = new PosicaoNegocio();
-            var guid = negocio.ConsultaUltimoDiaPosicao(idCarteira);
+            var ultimoDiaPosicao = negocio.ConsultaUltimoDiaPosicao(idCarteira);
 
-            return Json(new { primeiroDia = guid.ToString("yyyy-MM-dd") });
+            return Json(new { primeiroDia = ultimoDiaPosicao.ToString("yyyy-MM-dd") });
         }
 
         [HttpPost]
