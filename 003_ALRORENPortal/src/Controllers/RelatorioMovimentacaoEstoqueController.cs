@@ -67,10 +67,10 @@ namespace ALROREN.Portal.Controllers
 
             try
             {
-                var loads = ExportarInforme(guid);
+                var bytesArquivo = ExportarInforme(guid);
                 lock (_listExportacao) _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
 
-                itemExportar.Bytes = loads;
+                itemExportar.Bytes = bytesArquivo;
                 lock (_listExportacao) _listExportacao.Add(itemExportar);
 
                 return Json(new { sucesso = true, guid });
@@ -188,15 +188,15 @@ namespace ALROREN.Portal.Controllers
             if (itemExportar.Excel)
             {
                 FileStream SourceStream1 = System.IO.File.OpenRead(arquivoOriginal);
-                byte[] loads1 = new byte[SourceStream1.Length];
-                SourceStream1.Read(loads1, 0, loads1.Length);
+                byte[] bytesExcel = new byte[SourceStream1.Length];
+                SourceStream1.Read(bytesExcel, 0, bytesExcel.Length);
                 SourceStream1.Close();
 
                 lock (_listExportacao) _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
 
                 if (System.IO.File.Exists(arquivoOriginal)) { System.IO.File.Delete(arquivoOriginal); }
 
-                return loads1;
+                return bytesExcel;
             }
             else
             {
@@ -213,15 +213,15 @@ namespace ALROREN.Portal.Controllers
                 }
 
                 FileStream SourceStream = System.IO.File.OpenRead(filePath);
-                byte[] loads = new byte[SourceStream.Length];
-                SourceStream.Read(loads, 0, loads.Length);
+                byte[] bytesPdf = new byte[SourceStream.Length];
+                SourceStream.Read(bytesPdf, 0, bytesPdf.Length);
                 SourceStream.Close();
 
                 if (System.IO.File.Exists(filePath)) { System.IO.File.Delete(filePath); }
 
                 lock (_listExportacao) _listExportacao.RemoveAll(x => x.Guid.ToString() == guid);
 
-                return loads;
+                return bytesPdf;
             }
         }
 
