@@ -88,8 +88,8 @@ namespace ALROREN.Portal.Controllers
 
                 if (model.Logo == null)
                 {
-                    var cednte = new DadosTermoCessaoNegocio().ListarPorId(model.Id);
-                    model.LogoBytes = cednte.Logo;
+                    var termoCessao = new DadosTermoCessaoNegocio().ListarPorId(model.Id);
+                    model.LogoBytes = termoCessao.Logo;
                 }
 
 
