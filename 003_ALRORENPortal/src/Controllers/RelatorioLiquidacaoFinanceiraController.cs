@@ -154,8 +154,8 @@ namespace ALROREN.Portal.Controllers
             listReportParameter.Add(new ReportParameter("LogoLamina", b64));
             var tipoArquivoLogo = "image/jpeg";
             listReportParameter.Add(new ReportParameter("LogoLaminaTipoArquivo", tipoArquivoLogo));
-            string d = "Período: " + model.DataInicio.ToShortDateString() + " até " + model.DataFim.ToShortDateString();
-            listReportParameter.Add(new ReportParameter("DataDia", d));
+            string periodo = "Período: " + model.DataInicio.ToShortDateString() + " até " + model.DataFim.ToShortDateString();
+            listReportParameter.Add(new ReportParameter("DataDia", periodo));
             listReportParameter.Add(new ReportParameter("Fonte", "Arial"));
             listReportParameter.Add(new ReportParameter("DataEmissao", DateTime.Now.ToShortDateString()));
 
