@@ -152,8 +152,8 @@ namespace ALROREN.Portal.Controllers
             var tipoArquivoLogo = "image/jpeg";
             listReportParameter.Add(new ReportParameter("LogoLaminaTipoArquivo", tipoArquivoLogo));
             var dataLaudo = new PosicaoNegocio().ConsultaUltimoDiaPosicao(model.IdCarteira);
-            string d = "Período: " + Atlas.Rec.Utils.Utils.DateTimeUtils.ConvertBrazilDate(dataLaudo) + " até " + Atlas.Rec.Utils.Utils.DateTimeUtils.ConvertBrazilDate(dataLaudo.AddDays(model.NumeroDias));
-            listReportParameter.Add(new ReportParameter("DataDia", d));
+            string periodo = "Período: " + Atlas.Rec.Utils.Utils.DateTimeUtils.ConvertBrazilDate(dataLaudo) + " até " + Atlas.Rec.Utils.Utils.DateTimeUtils.ConvertBrazilDate(dataLaudo.AddDays(model.NumeroDias));
+            listReportParameter.Add(new ReportParameter("DataDia", periodo));
             listReportParameter.Add(new ReportParameter("Fonte", "Arial"));
             listReportParameter.Add(new ReportParameter("DataEmissao", DateTime.Now.ToShortDateString()));
 
