@@ -283,18 +283,18 @@ namespace ALROREN.Portal.Controllers
         private decimal ConsultaPatrimonio(int portfolio, DateTime dataConsulta)
         {
             var carteira = new CarteiraModel();
-            bool isCarteiraPai = true;
+            bool isCarteiraFilha = true;
 
             if (portfolio != 0)
             {
                 carteira = new CarteiraNegocio().ConsultaCarteiraByIdComVinculadas(portfolio);
-                // isCarteiraPai takes the value of IsCarteiraFilha(), so the single-portfolio
-                // branch runs for child portfolios and for portfolio 0. A portfolio that is not a
-                // child is summed over its linked portfolios.
-                isCarteiraPai = carteira.IsCarteiraFilha();
+                // The flag starts true, so the single-portfolio branch runs for child portfolios
+                // and for portfolio 0. A portfolio that is not a child is summed over its linked
+                // portfolios.
+                isCarteiraFilha = carteira.IsCarteiraFilha();
             }
 
-            if (isCarteiraPai)
+            if (isCarteiraFilha)
             {
                 var dataConsultaPatrimonio = new PosicaoNegocio().ConnsultaUltimoDiaProcessamentoMes(dataConsulta, portfolio.ToString());
 
