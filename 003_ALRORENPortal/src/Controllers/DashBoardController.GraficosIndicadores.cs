@@ -450,7 +450,7 @@ namespace ALROREN.Portal.Controllers
             var minimoTotal = PatriminiobaseCalculo * (percentualMinimoDiasCredorios / 100);
 
             var totalAtual = ConsultaValor(idportfolio, dataConsulta);
-            var maximo = totalAtual;
+            var valorAtual = totalAtual;
             // The check is done on absolute amounts before they are turned into percentages, so
             // rounding cannot flip it.
             var verificacaoMinimoDireitoCreditorios = (totalAtual >= minimoTotal ? 1 : 0);
@@ -459,11 +459,11 @@ namespace ALROREN.Portal.Controllers
             // 500,000 and current 620,000, this gives 50.00 and 62.00. A base of 0 gives 0 for
             // both.
             minimoTotal = PatriminiobaseCalculo != 0 ? Math.Round(minimoTotal * 100 / PatriminiobaseCalculo, 2) : 0;
-            maximo = PatriminiobaseCalculo != 0 ? Math.Round(maximo * 100 / PatriminiobaseCalculo, 2) : 0;
+            valorAtual = PatriminiobaseCalculo != 0 ? Math.Round(valorAtual * 100 / PatriminiobaseCalculo, 2) : 0;
 
             return Json(new
             {
-                ValorAtual = maximo,
+                ValorAtual = valorAtual,
                 Verificacao = verificacaoMinimoDireitoCreditorios,
                 ValorMinimoTotal = minimoTotal
             }, JsonRequestBehavior.AllowGet);
@@ -491,15 +491,15 @@ namespace ALROREN.Portal.Controllers
             var minimoTotal = PatriminiobaseCalculo * (percentualMinimoDiasCredorios / 100);
 
             var totalAtual = ConsultaValor(portfolio, dataConsulta);
-            var maximo = totalAtual;
+            var valorAtual = totalAtual;
             var verificacaoMinimoDireitoCreditorios = (totalAtual >= minimoTotal ? 1 : 0);
 
             minimoTotal = PatriminiobaseCalculo != 0 ? Math.Round(minimoTotal * 100 / PatriminiobaseCalculo, 2) : 0;
-            maximo = PatriminiobaseCalculo != 0 ? Math.Round(maximo * 100 / PatriminiobaseCalculo, 2) : 0;
+            valorAtual = PatriminiobaseCalculo != 0 ? Math.Round(valorAtual * 100 / PatriminiobaseCalculo, 2) : 0;
 
             return new List<GraficoBarras>()
             {
-                new GraficoBarras { Cor = verificacaoMinimoDireitoCreditorios == 0 ? "red" : "#8F7ED7", Valor = maximo, Descricao = "verde"},
+                new GraficoBarras { Cor = verificacaoMinimoDireitoCreditorios == 0 ? "red" : "#8F7ED7", Valor = valorAtual, Descricao = "verde"},
                 new GraficoBarras { Cor = "gray", Valor = minimoTotal, Descricao = "cinza"}
             };
         }
@@ -530,18 +530,18 @@ namespace ALROREN.Portal.Controllers
             var maximoTotal = totalBase * (percentualMaximoPDD / 100);
 
             var totalAtual = ConsultaValorPDD(idportfolio, dataConsulta);
-            var maximo = totalAtual;
+            var valorAtual = totalAtual;
             // The provision passes when it is at or below the limit. Example: base 2,000,000 with
             // a 5% limit gives 100,000; a provision of 80,000 passes and shows 4.00 against 5.00.
             var verificacaoMaximoPDD = (totalAtual <= maximoTotal ? 1 : 0);
 
             // A base of 0 gives 0 for both values.
             maximoTotal = totalBase != 0 ? Math.Round(maximoTotal * 100 / totalBase, 2) : 0;
-            maximo = totalBase != 0 ? Math.Round(maximo * 100 / totalBase, 2) : 0;
+            valorAtual = totalBase != 0 ? Math.Round(valorAtual * 100 / totalBase, 2) : 0;
 
             return Json(new
             {
-                ValorAtual = maximo,
+                ValorAtual = valorAtual,
                 Verificacao = verificacaoMaximoPDD,
                 ValorMinimoTotal = maximoTotal
             }, JsonRequestBehavior.AllowGet);
@@ -568,15 +568,15 @@ namespace ALROREN.Portal.Controllers
             var maximoTotal = totalBase * (percentualMaximoPDD / 100);
 
             var totalAtual = ConsultaValorPDD(portfolio, dataConsulta);
-            var maximo = totalAtual;
+            var valorAtual = totalAtual;
             var verificacaoMaximoPDD = (totalAtual <= maximoTotal ? 1 : 0);
 
             maximoTotal = totalBase != 0 ? Math.Round(maximoTotal * 100 / totalBase, 2) : 0;
-            maximo = totalBase != 0 ? Math.Round(maximo * 100 / totalBase, 2) : 0;
+            valorAtual = totalBase != 0 ? Math.Round(valorAtual * 100 / totalBase, 2) : 0;
 
             return new List<GraficoBarras>()
             {
-                new GraficoBarras { Cor = verificacaoMaximoPDD == 0 ? "red" : "#8F7ED7", Valor = maximo, Descricao = "verde"},
+                new GraficoBarras { Cor = verificacaoMaximoPDD == 0 ? "red" : "#8F7ED7", Valor = valorAtual, Descricao = "verde"},
                 new GraficoBarras { Cor = "gray", Valor = maximoTotal, Descricao = "cinza"}
             };
         }
