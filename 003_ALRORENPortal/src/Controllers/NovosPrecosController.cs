@@ -510,8 +510,8 @@ namespace ALROREN.Portal.Controllers
 
                 if (!UsuarioSat())
                 {
-                    var completo = new UsuarioCarteiraNegocio().ConsultaCarteirasUsuario(GetUsuario().Id);
-                    carteiras = carteiras.Where(x => completo.Contains(x.Id)).ToList();
+                    var carteirasLiberadas = new UsuarioCarteiraNegocio().ConsultaCarteirasUsuario(GetUsuario().Id);
+                    carteiras = carteiras.Where(x => carteirasLiberadas.Contains(x.Id)).ToList();
                 }
             }
 
