@@ -1,4 +1,4 @@
-// Stand-in for Microsoft SQL Server (shared/design.md "The SQL Server stand-in"): it speaks TDS 7.4 on
+// Stand-in for Microsoft SQL Server: it speaks TDS 7.4 on
 // 127.0.0.1 to System.Data.SqlClient (and so to Dapper and Entity Framework 6), keeps each database in
 // a SQLite file <data>/<Db>.db and rewrites every T-SQL statement into SQLite's dialect.
 //   dotnet sqlserver.dll --port 1433 --data <folder> [--init AtlasRec=<schema.sql>,<seed.sql>] ...
