@@ -103,7 +103,7 @@ namespace ALROREN.Tests.Consultas
             Assert.Equal("Erro ao consultar, verifique o layout selecionado!", layout.Message);
 
             var semCarteira = CarteiraConsultas.Controller(new ConsultaController(), "Consulta/Posicao", sat: false, idUsuario: int.MaxValue);
-            var negado = Assert.Throws<Exception>(() => semCarteira.PosicaoConsulta(carteira.Id, Data, "c1289278-8f7c-4b36-b16f-2f1db4e8bffc|Cessão REC"));
+            var negado = Assert.Throws<Exception>(() => semCarteira.PosicaoConsulta(carteira.Id, Data, EnumLayoutArquivo.LayoutRecPadraoCessao + "|Cessão REC"));
             Assert.Equal("Erro ao consultar, verifique a carteira selecionada!", negado.Message);
         }
     }
