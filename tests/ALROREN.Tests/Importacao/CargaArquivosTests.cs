@@ -131,20 +131,20 @@ namespace ALROREN.Tests.Importacao
         // Layouts de posições fixas: registro de cada tipo (o header, um ou mais detalhes) como o
         // leitor do layout os separa, e a tabela de detalhes que o arquivo preenche.
         [Theory]
-        [InlineData("2152abe2-11fe-4678-bf5f-dfac102f9a90|Remessa", typeof(ArquivoHeaderCnab500RemessaRalrotro), typeof(ArquivoCnab500RemessaRalrotro), "0", "1")]
-        [InlineData("0acc9999-bfa2-461c-9beb-9869a10bdb20|Remessa", typeof(ArquivoHeaderCnab900Remessa), typeof(ArquivoCnab900Remessa), "0", "1")]
-        [InlineData("a5b5bdb4-c614-443e-a736-3f483615e8a8|Remessa", typeof(ArquivoHeaderRemessaNorrevia), typeof(ArquivoRemessaNorrevia), "0", "1")]
-        [InlineData("5f608b89-abb2-4b31-93ce-e860ad003e25|Remessa", typeof(ArquivoHeaderRemessaSelveren), typeof(ArquivoRemessaSelveren), "0", "1")]
-        [InlineData("266ec09f-bf92-4155-89a0-676ad8c2e674|Remessa", typeof(ArquivoHeaderRemessaElvolix), typeof(ArquivoRemessaElvolix), "34100000", "3410001300001P")]
-        [InlineData("5e869a89-f161-4281-a161-36e485c70002|Baixa", typeof(ArquivoHeaderBaixaBancoBrasil), typeof(ArquivoBaixaBancoBrasil), "0", "1")]
-        [InlineData("2d7ae16f-f635-4ffc-b4b6-9e3da9ceb7e6|Baixa", typeof(ArquivoHeaderBaixaItau), typeof(ArquivoBaixaItau), "0", "1")]
-        [InlineData("3a82211f-31a3-4856-a714-8b1bd6963625|Baixa", typeof(ArquivoHeaderBaixaRalrotro), typeof(ArquivoBaixaRalrotro), "0", "1")]
-        [InlineData("5a656d76-d345-4ee3-960f-ad31b1b3218e|Baixa", typeof(ArquivoHeaderBaixaRetRalrotro), typeof(ArquivoBaixaRetRalrotro), "0", "1")]
-        [InlineData("655d87ac-a9dc-48a3-b836-1ef526666d8b|Baixa", typeof(ArquivoHeaderBaixaNorrevia), typeof(ArquivoBaixaNorrevia), "0", "1")]
-        [InlineData("01692a43-b65e-417b-be75-ee1fa2a9a3b3|Retorno", typeof(ArquivoHeaderRetornoRalrotro), typeof(ArquivoRetornoRalrotro), "0", "1")]
-        [InlineData("7838602b-ca50-413e-ad37-5b5016f00b9e|Retorno", typeof(ArquivoHeaderRetornoNorrevia), typeof(ArquivoRetornoNorrevia), "0", "1")]
-        [InlineData("db4ac65d-7dd8-442e-9eae-eb3b439571b0|Retorno", typeof(ArquivoHeaderRetornoItau), typeof(ArquivoRetornoItau), "34100000", "3410001300001T")]
-        [InlineData("522dda44-3010-42f2-9bae-deae3e43cd0a|Retorno", typeof(ArquivoHeaderRetornoSantander), typeof(ArquivoRetornoSantander), "03300000", "0330001300001T")]
+        [InlineData(EnumLayoutArquivo.LayoutCnab500RemessaRalrotro + "|Remessa", typeof(ArquivoHeaderCnab500RemessaRalrotro), typeof(ArquivoCnab500RemessaRalrotro), "0", "1")]
+        [InlineData(EnumLayoutArquivo.LayoutCnab900Remessa + "|Remessa", typeof(ArquivoHeaderCnab900Remessa), typeof(ArquivoCnab900Remessa), "0", "1")]
+        [InlineData(EnumLayoutArquivo.LayoutElnodorRemessa + "|Remessa", typeof(ArquivoHeaderRemessaNorrevia), typeof(ArquivoRemessaNorrevia), "0", "1")]
+        [InlineData(EnumLayoutArquivo.LayoutSelverenRemessa + "|Remessa", typeof(ArquivoHeaderRemessaSelveren), typeof(ArquivoRemessaSelveren), "0", "1")]
+        [InlineData(EnumLayoutArquivo.LayoutRemessaElvolix + "|Remessa", typeof(ArquivoHeaderRemessaElvolix), typeof(ArquivoRemessaElvolix), "34100000", "3410001300001P")]
+        [InlineData(EnumLayoutArquivo.LayoutBaixaBancoBrasil + "|Baixa", typeof(ArquivoHeaderBaixaBancoBrasil), typeof(ArquivoBaixaBancoBrasil), "0", "1")]
+        [InlineData(EnumLayoutArquivo.LayoutBaixaItau + "|Baixa", typeof(ArquivoHeaderBaixaItau), typeof(ArquivoBaixaItau), "0", "1")]
+        [InlineData(EnumLayoutArquivo.LayoutRalrotroBaixa + "|Baixa", typeof(ArquivoHeaderBaixaRalrotro), typeof(ArquivoBaixaRalrotro), "0", "1")]
+        [InlineData(EnumLayoutArquivo.LayoutRalrotroRETBaixa + "|Baixa", typeof(ArquivoHeaderBaixaRetRalrotro), typeof(ArquivoBaixaRetRalrotro), "0", "1")]
+        [InlineData(EnumLayoutArquivo.LayoutElnodorBaixa + "|Baixa", typeof(ArquivoHeaderBaixaNorrevia), typeof(ArquivoBaixaNorrevia), "0", "1")]
+        [InlineData(EnumLayoutArquivo.LayoutRalrotroRetorno + "|Retorno", typeof(ArquivoHeaderRetornoRalrotro), typeof(ArquivoRetornoRalrotro), "0", "1")]
+        [InlineData(EnumLayoutArquivo.LayoutElnodorRetorno + "|Retorno", typeof(ArquivoHeaderRetornoNorrevia), typeof(ArquivoRetornoNorrevia), "0", "1")]
+        [InlineData(EnumLayoutArquivo.LayoutRetornoItau + "|Retorno", typeof(ArquivoHeaderRetornoItau), typeof(ArquivoRetornoItau), "34100000", "3410001300001T")]
+        [InlineData(EnumLayoutArquivo.LayoutRetornoSantander + "|Retorno", typeof(ArquivoHeaderRetornoSantander), typeof(ArquivoRetornoSantander), "03300000", "0330001300001T")]
         public void Arquivo_de_cada_layout_de_posicoes_fixas_entra_nas_suas_tabelas_e_na_grade_da_Carga(string tipo, Type tipoHeader, Type tipoDetalhe, string prefixoHeader, string prefixoDetalhe)
         {
             var carga = new Carga();
@@ -183,9 +183,9 @@ namespace ALROREN.Tests.Importacao
 
         // Baixas em texto separado por ponto e vírgula, com a linha de títulos que os leitores pulam.
         [Theory]
-        [InlineData("0e74c489-f194-4197-833e-d258cdf057de|Baixa", "ArquivoBaixaGarretix")]
-        [InlineData("d5654c15-0b5d-4402-a44b-e30b0d9776ba|Baixa", "ArquivoBaixaEvrilin")]
-        [InlineData("9d4928ff-a847-4613-8e40-d9fe3ea71cba|Baixa", "ArquivoBaixaSelveren")]
+        [InlineData(EnumLayoutArquivo.LayoutGarretixBaixa + "|Baixa", "ArquivoBaixaGarretix")]
+        [InlineData(EnumLayoutArquivo.LayoutEvrilinBaixa + "|Baixa", "ArquivoBaixaEvrilin")]
+        [InlineData(EnumLayoutArquivo.LayoutSelverenBaixa + "|Baixa", "ArquivoBaixaSelveren")]
         public void Baixa_em_texto_separado_entra_nas_suas_tabelas_e_na_grade_da_Carga(string tipo, string tabelaDetalhe)
         {
             var carga = new Carga();
@@ -314,11 +314,11 @@ namespace ALROREN.Tests.Importacao
         public void Remessa_Elnodor_grava_os_registros_L_no_seu_layout_e_os_demais_como_detalhes()
         {
             var carga = new Carga();
-            const string elnodor = "a5b5bdb4-c614-443e-a736-3f483615e8a8";
+            const string elnodor = EnumLayoutArquivo.LayoutElnodorRemessa;
             var arquivo = new ArquivoLayout(elnodor, DataArquivo)
                 .Registro<ArquivoHeaderRemessaNorrevia>("HEADER", "0")
                 .Registro<ArquivoRemessaNorrevia>("DETAIL", "1");
-            var registroL = new ArquivoLayout("f861f06f-82a9-416b-9757-50c4fea5d7b3", DataArquivo)
+            var registroL = new ArquivoLayout(EnumLayoutArquivo.LayoutElnodorRemessaL, DataArquivo)
                 .Registro<ArquivoRemessaNorreviaL>("DETAIL", "L", new Dictionary<string, string> { { "NumeroTitulo", "NF-L1" } });
             var conteudo = arquivo.Bytes.Concat(registroL.Bytes).Concat(System.Text.Encoding.UTF8.GetBytes("9\r\n")).ToArray();
 
