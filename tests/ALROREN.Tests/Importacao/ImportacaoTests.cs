@@ -151,7 +151,7 @@ namespace ALROREN.Tests.Importacao
             var criada = (JsonResult)controller.CriarDataLiquidacao(DateTime.Today.AddDays(10), 1500m, header.Id, Cnab444, hash, carga.Carteira.Id, DataArquivo, "11222333000181");
             var salva = (JsonResult)controller.SalvarFinalizacaoLiquidacao(hash);
 
-            Assert.Equal((decimal)2000, (decimal)modal.ViewBag.TotalPago);
+            Assert.Equal(2000m, (decimal)modal.ViewBag.TotalPago);
             Assert.Equal(true, Carga.Campo(criada, "Success"));
             Assert.Equal(true, Carga.Campo(salva, "Success"));
             var liquidacao = Assert.Single(new LiquidacaoArquivoNegocio().ListarPorIdHeader(header.Id, Cnab444, carga.Carteira.Id));
