@@ -17,7 +17,7 @@ namespace ALROREN.Tests.Cadastros
     {
         private static readonly DateTime Data = new DateTime(2026, 12, 10);
 
-        private static DemaisAtivosController Tela_(string url = "DemaisAtivos")
+        private static DemaisAtivosController Controller(string url = "DemaisAtivos")
         {
             return Tela.Controller(new DemaisAtivosController(), url);
         }
@@ -39,18 +39,18 @@ namespace ALROREN.Tests.Cadastros
 
         private static List<DemaisAtivosPAS> Consulta(CarteiraModel carteira)
         {
-            return ((IEnumerable<DemaisAtivosPAS>)Assert.IsType<PartialViewResult>(Tela_().ConsultaDadosDemaisAtivos(carteira.Id, Data)).Model).ToList();
+            return ((IEnumerable<DemaisAtivosPAS>)Assert.IsType<PartialViewResult>(Controller().ConsultaDadosDemaisAtivos(carteira.Id, Data)).Model).ToList();
         }
 
         /// <summary>Consulta os ativos da carteira no PAS, abre o título e o grava no REC com cedente e sacado.</summary>
         private static DemaisAtivosModel AtivoGravado(CarteiraModel carteira)
         {
-            var ativo = (DemaisAtivosModel)Assert.IsType<ViewResult>(Tela_("DemaisAtivos/Visualizar").Visualizar(7, carteira.CodigoPas, 70, Data)).Model;
+            var ativo = (DemaisAtivosModel)Assert.IsType<ViewResult>(Controller("DemaisAtivos/Visualizar").Visualizar(7, carteira.CodigoPas, 70, Data)).Model;
             ativo.IdCedente = 1;
             ativo.IdSacado = 1;
             ativo.NumeroContrato = "CT-1";
             ativo.TipoAtivoBacen = "0215";
-            Assert.True((bool)Tela.Json(Tela_("DemaisAtivos/SalvarDemaisAtivo").SalvarDemaisAtivo(ativo))["sucesso"]);
+            Assert.True((bool)Tela.Json(Controller("DemaisAtivos/SalvarDemaisAtivo").SalvarDemaisAtivo(ativo))["sucesso"]);
             return new DemaisAtivosNegocio().ListarPorDemaisAtivos(70, 7, carteira.CodigoPas);
         }
 
@@ -67,23 +67,23 @@ namespace ALROREN.Tests.Cadastros
             Assert.Equal(100000m, ativo.ValorBruto);
             Assert.Equal("Sim", Consulta(carteira).Single().Status);
 
-            Tela.Json(Tela_().CriarGarantidor(new GarantidorDemaisAtivosModel { DemaisAtivoId = ativo.Id, Nome = "Fiador A", CpfCnpj = "123", Percentual = 60 }));
-            Tela.Json(Tela_().CriarGarantia(new GarantiasDemaisAtivosModel { DemaisAtivoId = ativo.Id, Tipo = "0215", Percentual = 40 }));
-            var garantias = (IEnumerable<GarantiasDemaisAtivosModel>)Assert.IsType<PartialViewResult>(Tela_().ConsultaGarantias(ativo.Id)).Model;
+            Tela.Json(Controller().CriarGarantidor(new GarantidorDemaisAtivosModel { DemaisAtivoId = ativo.Id, Nome = "Fiador A", CpfCnpj = "123", Percentual = 60 }));
+            Tela.Json(Controller().CriarGarantia(new GarantiasDemaisAtivosModel { DemaisAtivoId = ativo.Id, Tipo = "0215", Percentual = 40 }));
+            var garantias = (IEnumerable<GarantiasDemaisAtivosModel>)Assert.IsType<PartialViewResult>(Controller().ConsultaGarantias(ativo.Id)).Model;
             Assert.Equal("Empréstimos - capital de giro com prazo de vencimento até 365 dias", garantias.Single().Tipo);
 
-            var operacao = ((IEnumerable<DemaisAtivosOperacoesPAS>)Assert.IsType<PartialViewResult>(Tela_().ConsultaOperacoes(carteira.CodigoPas, 70, Data, ativo.Id)).Model).Single();
+            var operacao = ((IEnumerable<DemaisAtivosOperacoesPAS>)Assert.IsType<PartialViewResult>(Controller().ConsultaOperacoes(carteira.CodigoPas, 70, Data, ativo.Id)).Model).Single();
             Assert.False(operacao.CadastradoRec);
-            Tela.Json(Tela_().CriarOperacoes(new OperacoesDemaisAtivosModel { DemaisAtivoId = ativo.Id, IdOperacaoPas = operacao.IdOperacao, Contraparte = "Banco Y" }));
+            Tela.Json(Controller().CriarOperacoes(new OperacoesDemaisAtivosModel { DemaisAtivoId = ativo.Id, IdOperacaoPas = operacao.IdOperacao, Contraparte = "Banco Y" }));
             var gravada = new DemaisAtivosNegocio().ListarPorOperacao(ativo.Id).Single();
             // a operação gravada traz os valores da operação do PAS
             Assert.Equal(100000m, gravada.ValorBruto);
             Assert.Equal("Compra", gravada.TipoOperacao);
-            var marcada = ((IEnumerable<DemaisAtivosOperacoesPAS>)((PartialViewResult)Tela_().ConsultaOperacoes(carteira.CodigoPas, 70, Data, ativo.Id)).Model).Single();
+            var marcada = ((IEnumerable<DemaisAtivosOperacoesPAS>)((PartialViewResult)Controller().ConsultaOperacoes(carteira.CodigoPas, 70, Data, ativo.Id)).Model).Single();
             Assert.True(marcada.CadastradoRec);
             Assert.Equal("Banco Y", marcada.Contraparte);
 
-            Tela_().ExcluirOperacoes(gravada.Guid.ToString());
+            Controller().ExcluirOperacoes(gravada.Guid.ToString());
             Assert.Empty(new DemaisAtivosNegocio().ListarPorOperacao(ativo.Id));
         }
 
@@ -91,9 +91,9 @@ namespace ALROREN.Tests.Cadastros
         public void Garantidores_de_um_ativo_nao_passam_de_100_por_cento()
         {
             var ativo = AtivoGravado(CarteiraComAtivoNoPas());
-            Tela.Json(Tela_().CriarGarantidor(new GarantidorDemaisAtivosModel { DemaisAtivoId = ativo.Id, Nome = "Fiador A", Percentual = 60 }));
+            Tela.Json(Controller().CriarGarantidor(new GarantidorDemaisAtivosModel { DemaisAtivoId = ativo.Id, Nome = "Fiador A", Percentual = 60 }));
 
-            var controller = Tela_("DemaisAtivos/CriarGarantidor");
+            var controller = Controller("DemaisAtivos/CriarGarantidor");
             var recusado = Assert.IsType<PartialViewResult>(controller.CriarGarantidor(new GarantidorDemaisAtivosModel { DemaisAtivoId = ativo.Id, Nome = "Fiador B", Percentual = 50 }));
             Assert.Equal("_ModalGarantidor", recusado.ViewName);
             Assert.Equal("Percentual total não pode ser maior que 100%", controller.ModelState[""].Errors.Single().ErrorMessage);
@@ -101,7 +101,7 @@ namespace ALROREN.Tests.Cadastros
             // na edição, o percentual do próprio garantidor não conta
             var gravado = new DemaisAtivosNegocio().ListarPorGarantidor(ativo.Id).Single();
             gravado.Percentual = 100;
-            Assert.True((bool)Tela.Json(Tela_().AtualizarGarantidor(gravado))["sucesso"]);
+            Assert.True((bool)Tela.Json(Controller().AtualizarGarantidor(gravado))["sucesso"]);
             Assert.Equal(100, new DemaisAtivosNegocio().ListarGarantidorPorId(gravado.Id).Percentual);
         }
     }
