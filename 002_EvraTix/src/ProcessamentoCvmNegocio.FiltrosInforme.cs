@@ -7,8 +7,7 @@ namespace EvraTix
     {
         private sealed partial class FiltrosInforme
         {
-            // Methods
-            internal bool dbu(InformeCVM x)
+            internal bool TagVlDicredAlienContabAlienacoesTotal(InformeCVM x)
             {
                 // Every label is compared with ordinal, case-sensitive string equality. One
                 // changed accent, letter case or trailing space in a stored label stops the row
@@ -31,7 +30,7 @@ namespace EvraTix
             /// Detalhe3 is null or holds a different text is left out even if the other five fields
             /// match.
             /// </summary>
-            internal bool dbv(InformeCVM x)
+            internal bool TagVlDicredAlienAlienacoesTerceiros(InformeCVM x)
             {
                 // The && chain short-circuits, so reordering the comparisons changes only how many
                 // are evaluated, never the result. A null x throws before any comparison runs.
@@ -55,7 +54,7 @@ namespace EvraTix
             /// This differs from the filter above only in Detalhe3 and TagXML. Both pairs must be
             /// changed together, or one filter starts matching the other's rows.
             /// </summary>
-            internal bool dbw(InformeCVM x)
+            internal bool TagVlDicredAlienContabAlienacoesTerceiros(InformeCVM x)
             {
                 return (
                     (
@@ -77,7 +76,7 @@ namespace EvraTix
             /// Substituições rows carry no Detalhe3 test. A row here matches whatever Detalhe3
             /// holds, null included.
             /// </summary>
-            internal bool dbx(InformeCVM x)
+            internal bool TagVlDicredAlienSubstituicoes(InformeCVM x)
             {
                 return (
                     (
@@ -94,7 +93,7 @@ namespace EvraTix
                 );
             }
 
-            internal bool dby(InformeCVM x)
+            internal bool TagVlDicredAlienContabSubstituicoes(InformeCVM x)
             {
                 return (
                     (
@@ -115,7 +114,7 @@ namespace EvraTix
             /// Recompras rows are keyed by Detalhe2 plus TagXML. The next filter shares the same
             /// TagXML, so only Detalhe2 separates the two sets.
             /// </summary>
-            internal bool dbz(InformeCVM x)
+            internal bool TagVlDicredAlienRecomprasValor(InformeCVM x)
             {
                 return (
                     (
@@ -136,7 +135,7 @@ namespace EvraTix
             /// This uses the same TagXML as the filter above. Detalhe2 alone decides which of the
             /// two filters a row falls into.
             /// </summary>
-            internal bool dca(InformeCVM x)
+            internal bool TagVlDicredAlienRecomprasValorContabil(InformeCVM x)
             {
                 return (
                     (
@@ -157,7 +156,7 @@ namespace EvraTix
             /// Only one tag within this Conta is accepted. Rows for other debtor positions in the
             /// same section are not picked up here.
             /// </summary>
-            internal bool dcb(InformeCVM x)
+            internal bool TagVlSacadoDeved1(InformeCVM x)
             {
                 return (
                     (x.Conta == "VIII - Relação do Valor Devido dos 25 Maiores Devedores (Sacados) do Fundo") &&
@@ -169,12 +168,12 @@ namespace EvraTix
             /// This returns null when Valor is unset. Callers that total these values see null, not
             /// zero, for such rows.
             /// </summary>
-            internal decimal? dcc(InformeCVM x)
+            internal decimal? ValorTagVlSacadoDeved1(InformeCVM x)
             {
                 return x.Valor;
             }
 
-            internal decimal? dcd(InformeCVM x)
+            internal decimal? ValorTagVlSacadoDeved1Copia(InformeCVM x)
             {
                 return x.Valor;
             }
@@ -183,7 +182,7 @@ namespace EvraTix
             /// This reads Quantidade, not Valor, from the same kind of row. Which field a selector
             /// returns matters as much as which rows the filter picks.
             /// </summary>
-            internal decimal? dce(InformeCVM x)
+            internal decimal? QuantidadeTagVlSacadoDeved1(InformeCVM x)
             {
                 return x.Quantidade;
             }
@@ -192,7 +191,7 @@ namespace EvraTix
             /// No TagXML is tested, so every tag under this Detalhe2 matches. The TagXML-only
             /// filters that follow are meant to narrow further.
             /// </summary>
-            internal bool dcf(InformeCVM x)
+            internal bool SecaoATaxaDescontoCompra(InformeCVM x)
             {
                 return (
                     (
@@ -213,17 +212,17 @@ namespace EvraTix
             /// section also matches unless the rows were already narrowed, for example by the
             /// section filter above.
             /// </summary>
-            internal bool dcg(InformeCVM x)
+            internal bool TagTxMinSecaoA(InformeCVM x)
             {
                 return (x.TagXML == "TX_MIN");
             }
 
-            internal bool dch(InformeCVM x)
+            internal bool TagTxMedioSecaoA(InformeCVM x)
             {
                 return (x.TagXML == "TX_MEDIO");
             }
 
-            internal bool dci(InformeCVM x)
+            internal bool TagTxMaximoSecaoA(InformeCVM x)
             {
                 return (x.TagXML == "TX_MAXIMO");
             }
@@ -232,17 +231,17 @@ namespace EvraTix
             /// The condition is identical to the earlier TX_MIN test. The two return the same
             /// result for every row.
             /// </summary>
-            internal bool dcj(InformeCVM x)
+            internal bool TagTxMinSecaoACopia(InformeCVM x)
             {
                 return (x.TagXML == "TX_MIN");
             }
 
-            internal bool dck(InformeCVM x)
+            internal bool TagTxMedioSecaoACopia(InformeCVM x)
             {
                 return (x.TagXML == "TX_MEDIO");
             }
 
-            internal bool dcl(InformeCVM x)
+            internal bool TagTxMaximoSecaoACopia(InformeCVM x)
             {
                 return (x.TagXML == "TX_MAXIMO");
             }
@@ -251,7 +250,7 @@ namespace EvraTix
             /// The expected Detalhe1 text has no space before the parenthesis, unlike the a.1)
             /// label above. The stored label must match this exact spelling.
             /// </summary>
-            internal bool dcm(InformeCVM x)
+            internal bool SecaoBTaxaDescontoCompra(InformeCVM x)
             {
                 return (
                     (
@@ -271,32 +270,32 @@ namespace EvraTix
             /// This is a tag-only test, as in the rate block above. The section must be fixed by an
             /// earlier filter.
             /// </summary>
-            internal bool dcn(InformeCVM x)
+            internal bool TagTxMinSecaoB(InformeCVM x)
             {
                 return (x.TagXML == "TX_MIN");
             }
 
-            internal bool dco(InformeCVM x)
+            internal bool TagTxMedioSecaoB(InformeCVM x)
             {
                 return (x.TagXML == "TX_MEDIO");
             }
 
-            internal bool dcp(InformeCVM x)
+            internal bool TagTxMaximoSecaoB(InformeCVM x)
             {
                 return (x.TagXML == "TX_MAXIMO");
             }
 
-            internal bool dcq(InformeCVM x)
+            internal bool TagTxMinSecaoBCopia(InformeCVM x)
             {
                 return (x.TagXML == "TX_MIN");
             }
 
-            internal bool dcr(InformeCVM x)
+            internal bool TagTxMedioSecaoBCopia(InformeCVM x)
             {
                 return (x.TagXML == "TX_MEDIO");
             }
 
-            internal bool dcs(InformeCVM x)
+            internal bool TagTxMaximoSecaoBCopia(InformeCVM x)
             {
                 return (x.TagXML == "TX_MAXIMO");
             }
@@ -305,7 +304,7 @@ namespace EvraTix
             /// This block and its twin below test only TagXML. Neither checks Conta, so an
             /// investor-count tag matches in any section that reuses it.
             /// </summary>
-            internal bool dct(InformeCVM x)
+            internal bool TagQntPssFsc(InformeCVM x)
             {
                 return (x.TagXML == "QNT_PSS_FSC");
             }
@@ -314,157 +313,157 @@ namespace EvraTix
             /// This returns null when Quantidade is absent, and that null is passed through
             /// unchanged.
             /// </summary>
-            internal decimal? dcu(InformeCVM x)
+            internal decimal? QuantidadeTagQntPssFsc(InformeCVM x)
             {
                 return x.Quantidade;
             }
 
-            internal bool dcv(InformeCVM x)
+            internal bool TagQntPssJrd(InformeCVM x)
             {
                 return (x.TagXML == "QNT_PSS_JRD");
             }
 
-            internal decimal? dcw(InformeCVM x)
+            internal decimal? QuantidadeTagQntPssJrd(InformeCVM x)
             {
                 return x.Quantidade;
             }
 
-            internal bool dcx(InformeCVM x)
+            internal bool TagBncCmr(InformeCVM x)
             {
                 return (x.TagXML == "BNC_CMR");
             }
 
-            internal decimal? dcy(InformeCVM x)
+            internal decimal? QuantidadeTagBncCmr(InformeCVM x)
             {
                 return x.Quantidade;
             }
 
-            internal bool dcz(InformeCVM x)
+            internal bool TagCrtDtr(InformeCVM x)
             {
                 return (x.TagXML == "CRT_DTR");
             }
 
-            internal decimal? dda(InformeCVM x)
+            internal decimal? QuantidadeTagCrtDtr(InformeCVM x)
             {
                 return x.Quantidade;
             }
 
-            internal bool ddb(InformeCVM x)
+            internal bool TagOtrPssJrd(InformeCVM x)
             {
                 return (x.TagXML == "OTR_PSS_JRD");
             }
 
-            internal decimal? ddc(InformeCVM x)
+            internal decimal? QuantidadeTagOtrPssJrd(InformeCVM x)
             {
                 return x.Quantidade;
             }
 
-            internal bool ddd(InformeCVM x)
+            internal bool TagInvRsd(InformeCVM x)
             {
                 return (x.TagXML == "INV_RSD");
             }
 
-            internal decimal? dde(InformeCVM x)
+            internal decimal? QuantidadeTagInvRsd(InformeCVM x)
             {
                 return x.Quantidade;
             }
 
-            internal bool ddf(InformeCVM x)
+            internal bool TagEntAbrPrdCmp(InformeCVM x)
             {
                 return (x.TagXML == "ENT_ABR_PRD_CMP");
             }
 
-            internal decimal? ddg(InformeCVM x)
+            internal decimal? QuantidadeTagEntAbrPrdCmp(InformeCVM x)
             {
                 return x.Quantidade;
             }
 
-            internal bool ddh(InformeCVM x)
+            internal bool TagEntFchPrd(InformeCVM x)
             {
                 return (x.TagXML == "ENT_FCH_PRD");
             }
 
-            internal decimal? ddi(InformeCVM x)
+            internal decimal? QuantidadeTagEntFchPrd(InformeCVM x)
             {
                 return x.Quantidade;
             }
 
-            internal bool ddj(InformeCVM x)
+            internal bool TagRgmPrpPrdSrvPbl(InformeCVM x)
             {
                 return (x.TagXML == "RGM_PRP_PRD_SRV_PBL");
             }
 
-            internal decimal? ddk(InformeCVM x)
+            internal decimal? QuantidadeTagRgmPrpPrdSrvPbl(InformeCVM x)
             {
                 return x.Quantidade;
             }
 
-            internal bool ddl(InformeCVM x)
+            internal bool TagScdSgrRsg(InformeCVM x)
             {
                 return (x.TagXML == "SCD_SGR_RSG");
             }
 
-            internal decimal? ddm(InformeCVM x)
+            internal decimal? QuantidadeTagScdSgrRsg(InformeCVM x)
             {
                 return x.Quantidade;
             }
 
-            internal bool ddn(InformeCVM x)
+            internal bool TagScdCptArdMer(InformeCVM x)
             {
                 return (x.TagXML == "SCD_CPT_ARD_MER");
             }
 
-            internal decimal? ddo(InformeCVM x)
+            internal decimal? QuantidadeTagScdCptArdMer(InformeCVM x)
             {
                 return x.Quantidade;
             }
 
-            internal bool ddp(InformeCVM x)
+            internal bool TagFndInvCts(InformeCVM x)
             {
                 return (x.TagXML == "FND_INV_CTS");
             }
 
-            internal decimal? ddq(InformeCVM x)
+            internal decimal? QuantidadeTagFndInvCts(InformeCVM x)
             {
                 return x.Quantidade;
             }
 
-            internal bool ddr(InformeCVM x)
+            internal bool TagFndInvImb(InformeCVM x)
             {
                 return (x.TagXML == "FND_INV_IMB");
             }
 
-            internal decimal? dds(InformeCVM x)
+            internal decimal? QuantidadeTagFndInvImb(InformeCVM x)
             {
                 return x.Quantidade;
             }
 
-            internal bool ddt(InformeCVM x)
+            internal bool TagOtrFndInv(InformeCVM x)
             {
                 return (x.TagXML == "OTR_FND_INV");
             }
 
-            internal decimal? ddu(InformeCVM x)
+            internal decimal? QuantidadeTagOtrFndInv(InformeCVM x)
             {
                 return x.Quantidade;
             }
 
-            internal bool ddv(InformeCVM x)
+            internal bool TagClbInv(InformeCVM x)
             {
                 return (x.TagXML == "CLB_INV");
             }
 
-            internal decimal? ddw(InformeCVM x)
+            internal decimal? QuantidadeTagClbInv(InformeCVM x)
             {
                 return x.Quantidade;
             }
 
-            internal bool ddx(InformeCVM x)
+            internal bool TagCamotr(InformeCVM x)
             {
                 return (x.TagXML == "CAMOTR");
             }
 
-            internal decimal? ddy(InformeCVM x)
+            internal decimal? QuantidadeTagCamotr(InformeCVM x)
             {
                 return x.Quantidade;
             }
@@ -473,162 +472,162 @@ namespace EvraTix
             /// This repeats the tag list above one for one. Keep both lists in step when a tag is
             /// added or renamed.
             /// </summary>
-            internal bool ddz(InformeCVM x)
+            internal bool TagQntPssFscCopia(InformeCVM x)
             {
                 return (x.TagXML == "QNT_PSS_FSC");
             }
 
-            internal decimal? dea(InformeCVM x)
+            internal decimal? QuantidadeTagQntPssFscCopia(InformeCVM x)
             {
                 return x.Quantidade;
             }
 
-            internal bool deb(InformeCVM x)
+            internal bool TagQntPssJrdCopia(InformeCVM x)
             {
                 return (x.TagXML == "QNT_PSS_JRD");
             }
 
-            internal decimal? dec(InformeCVM x)
+            internal decimal? QuantidadeTagQntPssJrdCopia(InformeCVM x)
             {
                 return x.Quantidade;
             }
 
-            internal bool ded(InformeCVM x)
+            internal bool TagBncCmrCopia(InformeCVM x)
             {
                 return (x.TagXML == "BNC_CMR");
             }
 
-            internal decimal? dee(InformeCVM x)
+            internal decimal? QuantidadeTagBncCmrCopia(InformeCVM x)
             {
                 return x.Quantidade;
             }
 
-            internal bool def(InformeCVM x)
+            internal bool TagCrtDtrCopia(InformeCVM x)
             {
                 return (x.TagXML == "CRT_DTR");
             }
 
-            internal decimal? deg(InformeCVM x)
+            internal decimal? QuantidadeTagCrtDtrCopia(InformeCVM x)
             {
                 return x.Quantidade;
             }
 
-            internal bool deh(InformeCVM x)
+            internal bool TagOtrPssJrdCopia(InformeCVM x)
             {
                 return (x.TagXML == "OTR_PSS_JRD");
             }
 
-            internal decimal? dei(InformeCVM x)
+            internal decimal? QuantidadeTagOtrPssJrdCopia(InformeCVM x)
             {
                 return x.Quantidade;
             }
 
-            internal bool dej(InformeCVM x)
+            internal bool TagInvRsdCopia(InformeCVM x)
             {
                 return (x.TagXML == "INV_RSD");
             }
 
-            internal decimal? dek(InformeCVM x)
+            internal decimal? QuantidadeTagInvRsdCopia(InformeCVM x)
             {
                 return x.Quantidade;
             }
 
-            internal bool dem(InformeCVM x)
+            internal bool TagEntAbrPrdCmpCopia(InformeCVM x)
             {
                 return (x.TagXML == "ENT_ABR_PRD_CMP");
             }
 
-            internal decimal? den(InformeCVM x)
+            internal decimal? QuantidadeTagEntAbrPrdCmpCopia(InformeCVM x)
             {
                 return x.Quantidade;
             }
 
-            internal bool deo(InformeCVM x)
+            internal bool TagEntFchPrdCopia(InformeCVM x)
             {
                 return (x.TagXML == "ENT_FCH_PRD");
             }
 
-            internal decimal? dep(InformeCVM x)
+            internal decimal? QuantidadeTagEntFchPrdCopia(InformeCVM x)
             {
                 return x.Quantidade;
             }
 
-            internal bool deq(InformeCVM x)
+            internal bool TagRgmPrpPrdSrvPblCopia(InformeCVM x)
             {
                 return (x.TagXML == "RGM_PRP_PRD_SRV_PBL");
             }
 
-            internal decimal? der(InformeCVM x)
+            internal decimal? QuantidadeTagRgmPrpPrdSrvPblCopia(InformeCVM x)
             {
                 return x.Quantidade;
             }
 
-            internal bool des(InformeCVM x)
+            internal bool TagScdSgrRsgCopia(InformeCVM x)
             {
                 return (x.TagXML == "SCD_SGR_RSG");
             }
 
-            internal decimal? det(InformeCVM x)
+            internal decimal? QuantidadeTagScdSgrRsgCopia(InformeCVM x)
             {
                 return x.Quantidade;
             }
 
-            internal bool deu(InformeCVM x)
+            internal bool TagScdCptArdMerCopia(InformeCVM x)
             {
                 return (x.TagXML == "SCD_CPT_ARD_MER");
             }
 
-            internal decimal? dev(InformeCVM x)
+            internal decimal? QuantidadeTagScdCptArdMerCopia(InformeCVM x)
             {
                 return x.Quantidade;
             }
 
-            internal bool dew(InformeCVM x)
+            internal bool TagFndInvCtsCopia(InformeCVM x)
             {
                 return (x.TagXML == "FND_INV_CTS");
             }
 
-            internal decimal? dex(InformeCVM x)
+            internal decimal? QuantidadeTagFndInvCtsCopia(InformeCVM x)
             {
                 return x.Quantidade;
             }
 
-            internal bool dey(InformeCVM x)
+            internal bool TagFndInvImbCopia(InformeCVM x)
             {
                 return (x.TagXML == "FND_INV_IMB");
             }
 
-            internal decimal? dez(InformeCVM x)
+            internal decimal? QuantidadeTagFndInvImbCopia(InformeCVM x)
             {
                 return x.Quantidade;
             }
 
-            internal bool dfa(InformeCVM x)
+            internal bool TagOtrFndInvCopia(InformeCVM x)
             {
                 return (x.TagXML == "OTR_FND_INV");
             }
 
-            internal decimal? dfb(InformeCVM x)
+            internal decimal? QuantidadeTagOtrFndInvCopia(InformeCVM x)
             {
                 return x.Quantidade;
             }
 
-            internal bool dfc(InformeCVM x)
+            internal bool TagClbInvCopia(InformeCVM x)
             {
                 return (x.TagXML == "CLB_INV");
             }
 
-            internal decimal? dfd(InformeCVM x)
+            internal decimal? QuantidadeTagClbInvCopia(InformeCVM x)
             {
                 return x.Quantidade;
             }
 
-            internal bool dfe(InformeCVM x)
+            internal bool TagCamotrCopia(InformeCVM x)
             {
                 return (x.TagXML == "CAMOTR");
             }
 
-            internal decimal? dff(InformeCVM x)
+            internal decimal? QuantidadeTagCamotrCopia(InformeCVM x)
             {
                 return x.Quantidade;
             }
@@ -637,7 +636,7 @@ namespace EvraTix
             /// The section label starts with an Arabic numeral, unlike the Roman-numbered sections
             /// above. The stored Conta must use this exact form.
             /// </summary>
-            internal bool dfg(InformeCVM x)
+            internal bool ScrRiscoCredores(InformeCVM x)
             {
                 return (
                     (x.Conta == "8 - Resumo das informações SCR do Banco Central do Brasil") &&
@@ -648,47 +647,47 @@ namespace EvraTix
             /// <summary>
             /// The nine selectors that follow all return Valor unchanged, including null.
             /// </summary>
-            internal decimal? dfh(InformeCVM x)
+            internal decimal? ValorScrRiscoCredores1(InformeCVM x)
             {
                 return x.Valor;
             }
 
-            internal decimal? dfi(InformeCVM x)
+            internal decimal? ValorScrRiscoCredores2(InformeCVM x)
             {
                 return x.Valor;
             }
 
-            internal decimal? dfj(InformeCVM x)
+            internal decimal? ValorScrRiscoCredores3(InformeCVM x)
             {
                 return x.Valor;
             }
 
-            internal decimal? dfk(InformeCVM x)
+            internal decimal? ValorScrRiscoCredores4(InformeCVM x)
             {
                 return x.Valor;
             }
 
-            internal decimal? dfl(InformeCVM x)
+            internal decimal? ValorScrRiscoCredores5(InformeCVM x)
             {
                 return x.Valor;
             }
 
-            internal decimal? dfm(InformeCVM x)
+            internal decimal? ValorScrRiscoCredores6(InformeCVM x)
             {
                 return x.Valor;
             }
 
-            internal decimal? dfn(InformeCVM x)
+            internal decimal? ValorScrRiscoCredores7(InformeCVM x)
             {
                 return x.Valor;
             }
 
-            internal decimal? dfo(InformeCVM x)
+            internal decimal? ValorScrRiscoCredores8(InformeCVM x)
             {
                 return x.Valor;
             }
 
-            internal decimal? dfp(InformeCVM x)
+            internal decimal? ValorScrRiscoCredores9(InformeCVM x)
             {
                 return x.Valor;
             }
@@ -697,7 +696,7 @@ namespace EvraTix
             /// This has the same Conta as the filter above, but a different SubConta. Each row
             /// matches at most one of the two.
             /// </summary>
-            internal bool dfq(InformeCVM x)
+            internal bool ScrRiscoOperacoes(InformeCVM x)
             {
                 return (
                     (x.Conta == "8 - Resumo das informações SCR do Banco Central do Brasil") &&
@@ -708,7 +707,7 @@ namespace EvraTix
             /// <summary>
             /// This reads Quantidade, while the grade selectors below read Valor.
             /// </summary>
-            internal decimal? dfr(InformeCVM a)
+            internal decimal? QuantidadeScrRiscoOperacoes(InformeCVM a)
             {
                 return a.Quantidade;
             }
@@ -717,92 +716,92 @@ namespace EvraTix
             /// The grade is compared as an exact string. "AA" does not match the "A" test, and "A"
             /// does not match "AA". Lowercase or padded grades match neither.
             /// </summary>
-            internal bool dfs(InformeCVM a)
+            internal bool RiscoAA(InformeCVM a)
             {
                 return (a.Detalhe1 == "AA");
             }
 
-            internal decimal? dft(InformeCVM x)
+            internal decimal? ValorRiscoAA(InformeCVM x)
             {
                 return x.Valor;
             }
 
-            internal bool dfu(InformeCVM a)
+            internal bool RiscoA(InformeCVM a)
             {
                 return (a.Detalhe1 == "A");
             }
 
-            internal decimal? dfv(InformeCVM x)
+            internal decimal? ValorRiscoA(InformeCVM x)
             {
                 return x.Valor;
             }
 
-            internal bool dfw(InformeCVM a)
+            internal bool RiscoB(InformeCVM a)
             {
                 return (a.Detalhe1 == "B");
             }
 
-            internal decimal? dfx(InformeCVM x)
+            internal decimal? ValorRiscoB(InformeCVM x)
             {
                 return x.Valor;
             }
 
-            internal bool dfy(InformeCVM a)
+            internal bool RiscoC(InformeCVM a)
             {
                 return (a.Detalhe1 == "C");
             }
 
-            internal decimal? dfz(InformeCVM x)
+            internal decimal? ValorRiscoC(InformeCVM x)
             {
                 return x.Valor;
             }
 
-            internal bool dga(InformeCVM a)
+            internal bool RiscoD(InformeCVM a)
             {
                 return (a.Detalhe1 == "D");
             }
 
-            internal decimal? dgb(InformeCVM x)
+            internal decimal? ValorRiscoD(InformeCVM x)
             {
                 return x.Valor;
             }
 
-            internal bool dgc(InformeCVM a)
+            internal bool RiscoE(InformeCVM a)
             {
                 return (a.Detalhe1 == "E");
             }
 
-            internal decimal? dgd(InformeCVM x)
+            internal decimal? ValorRiscoE(InformeCVM x)
             {
                 return x.Valor;
             }
 
-            internal bool dge(InformeCVM a)
+            internal bool RiscoF(InformeCVM a)
             {
                 return (a.Detalhe1 == "F");
             }
 
-            internal decimal? dgf(InformeCVM x)
+            internal decimal? ValorRiscoF(InformeCVM x)
             {
                 return x.Valor;
             }
 
-            internal bool dgg(InformeCVM a)
+            internal bool RiscoG(InformeCVM a)
             {
                 return (a.Detalhe1 == "G");
             }
 
-            internal decimal? dgh(InformeCVM x)
+            internal decimal? ValorRiscoG(InformeCVM x)
             {
                 return x.Valor;
             }
 
-            internal bool dgi(InformeCVM a)
+            internal bool RiscoH(InformeCVM a)
             {
                 return (a.Detalhe1 == "H");
             }
 
-            internal decimal? dgj(InformeCVM x)
+            internal decimal? ValorRiscoH(InformeCVM x)
             {
                 return x.Valor;
             }
@@ -865,7 +864,7 @@ namespace EvraTix
 
             // METHOD(S)
 
-            internal bool dgl(InformeCVM x)
+            internal bool NumeroCotistasSenior(InformeCVM x)
             {
                 // A row matches when Conta, SubConta and Detalhe1 all match. Detalhe1 is compared
                 // with the senior field of this instance.
@@ -879,14 +878,14 @@ namespace EvraTix
             /// This matches the same rows as the next filter, because both compare Detalhe1 with
             /// subcontaNrCotistaSub.
             /// </summary>
-            internal bool dgm(InformeCVM x)
+            internal bool NumeroCotistasSubordinada(InformeCVM x)
             {
                 return (
                     ((x.Conta == "X - Outras Informações") && (x.SubConta == "1) Número de Cotistas"))
                     && (x.Detalhe1 == this.subcontaNrCotistaSub)
                 );
             }
-            internal bool dgn(InformeCVM x)
+            internal bool NumeroCotistasSubordinadaCopia(InformeCVM x)
             {
                 return (
                     ((x.Conta == "X - Outras Informações") && (x.SubConta == "1) Número de Cotistas"))
@@ -897,7 +896,7 @@ namespace EvraTix
             /// The Tipo fields select different Detalhe1 rows within the same SubConta. If a Tipo
             /// field equals a plain count field, the two filters pick the same rows.
             /// </summary>
-            internal bool dgo(InformeCVM x)
+            internal bool NumeroCotistasTipoSenior(InformeCVM x)
             {
                 return (
                     ((x.Conta == "X - Outras Informações") && (x.SubConta == "1) Número de Cotistas"))
@@ -905,7 +904,7 @@ namespace EvraTix
                 );
             }
 
-            internal bool dgp(InformeCVM x)
+            internal bool NumeroCotistasTipoSubordinada(InformeCVM x)
             {
                 return (
                     ((x.Conta == "X - Outras Informações") && (x.SubConta == "1) Número de Cotistas"))
@@ -917,7 +916,7 @@ namespace EvraTix
             /// Detalhe2 is not tested, so any Detalhe2 passes. Detalhe3, Detalhe4 and TagXML must
             /// all match as well.
             /// </summary>
-            internal bool dgq(InformeCVM x)
+            internal bool TagQtCotasSenior(InformeCVM x)
             {
                 return (
                     (
@@ -935,7 +934,7 @@ namespace EvraTix
                 );
             }
 
-            internal bool dgr(InformeCVM x)
+            internal bool TagQtCotasSubordinada(InformeCVM x)
             {
                 return (
                     (
@@ -957,7 +956,7 @@ namespace EvraTix
             /// The SubConta is fixed and the tag comes from rentSr. A null rentSr matches rows with
             /// a null TagXML.
             /// </summary>
-            internal bool dgs(InformeCVM x)
+            internal bool RentabilidadeSenior(InformeCVM x)
             {
                 return (
                     (x.Conta == "X - Outras Informações") &&
@@ -966,7 +965,7 @@ namespace EvraTix
                 );
             }
 
-            internal bool dgt(InformeCVM x)
+            internal bool RentabilidadeSubordinada(InformeCVM x)
             {
                 return (
                     (x.Conta == "X - Outras Informações") &&
@@ -979,7 +978,7 @@ namespace EvraTix
             /// Detalhe1 must equal the whole long label, parentheses and punctuation included.
             /// Detalhe2 and TagXML are compared with the instance's cap fields.
             /// </summary>
-            internal bool dgu(InformeCVM x)
+            internal bool CaptacoesSenior(InformeCVM x)
             {
                 return (
                     (
@@ -999,7 +998,7 @@ namespace EvraTix
                 );
             }
 
-            internal bool dgv(InformeCVM x)
+            internal bool CaptacoesSubordinada(InformeCVM x)
             {
                 return (
                     (
@@ -1023,7 +1022,7 @@ namespace EvraTix
             /// These are the 4.2) redemption rows, keyed by the same res fields as the 4.3) filters
             /// below.
             /// </summary>
-            internal bool dgw(InformeCVM x)
+            internal bool ResgatesSenior(InformeCVM x)
             {
                 return (
                     (
@@ -1043,7 +1042,7 @@ namespace EvraTix
                 );
             }
 
-            internal bool dgx(InformeCVM x)
+            internal bool ResgatesSubordinada(InformeCVM x)
             {
                 return (
                     (
@@ -1067,7 +1066,7 @@ namespace EvraTix
             /// This uses the 4.3) label with the senior res fields. Its rows are kept apart from
             /// those of the 4.2) filter only by Detalhe1.
             /// </summary>
-            internal bool dgy(InformeCVM x)
+            internal bool ResgatesPendentesSenior(InformeCVM x)
             {
                 return (
                     (
@@ -1087,7 +1086,7 @@ namespace EvraTix
                 );
             }
 
-            internal bool dgz(InformeCVM x)
+            internal bool ResgatesPendentesSubordinada(InformeCVM x)
             {
                 return (
                     (
@@ -1111,7 +1110,7 @@ namespace EvraTix
             /// Amortization rows use the amo field pair. They do not share fields with the capture
             /// or redemption filters.
             /// </summary>
-            internal bool dha(InformeCVM x)
+            internal bool AmortizacoesSenior(InformeCVM x)
             {
                 return (
                     (
@@ -1131,7 +1130,7 @@ namespace EvraTix
                 );
             }
 
-            internal bool dhb(InformeCVM x)
+            internal bool AmortizacoesSubordinada(InformeCVM x)
             {
                 return (
                     (
