@@ -346,13 +346,13 @@ namespace ALROREN.Portal.Controllers
             string pagina,
             ArquivoXmlInformeCvmRoot model, int idCarteira, DateTime dataBase)
         {
-            var reportParameters = MouthParametersCabecalho();
+            var reportParameters = MontarParametrosCabecalho();
             string masterReportPath = $"{_rootReport}\\{nomeLamina}.rdlc";
             var fileReportPath = $"{_rootReport}\\{nomeLamina}_{_dataHoje}.pdf";
-            return MouthReport(reportParameters, masterReportPath, fileReportPath, model, idCarteira, dataBase);
+            return MontarReport(reportParameters, masterReportPath, fileReportPath, model, idCarteira, dataBase);
         }
 
-        private List<ReportParameter> MouthParametersCabecalho()
+        private List<ReportParameter> MontarParametrosCabecalho()
         {
             var reportParameters = new List<ReportParameter>();
 
@@ -399,7 +399,7 @@ namespace ALROREN.Portal.Controllers
             return bytes;
         }
 
-        private string MouthReport(
+        private string MontarReport(
             List<ReportParameter> reportParameters,
             string masterReportPath,
             string fileReportPath, ArquivoXmlInformeCvmRoot model, int idCarteira, DateTime dataBase)

@@ -138,14 +138,14 @@ namespace ALROREN.Portal.Controllers
         private string GerarLaminaGenerica(string nomeLamina, List<ALROREN.Model.RelatorioLiquidacaoFinanceira.RelatorioLiquidacaoFinanceiraVM> model, RelatorioLiquidacaoFinanceiraExportacao dadosExportar)
         {
 
-            var reportParameters = MouthParametersCabecalho(dadosExportar);
+            var reportParameters = MontarParametrosCabecalho(dadosExportar);
             string masterReport = _rootReport + "\\" + nomeLamina + ".rdlc";
             string fileReport = dadosExportar.Excel ? _rootReport + "\\" + nomeLamina + "_" + _dataHoje + ".xlsx" :  _rootReport + "\\" + nomeLamina + "_" + _dataHoje + ".pdf";            
 
-            return MouthReport(reportParameters, masterReport, fileReport, model, dadosExportar.Excel);
+            return MontarReport(reportParameters, masterReport, fileReport, model, dadosExportar.Excel);
         }
 
-        private List<ReportParameter> MouthParametersCabecalho(RelatorioLiquidacaoFinanceiraExportacao model)
+        private List<ReportParameter> MontarParametrosCabecalho(RelatorioLiquidacaoFinanceiraExportacao model)
         {
             List<ReportParameter> listReportParameter = new List<ReportParameter>();
             var dadosParametros = new DadosParametrosNegocio().Listar().FirstOrDefault();
@@ -204,7 +204,7 @@ namespace ALROREN.Portal.Controllers
             return byteArray;
         }
 
-        private string MouthReport(List<ReportParameter> reportParameters, string masterReportPath, string fileReportPath, List<ALROREN.Model.RelatorioLiquidacaoFinanceira.RelatorioLiquidacaoFinanceiraVM> model, bool gerarExcel)
+        private string MontarReport(List<ReportParameter> reportParameters, string masterReportPath, string fileReportPath, List<ALROREN.Model.RelatorioLiquidacaoFinanceira.RelatorioLiquidacaoFinanceiraVM> model, bool gerarExcel)
         {
             ReportViewer viewer = new ReportViewer()
             {

@@ -135,14 +135,14 @@ namespace ALROREN.Portal.Controllers
         private string GerarLaminaGenerica(string nomeLamina, List<ALROREN.Model.RelatorioLiquidacaoFinanceira.RelatorioLiquidacaoFuturaVM> model, RelatorioLiquidacaoFuturaExportacao dadosExportar)
         {
 
-            var reportParameters = MouthParametersCabecalho(dadosExportar);
+            var reportParameters = MontarParametrosCabecalho(dadosExportar);
             string masterReport = _rootReport + "\\" + nomeLamina + ".rdlc";
             string fileReport = dadosExportar.Excel ? _rootReport + "\\" + nomeLamina + "_" + _dataHoje + ".xlsx" :  _rootReport + "\\" + nomeLamina + "_" + _dataHoje + ".pdf";            
 
-            return MouthReport(reportParameters, masterReport, fileReport, model, dadosExportar.Excel);
+            return MontarReport(reportParameters, masterReport, fileReport, model, dadosExportar.Excel);
         }
 
-        private List<ReportParameter> MouthParametersCabecalho(RelatorioLiquidacaoFuturaExportacao model)
+        private List<ReportParameter> MontarParametrosCabecalho(RelatorioLiquidacaoFuturaExportacao model)
         {
             List<ReportParameter> listReportParameter = new List<ReportParameter>();
             var dadosParametros = new DadosParametrosNegocio().Listar().FirstOrDefault();
@@ -202,7 +202,7 @@ namespace ALROREN.Portal.Controllers
             return byteArray;
         }
 
-        private string MouthReport(List<ReportParameter> reportParameters, string masterReportPath, string fileReportPath, List<ALROREN.Model.RelatorioLiquidacaoFinanceira.RelatorioLiquidacaoFuturaVM> model, bool gerarExcel)
+        private string MontarReport(List<ReportParameter> reportParameters, string masterReportPath, string fileReportPath, List<ALROREN.Model.RelatorioLiquidacaoFinanceira.RelatorioLiquidacaoFuturaVM> model, bool gerarExcel)
         {
             ReportViewer viewer = new ReportViewer()
             {

@@ -127,16 +127,16 @@ namespace ALROREN.Portal.Controllers
 
         private string GerarLaminaGenerica(string nomeLamina, RelatorioMovimentacaoVM model, RelatorioMovimentacaoEstoqueExportacao dadosExportar)
         {
-            var parametros = this.MouthParametersCabecalho(dadosExportar);
+            var parametros = this.MontarParametrosCabecalho(dadosExportar);
             var reportPath = _rootReport + "\\" + nomeLamina + ".rdlc";
             var filePath = dadosExportar.Excel ?
                 _rootReport + "\\" + nomeLamina + "_" + _dataHoje + ".xlsx" :
                 _rootReport + "\\" + nomeLamina + "_" + _dataHoje + ".pdf";
 
-            return this.MouthReport(parametros, reportPath, filePath, model, dadosExportar.Excel);
+            return this.MontarReport(parametros, reportPath, filePath, model, dadosExportar.Excel);
         }
 
-        private List<ReportParameter> MouthParametersCabecalho(RelatorioMovimentacaoEstoqueExportacao model)
+        private List<ReportParameter> MontarParametrosCabecalho(RelatorioMovimentacaoEstoqueExportacao model)
         {
             var parametros = new List<ReportParameter>();
 
@@ -225,7 +225,7 @@ namespace ALROREN.Portal.Controllers
             }
         }
 
-        private string MouthReport(List<ReportParameter> reportParameters, string masterReportPath, string fileReportPath, RelatorioMovimentacaoVM model, bool gerarExcel)
+        private string MontarReport(List<ReportParameter> reportParameters, string masterReportPath, string fileReportPath, RelatorioMovimentacaoVM model, bool gerarExcel)
         {
             var rptViewer = new ReportViewer
             {
