@@ -21,15 +21,9 @@ namespace ALROREN.Model
         public T Success { get; set; }
     }
 
-    public class RSP<T>
+    public class JsonResponse<T1, T2>
     {
-        public RSP(T success) { Success = success; }
-        public T Success { get; set; }
-    }
-
-    public class RSP<T1, T2>
-    {
-        public RSP(T1 success, T2 message) { Success = success; Message = message; }
+        public JsonResponse(T1 success, T2 message) { Success = success; Message = message; }
         public T1 Success { get; set; }
         public T2 Message { get; set; }
     }
@@ -43,9 +37,9 @@ namespace ALROREN.Model
     }
 
     /// <summary>Answer of an export request: the Guid that later fetches the file.</summary>
-    public class AjaxAttentionVM<T>
+    public class GuidResult<T>
     {
-        public AjaxAttentionVM(T guid) { Guid = guid; }
+        public GuidResult(T guid) { Guid = guid; }
         public T Guid { get; set; }
     }
 
@@ -57,9 +51,9 @@ namespace ALROREN.Model
     }
 
     /// <summary>Answer of a save: the flag, the record's name and Guid and the form errors.</summary>
-    public class BjResult<T1, T2, T3, T4>
+    public class SaveResult<T1, T2, T3, T4>
     {
-        public BjResult(T1 success, T2 nome, T3 guid, T4 errors)
+        public SaveResult(T1 success, T2 nome, T3 guid, T4 errors)
         {
             Success = success;
             Nome = nome;

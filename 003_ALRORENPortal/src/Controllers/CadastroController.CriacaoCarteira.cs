@@ -95,7 +95,7 @@ namespace ALROREN.Portal.Controllers
 
             // The first flag is always true, even after an exception; callers must inspect the
             // error array, not the flag, to know whether the portfolio was created.
-            return Json(new BjResult<bool, string, string, string[]>(true, model.Nome, model.Guid.ToString(), GetModelErrors()));
+            return Json(new SaveResult<bool, string, string, string[]>(true, model.Nome, model.Guid.ToString(), GetModelErrors()));
         }
         #endregion
         #region GET :: Editar/{guid}

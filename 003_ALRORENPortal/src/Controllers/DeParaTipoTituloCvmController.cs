@@ -55,7 +55,7 @@ namespace ALROREN.Portal.Controllers
                 AddModelError(ex.Message, ex, false);
                 return View("DeParaForm", model);
             }
-            return Json(new RSP<bool>(true));
+            return Json(new JsonResponse<bool>(true));
         }
 
         [RecAuthorize("DeParaTipoTituloCvm", PermissionType.Atualizar)]
@@ -89,7 +89,7 @@ namespace ALROREN.Portal.Controllers
                 AddModelError(ex.Message, ex, false);
                 return View("DeParaForm", model);
             }
-            return Json(new RSP<bool>(true));
+            return Json(new JsonResponse<bool>(true));
         }
 
         [HttpPost]
@@ -98,7 +98,7 @@ namespace ALROREN.Portal.Controllers
         public ActionResult Delete(int id)
         {
             var validacao = new DeParaTipoTituloCvmNegocio().Excluir(id);
-            return Json(new RSP<bool, string>(string.IsNullOrEmpty(validacao), validacao));
+            return Json(new JsonResponse<bool, string>(string.IsNullOrEmpty(validacao), validacao));
         }
 
         [HttpPost]

@@ -72,7 +72,7 @@ namespace ALROREN.Portal.Controllers
                 Dados = result.OrderBy(x=>x.DataProcessamento).ToList()
             });
 
-            return Json(new AjaxAttentionVM<Guid>(guid));
+            return Json(new GuidResult<Guid>(guid));
         }
 
         public FileResult GerarRelatorio(string guid)

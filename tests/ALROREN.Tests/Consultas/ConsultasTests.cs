@@ -107,7 +107,7 @@ namespace ALROREN.Tests.Consultas
             Assert.Equal(18.75m, dia.ValorPddApurado);
             Assert.Equal("Desenquadrado", dia.StatusPdd);
 
-            var guid = ((AjaxAttentionVM<Guid>)((JsonResult)controller.ChamarGeracaoRelatorio(Data.AddDays(-1), Data, c.Carteira.Id)).Data).Guid;
+            var guid = ((GuidResult<Guid>)((JsonResult)controller.ChamarGeracaoRelatorio(Data.AddDays(-1), Data, c.Carteira.Id)).Data).Guid;
             var pdf = (FileStreamResult)controller.GerarRelatorio(guid.ToString());
             Assert.Equal("application/pdf", pdf.ContentType);
             Assert.Equal("%PDF", new StreamReader(pdf.FileStream).ReadToEnd().Substring(0, 4));
