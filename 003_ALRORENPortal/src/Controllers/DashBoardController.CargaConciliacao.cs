@@ -215,63 +215,63 @@ namespace ALROREN.Portal.Controllers
                     {
                         var result = rows.Split(new char[1] { ';' }).ToList();
 
-                        var _controle = result[0] == null ? "" : result[0];
-                        var _seuNumeroFinal = result[1] == null ? "" : result[1];
-                        var _seuNumero = result[27] == null ? "" : result[27];
-                        var _seuNumeroOriginal = result[2] == null ? "" : result[2];
-                        var _docCedente = result[3] == null ? "" : result[3];
+                        var _nomeFundo = result[0] == null ? "" : result[0];
+                        var _docFundo = result[1] == null ? "" : result[1];
+                        var _dataReferenciaDuplicada = result[27] == null ? "" : result[27];
+                        var _nomeOriginador = result[2] == null ? "" : result[2];
+                        var _docOriginador = result[3] == null ? "" : result[3];
                         var _cedente = result[4] == null ? "" : result[4];
-                        var _docSacado = result[5] == null ? "" : result[5];
+                        var _cnpjCedente = result[5] == null ? "" : result[5];
                         var _sacado = result[6] == null ? "" : result[6];
-                        var _email1 = result[7] == null ? "" : result[7];
-                        var _email2 = result[17] == null ? "" : result[17];
-                        var _email3 = result[16] == null ? "" : result[16];
-                        var _nome = result[8] == null ? "" : result[8];
-                        var _tipoEmElnodor = result[9] == null ? "" : result[9];
-                        var _tipoTitulo = result[10] == null ? "" : result[10];
-                        var _numeroNota = result[11] == null ? "" : result[11];
-                        var _valorNominal = result[12] == null ? "" : result[12];
-                        var _valorPDD = result[22] == null ? "" : result[22];
-                        var _valorRecebido = result[27] == null ? "" : result[27];
-                        var _dataBoleto = result[23] == null ? "" : result[23];
-                        var _dataEmissao = result[13] == null ? "" : result[13];
-                        var _dataOcorrencia = result[14] == null ? "" : result[14];
-                        var _dataPrevisao = result[15] == null ? "" : result[15];
-                        var _dataRealizacao = result[19] == null ? "" : result[19];
-                        var _dataVencimento = result[20] == null ? "" : result[20];
-                        var _dataVencimentoOriginal = result[21] == null ? "" : result[21];
-                        var _contaCorrente = result[24] == null ? "" : result[24];
-                        var _valorLiquido = result[18] == null ? "" : result[18];
+                        var _cnpjSacado = result[7] == null ? "" : result[7];
+                        var _seuNumero = result[17] == null ? "" : result[17];
+                        var _numeroDocumento = result[16] == null ? "" : result[16];
+                        var _tipoRecebivel = result[8] == null ? "" : result[8];
+                        var _valorNominal = result[9] == null ? "" : result[9];
+                        var _valorPresente = result[10] == null ? "" : result[10];
+                        var _valorAquisicao = result[11] == null ? "" : result[11];
+                        var _valorPDD = result[12] == null ? "" : result[12];
+                        var _faixaPDD = result[22] == null ? "" : result[22];
+                        var _dataReferencia = result[27] == null ? "" : result[27];
+                        var _dataVencimentoOriginal = result[23] == null ? "" : result[23];
+                        var _dataVencimentoAjustada = result[13] == null ? "" : result[13];
+                        var _dataEmissao = result[14] == null ? "" : result[14];
+                        var _dataAquisicao = result[15] == null ? "" : result[15];
+                        var _prazo = result[19] == null ? "" : result[19];
+                        var _prazoAtual = result[20] == null ? "" : result[20];
+                        var _situacaoRecebivel = result[21] == null ? "" : result[21];
+                        var _taxaCessao = result[24] == null ? "" : result[24];
+                        var _taxaRecebivel = result[18] == null ? "" : result[18];
 
-                        decimal.TryParse(_tipoEmElnodor.LimparAspas(), out var _valorNominalConvert);
-                        decimal.TryParse(_tipoTitulo.LimparAspas(), out var _valorLiquidoConvert);
-                        decimal.TryParse(_valorLiquido.LimparAspas(), out var _taxaCessaoConvert);
-                        decimal.TryParse(_valorNominal.LimparAspas(), out var _valorPDDConvert);
+                        decimal.TryParse(_valorNominal.LimparAspas(), out var _valorNominalConvert);
+                        decimal.TryParse(_valorPresente.LimparAspas(), out var _valorPresenteConvert);
+                        decimal.TryParse(_taxaRecebivel.LimparAspas(), out var _taxaRecebivelConvert);
+                        decimal.TryParse(_valorPDD.LimparAspas(), out var _valorPDDConvert);
 
 
-                        var dataBoleto = Convert.ToDateTime(_dataBoleto);
-                        var dataEmissao = Convert.ToDateTime(_dataEmissao);
-                        var dataPrevisao = Convert.ToDateTime(_dataPrevisao);
-                        var dataRecebimento = Convert.ToDateTime(_valorRecebido);
+                        var dataVencimentoOriginal = Convert.ToDateTime(_dataVencimentoOriginal);
+                        var dataVencimentoAjustada = Convert.ToDateTime(_dataVencimentoAjustada);
+                        var dataAquisicao = Convert.ToDateTime(_dataAquisicao);
+                        var dataReferencia = Convert.ToDateTime(_dataReferencia);
 
                         var result_conciliacao = new ConciliacaoModel
                         {
                             Guid = Guid.NewGuid(),
                             IdCarteira = model.IdCarteira,
-                            Data = dataRecebimento,
-                            TipoTitulo = _nome,
-                            NumeroDocumento = _email3,
-                            CNPJCedente = _docSacado,
+                            Data = dataReferencia,
+                            TipoTitulo = _tipoRecebivel,
+                            NumeroDocumento = _numeroDocumento,
+                            CNPJCedente = _cnpjCedente,
                             NomeCedente = _cedente,
-                            CNPJSacado = _email1,
+                            CNPJSacado = _cnpjSacado,
                             NomeSacado = _sacado,
                             ValorNominal = _valorNominalConvert,
                             ValorPDD = _valorPDDConvert,
-                            ValorPresente = _valorLiquidoConvert,
-                            TaxaCessao = _taxaCessaoConvert,
-                            DataVencimento = dataEmissao,
-                            DataAquisicao = dataPrevisao,
-                            SeuNumero = _email2
+                            ValorPresente = _valorPresenteConvert,
+                            TaxaCessao = _taxaRecebivelConvert,
+                            DataVencimento = dataVencimentoAjustada,
+                            DataAquisicao = dataAquisicao,
+                            SeuNumero = _seuNumero
                         };
                         list.Add(result_conciliacao);
                     }
