@@ -133,22 +133,22 @@ namespace ALROREN.Portal.Controllers
 
                     var _tipoTitulo = arrayRow[0] == null ? "" : arrayRow[0];
                     var _controle = arrayRow[1] == null ? "" : arrayRow[1];
-                    var _referenciaCedente = arrayRow[17] == null ? "" : arrayRow[17];
-                    var _seuNumero = arrayRow[3] == null ? "" : arrayRow[3];
-                    var _docCedente = arrayRow[4] == null ? "" : arrayRow[4];
+                    var _dataReferencia = arrayRow[17] == null ? "" : arrayRow[17];
+                    var _coluna3 = arrayRow[3] == null ? "" : arrayRow[3];
+                    var _coluna4 = arrayRow[4] == null ? "" : arrayRow[4];
                     var _nomeCedente = arrayRow[5] == null ? "" : arrayRow[5];
-                    var _docSacado = arrayRow[6] == null ? "" : arrayRow[6];
+                    var _cnpjCedente = arrayRow[6] == null ? "" : arrayRow[6];
                     var _nomeSacado = arrayRow[7] == null ? "" : arrayRow[7];
-                    var _numeroNota = arrayRow[8] == null ? "" : arrayRow[8];
-                    var _valorRecebido = arrayRow[9] == null ? "" : arrayRow[9];
-                    var _valorPago = arrayRow[10] == null ? "" : arrayRow[10];
+                    var _cnpjSacado = arrayRow[8] == null ? "" : arrayRow[8];
+                    var _seuNumero = arrayRow[9] == null ? "" : arrayRow[9];
+                    var _numeroDocumento = arrayRow[10] == null ? "" : arrayRow[10];
                     var _tipoEmElnodor = arrayRow[11] == null ? "" : arrayRow[11];
-                    var _nome = arrayRow[12] == null ? "" : arrayRow[12];
-                    var _valorNominal = arrayRow[13] == null ? "" : arrayRow[13];
+                    var _valorNominal = arrayRow[12] == null ? "" : arrayRow[12];
+                    var _valorPresente = arrayRow[13] == null ? "" : arrayRow[13];
                     var _valorLiquido = arrayRow[14] == null ? "" : arrayRow[14];
                     var _valorPDD = arrayRow[15] == null ? "" : arrayRow[15];
                     var _contaCorrente = arrayRow[16] == null ? "" : arrayRow[16];
-                    var _dataBoleto = arrayRow[17] == null ? "" : arrayRow[17];
+                    var _dataReferenciaDuplicada = arrayRow[17] == null ? "" : arrayRow[17];
                     var _dataEmissao = arrayRow[18] == null ? "" : arrayRow[18];
                     var _dataOcorrencia = arrayRow[19] == null ? "" : arrayRow[19];
                     var _dataPrevisao = arrayRow[20] == null ? "" : arrayRow[20];
@@ -162,8 +162,8 @@ namespace ALROREN.Portal.Controllers
 
                     // When parsing fails, TryParse leaves 0, so unreadable amounts are stored as
                     // zero instead of rejecting the row.
-                    decimal.TryParse(_nome.LimparAspas(), out var _valorNominalConvert);
-                    decimal.TryParse(_valorNominal.LimparAspas(), out var _valorLiquidoConvert);
+                    decimal.TryParse(_valorNominal.LimparAspas(), out var _valorNominalConvert);
+                    decimal.TryParse(_valorPresente.LimparAspas(), out var _valorPresenteConvert);
                     decimal.TryParse(_taxaCessao.LimparAspas(), out var _taxaCessaoConvert);
                     decimal.TryParse(_valorPDD.LimparAspas(), out var _valorPDDConvert);
 
@@ -172,7 +172,7 @@ namespace ALROREN.Portal.Controllers
                     var dataEmissao = Convert.ToDateTime(_dataEmissao);
                     var dataOcorrencia = Convert.ToDateTime(_dataOcorrencia);
                     var dataRealizacao = Convert.ToDateTime(_dataRealizacao);
-                    var dataReferencia = Convert.ToDateTime(_referenciaCedente);
+                    var dataReferencia = Convert.ToDateTime(_dataReferencia);
 
                     var result_conciliacao = new ConciliacaoModel
                     {
@@ -180,18 +180,18 @@ namespace ALROREN.Portal.Controllers
                         IdCarteira = model.IdCarteira,
                         Data = dataReferencia,
                         TipoTitulo = _tipoEmElnodor,
-                        NumeroDocumento = _valorPago,
-                        CNPJCedente = _docSacado,
+                        NumeroDocumento = _numeroDocumento,
+                        CNPJCedente = _cnpjCedente,
                         NomeCedente = _nomeCedente,
-                        CNPJSacado = _numeroNota,
+                        CNPJSacado = _cnpjSacado,
                         NomeSacado = _nomeSacado,
                         ValorNominal = _valorNominalConvert,
                         ValorPDD = _valorPDDConvert,
-                        ValorPresente = _valorLiquidoConvert,
+                        ValorPresente = _valorPresenteConvert,
                         TaxaCessao = _taxaCessaoConvert,
                         DataVencimento = dataOcorrencia,
                         DataAquisicao = dataRealizacao,
-                        SeuNumero = _valorRecebido
+                        SeuNumero = _seuNumero
                     };
                     list.Add(result_conciliacao);
                 }
