@@ -319,28 +319,28 @@ namespace ALROREN.Portal.Controllers
                 var _seuNumero = row.GetCell(10 - posNIndexNetto) == null ? "" : row.GetCell(10 - posNIndexNetto).ToString();
                 var _tipoEmElnodor = row.GetCell(12 - posNIndexNetto) == null ? "" : row.GetCell(12 - posNIndexNetto).ToString();
                 var _valorNominal = row.GetCell(13 - posNIndexNetto) == null ? "" : row.GetCell(13 - posNIndexNetto).ToString();
-                var _nome = row.GetCell(14 - posNIndexNetto) == null ? "" : row.GetCell(14 - posNIndexNetto).ToString();
+                var _valorPresente = row.GetCell(14 - posNIndexNetto) == null ? "" : row.GetCell(14 - posNIndexNetto).ToString();
                 var _valorPDD = row.GetCell(16 - posNIndexNetto) == null ? "" : row.GetCell(16 - posNIndexNetto).ToString();
                 var _dataOcorrencia = row.GetCell(19 - posNIndexNetto) == null ? "" : row.GetCell(19 - posNIndexNetto).ToString();
                 var _dataPrevisao = row.GetCell(20 - posNIndexNetto) == null ? "" : row.GetCell(20 - posNIndexNetto).ToString();
                 var _dataRealizacao = row.GetCell(22 - posNIndexNetto) == null ? "" : row.GetCell(22 - posNIndexNetto).ToString();
                 var _dataVencimento = row.GetCell(21 - posNIndexNetto) == null ? "" : row.GetCell(21 - posNIndexNetto).ToString();
                 var _dataEmissao = row.GetCell(18 - posNIndexNetto) == null ? "" : row.GetCell(18 - posNIndexNetto).ToString();
-                var _dataBoleto = row.GetCell(27 - posNIndexNetto) == null ? "" : row.GetCell(27 - posNIndexNetto).ToString();
+                var _taxaCessao = row.GetCell(27 - posNIndexNetto) == null ? "" : row.GetCell(27 - posNIndexNetto).ToString();
 
                 decimal.TryParse(_valorNominal.LimparAspas(), out var _valorNominalConvert);
-                decimal.TryParse(_nome.LimparAspas(), out var _valorLiquidoConvert);
-                decimal.TryParse(_dataBoleto.LimparAspas(), out var _dataBoletoConvert);
+                decimal.TryParse(_valorPresente.LimparAspas(), out var _valorPresenteConvert);
+                decimal.TryParse(_taxaCessao.LimparAspas(), out var _taxaCessaoConvert);
                 decimal.TryParse(_valorPDD.LimparAspas(), out var _valorPDDConvert);
 
                 var dataOcorrencia = Convert.ToDateTime(_dataOcorrencia);
-                var dataVencimento = Convert.ToDateTime(_dataPrevisao);
+                var dataPrevisao = Convert.ToDateTime(_dataPrevisao);
                 var dataRealizacao = Convert.ToDateTime(_dataRealizacao);
                 var dataEmissao = Convert.ToDateTime(_dataEmissao);
 
                 // Days between the occurrence date and the forecast date. Example: the 1st to the
                 // 8th gives 7.
-                var diasDif = dataVencimento.Subtract(dataOcorrencia);
+                var diasDif = dataPrevisao.Subtract(dataOcorrencia);
                 var dias = diasDif.Days;
 
                 var result_conciliacao = new ConciliacaoModel
@@ -356,9 +356,9 @@ namespace ALROREN.Portal.Controllers
                     NomeSacado = _nomeSacado,
                     ValorNominal = _valorNominalConvert,
                     ValorPDD = _valorPDDConvert,
-                    ValorPresente = _valorLiquidoConvert,
-                    TaxaCessao = _dataBoletoConvert,
-                    DataVencimento = dias > 4 ? dataVencimento : dataOcorrencia,
+                    ValorPresente = _valorPresenteConvert,
+                    TaxaCessao = _taxaCessaoConvert,
+                    DataVencimento = dias > 4 ? dataPrevisao : dataOcorrencia,
                     DataAquisicao = dataRealizacao,
                     SeuNumero = _seuNumero
                 };
