@@ -392,30 +392,30 @@ namespace ALROREN.Portal.Controllers
                 var _nomeSacado = row.GetCell(9) == null ? "" : row.GetCell(9).ToString();
                 var _docSacado = row.GetCell(8) == null ? "" : row.GetCell(8).ToString();
                 var _numeroNota = row.GetCell(14) == null ? "" : row.GetCell(14).ToString();
-                var _seuNumero = row.GetCell(10) == null ? "" : row.GetCell(10).ToString();
-                var _valorPDD = row.GetCell(16) == null ? "" : row.GetCell(16).ToString();
-                var _tipoEmElnodor = row.GetCell(20) == null ? "" : row.GetCell(20).ToString();
-                var _valorNominal = row.GetCell(17) == null ? "" : row.GetCell(17).ToString();
+                var _tipoTitulo = row.GetCell(10) == null ? "" : row.GetCell(10).ToString();
+                var _valorNominal = row.GetCell(16) == null ? "" : row.GetCell(16).ToString();
+                var _valorPDD = row.GetCell(20) == null ? "" : row.GetCell(20).ToString();
+                var _valorPresente = row.GetCell(17) == null ? "" : row.GetCell(17).ToString();
                 var _valorLiquido = row.GetCell(15) == null ? "" : row.GetCell(15).ToString();
                 var _dataDigitacao = row.GetCell(23) == null ? "" : row.GetCell(23).ToString();
-                var _dataVencimento = row.GetCell(11) == null ? "" : row.GetCell(11).ToString();
+                var _dataAquisicao = row.GetCell(11) == null ? "" : row.GetCell(11).ToString();
                 var _dataVencimentoOriginal = row.GetCell(12) == null ? "" : row.GetCell(12).ToString();
 
 
 
                 var diasUteis = 0;
                 var dataVencimentoOriginal = Convert.ToDateTime(_dataVencimentoOriginal);
-                var dataVencimento = Convert.ToDateTime(_dataVencimento);
+                var dataAquisicao = Convert.ToDateTime(_dataAquisicao);
                 var dataDigitacao = Convert.ToDateTime(_dataDigitacao);
                 // Calendar days from the acquisition date to the original due date. Example: from
                 // the 1st to the 31st gives 30, before non-working days are taken off.
-                var diasDif = dataVencimentoOriginal.Subtract(dataVencimento);
+                var diasDif = dataVencimentoOriginal.Subtract(dataAquisicao);
                 var dias = diasDif.Days;
 
                 // Counts the non-working dates that fall inside the range, with both ends
                 // included. They are subtracted from the calendar-day gap so that dias counts
                 // business days only.
-                var naoUteis = dataDiasNaoUteis.Where(x => x.Data >= dataVencimento && x.Data <= dataVencimentoOriginal).Count();
+                var naoUteis = dataDiasNaoUteis.Where(x => x.Data >= dataAquisicao && x.Data <= dataVencimentoOriginal).Count();
 
                 dias = dias - naoUteis;
                 double va = 0;
@@ -424,7 +424,7 @@ namespace ALROREN.Portal.Controllers
 
                 if (_valorLiquido != "")
                 {
-                    va = (Convert.ToDouble(_valorPDD) / Convert.ToDouble(_valorLiquido)) - 1;
+                    va = (Convert.ToDouble(_valorNominal) / Convert.ToDouble(_valorLiquido)) - 1;
 
                     // The rate is compounded only when PDD exceeds the present value and the
                     // business-day count is not zero. Otherwise TaxaCessao is saved as 0.
@@ -438,16 +438,16 @@ namespace ALROREN.Portal.Controllers
                     }
                 }
 
-                decimal.TryParse(_valorPDD, out var _valorNominalConvert);
-                decimal.TryParse(_valorNominal, out var _valorLiquidoConvert);
-                decimal.TryParse(_tipoEmElnodor, out var _valorPDDConvert);
+                decimal.TryParse(_valorNominal, out var _valorNominalConvert);
+                decimal.TryParse(_valorPresente, out var _valorPresenteConvert);
+                decimal.TryParse(_valorPDD, out var _valorPDDConvert);
 
                 var result_conciliacao = new ConciliacaoModel
                 {
                     Guid = Guid.NewGuid(),
                     IdCarteira = model.IdCarteira,
                     Data = dataDigitacao,
-                    TipoTitulo = _seuNumero,
+                    TipoTitulo = _tipoTitulo,
                     NumeroDocumento = _numeroNota,
                     CNPJCedente = _docCedente,
                     NomeCedente = _nomeCedente,
@@ -455,10 +455,10 @@ namespace ALROREN.Portal.Controllers
                     NomeSacado = _nomeSacado,
                     ValorNominal = _valorNominalConvert,
                     ValorPDD = _valorPDDConvert,
-                    ValorPresente = _valorLiquidoConvert,
+                    ValorPresente = _valorPresenteConvert,
                     TaxaCessao = (decimal)tmedia,
                     DataVencimento = dataVencimentoOriginal,
-                    DataAquisicao = dataVencimento
+                    DataAquisicao = dataAquisicao
                 };
                 list.Add(result_conciliacao);
             }
