@@ -513,52 +513,52 @@ namespace ALROREN.Portal.Controllers
                 if (row == null) continue;
                 if (row.Cells.All(d => d.CellType == CellType.Blank)) continue;
 
-                var _dataAquisicao = row.GetCell(0) == null ? "" : row.GetCell(0).ToString();
+                var _dataPosicao = row.GetCell(0) == null ? "" : row.GetCell(0).ToString();
                 var _idCarteira = row.GetCell(1) == null ? "" : row.GetCell(1).ToString();
-                var _tipoEmElnodor = row.GetCell(2) == null ? "" : row.GetCell(2).ToString();
+                var _tipoTitulo = row.GetCell(2) == null ? "" : row.GetCell(2).ToString();
                 var _numeroNota = row.GetCell(3) == null ? "" : row.GetCell(3).ToString();
                 var _seuNumero = row.GetCell(4) == null ? "" : row.GetCell(4).ToString();
                 var _docCedente = row.GetCell(5) == null ? "" : row.GetCell(5).ToString();
                 var _nomeCedente = row.GetCell(6) == null ? "" : row.GetCell(6).ToString();
                 var _docSacado = row.GetCell(7) == null ? "" : row.GetCell(7).ToString();
                 var _nomeSacado = row.GetCell(8) == null ? "" : row.GetCell(8).ToString();
-                var _dataVencimentoOriginal = row.GetCell(11) == null ? "" : row.GetCell(11).ToString();
-                var _dataVencimento = row.GetCell(10) == null ? "" : row.GetCell(10).ToString();
+                var _dataVencimento = row.GetCell(11) == null ? "" : row.GetCell(11).ToString();
+                var _dataAquisicao = row.GetCell(10) == null ? "" : row.GetCell(10).ToString();
                 var _taxa = row.GetCell(12) == null ? "" : row.GetCell(12).ToString();
                 var _valorNominal = row.GetCell(13) == null ? "" : row.GetCell(13).ToString();
-                var _valorLiquido = row.GetCell(14) == null ? "" : row.GetCell(14).ToString();
+                var _valorPresente = row.GetCell(14) == null ? "" : row.GetCell(14).ToString();
                 var _valorPDD = row.GetCell(15) == null ? "" : row.GetCell(15).ToString();
 
                 // i is the zero-based sheet index, so the line number reported here is one less
                 // than the line number the spreadsheet program shows.
-                if (string.IsNullOrEmpty(_dataAquisicao)) throw new Exception($"Data posição não informada. Linha: {i}");
+                if (string.IsNullOrEmpty(_dataPosicao)) throw new Exception($"Data posição não informada. Linha: {i}");
                 if (string.IsNullOrEmpty(_idCarteira)) throw new Exception($"IdCarteira não informada. Linha: {i}");
-                if (string.IsNullOrEmpty(_tipoEmElnodor)) throw new Exception($"Tipo Titulo não informado. Linha: {i}");
+                if (string.IsNullOrEmpty(_tipoTitulo)) throw new Exception($"Tipo Titulo não informado. Linha: {i}");
                 if (string.IsNullOrEmpty(_numeroNota)) throw new Exception($"Nr Doc não informado. Linha: {i}");
                 if (string.IsNullOrEmpty(_docCedente)) throw new Exception($"Documento Cednete não informado. Linha: {i}");
                 if (string.IsNullOrEmpty(_docSacado)) throw new Exception($"Documento Sacado não informado. Linha: {i}");
-                if (string.IsNullOrEmpty(_dataVencimento)) throw new Exception($"Data Aquisição não informada. Linha: {i}");
-                if (string.IsNullOrEmpty(_dataVencimentoOriginal)) throw new Exception($"Data Vencimento não informada. Linha: {i}");
+                if (string.IsNullOrEmpty(_dataAquisicao)) throw new Exception($"Data Aquisição não informada. Linha: {i}");
+                if (string.IsNullOrEmpty(_dataVencimento)) throw new Exception($"Data Vencimento não informada. Linha: {i}");
                 if (string.IsNullOrEmpty(_taxa)) throw new Exception($"Taxa AA não informada. Linha: {i}");
                 if (string.IsNullOrEmpty(_valorNominal)) throw new Exception($"Valor Nominal não informado. Linha: {i}");
-                if (string.IsNullOrEmpty(_valorLiquido)) throw new Exception($"Valor Presente não informado. Linha: {i}");
+                if (string.IsNullOrEmpty(_valorPresente)) throw new Exception($"Valor Presente não informado. Linha: {i}");
                 if (string.IsNullOrEmpty(_valorPDD)) throw new Exception($"Valor PDD não informado. Linha: {i}");
 
                 // The comparison is textual, so the cell must render exactly as the selected
                 // portfolio id, with no decimals or padding.
                 if (_idCarteira != model.IdCarteira.ToString()) throw new Exception($"Id carteira diferente da carteira selecionada. Linha: {i}");
 
+                DateTime dataPosicao;
                 DateTime dataAquisicao;
                 DateTime dataVencimento;
-                DateTime dataVencimentoOriginal;
 
                 // Conversion errors are rethrown with a readable message. The message does not
                 // include the row number.
                 try
                 {
-                    dataAquisicao = Convert.ToDateTime(_dataAquisicao);
-                    dataVencimentoOriginal = Convert.ToDateTime(_dataVencimentoOriginal);
+                    dataPosicao = Convert.ToDateTime(_dataPosicao);
                     dataVencimento = Convert.ToDateTime(_dataVencimento);
+                    dataAquisicao = Convert.ToDateTime(_dataAquisicao);
                 }
                 catch (Exception)
                 {
@@ -575,14 +575,14 @@ namespace ALROREN.Portal.Controllers
                     throw new Exception($"IdCarteira com formato inválido");
                 }
 
-                decimal taxa, valorNominal, valorLiquido, valorPDD;
+                decimal taxa, valorNominal, valorPresente, valorPDD;
                 try
                 {
 
                      // Convert.ToDecimal uses the current culture for the decimal separator.
                      taxa = Convert.ToDecimal(_taxa);
                      valorNominal = Convert.ToDecimal(_valorNominal);
-                     valorLiquido = Convert.ToDecimal(_valorLiquido);
+                     valorPresente = Convert.ToDecimal(_valorPresente);
                      valorPDD = Convert.ToDecimal(_valorPDD);
                 }
                 catch (Exception)
@@ -596,8 +596,8 @@ namespace ALROREN.Portal.Controllers
                 {
                     Guid = Guid.NewGuid(),
                     IdCarteira = IdCarteira,
-                    Data = dataAquisicao,
-                    TipoTitulo = _tipoEmElnodor,
+                    Data = dataPosicao,
+                    TipoTitulo = _tipoTitulo,
                     NumeroDocumento = _numeroNota,
                     CNPJCedente = _docCedente,
                     NomeCedente = _nomeCedente,
@@ -605,10 +605,10 @@ namespace ALROREN.Portal.Controllers
                     NomeSacado = _nomeSacado,
                     ValorNominal = valorNominal,
                     ValorPDD = valorPDD,
-                    ValorPresente = valorLiquido,
+                    ValorPresente = valorPresente,
                     TaxaCessao = taxa,
-                    DataVencimento = dataVencimentoOriginal,
-                    DataAquisicao = dataVencimento,
+                    DataVencimento = dataVencimento,
+                    DataAquisicao = dataAquisicao,
                     SeuNumero = _seuNumero
                 };
                 list.Add(result_conciliacao);
