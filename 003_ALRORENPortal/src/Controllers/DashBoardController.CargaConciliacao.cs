@@ -634,31 +634,31 @@ namespace ALROREN.Portal.Controllers
                 if (row == null) continue;
                 if (row.Cells.All(d => d.CellType == CellType.Blank)) continue;
 
-                var _dataAquisicao = row.GetCell(0) == null ? "" : row.GetCell(0).ToString();
+                var _dataPosicao = row.GetCell(0) == null ? "" : row.GetCell(0).ToString();
                 var _idCarteira = row.GetCell(1) == null ? "" : row.GetCell(1).ToString();
                 var _numeroNota = row.GetCell(2) == null ? "" : row.GetCell(2).ToString();
                 var _seuNumero = row.GetCell(3) == null ? "" : row.GetCell(3).ToString();
                 var _taxa = row.GetCell(4) == null ? "" : row.GetCell(4).ToString();
                 var _valorNominal = row.GetCell(5) == null ? "" : row.GetCell(5).ToString();
-                var _valorLiquido = row.GetCell(6) == null ? "" : row.GetCell(6).ToString();
+                var _valorPresente = row.GetCell(6) == null ? "" : row.GetCell(6).ToString();
                 var _valorPDD = row.GetCell(7) == null ? "" : row.GetCell(7).ToString();
 
                 // The simple layout requires only position date, portfolio, document number, rate
                 // and the three amounts. Seu número may be empty.
-                if (string.IsNullOrEmpty(_dataAquisicao)) throw new Exception($"Data posição não informada. Linha: {i}");
+                if (string.IsNullOrEmpty(_dataPosicao)) throw new Exception($"Data posição não informada. Linha: {i}");
                 if (string.IsNullOrEmpty(_idCarteira)) throw new Exception($"IdCarteira não informada. Linha: {i}");
                 if (string.IsNullOrEmpty(_numeroNota)) throw new Exception($"Nr Doc não informado. Linha: {i}");
                 if (string.IsNullOrEmpty(_taxa)) throw new Exception($"Taxa AA não informada. Linha: {i}");
                 if (string.IsNullOrEmpty(_valorNominal)) throw new Exception($"Valor Nominal não informado. Linha: {i}");
-                if (string.IsNullOrEmpty(_valorLiquido)) throw new Exception($"Valor Presente não informado. Linha: {i}");
+                if (string.IsNullOrEmpty(_valorPresente)) throw new Exception($"Valor Presente não informado. Linha: {i}");
                 if (string.IsNullOrEmpty(_valorPDD)) throw new Exception($"Valor PDD não informado. Linha: {i}");
 
                 if (_idCarteira != model.IdCarteira.ToString()) throw new Exception($"Id carteira diferente da carteira selecionada. Linha: {i}");
 
-                DateTime dataAquisicao;
+                DateTime dataPosicao;
                 try
                 {
-                    dataAquisicao = Convert.ToDateTime(_dataAquisicao);
+                    dataPosicao = Convert.ToDateTime(_dataPosicao);
                 }
                 catch (Exception)
                 {
@@ -675,13 +675,13 @@ namespace ALROREN.Portal.Controllers
                     throw new Exception($"IdCarteira com formato inválido");
                 }
 
-                decimal taxa, valorNominal, valorLiquido, valorPDD;
+                decimal taxa, valorNominal, valorPresente, valorPDD;
                 try
                 {
 
                     taxa = Convert.ToDecimal(_taxa);
                     valorNominal = Convert.ToDecimal(_valorNominal);
-                    valorLiquido = Convert.ToDecimal(_valorLiquido);
+                    valorPresente = Convert.ToDecimal(_valorPresente);
                     valorPDD = Convert.ToDecimal(_valorPDD);
                 }
                 catch (Exception)
@@ -695,7 +695,7 @@ namespace ALROREN.Portal.Controllers
                 {
                     Guid = Guid.NewGuid(),
                     IdCarteira = IdCarteira,
-                    Data = dataAquisicao,
+                    Data = dataPosicao,
                     TipoTitulo = "",
                     NumeroDocumento = _numeroNota,
                     CNPJCedente = "",
@@ -704,10 +704,10 @@ namespace ALROREN.Portal.Controllers
                     NomeSacado = "",
                     ValorNominal = valorNominal,
                     ValorPDD = valorPDD,
-                    ValorPresente = valorLiquido,
+                    ValorPresente = valorPresente,
                     TaxaCessao = taxa,
-                    DataVencimento = dataAquisicao,
-                    DataAquisicao = dataAquisicao,
+                    DataVencimento = dataPosicao,
+                    DataAquisicao = dataPosicao,
                     SeuNumero = _seuNumero
                 };
                 list.Add(result_conciliacao);
