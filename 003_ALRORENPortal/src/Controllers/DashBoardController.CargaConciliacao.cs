@@ -426,11 +426,11 @@ namespace ALROREN.Portal.Controllers
                 {
                     va = (Convert.ToDouble(_valorNominal) / Convert.ToDouble(_valorLiquido)) - 1;
 
-                    // The rate is compounded only when PDD exceeds the present value and the
+                    // The rate is compounded only when the nominal value exceeds _valorLiquido and the
                     // business-day count is not zero. Otherwise TaxaCessao is saved as 0.
                     if (va > 0 && dias != 0)
                     {
-                        // Worked example: PDD 105 over present value 100 gives va = 0.05. With
+                        // Worked example: nominal value 105 over _valorLiquido 100 gives va = 0.05. With
                         // dias = 20, vp = 1.05^(1/20) - 1 ≈ 0.00244 per day, and tmedia =
                         // 1.00244^252 - 1 ≈ 0.849, an annual rate on a 252-day year.
                         vp = (Math.Pow((va + 1), (1 / Convert.ToDouble(dias)))) - 1;
