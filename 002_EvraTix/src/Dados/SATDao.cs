@@ -2,12 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using System.Globalization;
 using System.Linq;
 using Dapper;
 using AtlasRec.Negocio.Helpers;
 using System.Collections;
 using System.Linq.Expressions;
 using System.Net.Http;
+using System.Text.RegularExpressions;
 using EvraTix.Services;
 
 
@@ -128,8 +130,9 @@ namespace EvraTix.Dados
             {
                 try
                 {
-                    string sqlQuery = string.Format(SqlQuery.GetQuery(nomeQuery), param);
-                    var results = _apiClient.ExecuteQueryAsync<T>(sqlQuery, null, this.stringConnection).GetAwaiter().GetResult();
+                    var parametros = new Dictionary<string, object>();
+                    string sqlQuery = Parametrizar(SqlQuery.GetQuery(nomeQuery), param, parametros);
+                    var results = _apiClient.ExecuteQueryAsync<T>(sqlQuery, parametros, this.stringConnection).GetAwaiter().GetResult();
                     return results.FirstOrDefault();
                 }
                 catch (Exception ex)
@@ -141,12 +144,13 @@ namespace EvraTix.Dados
             {
                 try
                 {
-                    string sqlQuery = string.Format(SqlQuery.GetQuery(nomeQuery), param);
+                    var parametros = new Dictionary<string, object>();
+                    string sqlQuery = Parametrizar(SqlQuery.GetQuery(nomeQuery), param, parametros);
 
                     conexaoBD = new SqlConnection(this.stringConnection);
                     conexaoBD.Open();
                     
-                    var resultadoFromDb = conexaoBD.Query<T>(sqlQuery, commandTimeout: int.MaxValue);
+                    var resultadoFromDb = conexaoBD.Query<T>(sqlQuery, parametros, commandTimeout: int.MaxValue);
                     
                     return resultadoFromDb.FirstOrDefault();
                 }
@@ -167,8 +171,9 @@ namespace EvraTix.Dados
             {
                 try
                 {
-                    string sqlQuery = string.Format(SqlQuery.GetQuery(nomeQuery), param);
-                    return _apiClient.ExecuteQueryAsync<T>(sqlQuery, null, this.stringConnection).GetAwaiter().GetResult();
+                    var parametros = new Dictionary<string, object>();
+                    string sqlQuery = Parametrizar(SqlQuery.GetQuery(nomeQuery), param, parametros);
+                    return _apiClient.ExecuteQueryAsync<T>(sqlQuery, parametros, this.stringConnection).GetAwaiter().GetResult();
                 }
                 catch (Exception)
                 {
@@ -179,11 +184,12 @@ namespace EvraTix.Dados
             {
                 try
                 {
-                    string sqlQuery = string.Format(SqlQuery.GetQuery(nomeQuery), param);
+                    var parametros = new Dictionary<string, object>();
+                    string sqlQuery = Parametrizar(SqlQuery.GetQuery(nomeQuery), param, parametros);
 
                     conexaoBD = new SqlConnection(this.stringConnection);
                     conexaoBD.Open();
-                    var resultadoFromDb = conexaoBD.Query<T>(sqlQuery, commandTimeout: int.MaxValue);
+                    var resultadoFromDb = conexaoBD.Query<T>(sqlQuery, parametros, commandTimeout: int.MaxValue);
 
                     return resultadoFromDb.ToList();
                 }
@@ -196,6 +202,31 @@ namespace EvraTix.Dados
                     conexaoBD.Close();
                 }
             }
+        }
+
+        /// <summary>
+        /// Troca cada {n} da query nomeada pelo parâmetro @pn com o valor param[n], para que nenhum valor entre no texto do SQL:
+        /// '{n}' vira @pn (texto) e dentro de um literal ('%{n}%') vira ' + @pn + '; fora de aspas o valor vai como número,
+        /// como o literal que era (TOP {n} vira TOP (@pn)), e IN ({n}), uma lista separada por vírgulas, vira um parâmetro por item
+        /// </summary>
+        private static string Parametrizar(string query, string[] param, Dictionary<string, object> parametros)
+        {
+            string Parametro(string nome, string valor, bool numero)
+            {
+                parametros["@p" + nome] = numero && int.TryParse(valor, NumberStyles.Integer, CultureInfo.InvariantCulture, out var inteiro) ? inteiro
+                    : numero && decimal.TryParse(valor, NumberStyles.Integer | NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out var numeroDecimal) ? numeroDecimal
+                    : (object)(valor ?? "");
+                return "@p" + nome;
+            }
+            string Valor(Group n) => param[int.Parse(n.Value)];
+
+            return Regex.Replace(query, @"'\{(?<texto>\d+)\}'|'(?:[^']|'')*'|(?<=\bIN\s*\(\s*)\{(?<lista>\d+)\}|(?<=\bTOP\s+)\{(?<top>\d+)\}|\{(?<numero>\d+)\}", m =>
+                m.Groups["texto"].Success ? Parametro(m.Groups["texto"].Value, Valor(m.Groups["texto"]), false)
+                : m.Groups["lista"].Success ? string.Join(", ", (Valor(m.Groups["lista"]) ?? "").Split(',').Select((item, i) => Parametro(m.Groups["lista"].Value + "_" + i, item, true)))
+                : m.Groups["top"].Success ? "(" + Parametro(m.Groups["top"].Value, Valor(m.Groups["top"]), true) + ")"
+                : m.Groups["numero"].Success ? Parametro(m.Groups["numero"].Value, Valor(m.Groups["numero"]), true)
+                : Regex.Replace(m.Value, @"\{(\d+)\}", p => "' + " + Parametro(p.Groups[1].Value, Valor(p.Groups[1]), false) + " + '"),
+                RegexOptions.IgnoreCase);
         }
 
         public IEnumerable<T> ConsultaWithQueryParam<T>(string query)

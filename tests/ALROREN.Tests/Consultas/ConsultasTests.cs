@@ -88,6 +88,25 @@ namespace ALROREN.Tests.Consultas
         }
 
         [Fact]
+        public void Movimentacao_procura_o_cedente_pelo_nome_com_apostrofo()
+        {
+            var c = new CarteiraConsultas(Data);
+            var nome = "D'Avila " + c.Sufixo;
+            using (var repositorio = new Repositorio<DadosRecCalculadoModel>())
+            {
+                var titulo = repositorio.Find(c.AVencer.Id);
+                titulo.NomeCedente = nome;
+                repositorio.Atualizar(titulo);
+                repositorio.Commit();
+            }
+            var controller = CarteiraConsultas.Controller(new MovimentacaoController(), "Movimentacao/Index");
+
+            var cedentes = (IEnumerable<object>)((JsonResult)controller.ProcurarCedente(nome)).Data;
+
+            Assert.Equal(nome, new System.Web.Routing.RouteValueDictionary(Assert.Single(cedentes))["text"]);
+        }
+
+        [Fact]
         public void Monitoramento_aponta_o_limite_de_pdd_estourado_e_gera_o_relatorio()
         {
             var c = new CarteiraConsultas(Data);
