@@ -329,36 +329,40 @@ namespace EvraTix
             }
 
 
+            //Cotistas selecionados: um parâmetro por código da lista, que não entra no texto das queries
+            var cotistas = model.CotistasSelecionados.Split(',').Select((cotista, i) => new { Nome = "@cotista" + i, Valor = (object)cotista }).ToDictionary(x => x.Nome, x => x.Valor);
+            var listaCotistas = string.Join(", ", cotistas.Keys);
+
             //CLiente
             var queryCliente = queries.Cliente;
-            queryCliente = string.Format(queryCliente, model.IdCarteira, model.CotistasSelecionados, _dbAut);
-            var clienteTable = _dao.Consulta(queryCliente, cnPAS);
+            queryCliente = string.Format(queryCliente, model.IdCarteira, listaCotistas, _dbAut);
+            var clienteTable = _dao.Consulta(queryCliente, cnPAS, cotistas);
 
             //Cliente Complemento
             var queryClienteComplemento = queries.ClienteComplemento;
-            queryClienteComplemento = string.Format(queryClienteComplemento, model.IdCarteira, model.CotistasSelecionados, _dbAut);
+            queryClienteComplemento = string.Format(queryClienteComplemento, model.IdCarteira, listaCotistas, _dbAut);
             var clienteComplemento = _dao.Consulta(queryClienteComplemento, cnBsMapping);
 
 
             //Conta Externa
             var queryContaExterna = queries.ContaExterna;
-            queryContaExterna = string.Format(queryContaExterna, model.IdCarteira, model.CotistasSelecionados);
-            var resultadoContaExterna = _dao.Consulta(queryContaExterna, cnPAS);
+            queryContaExterna = string.Format(queryContaExterna, model.IdCarteira, listaCotistas);
+            var resultadoContaExterna = _dao.Consulta(queryContaExterna, cnPAS, cotistas);
 
             //Cotista 
             var queryCotistaTitular = queries.Cotista;
-            queryCotistaTitular = string.Format(queryCotistaTitular, model.IdCarteira, model.CotistasSelecionados);
-            var retornoCotistaTitular = _dao.Consulta(queryCotistaTitular, cnPAS);
+            queryCotistaTitular = string.Format(queryCotistaTitular, model.IdCarteira, listaCotistas);
+            var retornoCotistaTitular = _dao.Consulta(queryCotistaTitular, cnPAS, cotistas);
 
             //Cotista CoTitular
             var queryCotistaCoTitular = queries.CotistaCoTitular;
-            queryCotistaCoTitular = string.Format(queryCotistaCoTitular, model.IdCarteira, model.CotistasSelecionados);
-            var retornoCotistaCoTitular = _dao.Consulta(queryCotistaCoTitular, cnPAS);
+            queryCotistaCoTitular = string.Format(queryCotistaCoTitular, model.IdCarteira, listaCotistas);
+            var retornoCotistaCoTitular = _dao.Consulta(queryCotistaCoTitular, cnPAS, cotistas);
 
             //Endereco
             var queryEndereco = queries.Endereco;
-            queryEndereco = string.Format(queryEndereco, model.IdCarteira, model.CotistasSelecionados);
-            var retornoEndereco = _dao.Consulta(queryEndereco, cnPAS);
+            queryEndereco = string.Format(queryEndereco, model.IdCarteira, listaCotistas);
+            var retornoEndereco = _dao.Consulta(queryEndereco, cnPAS, cotistas);
 
             //Gerando arquivo
             var ms = new MemoryStream();

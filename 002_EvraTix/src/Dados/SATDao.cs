@@ -51,7 +51,7 @@ namespace EvraTix.Dados
         /// Método da classe Acesso Que executa comandos SELECT <returns>Retorna um DataTable</returns>
         /// </summary>
         /// <param name="consulaSQL">Comando SQL</param>
-        public DataTable Consulta(string consulaSQL, string strConn)
+        public DataTable Consulta(string consulaSQL, string strConn, Dictionary<string, object> parametros = null)
         {
             //Cria a tabela que será preenchida na consulta
             DataTable tabela = new DataTable();
@@ -62,6 +62,8 @@ namespace EvraTix.Dados
                 conexaoBD.Open();
                 //Monta a string de execução da consulta
                 SqlCommand sqlExec = new SqlCommand(consulaSQL, conexaoBD);
+                //Passa os valores da consulta como parâmetros
+                foreach (var parametro in parametros ?? new Dictionary<string, object>()) sqlExec.Parameters.AddWithValue(parametro.Key, parametro.Value);
                 //Cria a consulta (DataAdpater) para leitura da tabela
                 SqlDataAdapter adapter = new SqlDataAdapter(sqlExec);
                 //Realiza a consulta Fill (tabela origem)
