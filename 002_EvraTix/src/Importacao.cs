@@ -81,17 +81,16 @@ namespace EvraTix
 
             try
             {
-                var query = queries.ImportarCotista;
-                query = string.Format(query, cotPai, cotFilho);
+                //queries nomeadas: os códigos do arquivo vão como parâmetros
+                var query = "ImportarCotista";
 
-                var queryCC = queries.ImportarCotistaCC;
-                queryCC = string.Format(queryCC, cotPai, cotFilho);
+                var queryCC = "ImportarCotistaCC";
 
                 //cria o cotista
                 var retCotista = new ImportacaoCotista();
                 try
                 {
-                    retCotista = _dao.Consulta<ImportacaoCotista>(query, cnPAS).FirstOrDefault();
+                    retCotista = new SATDao(cnPAS).Consulta<ImportacaoCotista>(query, cotPai, cotFilho).FirstOrDefault();
                 }
                 catch (Exception ex)
                 {
@@ -103,7 +102,7 @@ namespace EvraTix
                 var retCC = new ImportacaoCotista();
                 try
                 {
-                    retCC = _dao.Consulta<ImportacaoCotista>(queryCC, cnPAS).FirstOrDefault();
+                    retCC = new SATDao(cnPAS).Consulta<ImportacaoCotista>(queryCC, cotPai, cotFilho).FirstOrDefault();
                 }   
                 catch (Exception ex)
                 {

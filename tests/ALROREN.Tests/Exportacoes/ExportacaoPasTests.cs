@@ -77,5 +77,19 @@ namespace ALROREN.Tests.Exportacoes
                 Assert.All(cotistas, x => Assert.Contains(x, texto));
             }
         }
+
+        [Fact]
+        public void Importacao_de_cotistas_cria_o_cotista_de_cada_linha_a_partir_do_cotista_de_origem()
+        {
+            var origem = new System.Random().Next(1000000, 1000000000);
+            var novo = origem + 1000000000;
+            DadosExportacao.ExecutarPas("INSERT INTO Cotista (IdCotista, Nome, Cpfcnpj) VALUES (@i, @n, '12345678909')", ("@i", origem), ("@n", DadosExportacao.Unico("Cotista ")));
+            GravarConfiguracaoPas();
+            var arquivo = new System.IO.StreamReader(new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes(origem + ";" + novo + "\n")));
+
+            var importados = new EvraTix.Importacao().ImportarCotista(arquivo);
+
+            Assert.Equal("Cotista " + novo + " criado com sucesso", Assert.Single(importados).Status);
+        }
     }
 }
