@@ -91,6 +91,7 @@ namespace EvraTix
                 try
                 {
                     retCotista = new SATDao(cnPAS).Consulta<ImportacaoCotista>(query, cotPai, cotFilho).FirstOrDefault();
+                    if (retCotista.Status != "OK") erro += " Cotista de origem " + cotPai + " não encontrado.";
                 }
                 catch (Exception ex)
                 {

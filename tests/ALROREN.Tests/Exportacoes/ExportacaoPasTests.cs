@@ -91,5 +91,17 @@ namespace ALROREN.Tests.Exportacoes
 
             Assert.Equal("Cotista " + novo + " criado com sucesso", Assert.Single(importados).Status);
         }
+
+        [Fact]
+        public void Importacao_de_cotistas_com_cotista_de_origem_inexistente_nao_cria_o_cotista()
+        {
+            var origem = new System.Random().Next(1000000, 1000000000);
+            GravarConfiguracaoPas();
+            var arquivo = new System.IO.StreamReader(new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes(origem + ";" + (origem + 1000000000) + "\n")));
+
+            var importados = new EvraTix.Importacao().ImportarCotista(arquivo);
+
+            Assert.Equal("Cotista não criado", Assert.Single(importados).Status);
+        }
     }
 }
