@@ -213,7 +213,7 @@ namespace EvraTix
                 return;
 
             string pIis = AppSettingsProvider.Get("AplicationIIS");
-            var url = $"{HttpContext.Current.Request.Url.Scheme}://{HttpContext.Current.Request.Url.Authority}";
+            var url = AppSettingsProvider.Get("PortalUrl");
             if (!string.IsNullOrEmpty(pIis)) url += "/" + pIis + "/";
 
             var bodyModelo = $"<p>Seja bem vindo {model.Nome}! Acesse a plataforma de gestão de recebívei através das credencias abaixo:</p>{Environment.NewLine}";
@@ -234,7 +234,7 @@ namespace EvraTix
                 return;
 
             string pIis = AppSettingsProvider.Get("AplicationIIS");
-            var url = $"{HttpContext.Current.Request.Url.Scheme}://{HttpContext.Current.Request.Url.Authority}";
+            var url = AppSettingsProvider.Get("PortalUrl");
             url += string.IsNullOrEmpty(pIis) ? "/" : "/" + pIis + "/";
             // Adicionar o link de ativação com hash
             string hash = $"{model.Id}${model.Email}".EncodeTo64();
@@ -414,7 +414,7 @@ namespace EvraTix
             var token = GerarTokenRecuperacaoSenha(emailOuLogin);
 
             string pIis = AppSettingsProvider.Get("AplicationIIS");
-            var baseUrl = $"{HttpContext.Current.Request.Url.Scheme}://{HttpContext.Current.Request.Url.Authority}";
+            var baseUrl = AppSettingsProvider.Get("PortalUrl");
             baseUrl += string.IsNullOrEmpty(pIis) ? "/" : "/" + pIis + "/";
 
             var resetUrl = $"{baseUrl}Login/RedefinirSenha?token={System.Web.HttpUtility.UrlEncode(token)}";

@@ -141,6 +141,20 @@ namespace ALROREN.Tests.Administracao
         }
 
         [Fact]
+        public void EsqueciSenha_pedido_por_outro_nome_do_servidor_manda_o_link_do_endereco_do_portal()
+        {
+            var login = Admin.Unico("usu");
+            Criar(NovoUsuario(login));
+            var controller = Admin.Controller(new LoginController(), null, out var contexto, "http://servidor-interno/Login/EsqueciSenha");
+
+            Admin.NoContexto(contexto, () => controller.EsqueciSenha(login));
+
+            var email = Admin.Email(login + "@teste.local", "Recupera");
+            var corpo = Encoding.UTF8.GetString(Convert.FromBase64String(email.Substring(email.IndexOf("\r\n\r\n") + 4)));
+            Assert.StartsWith("http://localhost/Login/RedefinirSenha?token=", Regex.Match(corpo, "href='([^']*)'").Groups[1].Value);
+        }
+
+        [Fact]
         public void Criar_recusa_a_senha_fora_da_regra_e_o_login_repetido()
         {
             var login = Admin.Unico("usu");
