@@ -91,7 +91,8 @@ namespace EvraTix
             {
                 var record = _repositorio.First(x => (x.Login == login));
 
-                record.Senha = GetPasswordHash(record.Login, senha, "b538d0ea");
+                record.Salt = Guid.NewGuid().ToString("N");
+                record.Senha = GetPasswordHash(record.Login, senha, record.Salt);
                 record.DataAlteracaoSenha = DateTime.Now;
                 _repositorio.Atualizar(record);
                 _repositorio.Commit();
@@ -115,8 +116,8 @@ namespace EvraTix
 
             EnviarEmailBoasVindas(model);
 
-            model.Senha = GetPasswordHash(model.Login, model.Senha, "b538d0ea");
-            model.Salt = "b538d0ea";
+            model.Salt = Guid.NewGuid().ToString("N");
+            model.Senha = GetPasswordHash(model.Login, model.Senha, model.Salt);
             model.Ativo = true;
             model.IdGrupo = 8;
             model.DataAlteracaoSenha = DateTime.Now;
@@ -137,8 +138,8 @@ namespace EvraTix
                 return "Existe um usuário com o mesmo login cadastrado!";
             }
 
-            model.Senha = GetPasswordHash(model.Login, model.Senha, "b538d0ea");
-            model.Salt = "b538d0ea";
+            model.Salt = Guid.NewGuid().ToString("N");
+            model.Senha = GetPasswordHash(model.Login, model.Senha, model.Salt);
             model.Ativo = true;
             model.IdGrupo = 8;
             model.DataAlteracaoSenha = DateTime.Now;

@@ -3,7 +3,7 @@
 
 -- Perfil com todas as telas e o usuário administrador do back office: login admin, senha
 -- Admin@2026. A senha é gravada como UsuarioNegocio.Criar grava: SHA-256, em hexadecimal
--- minúsculo, de login + "." + senha + "." + salt, com o salt b538d0ea.
+-- minúsculo, de login + "." + senha + "." + salt (coluna Salt), aqui com o salt b538d0ea.
 INSERT INTO [Perfil] ([Nome], [Descricao], [Administrador])
 VALUES (N'Administrador', N'Acesso a todas as telas', 1);
 INSERT INTO [Usuario] ([Guid], [Nome], [Login], [Senha], [Salt], [Email], [Ativo], [Status], [DataAlteracaoSenha], [TipoUsuario], [AcessoUsuario], [IdGrupo], [MenuFixado], [IsUsuarioCedente], [UserSat], [UserMaster], [PerfilId])

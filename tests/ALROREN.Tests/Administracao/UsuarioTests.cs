@@ -116,8 +116,7 @@ namespace ALROREN.Tests.Administracao
             Assert.True((bool)Admin.Json(Criar(NovoUsuario(login)))["success"]);
 
             var gravado = Gravado(login);
-            Assert.Equal(UsuarioNegocio.GetPasswordHash(login, "Senha@2026", "b538d0ea"), gravado.Senha);
-            Assert.Equal("b538d0ea", gravado.Salt);
+            Assert.Equal(UsuarioNegocio.GetPasswordHash(login, "Senha@2026", gravado.Salt), gravado.Senha);
             var email = Admin.Email(login + "@teste.local", "Seja Bem Vindo ao REC");
             Assert.NotNull(email);
         }
@@ -152,6 +151,22 @@ namespace ALROREN.Tests.Administracao
             var email = Admin.Email(login + "@teste.local", "Recupera");
             var corpo = Encoding.UTF8.GetString(Convert.FromBase64String(email.Substring(email.IndexOf("\r\n\r\n") + 4)));
             Assert.StartsWith("http://localhost/Login/RedefinirSenha?token=", Regex.Match(corpo, "href='([^']*)'").Groups[1].Value);
+        }
+
+        [Fact]
+        public void Criar_e_AlterarSenha_gravam_a_senha_com_um_salt_de_cada_usuario()
+        {
+            var login = Admin.Unico("usu");
+            var outro = Admin.Unico("usu");
+            Criar(NovoUsuario(login));
+            Criar(NovoUsuario(outro));
+            var salt = Gravado(login).Salt;
+            Assert.NotEqual(Gravado(outro).Salt, salt);
+
+            Admin.Controller(new UsuarioController(), Entrar(login, "Senha@2026", out _)).AlterarSenha("Nova@2026x");
+
+            Assert.NotEqual(salt, Gravado(login).Salt);
+            Assert.NotNull(Entrar(login, "Nova@2026x", out _));
         }
 
         [Fact]

@@ -22,7 +22,7 @@ namespace ALROREN.Tests.Portal
             ContextoWeb.ManterAppConfig();
         }
 
-        // Usuário ativo gravado como UsuarioNegocio.Criar grava (hash de login.senha.salt, salt b538d0ea).
+        // Usuário ativo gravado como UsuarioNegocio.Criar grava (hash de login.senha.salt), com o salt b538d0ea do seed.
         private static string NovoUsuario(string senha, int tipoUsuario, DateTime alteracaoSenha)
         {
             var login = "teste" + Guid.NewGuid().ToString("N").Substring(0, 10);
