@@ -164,12 +164,13 @@ namespace EvraTix
                 return "Existe um usuário com o mesmo login cadastrado!";
             }
 
+            var gravado = usuarios.First(x => x.Id == model.Id);
             if (!model.UserPAS && atualizarSenha)
             {
                 if (model.Senha != "cb976467-cd67-eb11-a2c2-005056011cbf") model.Senha = Criptography.GetPasswordHash(model.Login, model.Senha, model.Salt);
-                else model.Senha = model.SenhaAntiga;
+                else { model.Senha = gravado.Senha; model.Salt = gravado.Salt; }
             }
-            else model.Senha = model.SenhaAntiga;
+            else { model.Senha = gravado.Senha; model.Salt = gravado.Salt; }
             model.DataAlteracaoSenha = DateTime.Now;
 
             try

@@ -224,6 +224,20 @@ namespace ALROREN.Tests.Administracao
         }
 
         [Fact]
+        public void Fixar_o_menu_depois_de_AlterarSenha_mantem_a_senha_nova()
+        {
+            var login = Admin.Unico("usu");
+            Criar(NovoUsuario(login));
+            var logado = Entrar(login, "Senha@2026", out _);
+            Admin.Controller(new UsuarioController(), logado).AlterarSenha("Nova@2026x");
+
+            Assert.True((bool)Admin.Json(Admin.Controller(new UsuarioController(), logado).PinnedMenu())["Check"]);
+
+            Assert.NotNull(Entrar(login, "Nova@2026x", out _));
+            Assert.Null(Entrar(login, "Senha@2026", out _));
+        }
+
+        [Fact]
         public void Deletar_exclui_o_usuario_e_as_carteiras_dele()
         {
             var login = Admin.Unico("usu");
