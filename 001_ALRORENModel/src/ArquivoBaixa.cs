@@ -57,11 +57,7 @@ namespace ALROREN.Model
         public decimal ValorPresenteParcela { get; set; }
         public decimal ValorAbatimento { get; set; }
         public int IdTipoInscricaoSacado { get; set; }
-        /// <summary>
-        /// An int cannot hold a 14-digit CNPJ or an 11-digit CPF above Int32.MaxValue
-        /// (2,147,483,647).
-        /// </summary>
-        public int NumeroInscricaoSacado { get; set; }
+        public string NumeroInscricaoSacado { get; set; }
         public string NomeSacado { get; set; }
         public string EnderecoCompleto { get; set; }
         public string NumeroNotaFiscalDuplicata { get; set; }

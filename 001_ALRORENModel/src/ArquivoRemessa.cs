@@ -147,7 +147,7 @@ namespace ALROREN.Model
         public int IdTipoInscricaoSacado { get; set; }
 
         //Trailler - Coluna 42
-        public int NumeroInscricaoSacado { get; set; }
+        public string NumeroInscricaoSacado { get; set; }
 
         //Trailler - Coluna 43
         public string NomeSacado { get; set; }
