@@ -2,6 +2,8 @@ using System;
 using System.Globalization;
 using System.Threading;
 using ALROREN.Model;
+using ALROREN.Model.IntegracaoCerc.Duplicatas.Conciliacao.Financiador;
+using Newtonsoft.Json;
 using Xunit;
 
 namespace ALROREN.Tests.Model
@@ -35,6 +37,17 @@ namespace ALROREN.Tests.Model
                 header.ValorRecomprasNumber = 12345.60m;
                 Assert.Equal("-200,00", header.ValorTotal);
             });
+        }
+
+        [Fact]
+        public void ConciliacaoFinanciador_LeOValorDoEstoqueComCentavos()
+        {
+            // The registrar sends the stock value of the reconciliation reply in reais with cents.
+            var resposta = JsonConvert.DeserializeObject<ConciliacaoFinanciadorResponseCercDto>(
+                "{\"referenceDate\":\"2026-03-16\",\"invoices\":{\"stockCount\":3,\"stockValue\":1234.56}}");
+
+            Assert.Equal(3, resposta.Invoices.StockCount);
+            Assert.Equal(1234.56m, resposta.Invoices.StockValue);
         }
     }
 }

@@ -35,14 +35,11 @@ namespace ALROREN.Model.IntegracaoCerc.Duplicatas.Conciliacao.Financiador
 
     public class ConciliacaoFinanciadorInvoices
     {
-        /// <summary>
-        /// Both fields are int, so a stock value with cents will not deserialize.
-        /// </summary>
         [JsonProperty("stockCount")]
         public int StockCount { get; set; }
 
         [JsonProperty("stockValue")]
-        public int StockValue{ get; set; }
+        public decimal StockValue{ get; set; }
     }
 
     /// <summary>
