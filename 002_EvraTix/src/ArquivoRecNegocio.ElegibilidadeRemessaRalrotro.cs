@@ -68,7 +68,7 @@ namespace EvraTix
 
             List<DadosRecCalculadoModel> valorConcentracaoCedente = new List<DadosRecCalculadoModel>();
             if (dadosCarteira.HabilitarElegibilidadeCedente || isAlgoritmoCarteira)
-                valorConcentracaoCedente = BuscaConcentracaoSacado(idCarteira);
+                valorConcentracaoCedente = BuscaConcentracaoCedente(idCarteira);
 
             int index = 0;
             foreach (var item in retorno)

@@ -445,8 +445,7 @@ namespace EvraTix
 
         private decimal CalcularElegibilidadeConcentracaoCedenteDireto(string cedente, decimal vlMovCedente, decimal plCarteira, List<DadosRecCalculadoModel> listCedentes)
         {
-            // Assignors are matched on the debtor-document field of the calculated rows.
-            var cedentes = listCedentes.Where(x => x.CpfCnpjSacado == cedente);
+            var cedentes = listCedentes.Where(x => x.CpfCnpjCedente == cedente);
             if (cedentes.Count() == 0)
                 return 0;
             var vlNominalTotal = cedentes.First().ValorNominal.Value + vlMovCedente;

@@ -10,6 +10,7 @@ using NPOI.SS.UserModel;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;
+using System.Data.SqlClient;
 using System.Globalization;
 using System.Linq;
 using Dapper;
@@ -217,6 +218,16 @@ namespace EvraTix
 
                 return sat.ConsultaWithQueryParam<DadosRecCalculadoModel>(parametros).ToList();
             };
+        }
+        #endregion
+
+        #region Concentração Cedente
+        private List<DadosRecCalculadoModel> BuscaConcentracaoCedente(int idCarteira)
+        {
+            using (var conexao = new SqlConnection(_connectionStringRec))
+            {
+                return conexao.Query<DadosRecCalculadoModel>(SqlQuery.GetQuery("ConsultaConcentracaoCedenteTodos"), new { IdCarteira = idCarteira }).ToList();
+            }
         }
         #endregion
 

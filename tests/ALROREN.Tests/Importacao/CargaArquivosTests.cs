@@ -116,6 +116,46 @@ namespace ALROREN.Tests.Importacao
                 Assert.Equal(1, conexao.ExecuteScalar<int>("select count(*) from ArquivoRemessaRalrotro where IdHeaderRemessa = @id", new { id = header.Id }));
         }
 
+        // Concentração do cedente sobre os direitos creditórios (10.000) com o título (1.000): o
+        // cedente 11222333000181 tem 100 na posição como cedente e 800 como sacado; conta o que tem
+        // como cedente (11%, abaixo dos 15%); o 11444777000161, com 800 como cedente, passa do limite.
+        [Fact]
+        public void Remessa_CNAB444_com_concentracao_de_cedente_soma_o_que_o_cedente_tem_como_cedente()
+        {
+            var carga = new Carga(elegibilidade: true, configurar: c =>
+            {
+                c.HabilitarElegibilidadeCedente = true;
+                c.ElegibilidadeCedente = 0.15m;
+            });
+            using (var repositorio = new EvraTix.Repositorio.Repositorio<DadosRecCalculadoModel>())
+            {
+                foreach (var (cedente, sacado, valor) in new[] { ("11222333000181", "99888777000166", 100m), ("11444777000161", "11222333000181", 800m) })
+                    repositorio.Adicionar(new DadosRecCalculadoModel { DataPos = DateTime.Today, IdCarteira = carga.Carteira.Id, CpfCnpjCedente = cedente, CpfCnpjSacado = sacado, ValorNominal = valor });
+                repositorio.Commit();
+            }
+            using (var repositorio = new EvraTix.Repositorio.Repositorio<ALROREN.Model.Dashboards.DashBoardQuadrosInicias>())
+            {
+                repositorio.Adicionar(new ALROREN.Model.Dashboards.DashBoardQuadrosInicias { Guid = Guid.NewGuid(), IdCarteira = carga.Carteira.Id, Data = DateTime.Today, DireitosCreditorios = 10000m });
+                repositorio.Commit();
+            }
+            var arquivo = new ArquivoLayout(Cnab444, DataArquivo)
+                .Registro<ArquivoHeaderRemessaRalrotro>("HEADER", "0")
+                .Registro<ArquivoRemessaRalrotro>("DETAIL", "1", Titulo("DOC-A"))
+                .Registro<ArquivoRemessaRalrotro>("DETAIL", "1", Titulo("DOC-B", ("Cedente", "11444777000161")))
+                .Linha("9");
+
+            Assert.Equal("", carga.Importar(Cnab444 + "|Remessa", "cedente-" + Guid.NewGuid().ToString("N") + ".txt", arquivo.Bytes));
+
+            var header = new EvraTix.ImportacaoNegocio().GetHeaderRemessaRalrotroByCarteira(carga.Carteira.Id).Single();
+            using (var conexao = new SqlConnection(ConnectionStringHelper.GetAtlasRecConnectionString()))
+            {
+                var titulos = conexao.Query<ArquivoRemessaRalrotro>("select NumeroDocumento, StatusElegibilidade, MotivosElegibilidade from ArquivoRemessaRalrotro where IdHeaderRemessa = @id", new { id = header.Id })
+                    .ToDictionary(x => x.NumeroDocumento.Trim());
+                Assert.Equal("Aceito", titulos["DOC-A"].StatusElegibilidade);
+                Assert.Equal("Concentração Cedente;", titulos["DOC-B"].MotivosElegibilidade);
+            }
+        }
+
         // Título CNAB 444 com cedente (pessoa jurídica) e sacado de documentos válidos.
         private static Dictionary<string, string> Titulo(string documento, params (string campo, string valor)[] outros)
         {
