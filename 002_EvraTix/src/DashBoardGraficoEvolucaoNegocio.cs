@@ -78,11 +78,12 @@ namespace EvraTix
             var result = new DashBoardNegocio().ConsultaEvolucaoInadimplencia(carteira.ToString(), data);
             foreach (var item in result)
             {
-                // Each point is stored under the position date itself. Only Valor varies between
-                // rows, and the order among them depends on the insertion order.
+                // Each point is stored under the position date of the series, with its own date in
+                // DataReferencia.
                 var DashBoardGraficoEvolucao = new DashBoardGraficoEvolucao
                 {
                     DataPosicao = data,
+                    DataReferencia = item.DataPosicao,
                     IdCarteira = carteira,
                     Valor = item.Valor,
                     Tipo = (int)TipoGraficoDashBoardEvolucaoEnum.Inadimplencia                    
@@ -102,6 +103,7 @@ namespace EvraTix
                 var DashBoardGraficoEvolucao = new DashBoardGraficoEvolucao
                 {
                     DataPosicao = data,
+                    DataReferencia = item.DataPosicao,
                     IdCarteira = carteira,
                     Valor = item.Valor,
                     Tipo = (int)TipoGraficoDashBoardEvolucaoEnum.PDD

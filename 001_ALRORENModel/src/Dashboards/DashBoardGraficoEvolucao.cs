@@ -11,6 +11,11 @@ namespace ALROREN.Model.Dashboards
         public Guid Guid { get; set; }
         public int IdCarteira { get; set; }
         public DateTime DataPosicao { get; set; } 
+        /// <summary>
+        /// Position date of the point itself (the last position of its month); DataPosicao is the
+        /// date the series was processed for.
+        /// </summary>
+        public DateTime DataReferencia { get; set; }
         public decimal Valor { get; set; }
         public int Tipo { get; set; }
     }

@@ -2670,6 +2670,7 @@ CREATE TABLE [DashBoardGraficoEvolucao] (
     [Guid] uniqueidentifier NOT NULL,
     [IdCarteira] int NOT NULL,
     [DataPosicao] datetime NOT NULL,
+    [DataReferencia] datetime NOT NULL,
     [Valor] decimal(18,2) NOT NULL,
     [Tipo] int NOT NULL
 );

@@ -305,7 +305,7 @@ namespace ALROREN.Portal.Controllers
 
             var resultado = result.OrderBy(x => x.Id).Select(d => new GraficoLinhaDTO
             {
-                DataPosicao = d.DataPosicao,
+                DataPosicao = d.DataReferencia,
                 Valor = d.Valor,
             });
 
@@ -319,7 +319,7 @@ namespace ALROREN.Portal.Controllers
             var resultado = result.OrderBy(x => x.Id).Select(d => new DadosGraficos
             {
                 Ordem = d.Id,
-                Descricao = d.DataPosicao.ToString("dd/MM/yyyy"),
+                Descricao = d.DataReferencia.ToString("dd/MM/yyyy"),
                 Valor = d.Valor
             });
 
@@ -339,7 +339,7 @@ namespace ALROREN.Portal.Controllers
 
             var resultado = result.OrderBy(x => x.Id).Select(d => new GraficoLinhaDTO
             {
-                DataPosicao = d.DataPosicao,
+                DataPosicao = d.DataReferencia,
                 Valor = d.Valor,
             });
 
@@ -353,7 +353,7 @@ namespace ALROREN.Portal.Controllers
             var resultado = result.OrderBy(x => x.Id).Select(d => new DadosGraficos
             {
                 Ordem = d.Id,
-                Descricao = d.DataPosicao.ToString("dd/MM/yyyy"),
+                Descricao = d.DataReferencia.ToString("dd/MM/yyyy"),
                 Valor = d.Valor
             });
 

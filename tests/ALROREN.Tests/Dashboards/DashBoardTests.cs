@@ -96,6 +96,29 @@ namespace ALROREN.Tests.Dashboards
             Assert.Equal(CarteiraProcessada.Vencido, faixas.Single(x => x.Risco == "B").ValorVencidos);
         }
 
+        // A posição do fim do mês anterior (um título vencido, 200 com PDD de 50) e a da data: cada
+        // ponto da evolução vem com a data da sua posição.
+        [Fact]
+        public void Evolucao_da_inadimplencia_e_da_pdd_traz_cada_ponto_com_a_data_da_sua_posicao()
+        {
+            var posicao = new CarteiraProcessada(new DateTime(2027, 2, 15));
+            var guid = posicao.Carteira.Guid.ToString();
+            var anterior = new DateTime(2027, 1, 29);
+            using (var repositorio = new Repositorio<DadosRecCalculadoModel>())
+            {
+                repositorio.Adicionar(new DadosRecCalculadoModel { DataPos = anterior, IdCarteira = posicao.Carteira.Id, NumeroDocumento = "9", DataVencimento = anterior.AddDays(-5), ValorNominal = 200m, ValorPresenteAtualizado = 200m, ValorPDD = 50m });
+                repositorio.Commit();
+            }
+
+            Assert.Equal(true, Dados(Controller().Processar(posicao.Carteira.Id, posicao.Data))["success"]);
+
+            var inadimplencia = ((IEnumerable<GraficoLinhaDTO>)Controller().ConsultaInadimplencia(guid, posicao.Data).Data).ToList();
+            Assert.Equal(new[] { anterior, posicao.Data }, inadimplencia.Select(x => x.DataPosicao));
+            Assert.Equal(new[] { 200m, CarteiraProcessada.Vencido }, inadimplencia.Select(x => x.Valor));
+            var pdd = (IEnumerable<GraficoLinhaDTO>)Controller().ConsultaGraficoPDD(guid, posicao.Data).Data;
+            Assert.Equal(new[] { anterior, posicao.Data }, pdd.Select(x => x.DataPosicao));
+        }
+
         [Fact]
         public void Comentario_do_gestor_e_gravado_uma_vez_por_data_e_vai_para_o_relatorio_do_portfolio()
         {
