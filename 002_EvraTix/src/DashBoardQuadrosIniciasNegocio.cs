@@ -96,10 +96,12 @@ namespace EvraTix
 
                 if (dadosCarteira.Any())
                 {
-                    patrimonioConsolidado = dadosCarteira.Sum(x => x.Patrimonio ?? 0);
+                    // The stored rows carry no net worth, so it is taken from the PAS as for a
+                    // single portfolio.
+                    patrimonioConsolidado = CalcularPatrimonioCarteirasPas(idCarteira.ToString(), data);
 
-                    // When no linked row carries a net worth, total receivables stand in for it,
-                    // as the PL Total column of the period query does.
+                    // When the PAS has no net worth for the linked portfolios, total receivables
+                    // stand in for it, as the PL Total column of the period query does.
                     if (patrimonioConsolidado == 0)
                         patrimonioConsolidado = dadosCarteira.Sum(x => x.DireitosCreditorios);
                 }

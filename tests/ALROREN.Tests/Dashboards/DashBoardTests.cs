@@ -329,5 +329,47 @@ namespace ALROREN.Tests.Dashboards
             Assert.Equal(100m, quadros.PercentualDireitosCreditorios);
             Assert.Equal(10m, quadros.PercentualVencidosNaoPagos);
         }
+
+        [Fact]
+        public void Quadros_da_carteira_consolidada_tomam_o_patrimonio_das_vinculadas_no_PAS()
+        {
+            var data = new DateTime(2026, 3, 17);
+            var consolidada = new CarteiraModel
+            {
+                Guid = Guid.NewGuid(), Nome = Exportacoes.DadosExportacao.Unico("Consolidada "), Cnpj = "11222333000181", Ativo = true,
+                TipoCarteira = 2, DataInicio = data.AddYears(-1), DataTransferencia = data.AddYears(-1)
+            };
+            using (var repositorio = new Repositorio<CarteiraModel>())
+            {
+                repositorio.Adicionar(consolidada);
+                repositorio.Commit();
+            }
+            // Cada vinculada: 800 de direitos creditórios e 1000 de patrimônio no PAS.
+            foreach (var filha in new[] { Exportacoes.DadosExportacao.NovaCarteira(), Exportacoes.DadosExportacao.NovaCarteira() })
+            {
+                using (var repositorio = new Repositorio<CarteiraVinculadas>())
+                {
+                    repositorio.Adicionar(new CarteiraVinculadas { IdCarteiraOrigem = consolidada.Id, IdCarteiraDestino = filha.Id });
+                    repositorio.Commit();
+                }
+                using (var repositorio = new Repositorio<ALROREN.Model.Dashboards.DashBoardQuadrosInicias>())
+                {
+                    repositorio.Adicionar(new ALROREN.Model.Dashboards.DashBoardQuadrosInicias
+                    {
+                        Guid = Guid.NewGuid(), IdCarteira = filha.Id, Data = data, DireitosCreditorios = 800m, PercentualDireitosCreditorios = 80m,
+                        VencidosNaoPagos = 80m, PercentualVencidosNaoPagos = 10m, Pdd = 40m, PercentualPdd = 4m
+                    });
+                    repositorio.Commit();
+                }
+                Exportacoes.DadosExportacao.ExecutarPas("INSERT INTO PosicaoCarteira (IdCarteira, Data, Patrimonio, ValorCota, ValorCotaLiquida, QuantidadeCotas, SaldoCC, CPR12Meses, Captacao, Resgate, DespesasUlt30Dias, DespesasUlt12Meses, AtivosLiquidos) " +
+                    "VALUES (@c, @d, 1000, 1, 1, 1000, 0, 0, 0, 0, 0, 0, 0)", ("@c", filha.CodigoPas), ("@d", data));
+            }
+
+            var quadros = new EvraTix.DashBoardQuadrosIniciasNegocio().ListarPorIdCarteiraData(consolidada.Id, data);
+
+            Assert.Equal(2000m, quadros.Patrimonio);
+            Assert.Equal(80m, quadros.PercentualDireitosCreditorios);
+            Assert.Equal(4m, quadros.PercentualPdd);
+        }
     }
 }
