@@ -143,8 +143,6 @@ namespace EvraTix
                 string strSql = $@"delete from ArquivoHeaderBaixaBancoBrasil where Id = {id}";
                 _Dao.Executar(strSql, ConnectionStringSat);
             }
-            // This delete goes to the ArquivoBancoBrasil table, not to a table named after
-            // ArquivoBaixaBancoBrasil.
             DeletarDetalhesBaixaBancoBrasilByIdHeader(id);
         }
 
@@ -180,7 +178,7 @@ namespace EvraTix
         {
             using (SATDao _Dao = new SATDao(ConnectionStringSat))
             {
-                string strSql = $@"delete from ArquivoBancoBrasil where IdHeaderRemessa = {idHeader}";
+                string strSql = $@"delete from ArquivoBaixaBancoBrasil where IdHeaderRemessa = {idHeader}";
                 _Dao.Executar(strSql, ConnectionStringSat);
             }
         }

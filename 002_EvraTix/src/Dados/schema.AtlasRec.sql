@@ -4176,13 +4176,6 @@ CREATE TABLE [HeaderFundoAnbima] (
 );
 GO
 
--- ImportacaoNegocio.DeletarDetalhesBaixaBancoBrasilByIdHeader apaga desta tabela pelo header.
-CREATE TABLE [ArquivoBancoBrasil] (
-    [Id] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
-    [IdHeaderRemessa] int NOT NULL
-);
-GO
-
 -- Consultas salvas da tela de consultas e dos algoritmos de elegibilidade, e os favoritos de
 -- cada usuário (QueryRecNegocio).
 CREATE TABLE [QueryRec] (

@@ -158,5 +158,20 @@ namespace ALROREN.Tests.Importacao
             Assert.Equal(DateTime.Today.AddDays(10), liquidacao.DataLiquidacao);
             Assert.Equal(1500m, liquidacao.Valor);
         }
+
+        [Fact]
+        public void Exclusao_da_importacao_de_baixa_banco_do_brasil_apaga_o_cabecalho_e_os_detalhes()
+        {
+            var carga = new Carga();
+            var negocio = new ImportacaoNegocio();
+            var guid = negocio.CriarHeaderBaixaBancoBrasil(new ArquivoHeaderBaixaBancoBrasil { IdCarteira = carga.Carteira.Id, DataGravacao = DataArquivo, NomeArquivo = "bb-" + Guid.NewGuid().ToString("N") + ".ret" });
+            var header = negocio.ListarHeaderBaixaBancoBrasil(guid).Single();
+            Assert.True(negocio.CriarDetalhesBaixaBancoBrasil(new[] { new ArquivoBaixaBancoBrasil { IdHeaderRemessa = header.Id, DataLiquidacao = DataArquivo, DataVencimento = DataArquivo, DataCredito = DataArquivo } }));
+
+            carga.Controller(new ImportacaoController()).ExcluirImportacao("5e869a89-f161-4281-a161-36e485c70002", header.Id, carga.Carteira.Id, header.NomeArquivo);
+
+            Assert.Empty(new ImportacaoNegocio().ListarHeaderBaixaBancoBrasil(guid));
+            Assert.Empty(new ImportacaoNegocio().ListarDetalhesBaixaBancoBrasilPorIdHeader(header.Id));
+        }
     }
 }
