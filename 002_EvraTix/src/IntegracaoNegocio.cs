@@ -1112,15 +1112,15 @@ namespace EvraTix
         }
 
         /// <summary>
-        /// This runs the status-update query and always reports true. The query result is
-        /// discarded.
+        /// Writes the given status on the portfolio's remittance headers of the assignment term; a
+        /// failure throws, so true means the update ran.
         /// </summary>
         public bool AtualizarStatus(string idCarteira, string termoCessao, string status, DateTime dataOperacao)
         {
             SATDao dao = new SATDao(connStrREC);
 
             var arquivoAssinar = dao.Consulta<ArquivoIntegracaoAssinatura>("AtualizarStatusCRDC", idCarteira.ToString(),
-                termoCessao.Trim(), dataOperacao.ToString("yyyyMMdd")).FirstOrDefault();
+                termoCessao.Trim(), dataOperacao.ToString("yyyyMMdd"), status).FirstOrDefault();
 
             return true;
         }

@@ -64,5 +64,32 @@ namespace ALROREN.Tests.Exportacoes
             Assert.Null(((IntegracoesViewModel)tela.Model).Resultados);
             Assert.Equal("Todos os filtros são obrigatórios.", controller.ModelState[string.Empty].Errors.Single().ErrorMessage);
         }
+
+        [Fact]
+        public void Status_pedido_para_o_termo_de_cessao_e_gravado_no_cabecalho_da_remessa()
+        {
+            var carteira = DadosExportacao.NovaCarteira();
+            var termo = DadosExportacao.Unico("TC-");
+            var cabecalho = new ArquivoHeaderCnab900Remessa { Guid = Guid.NewGuid(), IdCarteira = carteira.Id, DataImportacao = DateTime.Today, DataGravacaoArquivo = DateTime.Today };
+            using (var repositorio = new Repositorio<ArquivoHeaderCnab900Remessa>())
+            {
+                repositorio.Adicionar(cabecalho);
+                repositorio.Commit();
+            }
+            using (var repositorio = new Repositorio<ArquivoCnab900Remessa>())
+            {
+                repositorio.Adicionar(new ArquivoCnab900Remessa
+                {
+                    Guid = Guid.NewGuid(), IdHeader = cabecalho.Id, IdCarteira = carteira.Id, NumeroTermoCessao = termo, DataCarencia = DateTime.Today,
+                    DataLiquidacao = DateTime.Today, DataVencimentoTitulo = DateTime.Today, DataEmissaoTitulo = DateTime.Today
+                });
+                repositorio.Commit();
+            }
+
+            Assert.True(new IntegracaoNegocio().AtualizarStatus(carteira.Id.ToString(), termo, "Parcialmente Assinado", DateTime.Today));
+
+            using (var repositorio = new Repositorio<ArquivoHeaderCnab900Remessa>())
+                Assert.Equal("Parcialmente Assinado", repositorio.Get(x => x.Id == cabecalho.Id).Single().StatusIntegracao);
+        }
     }
 }
