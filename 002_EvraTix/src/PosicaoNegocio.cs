@@ -646,7 +646,7 @@ namespace EvraTix
                 using (var dao = new SATDao(connStr))
                 {
                     return dao.Consulta<TotaisPosicao>("PosicaoCalculadaContarBaixadasPorCarteiras",
-                        filtro.IdCarteira.ToString(),
+                        idCarteirasConcatenadas,
                         DateTimeUtils.ConvertDateSQL(filtro.DataInicio),
                         DateTimeUtils.ConvertDateSQL(filtro.DataFim),
                         filtro.Cedentes ?? "-1",

@@ -115,5 +115,30 @@ namespace ALROREN.Tests.Consultas
             Assert.Equal(c.Baixado.NumeroDocumento, baixado.NumeroDocumento);
             Assert.Equal(500m, baixado.ValorPago);
         }
+
+        [Fact]
+        public void Total_de_baixados_da_carteira_consolidada_conta_os_das_vinculadas()
+        {
+            var c = new CarteiraConsultas(Data);
+            var consolidada = new CarteiraModel
+            {
+                Guid = Guid.NewGuid(), Nome = "Consolidada " + c.Sufixo, Cnpj = "11222333000181", Ativo = true, TipoCarteira = 2,
+                DataInicio = Data.AddYears(-1), DataTransferencia = Data.AddYears(-1)
+            };
+            using (var repositorio = new EvraTix.Repositorio.Repositorio<CarteiraModel>())
+            {
+                repositorio.Adicionar(consolidada);
+                repositorio.Commit();
+            }
+            using (var repositorio = new EvraTix.Repositorio.Repositorio<CarteiraVinculadas>())
+            {
+                repositorio.Adicionar(new CarteiraVinculadas { IdCarteiraOrigem = consolidada.Id, IdCarteiraDestino = c.Carteira.Id });
+                repositorio.Commit();
+            }
+
+            var totais = new PosicaoNegocio().ConsultarPosicaoCalculadaBaixadosQtdTotal(new FiltroDadosCalculadosModel { IdCarteira = consolidada.Id, DataInicio = Data, DataFim = Data });
+
+            Assert.Equal(1, Assert.Single(totais).TotalRegistros);
+        }
     }
 }
