@@ -40,8 +40,8 @@ namespace EvraTix
         }
 
         /// <summary>
-        /// Builds a month-by-month history ending at dataBase; returns an empty list on any error
-        /// instead of throwing.
+        /// Builds a month-by-month history of the risk record guidRisco ending at dataBase; returns
+        /// an empty list on any error instead of throwing.
         /// </summary>
         public IEnumerable<RiscoPrazoMedioHistorico> ObterHistorico(Guid guidRisco, DateTime dataBase)
         {
@@ -52,10 +52,9 @@ namespace EvraTix
                 // calendar months can appear.
                 DateTime dataInicio = dataBase.AddMonths(-12);
                 
-                // The query does not use guidRisco, so rows from every risk record are mixed into
-                // the months.
                 var historico = repositorioHistorico.GetTodos()
-                    .Where(h => h.DataReferencia >= dataInicio && 
+                    .Where(h => h.IdRiscoPrazoMedio == guidRisco &&
+                               h.DataReferencia >= dataInicio && 
                                h.DataReferencia <= dataBase)
                     .ToList();
                 
@@ -65,7 +64,7 @@ namespace EvraTix
                 {
                     // Tenta buscar sem filtro de data inicial
                     historico = repositorioHistorico.GetTodos()
-                        .Where(h => h.DataReferencia <= dataBase)
+                        .Where(h => h.IdRiscoPrazoMedio == guidRisco && h.DataReferencia <= dataBase)
                         .ToList();
                 }
 

@@ -218,6 +218,24 @@ namespace ALROREN.Tests.Dashboards
         }
 
         [Fact]
+        public void Historico_de_prazo_medio_de_um_risco_nao_mistura_o_de_outro_risco()
+        {
+            var data = new DateTime(2026, 9, 16);
+            var guidRisco = Guid.NewGuid();
+            using (var repositorio = new Repositorio<RiscoPrazoMedioHistorico>())
+            {
+                repositorio.Adicionar(new RiscoPrazoMedioHistorico { IdRiscoPrazoMedio = guidRisco, DataReferencia = data, Periodo = "09/2026", PrazoMedio = 30, Duration = 20, DataCriacao = DateTime.Now });
+                repositorio.Adicionar(new RiscoPrazoMedioHistorico { IdRiscoPrazoMedio = Guid.NewGuid(), DataReferencia = data, Periodo = "09/2026", PrazoMedio = 90, Duration = 60, DataCriacao = DateTime.Now });
+                repositorio.Commit();
+            }
+
+            var historico = Assert.Single(new RiscoPrazoMedioNegocio().ObterHistorico(guidRisco, data));
+
+            Assert.Equal(30m, historico.PrazoMedio);
+            Assert.Equal(20m, historico.Duration);
+        }
+
+        [Fact]
         public void Risco_por_periodo_nao_passa_da_ultima_posicao_da_carteira()
         {
             var posicao = new CarteiraProcessada(new DateTime(2026, 8, 17));
