@@ -12,6 +12,7 @@ namespace ALROREN.Portal.Controllers
 {
     public class UsuarioPermissaoController : BaseController
     {
+        [RecAuthorize("CadastroUsuarioPermissao", PermissionType.Read)]
         public ActionResult Index()
         {
             ViewBag.Insert = Acesso.AcessoLiberado("CadastroUsuarioPermissao", PermissionType.Insert);
@@ -20,6 +21,7 @@ namespace ALROREN.Portal.Controllers
             return View();
         }
 
+        [RecAuthorize("CadastroUsuarioPermissao", PermissionType.Read)]
         public ActionResult ConsultaPermissoes()
         {
             return PartialView("GridPermissoes", ConsultaPermissao());

@@ -111,6 +111,19 @@ namespace ALROREN.Tests.Administracao
         }
 
         [Fact]
+        public void Permissoes_por_usuario_pedem_a_consulta_de_CadastroUsuarioPermissao()
+        {
+            var semPermissoes = new Usuario { Id = -1, Login = "semperm", Nome = "Sem permissões" };
+
+            foreach (var acao in new[] { "Index", "ConsultaPermissoes" })
+            {
+                var negada = ContextoWeb.Autorizar(typeof(UsuarioPermissaoController), acao, semPermissoes);
+                Assert.Equal("Unauthorized", Assert.IsType<RedirectToRouteResult>(negada).RouteValues["action"]);
+                Assert.Null(ContextoWeb.Autorizar(typeof(UsuarioPermissaoController), acao, Admin.Administrador()));
+            }
+        }
+
+        [Fact]
         public void Permissao_excluida_do_catalogo_sai_dos_usuarios()
         {
             var tela = Admin.Unico("Tela");

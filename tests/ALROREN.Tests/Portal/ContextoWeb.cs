@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Configuration;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Web;
 using System.Web.Configuration;
@@ -72,6 +73,28 @@ namespace ALROREN.Tests.Portal
         {
             controller.ControllerContext = new ControllerContext(new HttpContextWrapper(contexto), new RouteData(), controller);
             return controller;
+        }
+
+        /// <summary>
+        /// Roda, como o MVC antes da ação, os filtros de autorização do controller e da ação (RecAuthorize,
+        /// ValidateAntiForgeryToken) numa requisição do usuário; null quando a ação fica liberada.
+        /// </summary>
+        public static ActionResult Autorizar(Type controller, string acao, Usuario usuarioLogado)
+        {
+            var contexto = Novo("http://localhost/", usuarioLogado);
+            var autorizacao = new AuthorizationContext { HttpContext = new HttpContextWrapper(contexto), Controller = (ControllerBase)Activator.CreateInstance(controller) };
+            HttpContext.Current = contexto;
+            try
+            {
+                foreach (var filtro in controller.GetCustomAttributes(true).Concat(controller.GetMethod(acao).GetCustomAttributes(true)).OfType<IAuthorizationFilter>())
+                    if (autorizacao.Result == null)
+                        filtro.OnAuthorization(autorizacao);
+            }
+            finally
+            {
+                HttpContext.Current = null;
+            }
+            return autorizacao.Result;
         }
     }
 }
