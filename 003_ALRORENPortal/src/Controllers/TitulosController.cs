@@ -88,7 +88,7 @@ namespace ALROREN.Portal.Controllers
         }
 
         [HttpPost]
-        [RecAuthorize("Titulos", PermissionType.Consultar)]
+        [RecAuthorize("Titulos", PermissionType.Alteracao)]
         public JsonResult AtualizarTipoTitulo(int idTipoTitulo, int idBaixado)
         {
             try
@@ -141,6 +141,7 @@ namespace ALROREN.Portal.Controllers
 
         // Incluir Despesa modal
         [HttpPost, ValidateInput(false)]
+        [RecAuthorize("Titulos", PermissionType.Inclusao)]
         public ActionResult CriarDespesa([Bind] DespesaDadosRecCalculadoBaixados model)
         {
             try
@@ -222,6 +223,7 @@ namespace ALROREN.Portal.Controllers
         }
 
         [HttpPost, ValidateInput(false)]
+        [RecAuthorize("Titulos", PermissionType.Inclusao)]
         public ActionResult UploadDocumento([Bind] UploadDocumentoBaixadoVM documentosHeader)
         {
             if (documentosHeader.Arquivo == null)
@@ -329,7 +331,7 @@ namespace ALROREN.Portal.Controllers
         }
 
         [HttpPost, ValidateInput(false)]
-        [RecAuthorize("Titulos", PermissionType.Consultar)]
+        [RecAuthorize("Titulos", PermissionType.Inclusao)]
         public ActionResult Liquidar([Bind] LiquidarVM model)
         {
             try
@@ -402,7 +404,7 @@ namespace ALROREN.Portal.Controllers
         }
 
         [HttpPost, ValidateInput(false)]
-        [RecAuthorize("Titulos", PermissionType.Consultar)]
+        [RecAuthorize("Titulos", PermissionType.Inclusao)]
         public ActionResult Retirar([Bind] RetirarVM model)
         {
             try
@@ -471,7 +473,7 @@ namespace ALROREN.Portal.Controllers
         }
 
         [HttpPost, ValidateInput(false)]
-        [RecAuthorize("Titulos", PermissionType.Consultar)]
+        [RecAuthorize("Titulos", PermissionType.Inclusao)]
         public ActionResult Recomprar([Bind] RecomprarVM model)
         {
             try
@@ -532,7 +534,7 @@ namespace ALROREN.Portal.Controllers
         #region Repactuar
 
         [HttpPost, ValidateInput(false)]
-        [RecAuthorize("Titulos", PermissionType.Consultar)]
+        [RecAuthorize("Titulos", PermissionType.Inclusao)]
         public ActionResult Repactuar([Bind] RepactuacaoVM model)
         {
             try

@@ -5,6 +5,9 @@ using System.Web.Mvc;
 using ALROREN.Model;
 using ALROREN.Model.ViewModel.TelaDocumentos;
 using ALROREN.Portal.Controllers;
+using ALROREN.Tests.Administracao;
+using ALROREN.Tests.Portal;
+using Atlas.Rec.Utils;
 using EvraTix;
 using EvraTix.Repositorio;
 using Xunit;
@@ -117,6 +120,29 @@ namespace ALROREN.Tests.Consultas
             var semArquivo = (PartialViewResult)Controller().UploadDocumento(new UploadDocumentoBaixadoVM { IdBaixado = c.Baixado.Id, Descricao = "Nota" });
             Assert.Equal("_ModalDocumentos", semArquivo.ViewName);
             Assert.Empty((List<DocumentoDadosRecCalculadoBaixados>)((PartialViewResult)Controller().ConsultaDocumentos(c.Baixado.Id)).Model);
+        }
+
+        [Fact]
+        public void Liquidacao_e_os_outros_lancamentos_do_titulo_pedem_mais_que_a_consulta_de_Titulos()
+        {
+            int consulta;
+            using (var repositorio = new Repositorio<Permissao>())
+                consulta = repositorio.Get(x => x.Tela == "Titulos" && x.Acesso == (int)PermissionType.Read).First().Id;
+            int perfilId;
+            using (var negocio = new PerfilNegocio())
+            {
+                negocio.Criar(new Perfil { Nome = "Só consulta de títulos", Descricao = "teste" }, consulta.ToString());
+                perfilId = negocio.Listar().OrderByDescending(x => x.Id).First().Id;
+            }
+            var soConsulta = new Usuario { Id = -1, Login = "soconsulta", Nome = "Só consulta", PerfilId = perfilId };
+
+            Assert.Null(ContextoWeb.Autorizar(typeof(TitulosController), "ModalLiquidar", soConsulta));
+            foreach (var acao in new[] { "Liquidar", "Retirar", "Recomprar", "Repactuar", "CriarDespesa", "UploadDocumento", "AtualizarTipoTitulo" })
+            {
+                var negada = ContextoWeb.Autorizar(typeof(TitulosController), acao, soConsulta);
+                Assert.Equal("Unauthorized", Assert.IsType<RedirectToRouteResult>(negada).RouteValues["action"]);
+                Assert.Null(ContextoWeb.Autorizar(typeof(TitulosController), acao, Admin.Administrador()));
+            }
         }
     }
 }
