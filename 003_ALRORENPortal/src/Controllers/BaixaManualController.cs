@@ -82,6 +82,7 @@ namespace ALROREN.Portal.Controllers
 
         [RecAuthorize("ConsultaBaixaManual", Atlas.Rec.Utils.PermissionType.ReadAndWrite)]
         [HttpPost]
+        [ValidateAntiForgeryToken]
         public JsonResult DeletarTodos(string idCarteira, DateTime data)
         {
 
@@ -105,6 +106,7 @@ namespace ALROREN.Portal.Controllers
 
         [RecAuthorize("ConsultaBaixaManual", Atlas.Rec.Utils.PermissionType.ReadAndWrite)]
         [HttpPost]
+        [ValidateAntiForgeryToken]
         public JsonResult DeletarBaixaManual(int id)
         {
             try
@@ -124,6 +126,7 @@ namespace ALROREN.Portal.Controllers
 
         [RecAuthorize("ConsultaBaixaManual", Atlas.Rec.Utils.PermissionType.ReadAndWrite)]
         [HttpPost()]
+        [ValidateAntiForgeryToken]
         public JsonResult ExcluirImportacaoLotes(string dados)
         {
             var ids = dados.Split(',').ToList();

@@ -12,6 +12,8 @@ using ALROREN.Model.ViewModel;
 using ALROREN.Model.ViewModel.ImportacaoDespesa;
 using ALROREN.Portal.Controllers;
 using ALROREN.Portal.Models;
+using ALROREN.Tests.Administracao;
+using ALROREN.Tests.Portal;
 using EvraTix;
 using EvraTix.Repositorio;
 using NPOI.XSSF.UserModel;
@@ -84,6 +86,14 @@ namespace ALROREN.Tests.Importacao
             Assert.Equal("11444777000161", baixa.CpfCnpjSacado);
             Assert.Equal(carga.Usuario.Login, baixa.Usuario);
             Assert.Empty((IEnumerable<BaixaManual>)((PartialViewResult)controller.ConsultaDadosBaixaManual(carga.Carteira.Guid.ToString(), DateTime.Today)).Model);
+        }
+
+        [Fact]
+        public void Exclusoes_da_baixa_manual_recusam_o_post_sem_o_token_do_formulario()
+        {
+            // Como chega o formulário de outro site: o cookie do usuário logado, sem o token que as telas enviam.
+            foreach (var acao in new[] { "DeletarTodos", "DeletarBaixaManual", "ExcluirImportacaoLotes" })
+                Assert.Throws<HttpAntiForgeryException>(() => ContextoWeb.Autorizar(typeof(BaixaManualController), acao, Admin.Administrador()));
         }
 
         [Fact]
