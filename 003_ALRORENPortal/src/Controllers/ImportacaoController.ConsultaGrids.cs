@@ -78,6 +78,10 @@ namespace ALROREN.Portal.Controllers
         public ActionResult ConsultaGridRejeitados(int idHeader, string tipo)
         {
             var importacaoNegocio = new ImportacaoNegocio();
+            var idCarteira = IdCarteiraHeaderRemessa(importacaoNegocio, idHeader, tipo);
+            if (idCarteira != null && !UsuarioSat() && !new UsuarioCarteiraNegocio().ConsultaCarteirasUsuario(GetUsuario().Id).Contains(idCarteira.Value))
+                return new HttpStatusCodeResult(403, "Carteira não autorizada.");
+
             var registros = importacaoNegocio.ConsultaRegistroRejeitados(idHeader, tipo);
 
             return View("_GridRejeitados", registros);

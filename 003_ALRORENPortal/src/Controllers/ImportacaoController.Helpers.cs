@@ -79,6 +79,22 @@ namespace ALROREN.Portal.Controllers
                 : ConsultarExcluir(tipoConsulta, "tipoLayout", idCarteira, dataInicial, dataFim, idHeader, e);
         }
 
+        // Carteira do header dos layouts de remessa que ImportacaoNegocio.ConsultaRegistroRejeitados lista; null nos demais
+        // layouts ou sem o header.
+        private int? IdCarteiraHeaderRemessa(ImportacaoNegocio importacaoNegocio, int idHeader, string tipo)
+        {
+            switch (tipo.Split('|')[0])
+            {
+                case "71f94251-425f-4dce-b631-c695224001a4": return importacaoNegocio.GetHeaderRemessaRalrotroById(idHeader)?.IdCarteira;
+                case "a5b5bdb4-c614-443e-a736-3f483615e8a8": return importacaoNegocio.GetHeaderRemessaNorreviaById(idHeader)?.IdCarteira;
+                case "c1289278-8f7c-4b36-b16f-2f1db4e8bffc": return importacaoNegocio.ListarHeaderCessaoRecPadraoPorId(idHeader)?.IdCarteira;
+                case "2152abe2-11fe-4678-bf5f-dfac102f9a90": return importacaoNegocio.GetHeaderRemessaRalrotroCnab500ById(idHeader)?.IdCarteira;
+                case "0acc9999-bfa2-461c-9beb-9869a10bdb20": return importacaoNegocio.GetHeaderRemessaCnab900ById(idHeader)?.IdCarteira;
+                case "f3dcaef6-5dd4-42e0-8c7d-9c38aa0858a1": return importacaoNegocio.GetHeaderRemessaEvrilinById(idHeader)?.IdCarteira;
+                default: return null;
+            }
+        }
+
         // Totais das cargas da carteira por dia e layout.
         private IEnumerable<HeaderArquivoResumido> ConsultarResumido(int idCarteira, DateTime dataInicial, DateTime dataFim)
         {

@@ -11,6 +11,7 @@ using ALROREN.Model.Importacao.Santander;
 using ALROREN.Model.ViewModel;
 using ALROREN.Portal.Controllers;
 using ALROREN.Portal.Models;
+using ALROREN.Tests.Portal;
 using Dapper;
 using EvraTix.Helpers;
 using Xunit;
@@ -66,6 +67,22 @@ namespace ALROREN.Tests.Importacao
             var rejeitado = Assert.Single((IEnumerable<RegistroRejeitadosVM>)rejeitados.Model);
             Assert.Equal("DOC-RUIM", rejeitado.NumeroDocumento.Trim());
             Assert.Contains("Data de emissão do título maior que a data de vencimento", rejeitado.Motivos);
+        }
+
+        [Fact]
+        public void Rejeitados_de_um_arquivo_de_carteira_nao_liberada_ao_usuario_sao_negados()
+        {
+            var carga = new Carga();
+            var arquivo = new ArquivoLayout(Cnab444, DataArquivo)
+                .Registro<ArquivoHeaderRemessaRalrotro>("HEADER", "0")
+                .Registro<ArquivoRemessaRalrotro>("DETAIL", "1", Titulo("DOC-1"))
+                .Linha("9");
+            Assert.Equal("", carga.Importar(Cnab444 + "|Remessa", "outra-" + Guid.NewGuid().ToString("N") + ".txt", arquivo.Bytes));
+            var header = new EvraTix.ImportacaoNegocio().GetHeaderRemessaRalrotroByCarteira(carga.Carteira.Id).Single();
+            var semCarteiras = ContextoWeb.Preparar(new ImportacaoController(), ContextoWeb.Novo("http://localhost/Importacao/Carga", new Usuario { Id = -1, Login = "semcarteiras", Nome = "Sem carteiras" }));
+
+            Assert.Equal(403, Assert.IsType<HttpStatusCodeResult>(semCarteiras.ConsultaGridRejeitados(header.Id, Cnab444)).StatusCode);
+            Assert.IsType<ViewResult>(carga.Controller(new ImportacaoController()).ConsultaGridRejeitados(header.Id, Cnab444));
         }
 
         // Taxa de cessão mensal (base do período 3), de 0 a 15%: 10% em 60 dias corridos dá cerca de 5% ao mês,
