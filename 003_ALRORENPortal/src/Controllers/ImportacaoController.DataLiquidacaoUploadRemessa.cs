@@ -173,6 +173,7 @@ namespace ALROREN.Portal.Controllers
         {
             ViewBag.IdHeader = idHeader;
             ViewBag.TipoLayout = tipoLayout;
+            ViewBag.IdCarteira = idCarteira;
             var carteira = new CarteiraNegocio().GetCarteiraById(idCarteira);
 
             ViewBag.Excluir = true;
@@ -229,8 +230,13 @@ namespace ALROREN.Portal.Controllers
 
         [HttpPost]
         [RecAuthorize("CargaArquivo", PermissionType.Delete)]
-        public ActionResult ExcluirUploadRemessa(int id)
+        public ActionResult ExcluirUploadRemessa(int id, int idCarteira)
         {
+            // A mesma regra de ModalUploadRemessa, que só mostra a exclusão a quem ela libera.
+            var carteira = new CarteiraNegocio().GetCarteiraById(idCarteira);
+            if (carteira.HabilitarWorkFlowAprovacao == true && GetUsuarioAdmin() != true)
+                return new HttpStatusCodeResult(403);
+
             ExcluirDocumentosUploadRemessaPorId(id);
             return Json(new { Success = true });
         }

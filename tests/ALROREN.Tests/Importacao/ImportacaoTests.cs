@@ -5,6 +5,7 @@ using System.Web.Mvc;
 using ALROREN.Model;
 using ALROREN.Model.Importacao;
 using ALROREN.Portal.Controllers;
+using ALROREN.Tests.Portal;
 using EvraTix;
 using EvraTix.Repositorio;
 using Xunit;
@@ -116,6 +117,25 @@ namespace ALROREN.Tests.Importacao
             Assert.Equal(new byte[] { 1, 2, 3 }, ((FileContentResult)controller.DownloadArquivoUploadRemessa(documento.Id)).FileContents);
             Assert.Equal(true, Carga.Campo(comAnexo, "success"));
             Assert.Equal("Aprovado", new ImportacaoNegocio().GetHeaderRemessaRalrotroById(header.Id).StatusAprovacaoGestor);
+        }
+
+        [Fact]
+        public void Documento_de_carteira_com_workflow_de_aprovacao_so_e_excluido_pelo_administrador()
+        {
+            var carga = new Carga(configurar: c => c.HabilitarWorkFlowAprovacao = true);
+            var header = Importar(carga);
+            new DocumentosHeaderNegocio().Criar(new DocumentosHeader
+            {
+                IdHeader = header.Id, Layout = Cnab444, NomeArquivo = "termo.pdf", DataUpload = DateTime.Now, FileBytes = new byte[] { 1 }, Usuario = carga.Usuario.Nome
+            });
+            var id = new DocumentosHeaderNegocio().ListarTodosPorIdHeader(header.Id, Cnab444).Single().Id;
+            var gestor = ContextoWeb.Preparar(new ImportacaoController(), ContextoWeb.Novo("http://localhost/Importacao/Carga",
+                new Usuario { Id = -1, Login = "gestor", Nome = "Gestor", TipoUsuario = (int)TipoUsuarioEnum.GESTOR }));
+
+            Assert.Equal(403, Assert.IsType<HttpStatusCodeResult>(gestor.ExcluirUploadRemessa(id, carga.Carteira.Id)).StatusCode);
+            Assert.Single(new DocumentosHeaderNegocio().ListarTodosPorIdHeader(header.Id, Cnab444));
+            carga.Controller(new ImportacaoController()).ExcluirUploadRemessa(id, carga.Carteira.Id);
+            Assert.Empty(new DocumentosHeaderNegocio().ListarTodosPorIdHeader(header.Id, Cnab444));
         }
 
         [Fact]
