@@ -101,7 +101,7 @@ namespace ALROREN.Portal.Controllers
             string percPdd = decimal.Round(quadroTopo.PercPdd, 2).ToString() + "%";
             listaParametros.Add(new ReportParameter("ValorPddPerc", percPdd));
 
-            var patrimonio = string.Format(CultureInfo.GetCultureInfo("pt-BR"), "{0:N}", quadroTopo.ValorDireitosCreditorios);
+            var patrimonio = string.Format(CultureInfo.GetCultureInfo("pt-BR"), "{0:N}", quadroTopo.ValorPatrimonio);
             listaParametros.Add(new ReportParameter("PatrimonioTotal", patrimonio));
 
             listaParametros.Add(new ReportParameter("Fonte", "Arial"));
