@@ -341,7 +341,7 @@ namespace EvraTix
             //Cliente Complemento
             var queryClienteComplemento = queries.ClienteComplemento;
             queryClienteComplemento = string.Format(queryClienteComplemento, model.IdCarteira, listaCotistas, _dbAut);
-            var clienteComplemento = _dao.Consulta(queryClienteComplemento, cnBsMapping);
+            var clienteComplemento = _dao.Consulta(queryClienteComplemento, cnBsMapping, cotistas);
 
 
             //Conta Externa
