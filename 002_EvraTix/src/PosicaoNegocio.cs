@@ -391,11 +391,11 @@ namespace EvraTix
                     filtro.SeuNumero ?? "-1")
                 .ToList();
 
-                // In this export the Vencidos and Pdd flags remove due titles and keep only
-                // positive ValorPDD; this differs from the screen query above.
+                // In this export the Vencidos flag keeps only titles already due, as the screen
+                // query above does; the Pdd flag keeps only positive ValorPDD, which differs from it.
                 if (filtro.Vencidos)
                 {
-                    posicaoTmp.RemoveAll(x => x.DataVencimento <= x.DataPos);
+                    posicaoTmp.RemoveAll(x => x.DataVencimento > x.DataPos);
                 }
 
                 if (filtro.Pdd)
@@ -484,7 +484,7 @@ namespace EvraTix
 
                 if (filtro.Vencidos)
                 {
-                    posicaoTmp.RemoveAll(x => x.DataVencimento <= x.DataPos);
+                    posicaoTmp.RemoveAll(x => x.DataVencimento > x.DataPos);
                 }
 
                 if (filtro.Pdd)

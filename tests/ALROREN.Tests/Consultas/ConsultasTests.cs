@@ -88,6 +88,27 @@ namespace ALROREN.Tests.Consultas
         }
 
         [Fact]
+        public void Movimentacao_exporta_em_csv_so_os_vencidos_quando_o_filtro_pede_os_vencidos()
+        {
+            var c = new CarteiraConsultas(Data);
+            var controller = CarteiraConsultas.Controller(new MovimentacaoController(), "Movimentacao/Index");
+
+            var guid = CarteiraConsultas.Json(controller.ChamarExportacao(new FiltroDadosCalculadosModel { IdCarteira = c.Carteira.Id, Data = Data, Vencidos = true }))["Guid"].ToString();
+            controller.ExportPosicaoCalculadaCsv(guid);
+            ControleExportacaoPosicaoVM exportacao = null;
+            for (int i = 0; i < 120 && (exportacao == null || exportacao.Status == "Iniciado"); i++)
+            {
+                System.Threading.Thread.Sleep(250);
+                exportacao = new ControleExportacaoPosicaoNegocio().ConsultaTodos().FirstOrDefault(x => x.IdCarteira == c.Carteira.Id);
+            }
+
+            Assert.True(exportacao.Status == "Finalizado", exportacao.Observacao);
+            var csv = System.Text.Encoding.UTF8.GetString(((FileContentResult)controller.DownloadCsv(exportacao.Guid.ToString())).FileContents);
+            Assert.Contains(c.Vencido.NumeroDocumento, csv);
+            Assert.DoesNotContain(c.AVencer.NumeroDocumento, csv);
+        }
+
+        [Fact]
         public void Movimentacao_procura_o_cedente_pelo_nome_com_apostrofo()
         {
             var c = new CarteiraConsultas(Data);

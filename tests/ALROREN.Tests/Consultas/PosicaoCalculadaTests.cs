@@ -106,6 +106,26 @@ namespace ALROREN.Tests.Consultas
         }
 
         [Fact]
+        public void Csv_da_posicao_filtrada_pelos_vencidos_traz_so_os_vencidos()
+        {
+            var c = new CarteiraConsultas(Data);
+
+            var guid = CarteiraConsultas.Json(Controller().ChamarExportacaoCalculada(new FiltroDadosCalculadosModel { IdCarteira = c.Carteira.Id, Data = Data, Vencidos = true }))["Model"].ToString();
+            Controller().ExportPosicaoCalculadaCsv(guid, "");
+            ControleExportacaoPosicaoVM exportacao = null;
+            for (int i = 0; i < 120 && (exportacao == null || exportacao.Status == "Iniciado"); i++)
+            {
+                Thread.Sleep(250);
+                exportacao = new ControleExportacaoPosicaoNegocio().ConsultaTodos().FirstOrDefault(x => x.IdCarteira == c.Carteira.Id);
+            }
+
+            Assert.True(exportacao.Status == "Finalizado", exportacao.Observacao);
+            var csv = System.Text.Encoding.UTF8.GetString(((FileContentResult)Controller().DownloadCsv(exportacao.Guid.ToString())).FileContents);
+            Assert.Contains(c.Vencido.NumeroDocumento, csv);
+            Assert.DoesNotContain(c.AVencer.NumeroDocumento, csv);
+        }
+
+        [Fact]
         public void Baixados_do_periodo_saem_na_grade_de_baixados()
         {
             var c = new CarteiraConsultas(Data);
