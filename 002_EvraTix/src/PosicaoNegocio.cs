@@ -1034,8 +1034,8 @@ namespace EvraTix
                         p.ValorPresenteAtualizado = CASE WHEN t.TipoAtualizacao IN (1,2,5) THEN t.NovoValorPresente ELSE p.ValorPresenteAtualizado END,
                         p.ValorPDD                = CASE WHEN t.TipoAtualizacao IN (2,3,5) THEN t.NovoValorPDD       ELSE p.ValorPDD END,
                         p.ValorNominal            = CASE WHEN t.TipoAtualizacao IN (4,5)   THEN t.NovoValorNominal   ELSE p.ValorNominal END,
-                        p.TaxaPeriodo             = CASE WHEN t.TipoAtualizacao IN (4,5) And p.ValorAquisicao <> 0  THEN  ((t.NovoValorNominal / p.ValorAquisicao)-1)*100 END,
-                        p.TaxaDia                 = CASE WHEN t.TipoAtualizacao IN (4,5) And p.ValorAquisicao <> 0  THEN  POWER((t.NovoValorNominal / p.ValorAquisicao), 1.0000000000/DiasUteis)-1 END,
+                        p.TaxaPeriodo             = CASE WHEN t.TipoAtualizacao IN (4,5) And p.ValorAquisicao <> 0  THEN  ((t.NovoValorNominal / p.ValorAquisicao)-1)*100 ELSE p.TaxaPeriodo END,
+                        p.TaxaDia                 = CASE WHEN t.TipoAtualizacao IN (4,5) And p.ValorAquisicao <> 0  THEN  POWER((t.NovoValorNominal / p.ValorAquisicao), 1.0000000000/DiasUteis)-1 ELSE p.TaxaDia END,
                         p.infoComplementar        = CASE t.TipoAtualizacao
                                                         WHEN 1 THEN 'Valor Presente Remarcado'
                                                         WHEN 2 THEN 'Valor Presente e PDD Remarcados'
@@ -1062,8 +1062,8 @@ namespace EvraTix
                         p.ValorPresenteAtualizado = CASE WHEN t.TipoAtualizacao IN (1,2,5) THEN t.NovoValorPresente ELSE p.ValorPresenteAtualizado END,
                         p.ValorPDD               = CASE WHEN t.TipoAtualizacao IN (2,3,5) THEN t.NovoValorPDD       ELSE p.ValorPDD END,
                         p.ValorNominal            = CASE WHEN t.TipoAtualizacao IN (4,5)   THEN t.NovoValorNominal   ELSE p.ValorNominal END,
-                        p.TaxaPeriodo             = CASE WHEN t.TipoAtualizacao IN (4,5) And p.ValorAquisicao <> 0  THEN  ((t.NovoValorNominal / p.ValorAquisicao)-1)*100 END,
-                        p.TaxaDia                 = CASE WHEN t.TipoAtualizacao IN (4,5) And p.ValorAquisicao <> 0  THEN  POWER((t.NovoValorNominal / p.ValorAquisicao), 1.0000000000/DiasUteis)-1 END,
+                        p.TaxaPeriodo             = CASE WHEN t.TipoAtualizacao IN (4,5) And p.ValorAquisicao <> 0  THEN  ((t.NovoValorNominal / p.ValorAquisicao)-1)*100 ELSE p.TaxaPeriodo END,
+                        p.TaxaDia                 = CASE WHEN t.TipoAtualizacao IN (4,5) And p.ValorAquisicao <> 0  THEN  POWER((t.NovoValorNominal / p.ValorAquisicao), 1.0000000000/DiasUteis)-1 ELSE p.TaxaDia END,
                         p.infoComplementar        = CASE t.TipoAtualizacao
                                                         WHEN 1 THEN 'Valor Presente Remarcado'
                                                         WHEN 2 THEN 'Valor Presente e PDD Remarcados'
@@ -1089,8 +1089,8 @@ namespace EvraTix
                         p.ValorPresenteAtualizado = CASE WHEN t.TipoAtualizacao IN (1,2,5) THEN t.NovoValorPresente ELSE p.ValorPresenteAtualizado END,
                         p.ValorPDD               = CASE WHEN t.TipoAtualizacao IN (2,3,5) THEN t.NovoValorPDD       ELSE p.ValorPDD END,
                         p.ValorNominal            = CASE WHEN t.TipoAtualizacao IN (4,5)   THEN t.NovoValorNominal   ELSE p.ValorNominal END,
-                        p.TaxaPeriodo             = CASE WHEN t.TipoAtualizacao IN (4,5) And p.ValorAquisicao <> 0  THEN  ((t.NovoValorNominal / p.ValorAquisicao)-1)*100 END,
-                        p.TaxaDia                 = CASE WHEN t.TipoAtualizacao IN (4,5) And p.ValorAquisicao <> 0  THEN  POWER((t.NovoValorNominal / p.ValorAquisicao), 1.0000000000/DiasUteis)-1 END,
+                        p.TaxaPeriodo             = CASE WHEN t.TipoAtualizacao IN (4,5) And p.ValorAquisicao <> 0  THEN  ((t.NovoValorNominal / p.ValorAquisicao)-1)*100 ELSE p.TaxaPeriodo END,
+                        p.TaxaDia                 = CASE WHEN t.TipoAtualizacao IN (4,5) And p.ValorAquisicao <> 0  THEN  POWER((t.NovoValorNominal / p.ValorAquisicao), 1.0000000000/DiasUteis)-1 ELSE p.TaxaDia END,
                         p.infoComplementar        = CASE t.TipoAtualizacao
                                                         WHEN 1 THEN 'Valor Presente Remarcado'
                                                         WHEN 2 THEN 'Valor Presente e PDD Remarcados'
@@ -1116,8 +1116,8 @@ namespace EvraTix
                         p.ValorPresenteAtualizado = CASE WHEN t.TipoAtualizacao IN (1,2,5) THEN t.NovoValorPresente ELSE p.ValorPresenteAtualizado END,
                         p.ValorPDD               = CASE WHEN t.TipoAtualizacao IN (2,3,5) THEN t.NovoValorPDD       ELSE p.ValorPDD END,
                         p.ValorNominal            = CASE WHEN t.TipoAtualizacao IN (4,5)   THEN t.NovoValorNominal   ELSE p.ValorNominal END,
-                        p.TaxaPeriodo             = CASE WHEN t.TipoAtualizacao IN (4,5) And p.ValorAquisicao <> 0  THEN  ((t.NovoValorNominal / p.ValorAquisicao)-1)*100 END,
-                        p.TaxaDia                 = CASE WHEN t.TipoAtualizacao IN (4,5) And p.ValorAquisicao <> 0  THEN  POWER((t.NovoValorNominal / p.ValorAquisicao), 1.0000000000/DiasUteis)-1 END,
+                        p.TaxaPeriodo             = CASE WHEN t.TipoAtualizacao IN (4,5) And p.ValorAquisicao <> 0  THEN  ((t.NovoValorNominal / p.ValorAquisicao)-1)*100 ELSE p.TaxaPeriodo END,
+                        p.TaxaDia                 = CASE WHEN t.TipoAtualizacao IN (4,5) And p.ValorAquisicao <> 0  THEN  POWER((t.NovoValorNominal / p.ValorAquisicao), 1.0000000000/DiasUteis)-1 ELSE p.TaxaDia END,
                         p.infoComplementar        = CASE t.TipoAtualizacao
                                                         WHEN 1 THEN 'Valor Presente Remarcado'
                                                         WHEN 2 THEN 'Valor Presente e PDD Remarcados'

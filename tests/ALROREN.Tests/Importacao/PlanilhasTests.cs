@@ -162,6 +162,34 @@ namespace ALROREN.Tests.Importacao
         }
 
         [Fact]
+        public void Novo_preco_so_do_valor_presente_mantem_as_taxas_da_posicao_a_processar()
+        {
+            var carga = new Carga();
+            using (var repositorio = new Repositorio<PosicaoAProcessarModel>())
+            {
+                repositorio.Adicionar(new PosicaoAProcessarModel { DataPos = DateTime.Today, IdCarteira = carga.Carteira.Id, NumeroDocumento = "DOC-NP3", SeuNumero = "SN3", ValorAquisicao = 900m, ValorPresenteAtualizado = 950m, TaxaPeriodo = 2.5m, TaxaDia = 0.0008m });
+                repositorio.Commit();
+            }
+            var controller = carga.Controller(new NovosPrecosController());
+
+            var chave = (string)Carga.Campo((JsonResult)controller.Upload(new CargaVM
+            {
+                Arquivo = Planilha("precos.xlsx", new[] { "Id Carteira", "Data", "Documento", "Seu Número", "Emissão", "Vencimento", "VP", "PDD", "VN", "Tipo" },
+                    new[] { carga.Carteira.Id.ToString(), Hoje, "DOC-NP3", "SN3", Hoje, DateTime.Today.AddDays(60).ToString("dd/MM/yyyy"), "980,50", "0", "0", "1" })
+            }), "chave");
+            for (var i = 0; i < 120 && !(bool)Carga.Campo(controller.ConsultarProgresso(chave), "concluido"); i++)
+                Thread.Sleep(250);
+
+            using (var repositorio = new Repositorio<PosicaoAProcessarModel>())
+            {
+                var posicao = repositorio.Get(x => x.IdCarteira == carga.Carteira.Id).Single();
+                Assert.Equal(980.50m, posicao.ValorPresenteAtualizado);
+                Assert.Equal(2.5m, posicao.TaxaPeriodo);
+                Assert.Equal(0.0008m, posicao.TaxaDia);
+            }
+        }
+
+        [Fact]
         public void Despesa_importada_da_planilha_liga_se_ao_titulo_baixado_e_titulo_desconhecido_e_recusado()
         {
             var carga = new Carga();
