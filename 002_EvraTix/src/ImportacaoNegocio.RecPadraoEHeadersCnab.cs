@@ -372,9 +372,6 @@ namespace EvraTix
         {
             try
             {
-                // Every update replaces the header's Guid. A Guid handed out earlier will no
-                // longer find this header through the Guid lookups.
-                model.Guid = Guid.NewGuid();
                 _repositorioArquivoHeaderBaixaPadraoRec.Atualizar(model);
                 _repositorioArquivoHeaderBaixaPadraoRec.Commit();
             }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Web.Mvc;
 using ALROREN.Model;
 using ALROREN.Model.Importacao;
+using ALROREN.Model.Importacao.PadraoRec;
 using ALROREN.Portal.Controllers;
 using ALROREN.Tests.Portal;
 using EvraTix;
@@ -136,6 +137,20 @@ namespace ALROREN.Tests.Importacao
             Assert.Single(new DocumentosHeaderNegocio().ListarTodosPorIdHeader(header.Id, Cnab444));
             carga.Controller(new ImportacaoController()).ExcluirUploadRemessa(id, carga.Carteira.Id);
             Assert.Empty(new DocumentosHeaderNegocio().ListarTodosPorIdHeader(header.Id, Cnab444));
+        }
+
+        [Fact]
+        public void Aprovacao_de_uma_baixa_rec_padrao_mantem_o_guid_do_cabecalho()
+        {
+            const string BaixaRecPadrao = "773bc88c-8c84-48d9-8da5-575281fb186c";
+            var carga = new Carga();
+            var header = new ImportacaoNegocio().CriarHeaderBaixaRecPadrao(new ArquivoHeaderBaixaPadraoRec { IdCarteira = carga.Carteira.Id, DataImportacao = DataArquivo, NomeArquivo = "baixa-" + Guid.NewGuid().ToString("N") + ".txt" });
+
+            carga.Controller(new ImportacaoController()).AprovarReprovarStatusElegibilidade(header.Id, 1, true, BaixaRecPadrao, carga.Carteira.Id.ToString());
+
+            var gravado = new ImportacaoNegocio().ListarHeaderBaixaRecPadraoPorGuid(header.Guid.ToString());
+            Assert.Equal(header.Id, gravado.Id);
+            Assert.Equal("Aprovado", gravado.StatusAprovacaoGestor);
         }
 
         [Fact]
