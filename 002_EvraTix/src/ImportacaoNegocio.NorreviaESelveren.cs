@@ -591,8 +591,7 @@ namespace EvraTix
 
         public Guid CriarHeaderBaixaNorrevia(ArquivoHeaderBaixaNorrevia model)
         {
-                // Unlike the other header creators, this one has no try/catch, so save errors
-                // reach the caller.
+                // Save errors reach the caller, as in the other header creators.
                 model.Guid = Guid.NewGuid();
 
                 _repositorioArquivoHeaderBaixaNorrevia.Adicionar(model, true);
