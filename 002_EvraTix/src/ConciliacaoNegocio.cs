@@ -144,26 +144,25 @@ namespace EvraTix
 
             var firstItem = list.FirstOrDefault();
 
-            // Existing rows for the first item's date and portfolio are deleted before the bulk
-            // insert, and in a separate call. If the insert then fails, that date's rows are gone.
-            // All items are assumed to share that date and portfolio, because rows for any other
-            // date are inserted without a prior delete.
-            DeletarPorData(firstItem.Data, firstItem.IdCarteira);
-
             try
             {
                 var dataTable = MontarDadosEvrilinBaixaInsert(list);
 
                 using (var cn = new SqlConnection(connStr))
                 {
+                    cn.Open();
+                    var transacao = cn.BeginTransaction();
+
+                    // Existing rows for the first item's date and portfolio are deleted before the
+                    // bulk insert, in the same transaction, so a failed insert keeps that date's
+                    // rows. All items are assumed to share that date and portfolio, because rows
+                    // for any other date are inserted without a prior delete.
+                    DeletarPorData(firstItem.Data, firstItem.IdCarteira, transacao);
+
                     // TableLock locks the whole Conciliacao table during the copy.
-                    // UseInternalTransaction rolls back only the batch that fails, not the earlier
-                    // delete.
-                    var bc = new SqlBulkCopy(cn, SqlBulkCopyOptions.TableLock | SqlBulkCopyOptions.FireTriggers | SqlBulkCopyOptions.UseInternalTransaction, null);
+                    var bc = new SqlBulkCopy(cn, SqlBulkCopyOptions.TableLock | SqlBulkCopyOptions.FireTriggers, transacao);
 
                     bc.DestinationTableName = "Conciliacao";
-
-                    cn.Open();
 
                     // Columns are mapped by name, so each DataTable column name must match a
                     // column in Conciliacao. The Id column is included too.
@@ -174,6 +173,7 @@ namespace EvraTix
                     // runs.
                     bc.BulkCopyTimeout = 0;
                     bc.WriteToServer(dataTable);
+                    transacao.Commit();
                     cn.Close();
 
                 }
@@ -249,11 +249,12 @@ namespace EvraTix
             dtInsert.Rows.Add(row);
         }
 
-        public void DeletarPorData(DateTime data, int idCarteira)
+        public void DeletarPorData(DateTime data, int idCarteira, SqlTransaction transacao)
         {
-            using (var dao = new SATDao(connStr))
+            using (var cmd = new SqlCommand($"delete from Conciliacao where IdCarteira = {idCarteira} AND Data = '{DateTimeUtils.ConvertToDateSQL(data)}'", transacao.Connection, transacao))
             {
-                dao.Executar($"delete from Conciliacao where IdCarteira = {idCarteira} AND Data = '{DateTimeUtils.ConvertToDateSQL(data)}'", connStr);
+                cmd.CommandTimeout = 0;
+                cmd.ExecuteNonQuery();
             }
         }
 

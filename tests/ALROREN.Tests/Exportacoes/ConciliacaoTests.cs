@@ -108,6 +108,18 @@ namespace ALROREN.Tests.Exportacoes
         }
 
         [Fact]
+        public void Arquivo_que_falha_ao_gravar_mantem_as_linhas_ja_carregadas_da_data()
+        {
+            var (carteira, _, divergente) = CarteiraComArquivo();
+
+            // Valor presente acima do que a coluna decimal(18,2) guarda: a gravação das linhas falha.
+            var carga = Tela().CargaArquivos(new CargaVM { Modelo = "Rec", IdCarteira = carteira.Id, Data = Data, Arquivo = PlanilhaRec(carteira.Id, (divergente, "99999999999999999,00")) });
+
+            Assert.False((bool)DadosExportacao.Campo(carga, "type"));
+            Assert.Equal(450m, Consultar(carteira.Id).Single(x => x.NumeroDocumento == divergente).ValorPresenteExterno);
+        }
+
+        [Fact]
         public void Arquivo_de_outra_carteira_e_recusado_sem_gravar_nenhuma_linha()
         {
             var carteira = DadosExportacao.NovaCarteira();
