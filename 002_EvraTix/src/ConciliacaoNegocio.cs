@@ -383,12 +383,12 @@ namespace EvraTix
 
             Func<ConciliacaoVM, string> chave = x => x.NumeroDocumento.LimparDocumento() ?? "";
 
-            // ToDictionary throws on a duplicate key, so two REC rows whose cleaned document
-            // numbers match, or two that are both empty after the null fallback, make the whole
-            // comparison fail. The registrar list is already de-duplicated by raw number before
-            // this point, but two raw numbers that clean to the same key would still collide.
-            Dictionary<string, ConciliacaoVM> recDict = listaRec.ToDictionary(chave, x => x);
-            Dictionary<string, ConciliacaoVM> registradoraDict = listaRegistradora.ToDictionary(chave, x => x);
+            // Rows whose cleaned document numbers match, or that are both empty after the null
+            // fallback, share one key, and the first row of each key is kept, as the registrar
+            // list is already de-duplicated by raw number before this point. Every REC row still
+            // comes out below, since the loops walk listaRec itself.
+            Dictionary<string, ConciliacaoVM> recDict = listaRec.GroupBy(chave).ToDictionary(x => x.Key, x => x.First());
+            Dictionary<string, ConciliacaoVM> registradoraDict = listaRegistradora.GroupBy(chave).ToDictionary(x => x.Key, x => x.First());
 
             // Rows are cloned so the status and value changes below do not touch listaRec, whose
             // objects are also the values in recDict. The clone copies only the listed fields, so

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SqlClient;
 using System.Linq;
 using System.Web.Mvc;
 using ALROREN.Model.API.Integracao.Grafeno.Responses.Duplicatas;
@@ -7,6 +8,8 @@ using ALROREN.Model.IntegracaoGrafeno;
 using ALROREN.Model.ViewModel;
 using ALROREN.Portal.Controllers;
 using Atlas.Rec.ExternalServices.Grafeno;
+using Dapper;
+using EvraTix.Helpers;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -64,6 +67,24 @@ namespace ALROREN.Tests.Exportacoes
             Assert.True((bool)DadosExportacao.Campo(envio, "sucesso"));
             var ativo = JObject.Parse(new IntegracaoRegistradoraGrafenoService().BuscarDetalhesDuplicata(diferenca.AssertId).Content);
             Assert.Equal(50m, (decimal)ativo["data"]["attributes"]["debtBalance"]);
+        }
+
+        [Fact]
+        public void Titulos_de_cedentes_diferentes_com_o_mesmo_numero_aparecem_os_dois_na_conciliacao()
+        {
+            var data = DateTime.Today.AddDays(new Random().Next(400, 4000));
+            var carteira = DadosExportacao.NovaCarteira();
+            var primeiro = DadosExportacao.NovaPosicao(carteira.Id, data, DadosExportacao.NovoCnpj(), "Duplicata", 300m, data.AddDays(30));
+            var segundo = DadosExportacao.NovaPosicao(carteira.Id, data, DadosExportacao.NovoCnpj(), "Duplicata", 400m, data.AddDays(30));
+            using (var conexao = new SqlConnection(ConnectionStringHelper.GetAtlasRecConnectionString()))
+                conexao.Execute("update DadosRecCalculado set NumeroDocumento = @NumeroDocumento where Id = @Id", new { primeiro.NumeroDocumento, segundo.Id });
+            var tela = DadosExportacao.Tela(new ConciliacaoRegistradoraController(), "ConciliacaoRegistradora/Index");
+
+            var grade = Assert.IsType<PartialViewResult>(tela.ConsultaConciliacaoRegistradora(carteira.Id, data, "0", "0"));
+
+            var linhas = Assert.IsAssignableFrom<IEnumerable<ConciliacaoVM>>(grade.Model).Where(x => x.NumeroDocumento == primeiro.NumeroDocumento).ToList();
+            Assert.Equal(new[] { 400m, 500m }, linhas.Select(x => x.ValorNominal).OrderBy(x => x));
+            Assert.All(linhas, x => Assert.Equal("Apenas REC", x.StatusGlobal));
         }
 
         [Fact]
