@@ -456,9 +456,8 @@ namespace EvraTix
         }
 
         /// <summary>
-        /// Parses each line with the DETAIL rows of the layout. It requires the same header flag as
-        /// the header parser; without it the result is an empty list. Lines under any other layout
-        /// id are skipped.
+        /// Parses each line with the DETAIL rows of the layout. Lines under any other layout id are
+        /// skipped.
         /// </summary>
         public List<ArquivoRetornoItau> GerarDetalheRetornoItau(IEnumerable<string> linhas, string tipoLayout, int idCarteira)
         {
@@ -466,9 +465,6 @@ namespace EvraTix
                 return new List<ArquivoRetornoItau>();
 
             if (_layoutArquivo.ConfiguracaoLayout == null)
-                return new List<ArquivoRetornoItau>();
-
-            if (!_layoutArquivo.ConfiguracaoLayout.Header)
                 return new List<ArquivoRetornoItau>();
 
             List<ALROREN.Model.Layout> lstLayoutDetalhe = _layoutArquivo.layoutArquivo
@@ -519,9 +515,6 @@ namespace EvraTix
                 return new List<ArquivoRetornoItauTipoU>();
 
             if (_layoutArquivo.ConfiguracaoLayout == null)
-                return new List<ArquivoRetornoItauTipoU>();
-
-            if (!_layoutArquivo.ConfiguracaoLayout.Header)
                 return new List<ArquivoRetornoItauTipoU>();
 
             List<ALROREN.Model.Layout> lstLayoutDetalhe = _layoutArquivo.layoutArquivo

@@ -293,8 +293,7 @@ namespace EvraTix
         }
 
         /// <summary>
-        /// Parses each detail line with the configured layout. The same Header flag gates this
-        /// method, so turning the header off also yields no details. Lines under an unrecognised
+        /// Parses each detail line with the configured layout. Lines under an unrecognised
         /// tipoLayout are dropped, which gives an empty list.
         /// </summary>
         public List<ArquivoRetornoNorrevia> GerarDetalheRetornoNorrevia(IEnumerable<string> linhas, string tipoLayout)
@@ -302,8 +301,6 @@ namespace EvraTix
             if (_layoutArquivo == null)
                 return new List<ArquivoRetornoNorrevia>();
             if (_layoutArquivo.ConfiguracaoLayout == null)
-                return new List<ArquivoRetornoNorrevia>();
-            if (!_layoutArquivo.ConfiguracaoLayout.Header)
                 return new List<ArquivoRetornoNorrevia>();
 
             var layoutsDetail = _layoutArquivo.layoutArquivo.Where(a => a.Tipo.ToUpper() == "DETAIL").ToList();
@@ -370,8 +367,6 @@ namespace EvraTix
                 return new List<ArquivoBaixaNorrevia>();
             if (_layoutArquivo.ConfiguracaoLayout == null)
                 return new List<ArquivoBaixaNorrevia>();
-            if (!_layoutArquivo.ConfiguracaoLayout.Header)
-                return new List<ArquivoBaixaNorrevia>();
 
             var layoutsDetail = _layoutArquivo.layoutArquivo.Where(a => a.Tipo.ToUpper() == "DETAIL").ToList();
             if (layoutsDetail == null) throw new Exception($"Layout Detalhes não cadastrado para o layout {tipoLayout}");
@@ -425,16 +420,13 @@ namespace EvraTix
         }
 
         /// <summary>
-        /// Detail lines are parsed only when the Header flag is on and tipoLayout matches.
-        /// Otherwise the list is empty.
+        /// Detail lines are parsed only when tipoLayout matches. Otherwise the list is empty.
         /// </summary>
         public List<ArquivoBaixaBancoBrasil> GerarBaixaBancoBrasil(IEnumerable<string> linhas, string tipoLayout)
         {
             if (_layoutArquivo == null)
                 return new List<ArquivoBaixaBancoBrasil>();
             if (_layoutArquivo.ConfiguracaoLayout == null)
-                return new List<ArquivoBaixaBancoBrasil>();
-            if (!_layoutArquivo.ConfiguracaoLayout.Header)
                 return new List<ArquivoBaixaBancoBrasil>();
 
             var layoutsDetail = _layoutArquivo.layoutArquivo.Where(a => a.Tipo.ToUpper() == "DETAIL").ToList();
@@ -495,8 +487,6 @@ namespace EvraTix
             if (_layoutArquivo == null)
                 return new List<ArquivoBaixaItau>();
             if (_layoutArquivo.ConfiguracaoLayout == null)
-                return new List<ArquivoBaixaItau>();
-            if (!_layoutArquivo.ConfiguracaoLayout.Header)
                 return new List<ArquivoBaixaItau>();
 
             var layoutsDetail = _layoutArquivo.layoutArquivo.Where(a => a.Tipo.ToUpper() == "DETAIL").ToList();

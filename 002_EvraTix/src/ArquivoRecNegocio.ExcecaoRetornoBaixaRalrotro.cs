@@ -374,8 +374,6 @@ namespace EvraTix
         {
             if (_layoutArquivo == null) { return new List<ArquivoRetornoRalrotro>(); }
             if (_layoutArquivo.ConfiguracaoLayout == null) { return new List<ArquivoRetornoRalrotro>(); }
-            // Detail parsing is gated on the same header flag as header parsing.
-            if (!_layoutArquivo.ConfiguracaoLayout.Header) { return new List<ArquivoRetornoRalrotro>(); }
 
             var consultaLayout = _layoutArquivo.layoutArquivo.Where(a => a.Tipo.ToUpper() == "DETAIL").ToList();
             if (consultaLayout == null) throw new Exception($"Layout Detalhes não cadastrado para o layout {tipoLayout}");
@@ -437,7 +435,6 @@ namespace EvraTix
         {
             if (_layoutArquivo == null) { return new List<ArquivoBaixaRalrotro>(); }
             if (_layoutArquivo.ConfiguracaoLayout == null) { return new List<ArquivoBaixaRalrotro>(); }
-            if (!_layoutArquivo.ConfiguracaoLayout.Header) { return new List<ArquivoBaixaRalrotro>(); }
 
             var consultaLayout = _layoutArquivo.layoutArquivo.Where(a => a.Tipo.ToUpper() == "DETAIL").ToList();
             if (consultaLayout == null) throw new Exception($"Layout Detalhes não cadastrado para o layout {tipoLayout}");
@@ -496,7 +493,6 @@ namespace EvraTix
         {
             if (_layoutArquivo == null) { return new List<ArquivoBaixaRetRalrotro>(); }
             if (_layoutArquivo.ConfiguracaoLayout == null) { return new List<ArquivoBaixaRetRalrotro>(); }
-            if (!_layoutArquivo.ConfiguracaoLayout.Header) { return new List<ArquivoBaixaRetRalrotro>(); }
 
             var consultaLayout = _layoutArquivo.layoutArquivo.Where(a => a.Tipo.ToUpper() == "DETAIL").ToList();
             if (consultaLayout == null) throw new Exception($"Layout Detalhes não cadastrado para o layout {tipoLayout}");

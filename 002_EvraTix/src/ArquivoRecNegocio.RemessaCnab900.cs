@@ -14,9 +14,6 @@ namespace EvraTix
         {
             if (_layoutArquivo == null) return new List<ArquivoCnab900Remessa>();
             if (_layoutArquivo.ConfiguracaoLayout == null) return new List<ArquivoCnab900Remessa>();
-            // Without the header flag in the layout configuration the file is not read, and an
-            // empty list is returned.
-            if (!_layoutArquivo.ConfiguracaoLayout.Header) return new List<ArquivoCnab900Remessa>();// caso o arquivo nao tenha a chave de header retorna vazio
 
             var listaLayoutDet = _layoutArquivo.layoutArquivo.Where(a => a.Tipo.ToUpper() == "DETAIL").ToList();
             if (listaLayoutDet == null) throw new Exception("Layout Detalhes não cadastrado para o layout " + tipoLayout);

@@ -62,9 +62,6 @@ namespace EvraTix
         {
             if (_layoutArquivo == null) return new List<ArquivoRemessaElvolix>();
             if (_layoutArquivo.ConfiguracaoLayout == null) return new List<ArquivoRemessaElvolix>();
-            // Detail parsing is also gated on the header flag, so a layout with the header
-            // disabled yields no detail records.
-            if (_layoutArquivo.ConfiguracaoLayout.Header == false) return new List<ArquivoRemessaElvolix>();
 
             var layout = _layoutArquivo.layoutArquivo.Where(a => a.Tipo.ToUpper() == "DETAIL").ToList();
             if (layout == null) throw new Exception("Layout Detalhes não cadastrado para o layout " + tipoLayout);
@@ -105,7 +102,6 @@ namespace EvraTix
         {
             if (_layoutArquivo == null) return new List<ArquivoRemessaElvolixTipoQ>();
             if (_layoutArquivo.ConfiguracaoLayout == null) return new List<ArquivoRemessaElvolixTipoQ>();
-            if (_layoutArquivo.ConfiguracaoLayout.Header == false) return new List<ArquivoRemessaElvolixTipoQ>();
 
             var layout = _layoutArquivo.layoutArquivo.Where(a => a.Tipo.ToUpper() == "DETAIL").ToList();
             if (layout == null) throw new Exception("Layout Detalhes não cadastrado para o layout " + tipoLayout);
@@ -140,7 +136,6 @@ namespace EvraTix
         {
             if (_layoutArquivo == null) return new List<ArquivoRemessaElvolixTipoR>();
             if (_layoutArquivo.ConfiguracaoLayout == null) return new List<ArquivoRemessaElvolixTipoR>();
-            if (_layoutArquivo.ConfiguracaoLayout.Header == false) return new List<ArquivoRemessaElvolixTipoR>();
 
             var layout = _layoutArquivo.layoutArquivo.Where(a => a.Tipo.ToUpper() == "DETAIL").ToList();
             if (layout == null) throw new Exception("Layout Detalhes não cadastrado para o layout " + tipoLayout);
@@ -175,7 +170,6 @@ namespace EvraTix
         {
             if (_layoutArquivo == null) return new List<ArquivoRemessaElvolixTipoS>();
             if (_layoutArquivo.ConfiguracaoLayout == null) return new List<ArquivoRemessaElvolixTipoS>();
-            if (_layoutArquivo.ConfiguracaoLayout.Header == false) return new List<ArquivoRemessaElvolixTipoS>();
 
             var layout = _layoutArquivo.layoutArquivo.Where(a => a.Tipo.ToUpper() == "DETAIL").ToList();
             if (layout == null) throw new Exception("Layout Detalhes não cadastrado para o layout " + tipoLayout);

@@ -56,11 +56,6 @@ namespace EvraTix
             if (_layoutArquivo.ConfiguracaoLayout == null)
                 return new List<ArquivoRemessaNorrevia>();
 
-            if (!_layoutArquivo.ConfiguracaoLayout.Header)
-            {
-                return new List<ArquivoRemessaNorrevia>();
-            }
-            else
             {
 
                 var layout_header = _layoutArquivo.layoutArquivo.Where(a => a.Tipo.ToUpper() == "DETAIL").ToList();
@@ -125,11 +120,6 @@ namespace EvraTix
             if (_layoutArquivo.ConfiguracaoLayout == null)
                 return new List<ArquivoRemessaNorreviaL>();
 
-            if (!_layoutArquivo.ConfiguracaoLayout.Header)
-            {
-                return new List<ArquivoRemessaNorreviaL>();
-            }
-            else
             {
                 var authentication = new BarramentoService().CreateSession("<USUARIO_BARRAMENTO>", "<SENHA_BARRAMENTO>");
                 var validate = JsonConvert.DeserializeObject<UsuarioAutenticacao>(authentication.Content);

@@ -11,15 +11,12 @@ namespace EvraTix
     {
         public List<Model.Importacao.ArquivoCnab500RemessaRalrotro> GerarDetalheRemessaRalrotroCnab500(IEnumerable<string> linhas, string tipoLayout, int idCarteira, DateTime dataAquisicao)
         {
-            // A missing layout, a missing configuration or a disabled header returns an empty list
-            // without reading any lines.
+            // A missing layout or a missing configuration returns an empty list without reading
+            // any lines.
             if (_layoutArquivo == null)
                 return new List<Model.Importacao.ArquivoCnab500RemessaRalrotro>();
 
             if (_layoutArquivo.ConfiguracaoLayout == null)
-                return new List<Model.Importacao.ArquivoCnab500RemessaRalrotro>();
-
-            if (_layoutArquivo.ConfiguracaoLayout.Header == false)
                 return new List<Model.Importacao.ArquivoCnab500RemessaRalrotro>();
 
             var layout = _layoutArquivo.layoutArquivo.Where(a => a.Tipo.ToUpper().Equals("DETAIL")).ToList();

@@ -13,13 +13,11 @@ namespace EvraTix
         public List<ArquivoRemessaSelveren> GerarDetalheRemessaSelveren(IEnumerable<string> linhas, string tipoLayout, int idCarteira, DateTime dataAquisicao)
         {
             #region Remessa Selveren
-            // A missing layout, a missing configuration, or a configuration without a header all
-            // yield an empty result rather than an error.
+            // A missing layout or a missing configuration yields an empty result rather than an
+            // error.
             if (_layoutArquivo == null)
                 return new List<ArquivoRemessaSelveren> { };
             if (_layoutArquivo.ConfiguracaoLayout == null)
-                return new List<ArquivoRemessaSelveren> { };
-            if (!_layoutArquivo.ConfiguracaoLayout.Header)
                 return new List<ArquivoRemessaSelveren> { };
 
             var lstDetalhe = _layoutArquivo.layoutArquivo.Where(a => a.Tipo.ToUpper() == "DETAIL").ToList();

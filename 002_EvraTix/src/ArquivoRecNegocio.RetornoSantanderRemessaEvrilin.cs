@@ -62,11 +62,6 @@ namespace EvraTix
             if (_layoutArquivo.ConfiguracaoLayout == null)
                 return new List<ArquivoRetornoSantander>();
 
-            // The detail parse is also gated on the header flag of the layout configuration, so a
-            // layout without a header yields no detail rows.
-            if (!_layoutArquivo.ConfiguracaoLayout.Header)
-                return new List<ArquivoRetornoSantander>();
-
             var layouts = _layoutArquivo.layoutArquivo.Where(a => a.Tipo.ToUpper().Equals("DETAIL")).ToList();
             if (layouts == null)
                 throw new Exception($"Layout Detalhes não cadastrado para o layout {tipoLayout}");
@@ -100,9 +95,6 @@ namespace EvraTix
                 return new List<ArquivoRetornoSantanderTipoU>();
 
             if (_layoutArquivo.ConfiguracaoLayout == null)
-                return new List<ArquivoRetornoSantanderTipoU>();
-
-            if (!_layoutArquivo.ConfiguracaoLayout.Header)
                 return new List<ArquivoRetornoSantanderTipoU>();
 
             var layouts = _layoutArquivo.layoutArquivo.Where(a => a.Tipo.ToUpper().Equals("DETAIL")).ToList();

@@ -172,16 +172,14 @@ namespace EvraTix
         }
 
         /// <summary>
-        /// Returns an empty list under the same conditions as the header, including when the layout
-        /// has no header. Lines are parsed only for the listed layout type.
+        /// Returns an empty list when there is no layout or configuration. Lines are parsed only
+        /// for the listed layout type.
         /// </summary>
         public List<ArquivoRemessaRalrotro> GerarDetalheRemessaRalrotro(IEnumerable<string> linhas, string tipoLayout, int idCarteira, DateTime dataAquisicao)
         {
             if (_layoutArquivo == null)
                 return new List<ArquivoRemessaRalrotro>();
             if (_layoutArquivo.ConfiguracaoLayout == null)
-                return new List<ArquivoRemessaRalrotro>();
-            if (!_layoutArquivo.ConfiguracaoLayout.Header)
                 return new List<ArquivoRemessaRalrotro>();
 
             var layoutDetalhe = _layoutArquivo.layoutArquivo.Where(a => a.Tipo.ToUpper() == "DETAIL").ToList();

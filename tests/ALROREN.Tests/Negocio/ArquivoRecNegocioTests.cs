@@ -4,6 +4,9 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using ALROREN.Model;
+using ALROREN.Model.Importacao.Elvolix;
+using ALROREN.Tests.Importacao;
 using EvraTix;
 using Xunit;
 
@@ -40,6 +43,19 @@ namespace ALROREN.Tests.Negocio
             {
                 Thread.CurrentThread.CurrentCulture = culturaAnterior;
             }
+        }
+
+        [Fact]
+        public void GerarDetalheRemessaElvolix_LeOsDetalhesDeUmLayoutComOHeaderDesligado()
+        {
+            var negocio = new ArquivoRecNegocio(EnumLayoutArquivo.LayoutRemessaElvolix);
+            negocio._layoutArquivo.ConfiguracaoLayout.Header = false;
+            var arquivo = new ArquivoLayout(EnumLayoutArquivo.LayoutRemessaElvolix, DateTime.Today).Registro<ArquivoRemessaElvolix>("DETAIL", "3410001300001P");
+            var linha = Encoding.UTF8.GetString(arquivo.Bytes).Replace("\r\n", "");
+
+            var registro = Assert.Single(negocio.GerarDetalheRemessaElvolix(new[] { linha }, EnumLayoutArquivo.LayoutRemessaElvolix, 42, DateTime.Today));
+
+            Assert.Equal(linha, registro.LinhaArquivo);
         }
     }
 }
