@@ -144,26 +144,25 @@ namespace EvraTix
 
             var firstItem = list.FirstOrDefault();
 
-            // Existing rows for the first item's date and portfolio are deleted before the bulk
-            // insert, and in a separate call. If the insert then fails, that date's rows are gone.
-            // All items are assumed to share that date and portfolio, because rows for any other
-            // date are inserted without a prior delete.
-            DeletarPorData(firstItem.Data, firstItem.IdCarteira);
-
             try
             {
                 var dataTable = MontarDadosEvrilinBaixaInsert(list);
 
                 using (var cn = new SqlConnection(connStr))
                 {
+                    cn.Open();
+                    var transacao = cn.BeginTransaction();
+
+                    // Existing rows for the first item's date and portfolio are deleted before the
+                    // bulk insert, in the same transaction, so a failed insert keeps that date's
+                    // rows. All items are assumed to share that date and portfolio, because rows
+                    // for any other date are inserted without a prior delete.
+                    DeletarPorData(firstItem.Data, firstItem.IdCarteira, transacao);
+
                     // TableLock locks the whole Conciliacao table during the copy.
-                    // UseInternalTransaction rolls back only the batch that fails, not the earlier
-                    // delete.
-                    var bc = new SqlBulkCopy(cn, SqlBulkCopyOptions.TableLock | SqlBulkCopyOptions.FireTriggers | SqlBulkCopyOptions.UseInternalTransaction, null);
+                    var bc = new SqlBulkCopy(cn, SqlBulkCopyOptions.TableLock | SqlBulkCopyOptions.FireTriggers, transacao);
 
                     bc.DestinationTableName = "Conciliacao";
-
-                    cn.Open();
 
                     // Columns are mapped by name, so each DataTable column name must match a
                     // column in Conciliacao. The Id column is included too.
@@ -174,6 +173,7 @@ namespace EvraTix
                     // runs.
                     bc.BulkCopyTimeout = 0;
                     bc.WriteToServer(dataTable);
+                    transacao.Commit();
                     cn.Close();
 
                 }
@@ -249,11 +249,12 @@ namespace EvraTix
             dtInsert.Rows.Add(row);
         }
 
-        public void DeletarPorData(DateTime data, int idCarteira)
+        public void DeletarPorData(DateTime data, int idCarteira, SqlTransaction transacao)
         {
-            using (var dao = new SATDao(connStr))
+            using (var cmd = new SqlCommand($"delete from Conciliacao where IdCarteira = {idCarteira} AND Data = '{DateTimeUtils.ConvertToDateSQL(data)}'", transacao.Connection, transacao))
             {
-                dao.Executar($"delete from Conciliacao where IdCarteira = {idCarteira} AND Data = '{DateTimeUtils.ConvertToDateSQL(data)}'", connStr);
+                cmd.CommandTimeout = 0;
+                cmd.ExecuteNonQuery();
             }
         }
 
@@ -382,12 +383,12 @@ namespace EvraTix
 
             Func<ConciliacaoVM, string> chave = x => x.NumeroDocumento.LimparDocumento() ?? "";
 
-            // ToDictionary throws on a duplicate key, so two REC rows whose cleaned document
-            // numbers match, or two that are both empty after the null fallback, make the whole
-            // comparison fail. The registrar list is already de-duplicated by raw number before
-            // this point, but two raw numbers that clean to the same key would still collide.
-            Dictionary<string, ConciliacaoVM> recDict = listaRec.ToDictionary(chave, x => x);
-            Dictionary<string, ConciliacaoVM> registradoraDict = listaRegistradora.ToDictionary(chave, x => x);
+            // Rows whose cleaned document numbers match, or that are both empty after the null
+            // fallback, share one key, and the first row of each key is kept, as the registrar
+            // list is already de-duplicated by raw number before this point. Every REC row still
+            // comes out below, since the loops walk listaRec itself.
+            Dictionary<string, ConciliacaoVM> recDict = listaRec.GroupBy(chave).ToDictionary(x => x.Key, x => x.First());
+            Dictionary<string, ConciliacaoVM> registradoraDict = listaRegistradora.GroupBy(chave).ToDictionary(x => x.Key, x => x.First());
 
             // Rows are cloned so the status and value changes below do not touch listaRec, whose
             // objects are also the values in recDict. The clone copies only the listed fields, so
