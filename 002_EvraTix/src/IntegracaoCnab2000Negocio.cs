@@ -143,7 +143,7 @@ namespace EvraTix
                         TratarCedentesCRDC(dadosOperacoes, dadosCRDC, cpfCnpjCedenteSis.LimparCpfCnpj(), nomeCedenteSis);
 
                     if (certificadora == Certificadora.FinanBlue)
-                        TratarCedentesFinanBlue(dadosOperacoes, dadosFinanBlue, nomeCedenteSis, cnpjFundo.IdConsultor.GetValueOrDefault());
+                        TratarCedentesFinanBlue(dadosOperacoes, dadosFinanBlue, nomeCedenteSis, cnpjFundo.IdConsultor.GetValueOrDefault(), cnpjFundo.IdAdministrador.GetValueOrDefault());
                 }
 
                 var status = string.Empty;
@@ -275,15 +275,14 @@ namespace EvraTix
         /// Fills in the FinanBlue titles. Every drawee is given the same party list, built from the
         /// representatives of both the consultant and the administrator.
         /// </summary>
-        private static void TratarCedentesFinanBlue(List<ArquivoCnab900Remessa> dadosOperacoes, CRDCModel.RequisicaoCertificado dadosFinanBlue, string nomeCedente, int idConsultor)
+        private static void TratarCedentesFinanBlue(List<ArquivoCnab900Remessa> dadosOperacoes, CRDCModel.RequisicaoCertificado dadosFinanBlue, string nomeCedente, int idConsultor, int idAdministrador)
         {
             var sacados = new SacadoNegocio().ConsultaTodos();
             var demaisParticipantes = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess();
-            // Both lookups use idConsultor. The administrator is therefore found only if a type-3
-            // participant shares the consultant's id. If either lookup is null, the Guid access
-            // that follows throws.
+            // The consultant is looked up by idConsultor and the administrator by idAdministrador.
+            // If either lookup is null, the Guid access that follows throws.
             var demaisConsulter = demaisParticipantes.FirstOrDefault(a => a.TipoParticipante == (int)DemaisParticipantesDto.DemaisParticipantes.Consultor && a.Id == idConsultor);
-            var demaisAdm = demaisParticipantes.FirstOrDefault(a => a.TipoParticipante == (int)DemaisParticipantesDto.DemaisParticipantes.Administrador && a.Id == idConsultor);
+            var demaisAdm = demaisParticipantes.FirstOrDefault(a => a.TipoParticipante == (int)DemaisParticipantesDto.DemaisParticipantes.Administrador && a.Id == idAdministrador);
             var demaisConsulterRepre = new DemaisParticipantesNegocio().ConsultaRepresentantesPorIdDemaisParticipantes(demaisConsulter.Guid.ToString());
             var demaisAdmRepre = new DemaisParticipantesNegocio().ConsultaRepresentantesPorIdDemaisParticipantes(demaisAdm.Guid.ToString());
 
