@@ -259,7 +259,7 @@ namespace EvraTix
             // up by name, case-insensitive and trimmed on the batch side. When no registered
             // drawee is found, the document comes from the batch: the last 11 characters for type
             // "01" and the full number otherwise.
-            var titulos = dadosOperacoes.Where(c => c.Cedente.Contains(cnpjCedente))
+            var titulos = dadosOperacoes.Where(c => c.Cedente.Contains(cnpjCedente.LimparCnpj()))
                 .Select(c => new { c, sac = sacados.Where(a => a.Nome.ToUpper() == c.NomeSacado.ToUpper().Trim()).FirstOrDefault() })
                 .Select(c => new CRDCModel.Titulo
                 {
