@@ -129,8 +129,9 @@ namespace EvraTix
                 }
 
                 // One pass per registered assignor. CRDC and FinanBlue hold a single assignor in
-                // their models, so each pass overwrites the previous one and the last assignor
-                // wins. AssinePelaInternet appends, so every assignor is kept.
+                // their models, so each pass adds its titles to that assignor's list (CRDC also
+                // names it after the assignor of the pass). AssinePelaInternet appends one entry
+                // per assignor.
                 foreach (var itemCedentes in arrayCedentesCompletosPorCpfCnpjSis)
                 {
                     var cpfCnpjCedenteSis = itemCedentes.CpfCnpj;
@@ -212,8 +213,9 @@ namespace EvraTix
         }
 
         /// <summary>
-        /// Overwrites the single assignor block in the CRDC request. Address fields are blanked,
-        /// and any value set by MontarDadosCRDC is lost.
+        /// Overwrites the single assignor block in the CRDC request and adds the assignor's titles
+        /// to those already there. Address fields are blanked, and any value set by MontarDadosCRDC
+        /// is lost.
         /// </summary>
         private static void TratarCedentesCRDC(List<ArquivoCnab900Remessa> dadosOperacoes, CRDCModel dadosCRDC, string cnpjCedente, string nomeCedente)
         {
@@ -268,12 +270,12 @@ namespace EvraTix
                                              })
                                              .ToList();
 
-            dadosCRDC.requisicaoCertificado.cedente.titulos = new CRDCModel.Titulos { titulo = dadosTitulos };
+            dadosCRDC.requisicaoCertificado.cedente.titulos = new CRDCModel.Titulos { titulo = (dadosCRDC.requisicaoCertificado.cedente.titulos?.titulo ?? new List<CRDCModel.Titulo>()).Concat(dadosTitulos).ToList() };
         }
 
         /// <summary>
-        /// Fills in the FinanBlue titles. Every drawee is given the same party list, built from the
-        /// representatives of both the consultant and the administrator.
+        /// Adds the assignor's titles to the FinanBlue titles. Every drawee is given the same party
+        /// list, built from the representatives of both the consultant and the administrator.
         /// </summary>
         private static void TratarCedentesFinanBlue(List<ArquivoCnab900Remessa> dadosOperacoes, CRDCModel.RequisicaoCertificado dadosFinanBlue, string nomeCedente, int idConsultor, int idAdministrador)
         {
@@ -347,7 +349,7 @@ namespace EvraTix
                       })
                       .ToList();
 
-            dadosFinanBlue.cedente.titulos = new CRDCModel.Titulos { titulo = titulos };
+            dadosFinanBlue.cedente.titulos = new CRDCModel.Titulos { titulo = (dadosFinanBlue.cedente.titulos?.titulo ?? new List<CRDCModel.Titulo>()).Concat(titulos).ToList() };
         }
 
         /// <summary>

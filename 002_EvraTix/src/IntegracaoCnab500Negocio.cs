@@ -166,9 +166,9 @@ namespace EvraTix
 			// ArquivoCessao is always set, but the QCertifica object is sent only in the
 			// QCertifica case below.
 			cnabQCertifica.ArquivoCessao = termoCessaoQCertifica;
-            // For CRDC the loop overwrites the same single cedente node and its title list on each
-            // pass, so the last registered assignor is what gets sent. AssinePelaInternet instead
-            // adds one entry per assignor.
+            // CRDC and Finanblue hold a single cedente node: each pass adds its assignor's titles to
+            // that node's list (CRDC also names the node after the assignor of the pass).
+            // AssinePelaInternet instead adds one entry per assignor.
             foreach (var cedenteCadastrado in cedentesCadastrados)
             {
                 var cnpjCedente = cedenteCadastrado.CpfCnpj;
@@ -235,7 +235,7 @@ namespace EvraTix
         }
         /// <summary>
         /// The address parameters are accepted, but every address field of the CRDC cedente node is
-        /// set to empty.
+        /// set to empty. The assignor's titles are added to those already in the node.
         /// </summary>
         private static void TratarCedentesCRDC(List<ArquivoCnab500RemessaRalrotro> dadosOperacoes, CRDCModel dadosCRDC, string cnpjCedente,
             string nomeCedente, string endereco, string numero, string complemento, string bairro, string cidade, string uf, string cep, string telefone, string inscricaoEstadual, string inscricaolMunucipal)
@@ -290,13 +290,13 @@ namespace EvraTix
                 })
                 .ToList();
 
-            dadosCRDC.requisicaoCertificado.cedente.titulos = new CRDCModel.Titulos { titulo = titulos };
+            dadosCRDC.requisicaoCertificado.cedente.titulos = new CRDCModel.Titulos { titulo = (dadosCRDC.requisicaoCertificado.cedente.titulos?.titulo ?? new List<CRDCModel.Titulo>()).Concat(titulos).ToList() };
         }
 
         /// <summary>
-        /// Fills the Finanblue titles. The consultant is filtered by idConsultor and the administrator
-        /// by idAdministrador, and both must exist because their Guid is read. The same list
-        /// of signing parties is attached to every drawee.
+        /// Adds the assignor's titles to the Finanblue titles. The consultant is filtered by
+        /// idConsultor and the administrator by idAdministrador, and both must exist because their
+        /// Guid is read. The same list of signing parties is attached to every drawee.
         /// </summary>
         private static void TratarCedentesFinanBlue(List<ArquivoCnab500RemessaRalrotro> dadosOperacoes,
             CRDCModel.RequisicaoCertificado dadosFinanBlue, string nomeCedente, int idConsultor, int idAdministrador)
@@ -375,7 +375,7 @@ namespace EvraTix
                     }
                 })
                 .ToList();
-            dadosFinanBlue.cedente.titulos = new CRDCModel.Titulos { titulo = titulos };
+            dadosFinanBlue.cedente.titulos = new CRDCModel.Titulos { titulo = (dadosFinanBlue.cedente.titulos?.titulo ?? new List<CRDCModel.Titulo>()).Concat(titulos).ToList() };
         }
         /// <summary>
         /// Builds the CRDC request for the batch. The consultant is optional and gives an empty

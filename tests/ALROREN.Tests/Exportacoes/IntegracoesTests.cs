@@ -1,12 +1,17 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Web.Mvc;
 using ALROREN.Model;
+using ALROREN.Model.Cedente;
+using ALROREN.Model.DemaisParticipantes;
 using ALROREN.Model.Importacao;
+using Atlas.Rec.Utils.Utils;
 using Atlas.Rec.Utils.Enums;
 using AtlasRec.Portal.Controllers;
 using EvraTix;
 using EvraTix.Repositorio;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace ALROREN.Tests.Exportacoes
@@ -28,6 +33,110 @@ namespace ALROREN.Tests.Exportacoes
             }
             return cabecalho.Id;
         }
+
+        private static T Gravar<T>(T registro) where T : BaseModel
+        {
+            using (var repositorio = new Repositorio<T>())
+            {
+                repositorio.Adicionar(registro, false);
+                repositorio.Commit();
+            }
+            return registro;
+        }
+
+        /// <summary>Consultor, administrador ou custodiante, com um representante.</summary>
+        private static int NovoParticipante(DemaisParticipantesDto.DemaisParticipantes tipo, bool? assinaSozinho = true)
+        {
+            var participante = Gravar(new DemaisParticipantesModel
+            {
+                Guid = Guid.NewGuid(), Nome = DadosExportacao.Unico("Participante "), TipoPessoa = 2, TipoParticipante = (int)tipo,
+                CpfCnpj = DadosExportacao.NovoCnpj().FormatCnpj(), CodigoOriginador = DadosExportacao.Unico(""), DataConstituicao = new DateTime(2015, 1, 1), DataCadastro = DateTime.Today, Status = 2
+            });
+            Gravar(new RepresentanteDemaisParticipantesModel
+            {
+                Guid = Guid.NewGuid(), Nome = "Representante " + tipo, Cpf = "529.982.247-25", Email = "rep@teste.local", Tipo = 2,
+                AssinaSozinho = assinaSozinho, DemaisParticipantesId = participante.Guid
+            });
+            return participante.Id;
+        }
+
+        /// <summary>Carteira com os participantes da certificadora e os cedentes aprovados (nome, CNPJ).</summary>
+        private static (CarteiraModel Carteira, List<(string Nome, string Cnpj)> Cedentes) NovaCarteiraCertificadora(int cedentes, bool comConsultor = true, bool? assinaSozinho = true)
+        {
+            var carteira = DadosExportacao.NovaCarteira();
+            carteira.IdConsultor = comConsultor ? NovoParticipante(DemaisParticipantesDto.DemaisParticipantes.Consultor) : (int?)null;
+            carteira.IdAdministrador = NovoParticipante(DemaisParticipantesDto.DemaisParticipantes.Administrador, assinaSozinho);
+            carteira.IdCustodiante = NovoParticipante(DemaisParticipantesDto.DemaisParticipantes.Custodiante);
+            using (var repositorio = new Repositorio<CarteiraModel>())
+            {
+                repositorio.Atualizar(carteira);
+                repositorio.Commit();
+            }
+            var lista = new List<(string Nome, string Cnpj)>();
+            for (var i = 0; i < cedentes; i++)
+            {
+                var cedente = Gravar(new CedenteModel
+                {
+                    Guid = Guid.NewGuid(), Nome = DadosExportacao.Unico("CEDENTE "), TipoPessoa = 2, CpfCnpj = DadosExportacao.NovoCnpj().FormatCnpj(),
+                    DataConstituicao = new DateTime(2015, 1, 1), DataCadastro = DateTime.Today, Status = EStatusCedente.Aprovado, IdCarteira = carteira.Id
+                });
+                Gravar(new RepresentanteCedenteModel { Guid = Guid.NewGuid(), Nome = "Sócio " + cedente.Nome, Cpf = "529.982.247-25", Tipo = 1, AssinaSozinho = true, CedenteId = cedente.Guid });
+                lista.Add((cedente.Nome, cedente.CpfCnpj.LimparCnpj()));
+            }
+            return (carteira, lista);
+        }
+
+        /// <summary>Remessa CNAB 2000 (detalhes CNAB 900) com um título de cada cedente.</summary>
+        private static int NovaRemessaCnab2000(CarteiraModel carteira, IEnumerable<(string Nome, string Cnpj)> cedentes, string termo)
+        {
+            var cabecalho = Gravar(new ArquivoHeaderCnab900Remessa { Guid = Guid.NewGuid(), IdCarteira = carteira.Id, DataImportacao = DateTime.Today, DataGravacaoArquivo = DateTime.Today });
+            foreach (var (nome, cnpj) in cedentes)
+                Gravar(new ArquivoCnab900Remessa
+                {
+                    Guid = Guid.NewGuid(), IdHeader = cabecalho.Id, IdCarteira = carteira.Id, NumeroTermoCessao = termo, TipoPessoaCedente = "02",
+                    Cedente = nome.PadRight(46) + cnpj, Coobrigacao = "N", NomeSacado = "SACADO " + nome, IdTipoInscricaoSacado = "02", NumeroInscricaoSacado = DadosExportacao.NovoCnpj(),
+                    NumeroDocumento = DadosExportacao.Unico("D"), NumeroControleParticipante = DadosExportacao.Unico("C"), ValorTitulo = 1000m, ValorPago = 950m, ValorPresenteParcela = 950m,
+                    DataCarencia = DateTime.Today, DataLiquidacao = DateTime.Today, DataEmissaoTitulo = DateTime.Today, DataVencimentoTitulo = DateTime.Today.AddDays(30)
+                });
+            return cabecalho.Id;
+        }
+
+        /// <summary>Remessa CNAB 500 com um título de cada cedente.</summary>
+        private static int NovaRemessaCnab500(CarteiraModel carteira, IEnumerable<(string Nome, string Cnpj)> cedentes, string termo)
+        {
+            var cabecalho = Gravar(new ArquivoHeaderCnab500RemessaRalrotro { Guid = Guid.NewGuid(), IdCarteira = carteira.Id, DataImportacao = DateTime.Today, DataGravacaoArquivo = DateTime.Today });
+            foreach (var (nome, cnpj) in cedentes)
+                Gravar(new ArquivoCnab500RemessaRalrotro
+                {
+                    Guid = Guid.NewGuid(), IdHeader = cabecalho.Id, IdCarteira = carteira.Id, NumeroTermoCessao = termo, TipoPessoaCedente = "02",
+                    Cedente = nome.PadRight(46) + cnpj, Coobrigacao = "N", ModalidadeOperacao = "0301", EspecieTitulo = "DUPLICATA", NomeSacado = "SACADO " + nome,
+                    IdTipoInscricaoSacado = "02", NumeroInscricaoSacado = DadosExportacao.NovoCnpj(), NumeroDocumento = DadosExportacao.Unico("D"),
+                    NumeroControleParticipante = DadosExportacao.Unico("C"), ValorTitulo = 1000m, ValorPago = 950m, ValorPresenteParcela = 950m,
+                    DataCarencia = DateTime.Today, DataLiquidacao = DateTime.Today, DataEmissaoTitulo = DateTime.Today, DataVencimentoTitulo = DateTime.Today.AddDays(30)
+                });
+            return cabecalho.Id;
+        }
+
+        /// <summary>
+        /// O pedido que a remessa do termo levou à certificadora, como o log de integrações o guardou. O envio sai
+        /// do log: a consulta do log lê o IdHeader (de um header CNAB 900 ou 500) também como o de uma remessa Ralrotro.
+        /// </summary>
+        private static JObject Enviado(int idHeader, string termo, Certificadora certificadora)
+        {
+            var nome = Enum.GetName(typeof(Certificadora), certificadora);
+            using (var repositorio = new Repositorio<LogIntegracaoCertificadora>())
+            {
+                var dados = repositorio.Get(x => x.IdHeader == idHeader && x.Certificadora == nome && x.Metodo == "EnviarCertificadora - Início envio").ToList()
+                    .Last(x => x.Dados.Contains(termo)).Dados;
+                repositorio.Deletar(x => x.IdHeader == idHeader && x.Certificadora == nome && (x.Dados.Contains(termo) || x.Metodo == "EnviarCertificadora - Resposta"));
+                repositorio.Commit();
+                return JObject.Parse(dados);
+            }
+        }
+
+        /// <summary>Os sacados dos títulos do cedente do pedido, e os que a remessa dos cedentes tem.</summary>
+        private static List<string> Sacados(JToken cedente) => cedente["titulos"]["titulo"].Select(t => (string)t["sacado"]["nome"]).OrderBy(x => x).ToList();
+        private static List<string> Sacados(IEnumerable<(string Nome, string Cnpj)> cedentes) => cedentes.Select(c => "SACADO " + c.Nome).OrderBy(x => x).ToList();
 
         private static IntegracoesController Tela() => DadosExportacao.Tela(new IntegracoesController(), "Integracoes/Index");
 
@@ -90,6 +199,38 @@ namespace ALROREN.Tests.Exportacoes
 
             using (var repositorio = new Repositorio<ArquivoHeaderCnab900Remessa>())
                 Assert.Equal("Parcialmente Assinado", repositorio.Get(x => x.Id == cabecalho.Id).Single().StatusIntegracao);
+        }
+
+        [Fact]
+        public void Remessa_CNAB_2000_de_dois_cedentes_leva_a_CRDC_e_a_FinanBlue_os_titulos_de_ambos()
+        {
+            var (carteira, cedentes) = NovaCarteiraCertificadora(2);
+            var termo = DadosExportacao.Unico("TC-");
+            var remessa = NovaRemessaCnab2000(carteira, cedentes, termo);
+            var negocio = new IntegracaoCnab2000Negocio();
+
+            Assert.Equal("", negocio.Integracao2000(remessa, "admin", Certificadora.Crdc));
+            Assert.Equal("", negocio.Integracao2000(remessa, "admin", Certificadora.FinanBlue));
+
+            var (crdc, finanBlue) = (Enviado(remessa, termo, Certificadora.Crdc), Enviado(remessa, termo, Certificadora.FinanBlue));
+            Assert.Equal(Sacados(cedentes), Sacados(crdc["requisicaoCertificado"]["cedente"]));
+            Assert.Equal(Sacados(cedentes), Sacados(finanBlue["cedente"]));
+        }
+
+        [Fact]
+        public void Remessa_CNAB_500_de_dois_cedentes_leva_a_CRDC_e_a_FinanBlue_os_titulos_de_ambos()
+        {
+            var (carteira, cedentes) = NovaCarteiraCertificadora(2);
+            var termo = DadosExportacao.Unico("TC-");
+            var remessa = NovaRemessaCnab500(carteira, cedentes, termo);
+            var negocio = new IntegracaoCnab500Negocio();
+
+            Assert.Equal("", negocio.Integracao500(remessa, "admin", Certificadora.Crdc));
+            Assert.Equal("", negocio.Integracao500(remessa, "admin", Certificadora.FinanBlue));
+
+            var (crdc, finanBlue) = (Enviado(remessa, termo, Certificadora.Crdc), Enviado(remessa, termo, Certificadora.FinanBlue));
+            Assert.Equal(Sacados(cedentes), Sacados(crdc["requisicaoCertificado"]["cedente"]));
+            Assert.Equal(Sacados(cedentes), Sacados(finanBlue["cedente"]));
         }
     }
 }
