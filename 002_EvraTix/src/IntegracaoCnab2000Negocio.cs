@@ -388,9 +388,8 @@ namespace EvraTix
             var demaisAdm = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess().Where(a => a.TipoParticipante == (int)DemaisParticipantesDto.DemaisParticipantes.Administrador && a.Id == carteira.IdAdministrador).FirstOrDefault();
             var demaisCustodiante = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess().Where(a => a.TipoParticipante == (int)DemaisParticipantesDto.DemaisParticipantes.Custodiante && a.Id == carteira.IdCustodiante).FirstOrDefault();
 
-            // Only a missing consultant is tolerated at this step. A missing administrator or
-            // custodian throws when its Guid or name is read, and a null consultant still throws
-            // later at nomeConsultoria.
+            // Only a missing consultant is tolerated: it gives an empty consultancy. A missing
+            // administrator or custodian throws when its Guid or name is read.
             var demaisConsulterRepre = demaisConsulter == null ? new List<RepresentanteDemaisParticipantesModel>()
                 : new DemaisParticipantesNegocio().ConsultaRepresentantesPorIdDemaisParticipantes(demaisConsulter.Guid.ToString());
 
@@ -472,8 +471,8 @@ namespace EvraTix
                     },
                     consultoria = new CRDCModel.Consultoria
                     {
-                        nomeConsultoria = demaisConsulter.Nome,
-                        cnpjConsultoria = demaisConsulter.CpfCnpj.LimparCnpj(),
+                        nomeConsultoria = demaisConsulter?.Nome,
+                        cnpjConsultoria = demaisConsulter?.CpfCnpj.LimparCnpj(),
                         partes = new CRDCModel.Partes { parte = partesConsulter }
                     },
                     cedente = new CRDCModel.Cedente

@@ -232,5 +232,19 @@ namespace ALROREN.Tests.Exportacoes
             Assert.Equal(Sacados(cedentes), Sacados(crdc["requisicaoCertificado"]["cedente"]));
             Assert.Equal(Sacados(cedentes), Sacados(finanBlue["cedente"]));
         }
+
+        [Fact]
+        public void Remessa_CNAB_2000_de_carteira_sem_consultor_vai_a_CRDC_sem_consultoria()
+        {
+            var (carteira, cedentes) = NovaCarteiraCertificadora(1, comConsultor: false);
+            var termo = DadosExportacao.Unico("TC-");
+            var remessa = NovaRemessaCnab2000(carteira, cedentes, termo);
+
+            Assert.Equal("", new IntegracaoCnab2000Negocio().Integracao2000(remessa, "admin", Certificadora.Crdc));
+
+            var consultoria = Enviado(remessa, termo, Certificadora.Crdc)["requisicaoCertificado"]["consultoria"];
+            Assert.Equal(JTokenType.Null, consultoria["nomeConsultoria"].Type);
+            Assert.Empty(consultoria["partes"]["parte"]);
+        }
     }
 }
