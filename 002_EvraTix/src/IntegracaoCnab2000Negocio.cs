@@ -409,9 +409,9 @@ namespace EvraTix
                 crdcParte.cpf = item.Cpf.LimparCnpj();
                 crdcParte.email = item.Email;
                 // Type codes map 1 to Sócio, 2 to Representante and 3 to Avalista; any other code
-                // becomes an empty role. AssinaSozinho.Value throws when it is null.
+                // becomes an empty role. An unset AssinaSozinho counts as not signing alone.
                 crdcParte.papel = item.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Socio ? "Sócio" : item.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Representante ? "Representante" : item.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Avalista ? "Avalista" : "";
-                crdcParte.tipo = item.AssinaSozinho.Value ? "INDIVIDUAL" : "CONJUNTO";
+                crdcParte.tipo = (item.AssinaSozinho ?? false) ? "INDIVIDUAL" : "CONJUNTO";
                 partesConsulter.Add(crdcParte);
             }
             var partesAdm = new List<CRDCModel.Parte>();
@@ -422,7 +422,7 @@ namespace EvraTix
                 crdcParte.cpf = item.Cpf.LimparCnpj();
                 crdcParte.email = item.Email;
                 crdcParte.papel = item.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Socio ? "Sócio" : item.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Representante ? "Representante" : item.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Avalista ? "Avalista" : "";
-                crdcParte.tipo = item.AssinaSozinho.Value ? "INDIVIDUAL" : "CONJUNTO";
+                crdcParte.tipo = (item.AssinaSozinho ?? false) ? "INDIVIDUAL" : "CONJUNTO";
                 partesAdm.Add(crdcParte);
             }
             var partesCedenteCrdc = new List<CRDCModel.ParteCedente>();
@@ -433,7 +433,7 @@ namespace EvraTix
                 crdcParte.cpf = item.Cpf.LimparCnpj();
                 crdcParte.email = item.Email;
                 crdcParte.papel = item.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Socio ? "Sócio" : item.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Representante ? "Representante" : item.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Avalista ? "Avalista" : "";
-                crdcParte.assinaIsoladamente = item.AssinaSozinho.Value;
+                crdcParte.assinaIsoladamente = item.AssinaSozinho ?? false;
                 // Assignor representatives are always declared able to issue duplicatas, sign by
                 // endorsement and sign the assignment term, whatever is registered.
                 crdcParte.emiteDuplicata = true;

@@ -410,10 +410,10 @@ namespace EvraTix
                 consult.cpf = consultorRep.Cpf.LimparCnpj();
                 consult.email = consultorRep.Email;
                 // Tipo maps to "Sócio", "Representante" or "Avalista"; any other value gives an
-                // empty role. AssinaSozinho must have a value, since .Value is read: true gives
-                // "INDIVIDUAL" and false gives "CONJUNTO".
+                // empty role. AssinaSozinho true gives "INDIVIDUAL"; false or unset gives
+                // "CONJUNTO".
                 consult.papel = (consultorRep.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Socio ? "Sócio" : (consultorRep.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Representante ? "Representante" : (consultorRep.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Avalista ? "Avalista" : "")));
-                consult.tipo = consultorRep.AssinaSozinho.Value ? "INDIVIDUAL" : "CONJUNTO";
+                consult.tipo = consultorRep.AssinaSozinho.GetValueOrDefault() ? "INDIVIDUAL" : "CONJUNTO";
                 dadosConsultor.Add(consult);
             }
 
@@ -425,7 +425,7 @@ namespace EvraTix
                 admin.cpf = adminRep.Cpf.LimparCnpj();
                 admin.email = adminRep.Email;
                 admin.papel = (adminRep.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Socio ? "Sócio" : (adminRep.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Representante ? "Representante" : (adminRep.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Avalista ? "Avalista" : "")));
-                admin.tipo = adminRep.AssinaSozinho.Value ? "INDIVIDUAL" : "CONJUNTO";
+                admin.tipo = adminRep.AssinaSozinho.GetValueOrDefault() ? "INDIVIDUAL" : "CONJUNTO";
                 dadosAdmin.Add(admin);
             }
 
@@ -439,7 +439,7 @@ namespace EvraTix
                 cedente_.papel = (cedenteRep.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Socio ? "Sócio" : (cedenteRep.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Representante ? "Representante" : (cedenteRep.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Avalista ? "Avalista" : "")));
                 // Assignor representatives are always flagged as issuing the duplicata, endorsing
                 // and signing the assignment term. Only signing alone comes from the record.
-                cedente_.assinaIsoladamente = cedenteRep.AssinaSozinho.Value;
+                cedente_.assinaIsoladamente = cedenteRep.AssinaSozinho.GetValueOrDefault();
                 cedente_.emiteDuplicata = true;
                 cedente_.assinaPorEndosso = true;
                 cedente_.assinaTermoCessao = true;

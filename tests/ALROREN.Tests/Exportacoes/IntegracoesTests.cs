@@ -246,5 +246,20 @@ namespace ALROREN.Tests.Exportacoes
             Assert.Equal(JTokenType.Null, consultoria["nomeConsultoria"].Type);
             Assert.Empty(consultoria["partes"]["parte"]);
         }
+
+        [Fact]
+        public void Representante_sem_a_marca_de_assinar_sozinho_vai_a_CRDC_como_assinatura_em_conjunto()
+        {
+            var (carteira, cedentes) = NovaCarteiraCertificadora(1, assinaSozinho: null);
+            var (termo2000, termo500) = (DadosExportacao.Unico("TC-"), DadosExportacao.Unico("TC-"));
+            var remessa2000 = NovaRemessaCnab2000(carteira, cedentes, termo2000);
+            var remessa500 = NovaRemessaCnab500(carteira, cedentes, termo500);
+
+            Assert.Equal("", new IntegracaoCnab2000Negocio().Integracao2000(remessa2000, "admin", Certificadora.Crdc));
+            Assert.Equal("", new IntegracaoCnab500Negocio().Integracao500(remessa500, "admin", Certificadora.Crdc));
+
+            foreach (var pedido in new[] { Enviado(remessa2000, termo2000, Certificadora.Crdc), Enviado(remessa500, termo500, Certificadora.Crdc) })
+                Assert.Equal("CONJUNTO", (string)pedido["requisicaoCertificado"]["fundo"]["partes"]["parte"].Single()["tipo"]);
+        }
     }
 }
