@@ -107,8 +107,7 @@ namespace ALROREN.Model.IntegracaoCerc.Duplicatas.RegistroEmLote
     }
 
     /// <summary>
-    /// Use operation tied to the receivable; money is decimal, while the rate and total debt are
-    /// int.
+    /// Use operation tied to the receivable; money, the rate and total debt are decimal.
     /// </summary>
     public class RegistroEmLoteOperacaoDeUso
     {
@@ -123,10 +122,10 @@ namespace ALROREN.Model.IntegracaoCerc.Duplicatas.RegistroEmLote
         [JsonProperty("vencimento")]
         public string Vencimento { get; set; }
         /// <summary>
-        /// An int cannot hold a fractional rate, so values such as 1.5 will not fit.
+        /// A decimal, so a fractional rate such as 1.5 is kept.
         /// </summary>
         [JsonProperty("taxa_de_juros")]
-        public int TaxaDeJuros { get; set; }
+        public decimal TaxaDeJuros { get; set; }
         [JsonProperty("estado")]
         public string Estado { get; set; }
         [JsonProperty("cidade")]
@@ -136,10 +135,10 @@ namespace ALROREN.Model.IntegracaoCerc.Duplicatas.RegistroEmLote
         [JsonProperty("clausula_penal")]
         public string ClausulaPenal { get; set; }
         /// <summary>
-        /// Also an int, unlike Valor, so cents are not represented in this field.
+        /// A decimal like Valor, so cents are kept in this field.
         /// </summary>
         [JsonProperty("divida_total")]
-        public int DividaTotal { get; set; }
+        public decimal DividaTotal { get; set; }
         [JsonProperty("demais_encargos")]
         public string DemaisEncargos { get; set; }
         [JsonProperty("informacao_adicional")]
