@@ -129,8 +129,9 @@ namespace EvraTix
                 }
 
                 // One pass per registered assignor. CRDC and FinanBlue hold a single assignor in
-                // their models, so each pass overwrites the previous one and the last assignor
-                // wins. AssinePelaInternet appends, so every assignor is kept.
+                // their models, so each pass adds its titles to that assignor's list (CRDC also
+                // names it after the assignor of the pass). AssinePelaInternet appends one entry
+                // per assignor.
                 foreach (var itemCedentes in arrayCedentesCompletosPorCpfCnpjSis)
                 {
                     var cpfCnpjCedenteSis = itemCedentes.CpfCnpj;
@@ -143,7 +144,7 @@ namespace EvraTix
                         TratarCedentesCRDC(dadosOperacoes, dadosCRDC, cpfCnpjCedenteSis.LimparCpfCnpj(), nomeCedenteSis);
 
                     if (certificadora == Certificadora.FinanBlue)
-                        TratarCedentesFinanBlue(dadosOperacoes, dadosFinanBlue, nomeCedenteSis, cnpjFundo.IdConsultor.GetValueOrDefault());
+                        TratarCedentesFinanBlue(dadosOperacoes, dadosFinanBlue, nomeCedenteSis, cnpjFundo.IdConsultor.GetValueOrDefault(), cnpjFundo.IdAdministrador.GetValueOrDefault());
                 }
 
                 var status = string.Empty;
@@ -212,8 +213,9 @@ namespace EvraTix
         }
 
         /// <summary>
-        /// Overwrites the single assignor block in the CRDC request. Address fields are blanked,
-        /// and any value set by MontarDadosCRDC is lost.
+        /// Overwrites the single assignor block in the CRDC request and adds the assignor's titles
+        /// to those already there. Address fields are blanked, and any value set by MontarDadosCRDC
+        /// is lost.
         /// </summary>
         private static void TratarCedentesCRDC(List<ArquivoCnab900Remessa> dadosOperacoes, CRDCModel dadosCRDC, string cnpjCedente, string nomeCedente)
         {
@@ -268,22 +270,21 @@ namespace EvraTix
                                              })
                                              .ToList();
 
-            dadosCRDC.requisicaoCertificado.cedente.titulos = new CRDCModel.Titulos { titulo = dadosTitulos };
+            dadosCRDC.requisicaoCertificado.cedente.titulos = new CRDCModel.Titulos { titulo = (dadosCRDC.requisicaoCertificado.cedente.titulos?.titulo ?? new List<CRDCModel.Titulo>()).Concat(dadosTitulos).ToList() };
         }
 
         /// <summary>
-        /// Fills in the FinanBlue titles. Every drawee is given the same party list, built from the
-        /// representatives of both the consultant and the administrator.
+        /// Adds the assignor's titles to the FinanBlue titles. Every drawee is given the same party
+        /// list, built from the representatives of both the consultant and the administrator.
         /// </summary>
-        private static void TratarCedentesFinanBlue(List<ArquivoCnab900Remessa> dadosOperacoes, CRDCModel.RequisicaoCertificado dadosFinanBlue, string nomeCedente, int idConsultor)
+        private static void TratarCedentesFinanBlue(List<ArquivoCnab900Remessa> dadosOperacoes, CRDCModel.RequisicaoCertificado dadosFinanBlue, string nomeCedente, int idConsultor, int idAdministrador)
         {
             var sacados = new SacadoNegocio().ConsultaTodos();
             var demaisParticipantes = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess();
-            // Both lookups use idConsultor. The administrator is therefore found only if a type-3
-            // participant shares the consultant's id. If either lookup is null, the Guid access
-            // that follows throws.
+            // The consultant is looked up by idConsultor and the administrator by idAdministrador.
+            // If either lookup is null, the Guid access that follows throws.
             var demaisConsulter = demaisParticipantes.FirstOrDefault(a => a.TipoParticipante == (int)DemaisParticipantesDto.DemaisParticipantes.Consultor && a.Id == idConsultor);
-            var demaisAdm = demaisParticipantes.FirstOrDefault(a => a.TipoParticipante == (int)DemaisParticipantesDto.DemaisParticipantes.Administrador && a.Id == idConsultor);
+            var demaisAdm = demaisParticipantes.FirstOrDefault(a => a.TipoParticipante == (int)DemaisParticipantesDto.DemaisParticipantes.Administrador && a.Id == idAdministrador);
             var demaisConsulterRepre = new DemaisParticipantesNegocio().ConsultaRepresentantesPorIdDemaisParticipantes(demaisConsulter.Guid.ToString());
             var demaisAdmRepre = new DemaisParticipantesNegocio().ConsultaRepresentantesPorIdDemaisParticipantes(demaisAdm.Guid.ToString());
 
@@ -348,7 +349,7 @@ namespace EvraTix
                       })
                       .ToList();
 
-            dadosFinanBlue.cedente.titulos = new CRDCModel.Titulos { titulo = titulos };
+            dadosFinanBlue.cedente.titulos = new CRDCModel.Titulos { titulo = (dadosFinanBlue.cedente.titulos?.titulo ?? new List<CRDCModel.Titulo>()).Concat(titulos).ToList() };
         }
 
         /// <summary>
@@ -387,9 +388,8 @@ namespace EvraTix
             var demaisAdm = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess().Where(a => a.TipoParticipante == (int)DemaisParticipantesDto.DemaisParticipantes.Administrador && a.Id == carteira.IdAdministrador).FirstOrDefault();
             var demaisCustodiante = new DemaisParticipantesNegocio().ConsultaTodosDemaisParticipantess().Where(a => a.TipoParticipante == (int)DemaisParticipantesDto.DemaisParticipantes.Custodiante && a.Id == carteira.IdCustodiante).FirstOrDefault();
 
-            // Only a missing consultant is tolerated at this step. A missing administrator or
-            // custodian throws when its Guid or name is read, and a null consultant still throws
-            // later at nomeConsultoria.
+            // Only a missing consultant is tolerated: it gives an empty consultancy. A missing
+            // administrator or custodian throws when its Guid or name is read.
             var demaisConsulterRepre = demaisConsulter == null ? new List<RepresentanteDemaisParticipantesModel>()
                 : new DemaisParticipantesNegocio().ConsultaRepresentantesPorIdDemaisParticipantes(demaisConsulter.Guid.ToString());
 
@@ -409,9 +409,9 @@ namespace EvraTix
                 crdcParte.cpf = item.Cpf.LimparCnpj();
                 crdcParte.email = item.Email;
                 // Type codes map 1 to Sócio, 2 to Representante and 3 to Avalista; any other code
-                // becomes an empty role. AssinaSozinho.Value throws when it is null.
+                // becomes an empty role. An unset AssinaSozinho counts as not signing alone.
                 crdcParte.papel = item.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Socio ? "Sócio" : item.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Representante ? "Representante" : item.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Avalista ? "Avalista" : "";
-                crdcParte.tipo = item.AssinaSozinho.Value ? "INDIVIDUAL" : "CONJUNTO";
+                crdcParte.tipo = (item.AssinaSozinho ?? false) ? "INDIVIDUAL" : "CONJUNTO";
                 partesConsulter.Add(crdcParte);
             }
             var partesAdm = new List<CRDCModel.Parte>();
@@ -422,7 +422,7 @@ namespace EvraTix
                 crdcParte.cpf = item.Cpf.LimparCnpj();
                 crdcParte.email = item.Email;
                 crdcParte.papel = item.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Socio ? "Sócio" : item.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Representante ? "Representante" : item.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Avalista ? "Avalista" : "";
-                crdcParte.tipo = item.AssinaSozinho.Value ? "INDIVIDUAL" : "CONJUNTO";
+                crdcParte.tipo = (item.AssinaSozinho ?? false) ? "INDIVIDUAL" : "CONJUNTO";
                 partesAdm.Add(crdcParte);
             }
             var partesCedenteCrdc = new List<CRDCModel.ParteCedente>();
@@ -433,7 +433,7 @@ namespace EvraTix
                 crdcParte.cpf = item.Cpf.LimparCnpj();
                 crdcParte.email = item.Email;
                 crdcParte.papel = item.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Socio ? "Sócio" : item.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Representante ? "Representante" : item.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Avalista ? "Avalista" : "";
-                crdcParte.assinaIsoladamente = item.AssinaSozinho.Value;
+                crdcParte.assinaIsoladamente = item.AssinaSozinho ?? false;
                 // Assignor representatives are always declared able to issue duplicatas, sign by
                 // endorsement and sign the assignment term, whatever is registered.
                 crdcParte.emiteDuplicata = true;
@@ -471,8 +471,8 @@ namespace EvraTix
                     },
                     consultoria = new CRDCModel.Consultoria
                     {
-                        nomeConsultoria = demaisConsulter.Nome,
-                        cnpjConsultoria = demaisConsulter.CpfCnpj.LimparCnpj(),
+                        nomeConsultoria = demaisConsulter?.Nome,
+                        cnpjConsultoria = demaisConsulter?.CpfCnpj.LimparCnpj(),
                         partes = new CRDCModel.Partes { parte = partesConsulter }
                     },
                     cedente = new CRDCModel.Cedente

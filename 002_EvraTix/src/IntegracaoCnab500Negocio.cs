@@ -166,9 +166,9 @@ namespace EvraTix
 			// ArquivoCessao is always set, but the QCertifica object is sent only in the
 			// QCertifica case below.
 			cnabQCertifica.ArquivoCessao = termoCessaoQCertifica;
-            // For CRDC the loop overwrites the same single cedente node and its title list on each
-            // pass, so the last registered assignor is what gets sent. AssinePelaInternet instead
-            // adds one entry per assignor.
+            // CRDC and Finanblue hold a single cedente node: each pass adds its assignor's titles to
+            // that node's list (CRDC also names the node after the assignor of the pass).
+            // AssinePelaInternet instead adds one entry per assignor.
             foreach (var cedenteCadastrado in cedentesCadastrados)
             {
                 var cnpjCedente = cedenteCadastrado.CpfCnpj;
@@ -235,7 +235,7 @@ namespace EvraTix
         }
         /// <summary>
         /// The address parameters are accepted, but every address field of the CRDC cedente node is
-        /// set to empty.
+        /// set to empty. The assignor's titles are added to those already in the node.
         /// </summary>
         private static void TratarCedentesCRDC(List<ArquivoCnab500RemessaRalrotro> dadosOperacoes, CRDCModel dadosCRDC, string cnpjCedente,
             string nomeCedente, string endereco, string numero, string complemento, string bairro, string cidade, string uf, string cep, string telefone, string inscricaoEstadual, string inscricaolMunucipal)
@@ -259,7 +259,7 @@ namespace EvraTix
             // up by name, case-insensitive and trimmed on the batch side. When no registered
             // drawee is found, the document comes from the batch: the last 11 characters for type
             // "01" and the full number otherwise.
-            var titulos = dadosOperacoes.Where(c => c.Cedente.Contains(cnpjCedente))
+            var titulos = dadosOperacoes.Where(c => c.Cedente.Contains(cnpjCedente.LimparCnpj()))
                 .Select(c => new { c, sac = sacados.Where(a => a.Nome.ToUpper() == c.NomeSacado.ToUpper().Trim()).FirstOrDefault() })
                 .Select(c => new CRDCModel.Titulo
                 {
@@ -290,13 +290,13 @@ namespace EvraTix
                 })
                 .ToList();
 
-            dadosCRDC.requisicaoCertificado.cedente.titulos = new CRDCModel.Titulos { titulo = titulos };
+            dadosCRDC.requisicaoCertificado.cedente.titulos = new CRDCModel.Titulos { titulo = (dadosCRDC.requisicaoCertificado.cedente.titulos?.titulo ?? new List<CRDCModel.Titulo>()).Concat(titulos).ToList() };
         }
 
         /// <summary>
-        /// Fills the Finanblue titles. The consultant is filtered by idConsultor and the administrator
-        /// by idAdministrador, and both must exist because their Guid is read. The same list
-        /// of signing parties is attached to every drawee.
+        /// Adds the assignor's titles to the Finanblue titles. The consultant is filtered by
+        /// idConsultor and the administrator by idAdministrador, and both must exist because their
+        /// Guid is read. The same list of signing parties is attached to every drawee.
         /// </summary>
         private static void TratarCedentesFinanBlue(List<ArquivoCnab500RemessaRalrotro> dadosOperacoes,
             CRDCModel.RequisicaoCertificado dadosFinanBlue, string nomeCedente, int idConsultor, int idAdministrador)
@@ -375,7 +375,7 @@ namespace EvraTix
                     }
                 })
                 .ToList();
-            dadosFinanBlue.cedente.titulos = new CRDCModel.Titulos { titulo = titulos };
+            dadosFinanBlue.cedente.titulos = new CRDCModel.Titulos { titulo = (dadosFinanBlue.cedente.titulos?.titulo ?? new List<CRDCModel.Titulo>()).Concat(titulos).ToList() };
         }
         /// <summary>
         /// Builds the CRDC request for the batch. The consultant is optional and gives an empty
@@ -410,10 +410,10 @@ namespace EvraTix
                 consult.cpf = consultorRep.Cpf.LimparCnpj();
                 consult.email = consultorRep.Email;
                 // Tipo maps to "Sócio", "Representante" or "Avalista"; any other value gives an
-                // empty role. AssinaSozinho must have a value, since .Value is read: true gives
-                // "INDIVIDUAL" and false gives "CONJUNTO".
+                // empty role. AssinaSozinho true gives "INDIVIDUAL"; false or unset gives
+                // "CONJUNTO".
                 consult.papel = (consultorRep.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Socio ? "Sócio" : (consultorRep.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Representante ? "Representante" : (consultorRep.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Avalista ? "Avalista" : "")));
-                consult.tipo = consultorRep.AssinaSozinho.Value ? "INDIVIDUAL" : "CONJUNTO";
+                consult.tipo = consultorRep.AssinaSozinho.GetValueOrDefault() ? "INDIVIDUAL" : "CONJUNTO";
                 dadosConsultor.Add(consult);
             }
 
@@ -425,7 +425,7 @@ namespace EvraTix
                 admin.cpf = adminRep.Cpf.LimparCnpj();
                 admin.email = adminRep.Email;
                 admin.papel = (adminRep.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Socio ? "Sócio" : (adminRep.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Representante ? "Representante" : (adminRep.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Avalista ? "Avalista" : "")));
-                admin.tipo = adminRep.AssinaSozinho.Value ? "INDIVIDUAL" : "CONJUNTO";
+                admin.tipo = adminRep.AssinaSozinho.GetValueOrDefault() ? "INDIVIDUAL" : "CONJUNTO";
                 dadosAdmin.Add(admin);
             }
 
@@ -439,7 +439,7 @@ namespace EvraTix
                 cedente_.papel = (cedenteRep.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Socio ? "Sócio" : (cedenteRep.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Representante ? "Representante" : (cedenteRep.Tipo == (int)RepresentantesTipoDto.RepresentantesTipo.Avalista ? "Avalista" : "")));
                 // Assignor representatives are always flagged as issuing the duplicata, endorsing
                 // and signing the assignment term. Only signing alone comes from the record.
-                cedente_.assinaIsoladamente = cedenteRep.AssinaSozinho.Value;
+                cedente_.assinaIsoladamente = cedenteRep.AssinaSozinho.GetValueOrDefault();
                 cedente_.emiteDuplicata = true;
                 cedente_.assinaPorEndosso = true;
                 cedente_.assinaTermoCessao = true;
