@@ -220,7 +220,7 @@ namespace ALROREN.Portal.Controllers
 
         private Dictionary<string, string> ConsultaNumeroDocumentosPorCarteira(int idCarteira)
         {
-            return new PosicaoNegocio().ConsultaTodosTitulos();
+            return new PosicaoNegocio().ConsultaTodosTitulosPorIdCarteira(idCarteira);
         }
     }
 }

@@ -7,6 +7,7 @@ using ALROREN.Model;
 using ALROREN.Portal.Controllers;
 using ALROREN.Portal.Models;
 using EvraTix;
+using EvraTix.Repositorio;
 using Xunit;
 
 namespace ALROREN.Tests.Cadastros
@@ -75,6 +76,24 @@ namespace ALROREN.Tests.Cadastros
 
             Assert.True((bool)Tela.Json(Tela.Controller(new DeParaTipoTituloCvmController(), "DeParaTipoTituloCvm/Delete").Delete(gravado.Id))["Success"]);
             Assert.DoesNotContain(new DeParaTipoTituloCvmNegocio().ListarTodos(), x => x.TipoTitulo == tipo);
+        }
+
+        [Fact]
+        public void Titulos_da_carteira_no_de_para_CVM_sao_so_os_da_carteira_escolhida()
+        {
+            var carteira = Tela.NovaCarteira();
+            var outra = Tela.NovaCarteira();
+            var documento = Tela.Nome("Doc");
+            using (var repositorio = new Repositorio<DadosRecCalculadoModel>())
+            {
+                repositorio.Adicionar(new DadosRecCalculadoModel { IdCarteira = carteira.Id, DataPos = DateTime.Today, NumeroDocumento = documento });
+                repositorio.Adicionar(new DadosRecCalculadoModel { IdCarteira = outra.Id, DataPos = DateTime.Today, NumeroDocumento = documento + " outra" });
+                repositorio.Commit();
+            }
+
+            var titulos = (IEnumerable<KeyValueModel<string, string>>)((JsonResult)Tela.Controller(new DeParaTipoTituloCvmController(), "DeParaTipoTituloCvm/BuscarTitulosPorCarteira").BuscarTitulosPorCarteira(carteira.Id)).Data;
+
+            Assert.Equal(new[] { documento }, titulos.Select(x => x.Key));
         }
 
         [Fact]
