@@ -349,7 +349,7 @@ namespace ALROREN.Portal.Controllers
                     }
 
                     return Json(new { 
-                        sucess = true, 
+                        success = true, 
                         message = $"Processamento concluído com sucesso! {diasProcessados} dias processados.",
                         diasProcessados = diasProcessados,
                         periodo = new {

@@ -247,6 +247,16 @@ namespace ALROREN.Tests.Dashboards
         }
 
         [Fact]
+        public void Risco_por_periodo_ate_a_ultima_posicao_responde_success()
+        {
+            var posicao = new CarteiraProcessada(new DateTime(2026, 8, 19));
+
+            var resposta = Dados(Controller().ProcessarDadosRiscoPeriodo(posicao.Carteira.Guid.ToString(), posicao.Data, posicao.Data));
+
+            Assert.Equal(true, resposta["success"]);
+        }
+
+        [Fact]
         public void Book_sem_nenhuma_secao_escolhida_responde_400()
         {
             var posicao = new CarteiraProcessada(new DateTime(2026, 8, 18));
