@@ -205,11 +205,10 @@ namespace ALROREN.Portal.Controllers
                 var durationHist = riscoPrazoMedioNeg.ObterHistorico(risco.PrazoMedio.Guid, risco.DataBase).ToList();
                 rv.LocalReport.DataSources.Add(new ReportDataSource("PrazoMedio", durationHist));
 
-                // This source is added under "ConcentracaoVencimentos2", the same name that is
-                // added again after the concentration step, so in this branch the report receives
-                // two sources with that name.
+                // The cumulative concentration goes under a name of its own, apart from the
+                // "ConcentracaoVencimentos2" table of the bands after the fourth added below.
                 var concVenc = riscoNeg.BuscaConcentracaoAC(idCarteira, dataBase);
-                rv.LocalReport.DataSources.Add(new ReportDataSource("ConcentracaoVencimentos2", concVenc));
+                rv.LocalReport.DataSources.Add(new ReportDataSource("ConcentracaoVencimentosAC", concVenc));
             }
             else
             {
@@ -218,6 +217,7 @@ namespace ALROREN.Portal.Controllers
                 plist.Add(new ReportParameter("PrazoMedioDurationFinanceira", " - "));
                 plist.Add(new ReportParameter("PrazoMedioVariacaoDuration", " - "));
                 rv.LocalReport.DataSources.Add(new ReportDataSource("PrazoMedio", new List<RiscoPrazoMedioHistorico>()));
+                rv.LocalReport.DataSources.Add(new ReportDataSource("ConcentracaoVencimentosAC", new List<RiscoConcentracaoVencimentos>()));
             }
 
             List<RiscoConcentracaoVencimentos> concentracao = risco.ConcentracaoVencimentos ?? new List<RiscoConcentracaoVencimentos>();

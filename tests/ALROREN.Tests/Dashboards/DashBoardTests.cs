@@ -12,6 +12,8 @@ using ALROREN.Tests.Portal;
 using ClosedXML.Excel;
 using EvraTix;
 using EvraTix.Repositorio;
+using PdfSharp.Pdf.Content;
+using PdfSharp.Pdf.Content.Objects;
 using PdfSharp.Pdf.IO;
 using Xunit;
 
@@ -34,6 +36,20 @@ namespace ALROREN.Tests.Dashboards
         {
             pdf.Position = 0;
             return PdfReader.Open(pdf, PdfDocumentOpenMode.Import).PageCount;
+        }
+
+        private static List<string> TextosPdf(Stream pdf)
+        {
+            pdf.Position = 0;
+            var textos = new List<string>();
+            void Ler(CObject objeto)
+            {
+                if (objeto is CString texto) textos.Add(texto.Value);
+                else if (objeto is COperator operador) Ler(operador.Operands);
+                else if (objeto is CSequence sequencia) foreach (var item in sequencia) Ler(item);
+            }
+            foreach (var pagina in PdfReader.Open(pdf, PdfDocumentOpenMode.Import).Pages) Ler(ContentReader.ReadContent(pagina));
+            return textos;
         }
 
         internal static List<string> Textos(byte[] xlsx)
@@ -193,6 +209,18 @@ namespace ALROREN.Tests.Dashboards
             Assert.Equal(new[] { "Sacado Y", "Sacado X", "Sacado Z" }, risco.DevedoresPrincipais.OrderByDescending(x => x.ValorExposicao).Select(x => x.NomeDevedor));
             Assert.Equal(posicao.Data.ToString("yyyy-MM-dd"), Dados(Controller().ConsultaUltimaDataRisco(guid))["dataBase"]);
             Assert.True(Paginas(Controller().MontarRiscoReport(guid, posicao.Data)) > 0);
+        }
+
+        [Fact]
+        public void Relatorio_de_risco_com_prazo_medio_leva_so_as_faixas_da_segunda_tabela_de_concentracao_com_o_nome_dela()
+        {
+            var posicao = new CarteiraProcessada(new DateTime(2026, 8, 20));
+            var guid = posicao.Carteira.Guid.ToString();
+            Controller().ProcessarDadosRisco(guid, posicao.Data);
+
+            var tabelas = TextosPdf(Controller().MontarRiscoReport(guid, posicao.Data)).Where(x => x.StartsWith("ConcentracaoVencimentos2 "));
+
+            Assert.Equal(new[] { "ConcentracaoVencimentos2 (4 linhas)" }, tabelas);
         }
 
         [Fact]
