@@ -12,6 +12,8 @@ using ALROREN.Tests.Portal;
 using ClosedXML.Excel;
 using EvraTix;
 using EvraTix.Repositorio;
+using PdfSharp.Pdf.Content;
+using PdfSharp.Pdf.Content.Objects;
 using PdfSharp.Pdf.IO;
 using Xunit;
 
@@ -34,6 +36,20 @@ namespace ALROREN.Tests.Dashboards
         {
             pdf.Position = 0;
             return PdfReader.Open(pdf, PdfDocumentOpenMode.Import).PageCount;
+        }
+
+        private static List<string> TextosPdf(Stream pdf)
+        {
+            pdf.Position = 0;
+            var textos = new List<string>();
+            void Ler(CObject objeto)
+            {
+                if (objeto is CString texto) textos.Add(texto.Value);
+                else if (objeto is COperator operador) Ler(operador.Operands);
+                else if (objeto is CSequence sequencia) foreach (var item in sequencia) Ler(item);
+            }
+            foreach (var pagina in PdfReader.Open(pdf, PdfDocumentOpenMode.Import).Pages) Ler(ContentReader.ReadContent(pagina));
+            return textos;
         }
 
         internal static List<string> Textos(byte[] xlsx)
@@ -196,6 +212,18 @@ namespace ALROREN.Tests.Dashboards
         }
 
         [Fact]
+        public void Relatorio_de_risco_com_prazo_medio_leva_so_as_faixas_da_segunda_tabela_de_concentracao_com_o_nome_dela()
+        {
+            var posicao = new CarteiraProcessada(new DateTime(2026, 8, 20));
+            var guid = posicao.Carteira.Guid.ToString();
+            Controller().ProcessarDadosRisco(guid, posicao.Data);
+
+            var tabelas = TextosPdf(Controller().MontarRiscoReport(guid, posicao.Data)).Where(x => x.StartsWith("ConcentracaoVencimentos2 "));
+
+            Assert.Equal(new[] { "ConcentracaoVencimentos2 (4 linhas)" }, tabelas);
+        }
+
+        [Fact]
         public void Historico_de_risco_de_credito_de_carteira_sem_historico_nao_traz_o_de_outra_carteira()
         {
             var data = new DateTime(2026, 9, 15);
@@ -244,6 +272,16 @@ namespace ALROREN.Tests.Dashboards
 
             Assert.Equal(false, resposta["success"]);
             Assert.Equal("A data fim do período não pode ser maior que a data da última posição disponível da carteira.", resposta["message"]);
+        }
+
+        [Fact]
+        public void Risco_por_periodo_ate_a_ultima_posicao_responde_success()
+        {
+            var posicao = new CarteiraProcessada(new DateTime(2026, 8, 19));
+
+            var resposta = Dados(Controller().ProcessarDadosRiscoPeriodo(posicao.Carteira.Guid.ToString(), posicao.Data, posicao.Data));
+
+            Assert.Equal(true, resposta["success"]);
         }
 
         [Fact]
