@@ -19,6 +19,20 @@ namespace ALROREN.Tests.Consultas
 
         private static ConsultaController Controller() => CarteiraConsultas.Controller(new ConsultaController(), "Consulta/PosicaoCalculada");
 
+        /// <summary>O CSV que a exportação em segundo plano do filtro gravou, depois que ela termina.</summary>
+        private static string Csv(CarteiraConsultas c, string guid, string colunas)
+        {
+            Controller().ExportPosicaoCalculadaCsv(guid, colunas);
+            ControleExportacaoPosicaoVM exportacao = null;
+            for (int i = 0; i < 120 && (exportacao == null || exportacao.Status == "Iniciado"); i++)
+            {
+                Thread.Sleep(250);
+                exportacao = new ControleExportacaoPosicaoNegocio().ConsultaTodos().FirstOrDefault(x => x.IdCarteira == c.Carteira.Id);
+            }
+            Assert.True(exportacao.Status == "Finalizado", exportacao.Observacao);
+            return System.Text.Encoding.UTF8.GetString(((FileContentResult)Controller().DownloadCsv(exportacao.Guid.ToString())).FileContents);
+        }
+
         [Fact]
         public void PosicaoCalculada_lista_os_titulos_da_carteira_na_data_e_aplica_os_filtros()
         {
@@ -93,15 +107,7 @@ namespace ALROREN.Tests.Consultas
             Assert.Equal("%PDF", new StreamReader(pdf.FileStream).ReadToEnd().Substring(0, 4));
 
             guid = CarteiraConsultas.Json(Controller().ChamarExportacaoCalculada(filtro))["Model"].ToString();
-            Controller().ExportPosicaoCalculadaCsv(guid, "NumeroDocumento,ValorNominal");
-            ControleExportacaoPosicaoVM exportacao = null;
-            for (int i = 0; i < 120 && (exportacao == null || exportacao.Status == "Iniciado"); i++)
-            {
-                Thread.Sleep(250);
-                exportacao = new ControleExportacaoPosicaoNegocio().ConsultaTodos().FirstOrDefault(x => x.IdCarteira == c.Carteira.Id);
-            }
-            Assert.True(exportacao.Status == "Finalizado", exportacao.Observacao);
-            var csv = System.Text.Encoding.UTF8.GetString(((FileContentResult)Controller().DownloadCsv(exportacao.Guid.ToString())).FileContents);
+            var csv = Csv(c, guid, "NumeroDocumento,ValorNominal");
             Assert.Contains(c.Vencido.NumeroDocumento, csv);
         }
 
@@ -111,16 +117,7 @@ namespace ALROREN.Tests.Consultas
             var c = new CarteiraConsultas(Data);
 
             var guid = CarteiraConsultas.Json(Controller().ChamarExportacaoCalculada(new FiltroDadosCalculadosModel { IdCarteira = c.Carteira.Id, Data = Data, Vencidos = true }))["Model"].ToString();
-            Controller().ExportPosicaoCalculadaCsv(guid, "");
-            ControleExportacaoPosicaoVM exportacao = null;
-            for (int i = 0; i < 120 && (exportacao == null || exportacao.Status == "Iniciado"); i++)
-            {
-                Thread.Sleep(250);
-                exportacao = new ControleExportacaoPosicaoNegocio().ConsultaTodos().FirstOrDefault(x => x.IdCarteira == c.Carteira.Id);
-            }
-
-            Assert.True(exportacao.Status == "Finalizado", exportacao.Observacao);
-            var csv = System.Text.Encoding.UTF8.GetString(((FileContentResult)Controller().DownloadCsv(exportacao.Guid.ToString())).FileContents);
+            var csv = Csv(c, guid, "");
             Assert.Contains(c.Vencido.NumeroDocumento, csv);
             Assert.DoesNotContain(c.AVencer.NumeroDocumento, csv);
         }

@@ -341,55 +341,12 @@ namespace ALROREN.Tests.Dashboards
             }
         }
 
-        [Fact]
-        public void Quadros_da_carteira_consolidada_tomam_os_percentuais_sobre_a_soma_das_vinculadas()
+        /// <summary>
+        /// Carteira consolidada de duas vinculadas, cada uma com 800 de direitos creditórios, 80 vencidos (10%) e 40 de PDD
+        /// nos quadros da data; <paramref name="vinculada"/> completa cada vinculada.
+        /// </summary>
+        private static CarteiraModel ConsolidadaDeDuasVinculadas(DateTime data, Action<CarteiraModel> vinculada = null)
         {
-            var data = new DateTime(2026, 3, 16);
-            CarteiraModel NovaCarteira(int tipo)
-            {
-                var carteira = new CarteiraModel
-                {
-                    Guid = Guid.NewGuid(), Nome = "Consolidada " + Guid.NewGuid().ToString("N").Substring(0, 10), Cnpj = "11222333000181", Ativo = true,
-                    TipoCarteira = tipo, DataInicio = data.AddYears(-1), DataTransferencia = data.AddYears(-1)
-                };
-                using (var repositorio = new Repositorio<CarteiraModel>())
-                {
-                    repositorio.Adicionar(carteira);
-                    repositorio.Commit();
-                }
-                return carteira;
-            }
-            var consolidada = NovaCarteira(2);
-            // Cada vinculada: 800 de direitos creditórios, 80 vencidos (10%).
-            foreach (var filha in new[] { NovaCarteira(1), NovaCarteira(1) })
-            {
-                using (var repositorio = new Repositorio<CarteiraVinculadas>())
-                {
-                    repositorio.Adicionar(new CarteiraVinculadas { IdCarteiraOrigem = consolidada.Id, IdCarteiraDestino = filha.Id });
-                    repositorio.Commit();
-                }
-                using (var repositorio = new Repositorio<ALROREN.Model.Dashboards.DashBoardQuadrosInicias>())
-                {
-                    repositorio.Adicionar(new ALROREN.Model.Dashboards.DashBoardQuadrosInicias
-                    {
-                        Guid = Guid.NewGuid(), IdCarteira = filha.Id, Data = data, DireitosCreditorios = 800m, PercentualDireitosCreditorios = 80m,
-                        VencidosNaoPagos = 80m, PercentualVencidosNaoPagos = 10m, Pdd = 40m, PercentualPdd = 4m
-                    });
-                    repositorio.Commit();
-                }
-            }
-
-            var quadros = new EvraTix.DashBoardQuadrosIniciasNegocio().ListarPorIdCarteiraData(consolidada.Id, data);
-
-            Assert.Equal(1600m, quadros.DireitosCreditorios);
-            Assert.Equal(100m, quadros.PercentualDireitosCreditorios);
-            Assert.Equal(10m, quadros.PercentualVencidosNaoPagos);
-        }
-
-        [Fact]
-        public void Quadros_da_carteira_consolidada_tomam_o_patrimonio_das_vinculadas_no_PAS()
-        {
-            var data = new DateTime(2026, 3, 17);
             var consolidada = new CarteiraModel
             {
                 Guid = Guid.NewGuid(), Nome = Exportacoes.DadosExportacao.Unico("Consolidada "), Cnpj = "11222333000181", Ativo = true,
@@ -400,7 +357,6 @@ namespace ALROREN.Tests.Dashboards
                 repositorio.Adicionar(consolidada);
                 repositorio.Commit();
             }
-            // Cada vinculada: 800 de direitos creditórios e 1000 de patrimônio no PAS.
             foreach (var filha in new[] { Exportacoes.DadosExportacao.NovaCarteira(), Exportacoes.DadosExportacao.NovaCarteira() })
             {
                 using (var repositorio = new Repositorio<CarteiraVinculadas>())
@@ -417,9 +373,32 @@ namespace ALROREN.Tests.Dashboards
                     });
                     repositorio.Commit();
                 }
-                Exportacoes.DadosExportacao.ExecutarPas("INSERT INTO PosicaoCarteira (IdCarteira, Data, Patrimonio, ValorCota, ValorCotaLiquida, QuantidadeCotas, SaldoCC, CPR12Meses, Captacao, Resgate, DespesasUlt30Dias, DespesasUlt12Meses, AtivosLiquidos) " +
-                    "VALUES (@c, @d, 1000, 1, 1, 1000, 0, 0, 0, 0, 0, 0, 0)", ("@c", filha.CodigoPas), ("@d", data));
+                vinculada?.Invoke(filha);
             }
+            return consolidada;
+        }
+
+        [Fact]
+        public void Quadros_da_carteira_consolidada_tomam_os_percentuais_sobre_a_soma_das_vinculadas()
+        {
+            var data = new DateTime(2026, 3, 16);
+            var consolidada = ConsolidadaDeDuasVinculadas(data);
+
+            var quadros = new EvraTix.DashBoardQuadrosIniciasNegocio().ListarPorIdCarteiraData(consolidada.Id, data);
+
+            Assert.Equal(1600m, quadros.DireitosCreditorios);
+            Assert.Equal(100m, quadros.PercentualDireitosCreditorios);
+            Assert.Equal(10m, quadros.PercentualVencidosNaoPagos);
+        }
+
+        [Fact]
+        public void Quadros_da_carteira_consolidada_tomam_o_patrimonio_das_vinculadas_no_PAS()
+        {
+            var data = new DateTime(2026, 3, 17);
+            // Cada vinculada: 1000 de patrimônio no PAS.
+            var consolidada = ConsolidadaDeDuasVinculadas(data, filha =>
+                Exportacoes.DadosExportacao.ExecutarPas("INSERT INTO PosicaoCarteira (IdCarteira, Data, Patrimonio, ValorCota, ValorCotaLiquida, QuantidadeCotas, SaldoCC, CPR12Meses, Captacao, Resgate, DespesasUlt30Dias, DespesasUlt12Meses, AtivosLiquidos) " +
+                    "VALUES (@c, @d, 1000, 1, 1, 1000, 0, 0, 0, 0, 0, 0, 0)", ("@c", filha.CodigoPas), ("@d", data)));
 
             var quadros = new EvraTix.DashBoardQuadrosIniciasNegocio().ListarPorIdCarteiraData(consolidada.Id, data);
 
