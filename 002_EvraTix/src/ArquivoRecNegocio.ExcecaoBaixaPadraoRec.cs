@@ -342,13 +342,13 @@ namespace EvraTix
                 DateTime dtVencimento = DateTime.MinValue;
                 try
                 {
-                    // A due or payment date that cannot be parsed falls back to the current time
-                    // rather than failing the row.
+                    // A due or payment date that is empty or cannot be parsed aborts the whole
+                    // import, like an invalid settlement type.
                     dtVencimento = Convert.ToDateTime(dataVencimento);
                 }
                 catch (Exception)
                 {
-                    dtVencimento = DateTime.Now;
+                    throw new Exception("Data vencimento inválida!");
                 }
 
                 DateTime dtPagamento = DateTime.MinValue;
@@ -358,7 +358,7 @@ namespace EvraTix
                 }
                 catch (Exception)
                 {
-                    dtPagamento = DateTime.Now;
+                    throw new Exception("Data pagamento inválida!");
                 }
 
                 ArquivoPadraoRecBaixa novoDadoDetalheBaixa = new ArquivoPadraoRecBaixa()

@@ -113,6 +113,21 @@ namespace ALROREN.Tests.Negocio
         }
 
         [Fact]
+        public void Baixa_com_data_de_pagamento_invalida_volta_com_o_erro_e_nao_grava_a_baixa_com_a_data_de_hoje()
+        {
+            var carteira = NovaCarteira();
+            var linha = new[] { carteira.Cnpj, carteira.Nome, "33444555000199", "Cedente", "44444444444", "Sacado", "DP1", "16/03/2026", "30/02/2026", "990,00", "DP1-S", "" };
+
+            var erro = new CargaArquivosNegocio().RealizarImportacoes(new[]
+            {
+                new ImportacaoDTO { IdCarteira = carteira.Id, Tipo = EnumLayoutArquivo.LayoutRecPadraoBaixa + "|Baixa", Usuario = "admin", NomeArquivo = Guid.NewGuid().ToString("N") + ".xlsx", Arquivo = new MemoryStream(Planilha(new[] { new[] { "Cabecalho" }, linha })) }
+            });
+
+            Assert.Contains("Data pagamento inválida!", erro);
+            Assert.Empty(new ImportacaoNegocio().ListarDetalhesBaixaRecPadraoFiltro(carteira.Id, DateTime.Today));
+        }
+
+        [Fact]
         public void WriteOff_por_sacado_leva_todos_os_titulos_do_sacado_com_PDD_integral()
         {
             var carteira = NovaCarteira();
