@@ -1074,8 +1074,8 @@ namespace ALROREN.Portal.Controllers
 
                 IEnumerable<DadosResultadoNominalRealIndiceDTO> listaResultadosDemaisCarteira = new PASConsultasWS(_usuario, _senha).SendAPIBuscaListaResultadoNominalRealIndice(dataBase, carteiraCotistaPAS.IdCarteira, idIndice.ToString());
 
-                var rentabilidadeFundoDemaisCarteira = listaResultadosDemaisCarteira.FirstOrDefault().RentabilidadeFundo.FirstOrDefault();
-                var rentabilidadeIndiceDemaisCarteira = listaResultadosDemaisCarteira.FirstOrDefault().RentabilidadeIndice.FirstOrDefault();
+                var rentabilidadeFundoDemaisCarteira = listaResultadosDemaisCarteira.FirstOrDefault()?.RentabilidadeFundo?.FirstOrDefault();
+                var rentabilidadeIndiceDemaisCarteira = listaResultadosDemaisCarteira.FirstOrDefault()?.RentabilidadeIndice?.FirstOrDefault();
 
                 decimal percentualDesempenhoAlcancadoDemaisCarteira = 0;
 
@@ -1084,7 +1084,7 @@ namespace ALROREN.Portal.Controllers
                 {
                     if (rentabilidadeIndiceDemaisCarteira.RentabilidadeMes != 0)
                     {
-                        percentualDesempenhoAlcancadoDemaisCarteira = (rentabilidadeFundoDemaisCarteira.RentabilidadeMes / rentabilidadeIndiceDemaisCarteira.RentabilidadeMes) * 100m;
+                        percentualDesempenhoAlcancadoDemaisCarteira = ((rentabilidadeFundoDemaisCarteira?.RentabilidadeMes ?? 0) / rentabilidadeIndiceDemaisCarteira.RentabilidadeMes) * 100m;
 
                     }
                 }
@@ -1118,8 +1118,8 @@ namespace ALROREN.Portal.Controllers
 
             IEnumerable<DadosResultadoNominalRealIndiceDTO> listaResultadosPrincipal = new PASConsultasWS(_usuario, _senha).SendAPIBuscaListaResultadoNominalRealIndice(dataBase, cartreiraPrincipal.IdCarteira, idIndicePrincipal.ToString());
 
-            var rentabilidadeFundoPrincipal = listaResultadosPrincipal.FirstOrDefault().RentabilidadeFundo.FirstOrDefault();
-            var rentabilidadeIndicePrincipal = listaResultadosPrincipal.FirstOrDefault().RentabilidadeIndice.FirstOrDefault();
+            var rentabilidadeFundoPrincipal = listaResultadosPrincipal.FirstOrDefault()?.RentabilidadeFundo?.FirstOrDefault();
+            var rentabilidadeIndicePrincipal = listaResultadosPrincipal.FirstOrDefault()?.RentabilidadeIndice?.FirstOrDefault();
 
             decimal percentualDesempenhoAlcancadoPrincipal = 0;
 
@@ -1128,7 +1128,7 @@ namespace ALROREN.Portal.Controllers
             {
                 if (rentabilidadeIndicePrincipal.RentabilidadeMes != 0)
                 {
-                    percentualDesempenhoAlcancadoPrincipal = (rentabilidadeFundoPrincipal.RentabilidadeMes / rentabilidadeIndicePrincipal.RentabilidadeMes) * 100m;
+                    percentualDesempenhoAlcancadoPrincipal = ((rentabilidadeFundoPrincipal?.RentabilidadeMes ?? 0) / rentabilidadeIndicePrincipal.RentabilidadeMes) * 100m;
 
                 }
             }

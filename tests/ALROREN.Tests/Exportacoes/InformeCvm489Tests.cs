@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Text;
 using System.Web.Mvc;
@@ -13,6 +14,10 @@ namespace ALROREN.Tests.Exportacoes
     public class InformeCvm489Tests
     {
         private static readonly DateTime DataBase = new DateTime(2026, 4, 30);
+
+        // A série do índice 90 no stand-in do PAS, que lê o arquivo na primeira consulta de rentabilidade.
+        static InformeCvm489Tests() => File.WriteAllText(Path.Combine(Path.GetDirectoryName(Environment.GetEnvironmentVariable("ALROREN_MAIL_DIR")), "pas-indices.json"),
+            "[{\"IdIndice\":90,\"NomeIndice\":\"Índice 90\",\"Data\":\"2026-03-31\",\"Valor\":100},{\"IdIndice\":90,\"NomeIndice\":\"Índice 90\",\"Data\":\"2026-04-30\",\"Valor\":101}]");
 
         [Fact]
         public void Exportar_o_informe_CVM_489_pela_tela_baixa_o_XML_e_o_PDF_da_carteira()
@@ -42,6 +47,22 @@ namespace ALROREN.Tests.Exportacoes
             var pdf = Assert.IsType<FileContentResult>(tela.DownloadArquivo(guid));
             Assert.Equal("application/pdf", pdf.ContentType);
             Assert.StartsWith("%PDF", Encoding.ASCII.GetString(pdf.FileContents, 0, 4));
+        }
+
+        [Fact]
+        public void O_PDF_do_informe_CVM_489_sai_com_um_fundo_cotista_sem_rentabilidade_no_PAS()
+        {
+            var carteira = DadosExportacao.NovaCarteira();
+            var cotista = carteira.CodigoPas + 1;
+            DadosExportacao.ExecutarPas("INSERT INTO ClasseCota (IdClasseCota, IdCliente, Nome, TipoClasse) VALUES (@c, @c, 'Sênior', 'Senior'), (@f, @f, 'Subordinada', 'Subordinada')", ("@c", carteira.CodigoPas), ("@f", cotista));
+            DadosExportacao.ExecutarPas("INSERT INTO Carteira (IdCarteira, Nome, IdIndiceBenchmark, IdClasseCota) VALUES (@c, 'Fundo', 1, @c), (@f, 'Cotista', 90, @f)", ("@c", carteira.CodigoPas), ("@f", cotista));
+            new DemaisCarteiraNegocio().Criar(new ALROREN.Model.DemaisCarteiraModel { CarteiraId = carteira.Id, CodigoPas = cotista, Nome = "Cotista", Cnpj = DadosExportacao.NovoCnpj(), PercentualEsperado = 100, Ativo = true });
+            DadosExportacao.GarantirUsuarioIntegracao();
+            var tela = DadosExportacao.Tela(new ExportarInformeCvm489Controller(), "ExportarInformeCvm489/Index");
+
+            var gerado = tela.GerarArquivo(DadosExportacao.Campo(tela.ChamarExportar(carteira.Id, DataBase), "Guid").ToString());
+
+            Assert.True((bool)DadosExportacao.Campo(gerado, "Retorno"), (string)DadosExportacao.Campo(gerado, "Message"));
         }
 
         [Fact]
