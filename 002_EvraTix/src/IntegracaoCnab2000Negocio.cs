@@ -260,7 +260,7 @@ namespace EvraTix
                                                      endereco = c.sac?.Endereco,
                                                      numero = c.sac?.Numero,
                                                      bairro = c.sac?.Bairro,
-                                                     cep = c.sac?.Cep.Replace("-", ""),
+                                                     cep = c.sac?.Cep?.Replace("-", ""),
                                                      cidade = c.sac?.Cidade,
                                                      uf = c.sac?.UF,
                                                      UF = c.sac?.UF,

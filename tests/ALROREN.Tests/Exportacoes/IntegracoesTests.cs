@@ -6,6 +6,7 @@ using ALROREN.Model;
 using ALROREN.Model.Cedente;
 using ALROREN.Model.DemaisParticipantes;
 using ALROREN.Model.Importacao;
+using ALROREN.Model.Sacado;
 using Atlas.Rec.Utils.Utils;
 using Atlas.Rec.Utils.Enums;
 using AtlasRec.Portal.Controllers;
@@ -260,6 +261,22 @@ namespace ALROREN.Tests.Exportacoes
 
             foreach (var pedido in new[] { Enviado(remessa2000, termo2000, Certificadora.Crdc), Enviado(remessa500, termo500, Certificadora.Crdc) })
                 Assert.Equal("CONJUNTO", (string)pedido["requisicaoCertificado"]["fundo"]["partes"]["parte"].Single()["tipo"]);
+        }
+
+        [Fact]
+        public void Sacado_cadastrado_sem_CEP_vai_a_CRDC_na_remessa_CNAB_2000()
+        {
+            var (carteira, cedentes) = NovaCarteiraCertificadora(1);
+            var termo = DadosExportacao.Unico("TC-");
+            var remessa = NovaRemessaCnab2000(carteira, cedentes, termo);
+            var cnpjSacado = DadosExportacao.NovoCnpj();
+            Gravar(new SacadoModel { Guid = Guid.NewGuid(), Nome = "SACADO " + cedentes[0].Nome, TipoPessoa = 2, CpfCnpj = cnpjSacado.FormatCnpj(), DataConstituicao = new DateTime(2015, 1, 1), DataCadastro = DateTime.Today, Status = 2 });
+
+            Assert.Equal("", new IntegracaoCnab2000Negocio().Integracao2000(remessa, "admin", Certificadora.Crdc));
+
+            var sacado = Enviado(remessa, termo, Certificadora.Crdc)["requisicaoCertificado"]["cedente"]["titulos"]["titulo"].Single()["sacado"];
+            Assert.Equal(cnpjSacado, (string)sacado["cpf"]);
+            Assert.Equal(JTokenType.Null, sacado["cep"].Type);
         }
     }
 }
